@@ -1,0 +1,8 @@
+using PelviRio;
+
+/// <summary>
+/// Marker event carrying no data.
+/// </summary>
+public class AdExtraHammerFinishEvent : CitrusGameEvent
+{
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+using UnityEngine.UI;
+// 蛋
+public class GamePuzzleNodeEgg : GamePuzzleNode
+{
+	
+}

@@ -1,0 +1,12 @@
+using DG.Tweening;
+using UnityEngine;
+using UnityEngine.UI;
+using PelviRio;
+
+/// <summary>
+/// Behaviour comes entirely from GamePuzzleNode.
+/// </summary>
+public class GamePuzzleNodePig : GamePuzzleNode
+{
+
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+using PelviRio;
+
+/// <summary>
+/// Raised when an outfit purchase fails for lack of coins.
+/// </summary>
+public class HighlightSkinCoinGroupEvent : CitrusGameEvent {
+}

@@ -1,0 +1,10 @@
+namespace PelviRio
+{
+    public interface IFSMTransition
+    {
+    	/// <summary>
+    	/// A transition carries only an integer id.
+    	/// </summary>
+    	int GetUniqueId();
+    }
+}

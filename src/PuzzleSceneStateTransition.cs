@@ -1,0 +1,8 @@
+using PelviRio;
+
+public class PuzzleSceneStateTransition : FSMTransition
+{
+	public PuzzleSceneStateTransition(int targetId) : base(targetId)
+	{
+	}
+}

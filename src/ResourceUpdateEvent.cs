@@ -1,0 +1,10 @@
+using UnityEngine;
+
+
+/// <summary>
+/// Raised after any currency change so displays reread their counts.
+/// </summary>
+public class ResourceUpdateEvent : PelviRio.CitrusGameEvent
+{
+    public ResourceUpdateEvent() : base() { }
+}

@@ -1,0 +1,102 @@
+using UnityEngine;
+using PelviRio;
+
+public class UIKitchenRoom : MonoBehaviour
+{
+    public GameObject waiting;
+    public GameObject creating;
+    public GameObject locking;
+    public GameObject storeFull;
+
+    public Transform leftTime;
+    public UnityEngine.UI.Image image;
+
+    [HideInInspector]
+    public int Id;
+
+    [HideInInspector]
+    public UIKitchen Kitchen;
+
+    enum BlockStates
+    {
+        None,
+        Creating,
+        Waiting,
+        StoreFull,
+        Locking,
+    }
+
+    void Start()
+    {
+        // Rooms below the index held in value 33 have no unlock cost. From there on, the cost for
+        // each room comes from value 27 + offset. For example, if value 33 is 2, room 3 uses value
+        // 28.
+        int requireIndex = Id - GameValueManager.Instance.GetValue(33).Value;
+        if (requireIndex >= 0)
+        {
+            int requireCount = GameValueManager.Instance.GetValue(27 + requireIndex).Value;
+            UIUtility.SetText(locking.transform, "X " + requireCount);
+        }
+    }
+
+    void Update()
+    {
+
+    }
+
+    public void OnRecive()
+    {
+        if (!Kitchen.OnReceive(Id))
+        {
+            // Switches to the store-full state only when receiving is refused; a successful
+            // receive leaves the state unchanged.
+            SetBlockState(BlockStates.StoreFull);
+        }
+    }
+
+    void SetBlockState(BlockStates state)
+    {
+        waiting.SetActive(state == BlockStates.Waiting);    // ready to receive
+        creating.SetActive(state == BlockStates.Creating);  // cooking, wait to be created
+        locking.SetActive(state == BlockStates.Locking);    // need unlock
+        storeFull.SetActive(state == BlockStates.StoreFull);
+    }
+
+    public void OpenRecipeList()
+    {
+        GameKitchenMain.Instance.ActiveKitchen = Kitchen;
+        GameKitchenMain.Instance.GoToRecipeListUI();
+    }
+
+    /// <summary>
+    /// The next room to unlock is unlockIndex + 1, so at index 6 every one of the 7 rooms is
+    /// already open. The cost is paid in item 2 and removed before the unlock is requested.
+    /// </summary>
+    public void OnUnlockKitchen()
+    {
+        int unlockIndex = UserStatusManager.Instance.GetKitchenUnlockIndex();
+        if (unlockIndex >= 6)
+        {
+            return;
+        }
+
+        int requireIndex = unlockIndex - GameValueManager.Instance.GetValue(33).Value;
+        if (requireIndex >= 0)
+        {
+            int requireCount = GameValueManager.Instance.GetValue(27 + requireIndex).Value;
+            if (UserItemManager.Instance.TryRemoveItem(2, requireCount))
+            {
+                int unlockID = unlockIndex + 1;
+                UserStatusManager.Instance.TryToUnlockKitchenIndex(unlockID);
+            }
+            else
+            {
+                UIPopupPanel.Show("Hav't enough Love_Value!  " + requireCount);
+            }
+        }
+    }
+
+    public void OnCancelCooking()
+    {
+    }
+}
