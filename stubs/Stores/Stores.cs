@@ -1,0 +1,4 @@
+// Stand-in of the store plug-in whose namespace files import; none of its types is used.
+namespace Stores
+{
+}

@@ -1,0 +1,95 @@
+// Stand-in of Unity's assets: ScriptableObject, TextAsset, and Resources.Load, which reads
+// Assets/Resources/<path>.<ext> next to the build output.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+
+namespace UnityEngine
+{
+	public class ScriptableObject : Object
+	{
+		public static T CreateInstance<T>() where T : ScriptableObject
+		{
+			return (T)Cloner.CreateInstance(typeof(T));
+		}
+	}
+
+	public class TextAsset : Object
+	{
+		readonly byte[] data;
+
+		public TextAsset(string text) : this(Encoding.UTF8.GetBytes(text))
+		{
+		}
+
+		public TextAsset(byte[] bytes)
+		{
+			data = bytes;
+		}
+
+		public string text
+		{
+			get { return Encoding.UTF8.GetString(data); }
+		}
+
+		public byte[] bytes
+		{
+			get { return data; }
+		}
+	}
+
+	public sealed class Resources
+	{
+		/// <summary>Readers of the asset files by extension; the first that gives an object of the asked type wins.</summary>
+		public static readonly List<Func<string, Type, Object>> Loaders = new List<Func<string, Type, Object>>
+		{
+			(file, type) => type.IsAssignableFrom(typeof(TextAsset)) ? new TextAsset(File.ReadAllBytes(file)) : null,
+		};
+
+		static readonly Dictionary<(string, Type), Object> cache = new Dictionary<(string, Type), Object>();
+
+		public static string Root
+		{
+			get { return Path.Combine(Application.dataPath, "Resources"); }
+		}
+
+		public static Object Load(string path)
+		{
+			return Load(path, typeof(Object));
+		}
+
+		public static T Load<T>(string path) where T : Object
+		{
+			return (T)Load(path, typeof(T));
+		}
+
+		public static Object Load(string path, Type systemTypeInstance)
+		{
+			if (cache.TryGetValue((path, systemTypeInstance), out Object cached) && cached)
+				return cached;
+			string dir = Path.Combine(Root, Path.GetDirectoryName(path) ?? string.Empty);
+			if (!Directory.Exists(dir))
+				return null;
+			string name = Path.GetFileName(path);
+			foreach (string file in Directory.GetFiles(dir).Where(f => Path.GetFileNameWithoutExtension(f) == name).OrderBy(f => f))
+				foreach (Func<string, Type, Object> loader in Loaders)
+				{
+					Object asset = loader(file, systemTypeInstance);
+					if (asset != null && systemTypeInstance.IsInstanceOfType(asset))
+					{
+						asset.name = name;
+						cache[(path, systemTypeInstance)] = asset;
+						return asset;
+					}
+				}
+			return null;
+		}
+
+		public static AsyncOperation UnloadUnusedAssets()
+		{
+			return new AsyncOperation { isDone = true };
+		}
+	}
+}
