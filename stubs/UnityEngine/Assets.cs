@@ -87,6 +87,20 @@ namespace UnityEngine
 			return null;
 		}
 
+		static readonly Dictionary<(Type, string), Object> builtin = new Dictionary<(Type, string), Object>();
+
+		/// <summary>The engine's built-in assets (such as the font "Arial.ttf") are blank assets of the asked type.</summary>
+		public static Object GetBuiltinResource(Type type, string path)
+		{
+			if (!builtin.TryGetValue((type, path), out Object asset) || !asset)
+			{
+				asset = (Object)Cloner.CreateInstance(type);
+				asset.name = Path.GetFileNameWithoutExtension(path);
+				builtin[(type, path)] = asset;
+			}
+			return asset;
+		}
+
 		public static AsyncOperation UnloadUnusedAssets()
 		{
 			return new AsyncOperation { isDone = true };

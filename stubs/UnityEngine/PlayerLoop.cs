@@ -26,6 +26,9 @@ namespace UnityEngine
 
 		public static int frameCount { get; private set; }
 
+		/// <summary>Engine parts that advance once a frame, after Update and its coroutines, before LateUpdate (the Animator).</summary>
+		internal static event Action EngineUpdate;
+
 		public static bool quitRequested { get; internal set; }
 
 		/// <summary>Name of the scene that was loaded last.</summary>
@@ -98,6 +101,7 @@ namespace UnityEngine
 				if (IsLive(mb) && mb.started)
 					Call(mb, "Update");
 			StepCoroutines(false);
+			EngineUpdate?.Invoke();
 			foreach (MonoBehaviour mb in snapshot)
 				if (IsLive(mb) && mb.started)
 					Call(mb, "LateUpdate");

@@ -1,0 +1,163 @@
+// !!! GENERATED CODE !!!
+// Any changes to this file will be lost when the code is re-generated.
+using System.Linq;
+using UnityEngine;
+using System.Collections.Generic;
+using GameDataEditor;
+
+
+namespace GameDataEditor
+{
+	public class GDEGroupData : IGDEData
+	{
+
+		private static string idKey = "id";
+		private static string valueKey = "value";
+		private static string nameKey = "name";
+
+		#region Define Members
+		private int _id;
+		private int _value;
+		private string _name;
+		
+		#endregion	// Define Members
+
+		#region Constructors
+		// Create new and LoadFromDict or LoadFromSavedData to initialize
+		public GDEGroupData() { _key = string.Empty; }
+		public GDEGroupData(string key) { _key = key; }
+		#endregion // Constructors
+
+		#region Getters and Setters
+		public int id
+		{
+			get { return _id; }
+			set
+			{
+				if (_id != value)
+				{
+					_id = value;
+					// Force save
+					GDEDataManager.SetInt(_key + "_" + idKey, _id);
+				}
+			}
+		}
+
+		public int value
+		{
+			get { return _value; }
+			set
+			{
+				if (_value != value)
+				{
+					_value = value;
+					// Force save
+					GDEDataManager.SetInt(_key + "_" + valueKey, _value);
+				}
+			}
+		}
+
+		public string name
+		{
+			get { return _name; }
+			set
+			{
+				if (_name != value)
+				{
+					_name = value;
+					// Force save
+					GDEDataManager.SetString(_key + "_" + nameKey, _name);
+				}
+			}
+		}
+
+
+		#endregion // Getters and Setters
+
+
+		#region Mutators
+		public override void LoadFromDict (string dataKey, Dictionary<string, object> dict)
+		{
+			_key = dataKey;
+			if (dict == null)
+			{
+				LoadFromSavedData(dataKey);
+				return;
+			}
+
+			// Normal Properties
+			dict.TryGetInt(idKey, out _id);
+			dict.TryGetInt(valueKey, out _value);
+			dict.TryGetString(nameKey, out _name);
+			
+			// for custom and list types
+
+			// Load Any Saved Data
+			LoadFromSavedData(dataKey);
+		}
+
+		public override void LoadFromSavedData (string dataKey)
+		{
+			_key = dataKey;
+			// Load everything, even those that have not changed.  This way an item with a missing value in the
+			// gde_data.json file will still receive a value from the cached/previous data load.  If we don't do this
+			// there is a chance that the item will have a value of 0, empty string, empty vector, etc.
+			_id = GDEDataManager.GetInt(_key + "_" + idKey, _id);
+			_value = GDEDataManager.GetInt(_key + "_" + valueKey, _value);
+			_name = GDEDataManager.GetString(_key + "_" + nameKey, _name);
+
+			// again, load everything.
+		}
+
+		// Resets to the default value
+		public void Reset_id()
+		{
+			// reset the value back to the default value (in local storage as well)
+			GDEDataManager.ResetToDefault(_key, idKey);
+
+			// synch the class with the new value in local storage
+			Dictionary<string, object> data;
+			GDEDataManager.Get(_key, out data);
+			data.TryGetInt(idKey, out _id);
+		}
+		// Resets to the default value
+		public void Reset_value()
+		{
+			// reset the value back to the default value (in local storage as well)
+			GDEDataManager.ResetToDefault(_key, valueKey);
+
+			// synch the class with the new value in local storage
+			Dictionary<string, object> data;
+			GDEDataManager.Get(_key, out data);
+			data.TryGetInt(valueKey, out _value);
+		}
+		// Resets to the default value
+		public void Reset_name()
+		{
+			// reset the value back to the default value (in local storage as well)
+			GDEDataManager.ResetToDefault(_key, nameKey);
+
+			// synch the class with the new value in local storage
+			Dictionary<string, object> data;
+			GDEDataManager.Get(_key, out data);
+			data.TryGetString(nameKey, out _name);
+		}
+
+
+		// Resets All Member Variables To Their Default Values and saves it to local storage
+		// The data in DataStore reflects the default values
+		public void ResetAll()
+		{
+			GDEDataManager.ResetToDefault(_key, idKey);
+			GDEDataManager.ResetToDefault(_key, valueKey);
+			GDEDataManager.ResetToDefault(_key, nameKey);
+
+			Dictionary<string, object> dict;
+			GDEDataManager.Get(_key, out dict);
+			LoadFromDict(_key, dict);
+		}
+
+		#endregion	// Mutators
+
+	}
+}

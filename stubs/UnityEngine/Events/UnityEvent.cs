@@ -1,0 +1,91 @@
+// Stand-in of Unity's UnityEvent and UnityAction: events with runtime listeners, which Instantiate does not copy (as in Unity).
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.Events
+{
+	public delegate void UnityAction();
+
+	public delegate void UnityAction<T0>(T0 arg0);
+
+	[Serializable]
+	public abstract class UnityEventBase
+	{
+		[NonSerialized]
+		List<Delegate> m_Calls;
+
+		List<Delegate> Calls
+		{
+			get { return m_Calls ?? (m_Calls = new List<Delegate>()); }
+		}
+
+		internal void AddCall(Delegate call)
+		{
+			if (call != null)
+				Calls.Add(call);
+		}
+
+		internal void RemoveCall(Delegate call)
+		{
+			int i = Calls.LastIndexOf(call);
+			if (i >= 0)
+				Calls.RemoveAt(i);
+		}
+
+		/// <summary>The listeners as they are when the event is raised; changes made by a listener apply to the next call.</summary>
+		internal Delegate[] Snapshot()
+		{
+			return m_Calls == null ? Array.Empty<Delegate>() : m_Calls.ToArray();
+		}
+
+		public void RemoveAllListeners()
+		{
+			if (m_Calls != null)
+				m_Calls.Clear();
+		}
+	}
+
+	[Serializable]
+	public class UnityEvent : UnityEventBase
+	{
+		public UnityEvent()
+		{
+		}
+
+		public void AddListener(UnityAction call)
+		{
+			AddCall(call);
+		}
+
+		public void RemoveListener(UnityAction call)
+		{
+			RemoveCall(call);
+		}
+
+		public void Invoke()
+		{
+			foreach (Delegate call in Snapshot())
+				((UnityAction)call)();
+		}
+	}
+
+	[Serializable]
+	public abstract class UnityEvent<T0> : UnityEventBase
+	{
+		public void AddListener(UnityAction<T0> call)
+		{
+			AddCall(call);
+		}
+
+		public void RemoveListener(UnityAction<T0> call)
+		{
+			RemoveCall(call);
+		}
+
+		public void Invoke(T0 arg0)
+		{
+			foreach (Delegate call in Snapshot())
+				((UnityAction<T0>)call)(arg0);
+		}
+	}
+}
