@@ -369,7 +369,7 @@ public class AdsUtility : PelviRio.Singleton<AdsUtility>
 
         if (location == AdInterLocation.BackToApp)
         {
-            PelviRio.ValueData backGroundClosed = GameValueManager.Instance.GetValue(116);
+            GameDataValue backGroundClosed = GameValueManager.Instance.GetValue(116);
             // Before the first pause, lastHomeOutTime is still DateTime.MinValue, so the result
             // lands in year 1. The year check then skips the back-to-app ad until the app has
             // really been sent to the background.

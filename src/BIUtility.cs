@@ -1038,6 +1038,16 @@ public class BIUtility : PelviRio.Singleton<BIUtility>
         TrackEvent("team_rewards", dic);
     }
 
+    /// <summary>
+    /// How a world was unlocked, sent as integer0 of "level_unlocks".
+    /// </summary>
+    public static class BIUnlockType
+    {
+        public const int Star = 1;
+        public const int Help = 2;
+        public const int ShopPurchase = 3;
+    }
+
     public void UnlockWithType(int type)
     {
         Dictionary<string, object> dic = new Dictionary<string, object>();
@@ -1394,7 +1404,7 @@ public class BIUtility : PelviRio.Singleton<BIUtility>
     private void AddStepInfo(ref Dictionary<string, object> dic)
     {
         // Calling this outside a known scene depends on GetCurrentScene returning non-null.
-        IScene curScene = UnityScene.GetCurrentScene();
+        UnityScene curScene = UnityScene.GetCurrentScene();
         // The move count is attached only while the puzzle scene is active and a level is loaded.
         // Otherwise integer12 is absent.
         if (curScene.CurrentSceneType == UnityScene.SceneType.GamePuzzleMain)

@@ -12,9 +12,9 @@ public class FetchCmd : ProtocolMessage
     /// The UDID is fixed at setup time from the current user. Commands that set CanSendMulti after
     /// calling this method override its canSendMulti argument.
     /// </summary>
-    public void SetFetchCmd(string cmdId, bool canSendMulti = false)
+    public void SetFetchCmd(string cmdId, bool isNormalRespond = false, bool canSendMulti = false)
     {
-        SetMessage(cmdId);
+        SetMessage(cmdId, isNormalRespond);
         CanSendMulti = canSendMulti;
         UDID = UserStatusManager.Instance.GetCurrentUserId();
     }

@@ -6,6 +6,11 @@ using UnityEngine;
 /// </summary>
 public class GameAchievementManager
 {
+    public enum AchievementType
+    {
+        Normal = 0,
+    }
+
     private static string SchemaAchievement = "Achievement";            //插入在表中的字段名
 
     public Dictionary<int, GameDataManager.IDataWrapper> AchievementDic;

@@ -1117,7 +1117,7 @@ public class GameInitLoading : UnitySceneWithCommonPopups
 
 			GameSoundManager.Instance.PlaySFX("Turntable_Appear");
 			GameObject turnTableView = Instantiate(SpinPrefab, root, false);
-			turnTableView.GetComponent<UISpinGame>().SetupRewardIndex(data.Id);
+			turnTableView.GetComponent<UISpinGame>().SetupRewardIndex(data.Id, null);
 
 			int rewardCount = data.Number;
 			int unlimitedCount = 0;
@@ -1470,7 +1470,7 @@ public class GameInitLoading : UnitySceneWithCommonPopups
 	{
 		GameSoundManager.Instance.StopBGM();
 		GameSoundManager.Instance.StopAllCoroutines();
-		GameSoundManager.Instance.PlayBGM();
+		GameSoundManager.Instance.PlayBGM(0f);
 	}
 
 	public void OnStartLevel()
@@ -1522,7 +1522,7 @@ public class GameInitLoading : UnitySceneWithCommonPopups
 			CitrusEventManager.instance.Raise(new HideFaceBookLikeButtonEvent());
 
 			GameDebug.Log("level is " + currentClearedLevel);
-			BIUtility.Instance.StartGame();
+			BIUtility.Instance.StartGame(1);
 		}
 		return canStart;
 	}
@@ -1598,7 +1598,7 @@ public class GameInitLoading : UnitySceneWithCommonPopups
 		// Marks the event level for the next scene. crProcessPopups resets this to 0.
 		GameLevelManager.Instance.SpecialLevel = 2;
 
-		BIUtility.Instance.StartGame();
+		BIUtility.Instance.StartGame(1);
 
 		UILoadLevelManager.LoadLevle(GetFaderLayer(), true);
 

@@ -35,6 +35,6 @@ public class GameItemMain : MonoBehaviourEx
     }
     public void OnUseItem(int itemId)
     {
-        UserItemManager.Instance.TryRemoveItem(itemId);
+        UserItemManager.Instance.TryRemoveItem(itemId, 1);
     }
 }

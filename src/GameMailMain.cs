@@ -105,12 +105,12 @@ public class GameMailMain : MonoBehaviour
         {
             MessageData message = messages[i];
 
-            // needConfirm flips the filter: with it set only NotConfirm messages pass, without it
-            // NotConfirm messages are skipped.
-            if(needConfirm && message.State != MessageData.MessageState.NotConfirm)
+            // needConfirm flips the filter: with it set only Request (not yet confirmed) messages
+            // pass, without it Request messages are skipped.
+            if(needConfirm && message.State != (byte)MessageData.MState.Request)
                 continue;
 
-            if(!needConfirm && message.State == MessageData.MessageState.NotConfirm)
+            if(!needConfirm && message.State == (byte)MessageData.MState.Request)
                 continue;
 
             GameObject goItem = Instantiate(mailPrefab);

@@ -791,11 +791,11 @@ public class GameMenuMain : UnitySceneWithCommonPopups
         UserStatusManager.Instance.SetFacebookReward(2);
         GameSoundManager.Instance.PlaySFX(GameSoundManager.Instance.earnDiamondSoundName);
         int reward = GameValueManager.Instance.GetValue(50).Value;
-        UserItemManager.Instance.AddItem(UserItemManager.DiamondID, reward);
+        UserItemManager.Instance.AddItem(UserItemManager.diamondId, reward);
         CitrusEventManager.instance.Raise<ResourceUpdateEvent>(new ResourceUpdateEvent());
         BIUtility.Instance.GetFacebookRewards(reward);
         NetworkHost.Instance.UploadAllUserData(false);
-        CitrusEventManager.instance.Raise<ShowRewardEvent>(new ShowRewardEvent(UserItemManager.DiamondID, reward));
+        CitrusEventManager.instance.Raise<ShowRewardEvent>(new ShowRewardEvent(UserItemManager.diamondId, reward));
     }
 
     #region Purchase
@@ -847,7 +847,7 @@ public class GameMenuMain : UnitySceneWithCommonPopups
         List<int> Rewards = new List<int>();
         List<int> Counts = new List<int>();
         Rewards.Add(1020);
-        Rewards.Add(UserItemManager.DiamondID);
+        Rewards.Add(UserItemManager.diamondId);
         Counts.Add(1);
         Counts.Add(135);
         CitrusEventManager.instance.Raise<ShowRewardEvent>(new ShowRewardEvent(Rewards, Counts));
@@ -867,7 +867,7 @@ public class GameMenuMain : UnitySceneWithCommonPopups
 
     IEnumerator crProcessDelayDiamonds(bool bWithUnlimitedLife, int price)
     {
-        CitrusEventManager.instance.Raise<ShowRewardEvent>(new ShowRewardEvent(UserItemManager.DiamondID, price));
+        CitrusEventManager.instance.Raise<ShowRewardEvent>(new ShowRewardEvent(UserItemManager.diamondId, price));
         while (UnityScene.GetCurrentSceneWithCommonPopups().HaveMessage())
         {
             yield return null;
@@ -1935,9 +1935,9 @@ public class GameMenuMain : UnitySceneWithCommonPopups
             bHaveShownPopup = true;
             GameSoundManager.Instance.PlaySFX(GameSoundManager.Instance.earnDiamondSoundName);
             int reward = GameValueManager.Instance.GetValue(50).Value;
-            UserItemManager.Instance.AddItem(UserItemManager.DiamondID, reward);
+            UserItemManager.Instance.AddItem(UserItemManager.diamondId, reward);
             CitrusEventManager.instance.Raise<ResourceUpdateEvent>(new ResourceUpdateEvent());
-            CitrusEventManager.instance.Raise<ShowRewardEvent>(new ShowRewardEvent(UserItemManager.DiamondID, reward));
+            CitrusEventManager.instance.Raise<ShowRewardEvent>(new ShowRewardEvent(UserItemManager.diamondId, reward));
             while (HaveMessage())
             {
                 yield return null;
@@ -1986,9 +1986,9 @@ public class GameMenuMain : UnitySceneWithCommonPopups
             // once.
             UserStatusManager.Instance.SetRatingReward(0);
             GameSoundManager.Instance.PlaySFX(GameSoundManager.Instance.earnGoldSoundName);
-            UserItemManager.Instance.AddItem(UserItemManager.DiamondID, ratingReward);
+            UserItemManager.Instance.AddItem(UserItemManager.diamondId, ratingReward);
             CitrusEventManager.instance.Raise<ResourceUpdateEvent>(new ResourceUpdateEvent());
-            CitrusEventManager.instance.Raise<ShowRewardEvent>(new ShowRewardEvent(UserItemManager.DiamondID, ratingReward));
+            CitrusEventManager.instance.Raise<ShowRewardEvent>(new ShowRewardEvent(UserItemManager.diamondId, ratingReward));
             while (HaveMessage())
             {
                 yield return null;
@@ -2358,7 +2358,7 @@ public class GameMenuMain : UnitySceneWithCommonPopups
 
     private void AddGainItemAnimation(int id, int index)
     {
-        if (id != UserItemManager.StaminaID && id != UserItemManager.DiamondID)
+        if (id != UserItemManager.staminaId && id != UserItemManager.diamondId)
         {
             return;
         }

@@ -74,7 +74,7 @@ public class GamePuzzleNodeItemMergeAHV : GamePuzzleNodeItemMerged
                 for (int i = 0; i < blockListH.Count; i++)
                 {
                     PuzzleBlock block = blockListH[i];
-                    PuzzleBlockInstance coordBlock = block;
+                    PuzzleBlockInstance coordBlock = block as PuzzleBlockInstance;
                     scene.SetLock(coordBlock.Coord.x, coordBlock.Coord.y, false);
                 }
             });
@@ -98,7 +98,7 @@ public class GamePuzzleNodeItemMergeAHV : GamePuzzleNodeItemMerged
                 for (int i = 0; i < blockListV.Count; i++)
                 {
                     PuzzleBlock block = blockListV[i];
-                    PuzzleBlockInstance coordBlock = block;
+                    PuzzleBlockInstance coordBlock = block as PuzzleBlockInstance;
                     scene.SetLock(coordBlock.Coord.x, coordBlock.Coord.y, false);
                 }
             });

@@ -154,7 +154,7 @@ public class GamePuzzleNodeLaser : GamePuzzleNode
                 UnityTimer.Start(GameMain.Instance, StepDelay * hitDis, () =>
                 {
                     Trail.Stop();
-                    GameUtility.PlayPooledAuto("FX_Laserbomb", GameMain.Instance.GetPopEffLayer("FX_Laserbomb"), transform.GetChild(0).GetChild(0).position);
+                    GameUtility.PlayPooledAuto("FX_Laserbomb", GameMain.Instance.GetPopEffLayer("FX_Laserbomb"), transform.GetChild(0).GetChild(0).position, Vector3.one, Quaternion.identity);
                     GetComponent<Animator>().SetTrigger("Stop");
                 });
             }

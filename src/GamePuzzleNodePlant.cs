@@ -142,8 +142,8 @@ public class GamePuzzleNodePlant : GamePuzzleHPNode
             GameObject duplicate = Instantiate(transformToDup.gameObject, mPlantTransform, false);
             mPlantTransform.gameObject.SetActive(false);
             base.DoPop();
-            GameUtility.PlayPooledAuto(iconName, GameMain.Instance.GetPopEffLayer(iconName), mPlantTransform.GetChild(0).position);
-            GameUtility.PlayPooledAuto("FX_PlantDack", GameMain.Instance.GetPopEffLayer("FX_PlantDack"), transformToDup.position);
+            GameUtility.PlayPooledAuto(iconName, GameMain.Instance.GetPopEffLayer(iconName), mPlantTransform.GetChild(0).position, Vector3.one, Quaternion.identity);
+            GameUtility.PlayPooledAuto("FX_PlantDack", GameMain.Instance.GetPopEffLayer("FX_PlantDack"), transformToDup.position, Vector3.one, Quaternion.identity);
             Vector3 worldPosition;
             if (GameMain.Instance.GetTargetPosition(PuzzleNodeInstance.NodeType.Plant, out worldPosition))
             {

@@ -243,9 +243,9 @@ public class GameSkillManager
                 {
                     int eachValue = target.Values[i];
                     List<PuzzleBlockInstance> each_blocks = new List<PuzzleBlockInstance>();
-                    // Values in [Invalid, Wildness) are plain colours and are matched directly.
+                    // Values in [None, Count) are plain colours and are matched directly.
                     // Anything else is read as a special target code.
-                    if (eachValue >= (int)PuzzleNodeInstance.NodeValue.Invalid && eachValue < (int)PuzzleNodeInstance.NodeValue.Wildness)
+                    if (eachValue >= (int)PuzzleNodeInstance.NodeValue.None && eachValue < (int)PuzzleNodeInstance.NodeValue.Count)
                     {
                         each_blocks = sceneInstance.GetNormalBlocks((PuzzleNodeInstance.NodeValue)eachValue, blocks, target.DisableRows);
                     }

@@ -16,6 +16,32 @@ public class GameTutorialMain : MonoBehaviourEx
     }
 
     #region constant
+    // Delay ids that callers pass to CheckIsDeleyDone; a step waits on the id in its data.
+    public const int Tutorial_Delay_1 = 1;
+    public const int Tutorial_Delay_6 = 6;
+
+    public static class DeleyType
+    {
+        public const int StartTurn = 4;
+    }
+
+    // Button ids that callers pass to CheckIsTutorialBtn; 1 is the highlighted button of a step.
+    public enum TutorPageSysBtn
+    {
+        Kitchen = 1,
+    }
+
+    public static class TutorButtonType
+    {
+        public const int EventTable = 1;
+    }
+
+    // Level ids passed to CheckTutorialToggleEnterLevel; a negative id matches no tutorial.
+    public static class TutorPageLevel
+    {
+        public const int LevelMax = -1;
+    }
+
     private enum TutorType
     {
         Mask,
@@ -479,7 +505,7 @@ public class GameTutorialMain : MonoBehaviourEx
         GameDataTutorial.TutorialStep nowStep = GameTutorialManager.Instance.GetNowTutorial().StepData;
         GameDataTutorial nowTutor = GameTutorialManager.Instance.GetNowTutorial();
 
-        BIUtility.Instance.StartFTUE(nowTutor.Chapter, nowTutor.Step);
+        BIUtility.Instance.StartFTUE(nowTutor.Chapter, nowTutor.Step, false);
         ExecuteInTutorBehavior(nowStep.Command);
         if(nowStep.ItemId >= 0)
         {
@@ -796,7 +822,7 @@ public class GameTutorialMain : MonoBehaviourEx
                 // For arrows off the board, a positive value keeps the arrow's normal orientation.
                 // Zero or a negative value mirrors it horizontally.
                 if (nowStep.ArrowPos[0] > 0)
-                    SetTutorialComponentsWorldPosition(buttonPos.x, buttonPos.y, arrow);
+                    SetTutorialComponentsWorldPosition(buttonPos.x, buttonPos.y, arrow, false);
                 else
                     SetTutorialComponentsWorldPosition(buttonPos.x, buttonPos.y, arrow, false, true);
             }

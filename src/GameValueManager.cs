@@ -133,6 +133,9 @@ public class GameValueManager
         CellABTest = 119,
     }
 
+    // The map's gain-animation target slot shared by item ids above 100.
+    public const int WORDS_ITEM_ID = 7;
+
     private static GameValueManager sSelf;
     private static string SchemaValue = "value";
     public Dictionary<int, GameDataManager.IDataWrapper> ValueDic;

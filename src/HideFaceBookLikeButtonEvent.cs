@@ -8,7 +8,7 @@ public class HideFaceBookLikeButtonEvent : CitrusGameEvent {
 	/// </summary>
 	public float _duration;
 
-	public HideFaceBookLikeButtonEvent (float duration)
+	public HideFaceBookLikeButtonEvent (float duration = 0f)
 	{
 		_duration = duration;
 	}

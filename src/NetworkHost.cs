@@ -14,7 +14,7 @@ public class NetworkHost : Singleton<NetworkHost>
 {
 	public const int LevelsPerField = 10;
 	
-	const string Url = "http://192.168.3.83:8686/";
+	static readonly string Url = Environment.GetEnvironmentVariable("GAME_SERVER_URL") ?? "http://192.168.3.83:8686/";
 
 	// Content which will be displayed below title and description
 	const string ShareContentUrl = "https://developers.facebook.com/";

@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using PelviRio;
 
 /// <summary>
 /// Shows its children only while this rect is on screen, spawning or loading the first child the

@@ -164,7 +164,7 @@ public class PuzzleBlockInstance : PuzzleBlock
 	/// </summary>
 	public override PuzzleNode GenerateSpecificNode (PuzzleNodeInstance.NodeKey key)
 	{
-		PuzzleNodeInstance node = PuzzleNodeInstance.CreateNodeInstance(key, this);
+		PuzzleNodeInstance node = PuzzleNodeInstance.CreateNodeInstance(key, this, null);
         // This runs before the null check below, so that check never protects this line.
         node.NodeNumber = key.Prop.NodeNumber;
 

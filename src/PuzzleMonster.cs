@@ -199,7 +199,7 @@ public class PuzzleMonsterAlly : PuzzleMonster
 	private int GetMpGain(PuzzlePopGroup group)
 	{
 		PuzzlePoppingMethod pp = group.GetPoppingMethod();
-		if (pp.PoppingType != PuzzlePoppingMethod.PoppingTypes.Popping)
+		if (pp.PoppingType != PuzzlePoppingMethod.ElimitateType.PlayerClick)
 			return 0;
 		//only 1:1 popping... no skill no sp not!
 		if (pp.Type == PuzzleNodeInstance.NodeType.Item)

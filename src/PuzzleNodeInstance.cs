@@ -567,7 +567,7 @@ public abstract class PuzzleNodeInstance : PuzzleNode
 	/// </summary>
 	virtual public void Lock()
 	{
-		StayingBlock.Lock();
+		StayingBlock.Lock(true);
 		SceneNode.FSM.DoLock();
 	}
 

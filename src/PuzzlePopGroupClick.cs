@@ -209,8 +209,8 @@ public class PuzzlePopGroupClick : PuzzlePopGroup
 		{
 			if (gen == PuzzleNodeInstance.ItemType.HV1)
 			{
-				// HV1 is never placed directly; it becomes Area2 or Area1 with equal odds.
-				gen = UnityEngine.Random.Range(0, 2) == 0 ? PuzzleNodeInstance.ItemType.Area2 : PuzzleNodeInstance.ItemType.Area1;
+				// HV1 is never placed directly; it becomes H1 or V1 with equal odds.
+				gen = UnityEngine.Random.Range(0, 2) == 0 ? PuzzleNodeInstance.ItemType.H1 : PuzzleNodeInstance.ItemType.V1;
 			}
 			itemToGen.Prop.Value = mTrigger.Value;
 			itemToGen.Prop.Item = gen;

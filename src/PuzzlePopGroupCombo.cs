@@ -86,7 +86,7 @@ public class PuzzlePopGroupCombo : PuzzlePopGroup
 			itemToGen.Prop.Item = PuzzlePopGroupClick.ItemFromCount(PopList.Count);
 			if (itemToGen.Prop.Item == PuzzleNodeInstance.ItemType.HV1)
 			{
-				itemToGen.Prop.Item = UnityEngine.Random.Range(0, 2) == 0 ? PuzzleNodeInstance.ItemType.Area2 : PuzzleNodeInstance.ItemType.Area1;
+				itemToGen.Prop.Item = UnityEngine.Random.Range(0, 2) == 0 ? PuzzleNodeInstance.ItemType.H1 : PuzzleNodeInstance.ItemType.V1;
 			}
 			itemToGen.Force = true;
 			itemToGen.GeneratingEff = "LocalEff";

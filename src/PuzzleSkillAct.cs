@@ -173,7 +173,7 @@ public abstract class PuzzleSkillAct : GameMain.ScreenPicker
 			// Takes this turn's dropped blocks and rolls the Probability of the skill in Damage[0]
 			// for each. A failed roll does not use up a count, but the block is still dropped from
 			// the list, so the loop ends when the list runs out.
-			case (int)GameDataSkillTarget.SkillTargetType.DropBlocks:
+			case (int)GameDataSkillTarget.SkillTargetType.Drops:
 				List<PuzzleBlockInstance> dropedList = GameMain.Instance.GetScene(0).GameTurnInfo.CurrenTrunDropBlocks;
 				if (dropedList.Count > 0)
 				{

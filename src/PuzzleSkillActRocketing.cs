@@ -23,7 +23,7 @@ public class PuzzleSkillActRocketing : PuzzleSkillAct
         PuzzleNodeInstance.NodeKey pks = new PuzzleNodeInstance.NodeKey();
         pks.Prop.Type = PuzzleNodeInstance.NodeType.Item;
         // Random.Range with integer bounds excludes the upper bound, so the result is 0 or 1.
-        pks.Prop.Item = Random.Range(0, 2) == 0 ? PuzzleNodeInstance.ItemType.Rocket_H : PuzzleNodeInstance.ItemType.Rocket_V;
+        pks.Prop.Item = Random.Range(0, 2) == 0 ? PuzzleNodeInstance.ItemType.H1 : PuzzleNodeInstance.ItemType.V1;
         pks.Prop.Value = PuzzleNodeInstance.NodeValue.None;
         pks.Force = true;
         pks.Prop.Combo = false;

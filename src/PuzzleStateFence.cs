@@ -42,8 +42,8 @@ public class PuzzleStateFence : PuzzleState {
             return base.CanPop(popMethod);
         }
 
-        // While the fence stands, SP, Chain, Item, PuzzleItem and Skill pops may all hit it.
-        if (popMethod.PoppingType == PuzzlePoppingMethod.ElimitateType.SP) {
+        // While the fence stands, SelfPop, Chain, Item, PuzzleItem and Skill pops may all hit it.
+        if (popMethod.PoppingType == PuzzlePoppingMethod.ElimitateType.SelfPop) {
             return true;
         } else if (popMethod.PoppingType == PuzzlePoppingMethod.ElimitateType.Chain) {
             return true;

@@ -40,8 +40,8 @@ public class PuzzleStateHelmet : PuzzleStateSkill {
             return base.CanPop(popMethod);
         }
 
-        // Unlike fence and honey, SP and Chain pops cannot hit a standing helmet; Item pops can.
-        if (popMethod.PoppingType == PuzzlePoppingMethod.ElimitateType.SP) {
+        // Unlike fence and honey, SelfPop and Chain pops cannot hit a standing helmet; Item pops can.
+        if (popMethod.PoppingType == PuzzlePoppingMethod.ElimitateType.SelfPop) {
             return false;
         } else if (popMethod.PoppingType == PuzzlePoppingMethod.ElimitateType.Chain) {
             return false;

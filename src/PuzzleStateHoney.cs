@@ -41,8 +41,8 @@ public class PuzzleStateHoney : PuzzleState {
 			return base.CanPop(popMethod);
 		}
 
-		// While the honey stands, SP, Chain, Item, PuzzleItem and Skill pops can all strip it.
-		if (popMethod.PoppingType == PuzzlePoppingMethod.ElimitateType.SP) {
+		// While the honey stands, SelfPop, Chain, Item, PuzzleItem and Skill pops can all strip it.
+		if (popMethod.PoppingType == PuzzlePoppingMethod.ElimitateType.SelfPop) {
 			return true;
 		} else if (popMethod.PoppingType == PuzzlePoppingMethod.ElimitateType.Chain) {
 			return true;

@@ -54,9 +54,9 @@ public class PuzzleStateJam : PuzzleState {
 			return base.CanPop(popMethod);
 		}
 
-		// While Life is above zero, SP, Chain, Item, PuzzleItem and Skill pops can all damage the
+		// While Life is above zero, SelfPop, Chain, Item, PuzzleItem and Skill pops can all damage the
 		// jam.
-		if (popMethod.PoppingType == PuzzlePoppingMethod.ElimitateType.SP) {
+		if (popMethod.PoppingType == PuzzlePoppingMethod.ElimitateType.SelfPop) {
 			return true;
 		} else if (popMethod.PoppingType == PuzzlePoppingMethod.ElimitateType.Chain) {
 			return true;

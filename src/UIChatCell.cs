@@ -232,7 +232,7 @@ public class UIChatCell : MonoBehaviour
                         var teamMember = UserSocialManager.Instance.SocialSave.TeamMembers.Find(tm=>tm.playerId == fbid);
                         if (teamMember != null)
                         {
-                            teamMember.heart++;
+                            teamMember.life++;
                         }
                             
                         UserStatusManager.Instance.SetTeamHelps(UserStatusManager.Instance.GetTeamHelps()+1);

@@ -113,6 +113,6 @@ public class UIInviteFriendView : UIMoveAnimationView
         }
 
 		// This is called even when no row is checked, so the list passed on can be empty.
-		Singleton<NetworkHost>.Instance.InviteFriends(toUdids);
+		PelviRio.Singleton<NetworkHost>.Instance.InviteFriends(toUdids);
 	}
 }

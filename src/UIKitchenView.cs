@@ -73,7 +73,7 @@ public class UIKitchenView:MonoBehaviourEx
 		if(UserItemManager.Instance.TryRemoveItem(1,cost))
 		{
 			UserStatusManager.Instance.AddKitchenStoreUnlockTimes();
-			int addLimit = GameValueManager.Instance.GetValue((int)GameValueManager.ValueID.KitchenStoreLimitIncreasePerUnlock).Value;
+			int addLimit = GameValueManager.Instance.GetValue((int)GameValueManager.ValueID.StoreLimitAddNum).Value;
 			storeLimit += addLimit;
 		}
 		else

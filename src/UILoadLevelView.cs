@@ -216,7 +216,7 @@ public class UILoadLevelView : UIMoveAnimationView
             GameObject newChar = ((Transform)PoolManager.Spawn(pendingSelected, Vector3.zero, Quaternion.identity)).gameObject;
             CharacterAnimControll newCharAnimControl = newChar.GetComponent<CharacterAnimControll>();
             GameDataCharacterAlly data = GameSkillManager.Instance.LoadAlly(newCharAnimControl.AllyId);
-            if (data.Cost <= UserItemManager.Instance.GetCount((int)UserItemManager.ItemName.Gold))
+            if (data.Cost <= UserItemManager.Instance.GetCount(UserItemManager.goldId))
             {
                 PoolManager.Despawn(oldChar.transform);
                 attachCharacter(newChar, pendingSelected);
@@ -531,7 +531,7 @@ public class UILoadLevelView : UIMoveAnimationView
         int keepCount = GameValueManager.Instance.GetValue(34).Value;
         // Starting needs unlimited stamina or at least the configured number of lives. Retry
         // applies the same rule.
-        bool canStart = UserStatusManager.Instance.HaveUnlimitedStamina() || UserItemManager.Instance.GetCount((int)UserItemManager.ItemName.Life) >= keepCount;
+        bool canStart = UserStatusManager.Instance.HaveUnlimitedStamina() || UserItemManager.Instance.GetCount(UserItemManager.staminaId) >= keepCount;
         if (canStart)
         {
             UserStatusManager.Instance.SetLastVisitedLevel(mLevelId);
@@ -564,7 +564,7 @@ public class UILoadLevelView : UIMoveAnimationView
     bool TryRestartLevel()
     {
         int keepCount = GameValueManager.Instance.GetValue(34).Value;
-        bool canStart = UserStatusManager.Instance.HaveUnlimitedStamina() || UserItemManager.Instance.GetCount((int)UserItemManager.ItemName.Life) >= keepCount;
+        bool canStart = UserStatusManager.Instance.HaveUnlimitedStamina() || UserItemManager.Instance.GetCount(UserItemManager.staminaId) >= keepCount;
         if (canStart)
         {
             GameTutorialMain.Instance.RemoveAllOveride();

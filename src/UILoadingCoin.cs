@@ -37,7 +37,7 @@ public class UILoadingCoin : MonoBehaviour {
 
     void UpdateText()
     {
-        diamond.text = GameUtility.TransformToShorterForm(UserItemManager.Instance.GetCount((int)UserItemManager.ItemName.Diamond));
+        diamond.text = GameUtility.TransformToShorterForm(UserItemManager.Instance.GetCount(UserItemManager.diamondId));
     }
 
     void OnResourceUpdateEvent(ResourceUpdateEvent e)

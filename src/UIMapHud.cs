@@ -11,6 +11,12 @@ public class MapAdsUpdateEvent : CitrusGameEvent
 
 public class OverlayUpdateEvent : CitrusGameEvent
 {
+    public enum State
+    {
+        Decrease = -1,
+        Increase = 1,
+    }
+
     /// <summary>
     /// A signed delta. Opening and closing overlays should send equal and opposite values so the
     /// counter returns to zero.

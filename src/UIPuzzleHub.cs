@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
+using PelviRio;
 
 /// <summary>
 /// Puzzle screen frame: top bar, bottom bar, hammer, tube, level number and pause button, with

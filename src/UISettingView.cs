@@ -239,7 +239,7 @@ public class UISettingView : UIMoveAnimationView
 
                 // Out-of-life statistics are recorded only when lives are already at or below zero
                 // after the fail is counted.
-                if (UserItemManager.Instance.GetCount((int)UserItemManager.Item.Life) <= 0)
+                if (UserItemManager.Instance.GetCount(UserItemManager.staminaId) <= 0)
                 {
                     UserStatusManager.Instance.SetOutOfLifeTime(UserStatusManager.Instance.GetOutOfLifeTime() +1);
                     Singleton<BIUtility>.Instance.OutOfLife();
@@ -335,7 +335,7 @@ public class UISettingView : UIMoveAnimationView
         }
         else
         {
-            result = UserStatusManager.Instance.HaveUnlimitedStamina() || !(UserItemManager.Instance.GetCount((int)UserItemManager.Item.Life) < life_stage);
+            result = UserStatusManager.Instance.HaveUnlimitedStamina() || !(UserItemManager.Instance.GetCount(UserItemManager.staminaId) < life_stage);
         }
 
         if (result)

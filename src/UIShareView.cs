@@ -74,7 +74,7 @@ public class UIShareView : UIMoveAnimationView
         friendName.text = defeatFriendName;
         friendScore.text = friend.Score;
         friendImage.sprite = defaultSprite;
-        Singleton<NetworkHost>.Instance.StartCoroutine(Singleton<NetworkHost>.Instance.UpdateImage(friend.Image, friendImage, udid :friend.UDID));
+        Singleton<NetworkHost>.Instance.StartCoroutine(Singleton<NetworkHost>.Instance.UpdateImage(friend.Image, friendImage, FacebookID :friend.UDID));
 
         selfScore.text = UserDataManager.Instance.LevelDataSave.GetLevelScores(id).ToString();
         selfImage.sprite = defaultSprite;

@@ -11,7 +11,7 @@ public class UISkill : UIObject
     public void SetSkill(int id)
     {
         // The icon is looked up by the same id that is stored for the skill.
-        SetUIObject(id, UIUtilityManager.GetSkillImage(id));
+        SetUIObject(id, UIUtilityManager.GetSkillImage(id), string.Empty);
     }
 
     /// <summary>

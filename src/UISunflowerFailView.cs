@@ -132,7 +132,7 @@ public class UISunflowerFailView : UIMoveAnimationView {
         base.Close();
 
         CitrusEventManager.instance.Raise(new PuzzleOverlayShowEvent(false, true, true, false));
-        UILoadLevelManager.LoadLoading(isEventLevel: true, root: GameMain.Instance.FaderLayer);
+        UILoadLevelManager.LoadLoading(true, GameMain.Instance.FaderLayer);
     }
 
     public void Retry()
@@ -159,7 +159,7 @@ public class UISunflowerFailView : UIMoveAnimationView {
         {
             Singleton<BIUtility>.Instance.StartGame(2);// to BI
             Close();
-            UILoadLevelManager.LoadLevle(isEventLevel: true, root: GameMain.Instance.FaderLayer);
+            UILoadLevelManager.LoadLevle(GameMain.Instance.FaderLayer);
         }
 
         return started;

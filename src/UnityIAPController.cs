@@ -183,7 +183,7 @@ public class UnityIAPController : IStoreListener
 
                             if (UserStatusManager.Instance.UpdateSubscriptionInfo(expiryTicks))
                             {
-                                Singleton<BIUtility>.Instance.PurchaseIAP("weekly_card_renew", info.getProductId(), item.receipt, RenewWeeklyCardValue, RenewWeeklyCardPrice, true);
+                                Singleton<BIUtility>.Instance.PurchaseIAP("weekly_card_renew", info.getProductId(), item.receipt, RenewWeeklyCardValue, RenewWeeklyCardPrice, true, false);
                             }
                         }
                     }
@@ -462,7 +462,7 @@ public class UnityIAPController : IStoreListener
 
     public void HandleFetchUnconsumedProducts(IGraphResult result)
     {
-        PelviRio.Singleton<PelviRio.NetworkHost>.Instance.currentProcesses--;
+        PelviRio.Singleton<NetworkHost>.Instance.currentProcesses--;
         if (FacebookUtility.ResultValid(result))
         {
             unfinishedProducts = result.ResultDictionary["data"] as List<object>;

@@ -21,6 +21,9 @@ public class UserItemManager
     public const int crystalId = 601;
     public const int hammerId = 401;
     public const int infiniteId = 1001;
+    // The booster item, and the map's gain-animation target slot for boosters.
+    public const int BoosterXID = hammerId;
+    public const int BoosterPageID = 6;
     
     private UserItem Items;
 
@@ -231,7 +234,7 @@ public class UserItemManager
         {
             // removeCount is the most pieces of one ally that are kept, and anything beyond it is
             // sold.
-            int removeCount = GameValueManager.Instance.GetValue((int)GameValueManager.ValueID.MagicLimit).Value;
+            int removeCount = GameValueManager.Instance.GetValue((int)GameValueManager.ValueID.SkinCouponMax).Value;
 
             if (data.Type == GameDataTypes.ItemType.Ally)
             {

@@ -26,6 +26,12 @@ public class UserStatusManager
         unknown
     }
 
+    public enum NewSkinStatus
+    {
+        None = 0,
+        ShowOnMap = 1,
+    }
+
     public enum WeeklyCardStatus
     {
         none = 0,
@@ -1888,7 +1894,7 @@ public class UserStatusManager
 
     public long GetUpdateTicks()
     {
-        return UserSave.Status[(int)UserStatus.StatusType.UpdateTime];
+        return UserSave.Status[(int)UserStatus.StatusType.UpdateTicks];
     }
 
     /// <summary>
@@ -1905,7 +1911,7 @@ public class UserStatusManager
         // does not save by itself; the caller's save persists it.
         if (updateTicks > GetUpdateTicks())
         {
-            UserSave.Status[(int)UserStatus.StatusType.UpdateTime] = updateTicks;
+            UserSave.Status[(int)UserStatus.StatusType.UpdateTicks] = updateTicks;
             return true;
         }
 
@@ -3228,7 +3234,7 @@ public class UserStatusManager
 
     public void AddUnlimited()
     {
-        AddUnlimited(GameValueManager.Instance.GetValue((int)GameValueManager.ValueID.Unlimit).Value);
+        AddUnlimited(GameValueManager.Instance.GetValue((int)GameValueManager.ValueID.UnlimitedStaminaDuration).Value);
     }
 
     public void AddUnlimited(double minutes)

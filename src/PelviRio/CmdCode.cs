@@ -27,7 +27,7 @@ namespace PelviRio {
 	
 	public enum CmdSendType
 	{
-		Protobuf,
+		Proto,
         Json
 	}
 	

@@ -1,7 +1,7 @@
 using UnityEngine;
 namespace PelviRio
 {
-    public class Pool
+    public class PoolManager
     {
         private static bool mInited = false;
         public static void Init(GameObject prefeb)
@@ -64,7 +64,7 @@ namespace PelviRio
             }
             return false;
         }
-        public static void DespwanAll()
+        public static void DespawnAll()
         {
             PoolBoss.DespawnAllPrefabs();
         }

@@ -45,7 +45,8 @@ namespace UnityEngine
 		/// <summary>Readers of the asset files by extension; the first that gives an object of the asked type wins.</summary>
 		public static readonly List<Func<string, Type, Object>> Loaders = new List<Func<string, Type, Object>>
 		{
-			(file, type) => type.IsAssignableFrom(typeof(TextAsset)) ? new TextAsset(File.ReadAllBytes(file)) : null,
+			Prefabs.LoadPrefab,
+			(file, type) => type.IsAssignableFrom(typeof(TextAsset)) && Path.GetExtension(file) != ".prefab" ? new TextAsset(File.ReadAllBytes(file)) : null,
 		};
 
 		static readonly Dictionary<(string, Type), Object> cache = new Dictionary<(string, Type), Object>();
@@ -70,10 +71,9 @@ namespace UnityEngine
 			if (cache.TryGetValue((path, systemTypeInstance), out Object cached) && cached)
 				return cached;
 			string dir = Path.Combine(Root, Path.GetDirectoryName(path) ?? string.Empty);
-			if (!Directory.Exists(dir))
-				return null;
 			string name = Path.GetFileName(path);
-			foreach (string file in Directory.GetFiles(dir).Where(f => Path.GetFileNameWithoutExtension(f) == name).OrderBy(f => f))
+			IEnumerable<string> files = Directory.Exists(dir) ? Directory.GetFiles(dir) : new string[0];
+			foreach (string file in files.Where(f => Path.GetFileNameWithoutExtension(f) == name).OrderBy(f => f))
 				foreach (Func<string, Type, Object> loader in Loaders)
 				{
 					Object asset = loader(file, systemTypeInstance);
@@ -84,7 +84,13 @@ namespace UnityEngine
 						return asset;
 					}
 				}
-			return null;
+			Object blank = Prefabs.Blank(systemTypeInstance);
+			if (blank != null)
+			{
+				blank.name = name;
+				cache[(path, systemTypeInstance)] = blank;
+			}
+			return blank;
 		}
 
 		static readonly Dictionary<(Type, string), Object> builtin = new Dictionary<(Type, string), Object>();

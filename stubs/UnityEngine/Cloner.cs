@@ -15,7 +15,7 @@ namespace UnityEngine
 		/// <summary>True for a field that Unity would serialize: public or [SerializeField], not static, readonly or [NonSerialized].</summary>
 		public static bool IsSerialized(FieldInfo f)
 		{
-			if (f.IsStatic || f.IsInitOnly || f.IsNotSerialized || f.IsLiteral)
+			if (f.IsStatic || f.IsInitOnly || f.IsLiteral || (f.Attributes & FieldAttributes.NotSerialized) != 0)
 				return false;
 			return f.IsPublic || f.IsDefined(typeof(SerializeField), true);
 		}

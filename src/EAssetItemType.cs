@@ -1,0 +1,7 @@
+/// <summary>
+/// Item table types of rewardable assets; a pet skin is an ally item.
+/// </summary>
+public enum EAssetItemType
+{
+    PetSkin = GameDataTypes.ItemType.Ally,
+}

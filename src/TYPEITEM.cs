@@ -1,0 +1,7 @@
+/// <summary>
+/// Item ids; Life is the lives item.
+/// </summary>
+public enum TYPEITEM
+{
+    Life = UserItemManager.staminaId,
+}
