@@ -14,7 +14,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
-static class Program
+public static class Program
 {
 	/// <summary>Scene name, root script, and the root's field values as the scene holds them.</summary>
 	static readonly (string scene, string script, string fields)[] Scenes =
@@ -36,10 +36,16 @@ static class Program
 	static readonly Stopwatch clock = Stopwatch.StartNew();
 	static double nextFrame;
 
-	static int Main(string[] args)
+	/// <summary>Registers every scene of the game with the engine, as the player's build settings list them.</summary>
+	public static void RegisterScenes()
 	{
 		foreach ((string scene, string script, string fields) in Scenes)
 			PlayerLoop.RegisterScene(scene, () => Prefabs.BuildSceneRoot(script, script, fields));
+	}
+
+	static int Main(string[] args)
+	{
+		RegisterScenes();
 		PlayerLoop.LoadSceneNow(Scenes[0].scene);
 
 		BlockingCollection<string> input = new BlockingCollection<string>();

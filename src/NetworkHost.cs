@@ -908,7 +908,7 @@ public class NetworkHost : Singleton<NetworkHost>
 		add.FriendUDID = friendUDID;
 		SendUploadCmd(add, CmdType.AddFriend);
 
-		UserSocialManager.Instance.SocialSave.SetRequestFriends(add.FriendUDID, MessageData.MState.Request);
+		UserSocialManager.Instance.SocialSave.SetAddFriends(add.FriendUDID, MessageData.MState.Request);
 	}
 
 	public void ConfirmAddFriend(string friendUDID)
