@@ -16,21 +16,46 @@ using UnityEngine.UI;
 
 public static class Program
 {
-	/// <summary>Scene name, root script, and the root's field values as the scene holds them.</summary>
-	static readonly (string scene, string script, string fields)[] Scenes =
+	/// <summary>The camera that every scene has.</summary>
+	const string MainCamera = """{"name":"Main Camera","tag":"MainCamera","components":["Camera"]}""";
+
+	/// <summary>A scene's root object named after its script, with the script's field values and the
+	/// children that a scene holds beyond the blank placeholders, described as a prefab is.</summary>
+	static string Root(string script, string fields = "{}", string children = "[]")
 	{
-		("GameLoading", "GameInitLoading", "{\"CurrentSceneType\":\"GameStarting\"}"),
-		("GameMainMenu", "GameMenuMain", "{\"CurrentSceneType\":\"GameMainMenu\"}"),
-		("PuzzleGame", "GameMain", "{\"CurrentSceneType\":\"GamePuzzleMain\"}"),
-		("GameMenuKitchen", "GameKitchenMain", "{}"),
-		("GameMenuItemViewer", "GameItemMain", "{}"),
-		("GameMenuQuest", "GameQuestMain", "{}"),
-		("GameMenuPet", "GamePetMain", "{}"),
-		("GameMenuChallenge", "GameChallengeMain", "{}"),
-		("GameMenuChapter", "GameChapterMain", "{}"),
-		("GameMenuFriend", "GameFriendMain", "{}"),
-		("GameMenuMail", "GameMailMain", "{}"),
-		("GameMenuShop", "GameShopMain", "{}"),
+		return $$"""{"name":"{{script}}","components":[{"type":"{{script}}","fields":{{fields}}}],"children":{{children}}}""";
+	}
+
+	/// <summary>Each scene by name, with its root objects.</summary>
+	static readonly (string scene, string roots)[] Scenes =
+	{
+		("GameLoading", "[" + MainCamera + "," + Root("GameInitLoading", """
+			{"CurrentSceneType":"GameStarting","Pools":[{"prefab":"Pool/PoolBoss"}],
+			"prefabs":[{"prefab":"Managers/GameSoundManager"},{"prefab":"Managers/SceneFader"},{"prefab":"Managers/Services"},
+				{"prefab":"Managers/AdsUtility"},{"prefab":"Managers/NotificationUtility"}],
+			"SpinPrefab":{"prefab":"UI/Menu/SpinView"}}
+			""", """
+			[{"name":"Content","components":["Animator"]},
+			{"name":"JumpToNextScene2","components":["Button"],"children":[{"name":"Text","components":["Text"]}]}]
+			""") + "]"),
+		("GameMainMenu", "[" + MainCamera + "," + Root("GameMenuMain", """
+			{"CurrentSceneType":"GameMainMenu","Pools":[{"prefab":"Pool/PoolBoss"}],"LevelPrefeb":{"prefab":"Pool/GameLevel"},
+			"levelSprites":[{},{},{},{}],"levelStars":[{},{},{}]}
+			""") + "]"),
+		("PuzzleGame", "[" + MainCamera + "," + Root("GameMain", """
+			{"CurrentSceneType":"GamePuzzleMain","Pools":[{"prefab":"Pool/PoolBoss"}],"CounterPrefabs":[
+				{"prefab":"Puzzle/Counter/CounterRound"},{"prefab":"Puzzle/Counter/CounterSquare"},{"prefab":"Puzzle/Counter/CounterRocket"},
+				{"prefab":"Puzzle/Counter/CounterBubble"},{"prefab":"Puzzle/Counter/CounterNone"}]}
+			""") + "]"),
+		("GameMenuKitchen", "[" + MainCamera + "," + Root("GameKitchenMain") + "]"),
+		("GameMenuItemViewer", "[" + MainCamera + "," + Root("GameItemMain") + "]"),
+		("GameMenuQuest", "[" + MainCamera + "," + Root("GameQuestMain") + "]"),
+		("GameMenuPet", "[" + MainCamera + "," + Root("GamePetMain") + "]"),
+		("GameMenuChallenge", "[" + MainCamera + "," + Root("GameChallengeMain") + "]"),
+		("GameMenuChapter", "[" + MainCamera + "," + Root("GameChapterMain") + "]"),
+		("GameMenuFriend", "[" + MainCamera + "," + Root("GameFriendMain") + "]"),
+		("GameMenuMail", "[" + MainCamera + "," + Root("GameMailMain") + "]"),
+		("GameMenuShop", "[" + MainCamera + "," + Root("GameShopMain") + "]"),
 	};
 
 	static readonly Stopwatch clock = Stopwatch.StartNew();
@@ -39,8 +64,8 @@ public static class Program
 	/// <summary>Registers every scene of the game with the engine, as the player's build settings list them.</summary>
 	public static void RegisterScenes()
 	{
-		foreach ((string scene, string script, string fields) in Scenes)
-			PlayerLoop.RegisterScene(scene, () => Prefabs.BuildSceneRoot(script, script, fields));
+		foreach ((string scene, string roots) in Scenes)
+			PlayerLoop.RegisterScene(scene, () => Prefabs.BuildScene(roots));
 	}
 
 	static int Main(string[] args)

@@ -894,7 +894,7 @@ public class GameInitLoading : UnitySceneWithCommonPopups
 		JumpToNextScene1.gameObject.SetActive(clearedLevel == 0);
 		JumpToNextScene2.gameObject.SetActive(clearedLevel > 0);
 		// The label shows the next level to play, so 4 cleared levels gives "Level 5".
-		JumpToNextScene2.GetComponentInChildren<Text>().text = "Level " + (clearedLevel + 1);
+		JumpToNextScene2.GetComponentInChildren<Text>(true).text = "Level " + (clearedLevel + 1);
 
 		SpecialLevelButton.gameObject.SetActive(GameLevelManager.Instance.IsInEvent);
 		SpecialLevelBanner.gameObject.SetActive(GameLevelManager.Instance.IsInEvent && UserStatusManager.Instance.GetChickProgress() < 6);

@@ -22,6 +22,18 @@ namespace UnityEngine
 		public string next;
 		public List<string> behaviours = new List<string>();
 		public List<AnimatorTransition> transitions = new List<AnimatorTransition>();
+		/// <summary>Functions called on the animator's object when the state's time passes theirs.</summary>
+		public List<AnimationEvent> events = new List<AnimationEvent>();
+	}
+
+	/// <summary>An animation event: at this many seconds into the state, the function is called on the
+	/// animator's object (with the string parameter where the function takes one).</summary>
+	[Serializable]
+	public class AnimationEvent
+	{
+		public float time;
+		public string functionName;
+		public string stringParameter;
 	}
 
 	/// <summary>
@@ -255,10 +267,20 @@ namespace UnityEngine
 			}
 			if (!running || current == null || !isActiveAndEnabled)
 				return;
+			float before = normalizedTime;
+			AnimatorState playing = current;
 			if (current.length > 0f)
 				normalizedTime += deltaTime * mSpeed / current.length;
 			else
 				normalizedTime = Math.Max(normalizedTime, 1f);
+			foreach (AnimationEvent ev in playing.events ?? new List<AnimationEvent>())
+			{
+				float at = playing.length > 0f ? ev.time / playing.length : 0f;
+				if (before < at && at <= normalizedTime || at == 0f && before == 0f)
+					gameObject.SendMessage(ev.functionName, ev.stringParameter);
+			}
+			if (current != playing || !isActiveAndEnabled)
+				return;
 			if (!moved && !current.loop && normalizedTime >= 1f && !string.IsNullOrEmpty(current.next))
 			{
 				AnimatorState next = FindState(current.next);

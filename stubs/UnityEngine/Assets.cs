@@ -46,7 +46,8 @@ namespace UnityEngine
 		public static readonly List<Func<string, Type, Object>> Loaders = new List<Func<string, Type, Object>>
 		{
 			Prefabs.LoadPrefab,
-			(file, type) => type.IsAssignableFrom(typeof(TextAsset)) && Path.GetExtension(file) != ".prefab" ? new TextAsset(File.ReadAllBytes(file)) : null,
+			ScriptableAssets.LoadAsset,
+			(file, type) => type.IsAssignableFrom(typeof(TextAsset)) && Path.GetExtension(file) != ".prefab" && Path.GetExtension(file) != ".asset" ? new TextAsset(File.ReadAllBytes(file)) : null,
 		};
 
 		static readonly Dictionary<(string, Type), Object> cache = new Dictionary<(string, Type), Object>();
@@ -66,20 +67,27 @@ namespace UnityEngine
 			return (T)Load(path, typeof(T));
 		}
 
+		/// <summary>Loads the asset at the path, whose names match in any case as in Unity; a component type
+		/// gives that component of the prefab.</summary>
 		public static Object Load(string path, Type systemTypeInstance)
 		{
+			if (typeof(Component).IsAssignableFrom(systemTypeInstance))
+				return (Load(path, typeof(GameObject)) as GameObject)?.GetComponent(systemTypeInstance);
 			if (cache.TryGetValue((path, systemTypeInstance), out Object cached) && cached)
 				return cached;
-			string dir = Path.Combine(Root, Path.GetDirectoryName(path) ?? string.Empty);
-			string name = Path.GetFileName(path);
-			IEnumerable<string> files = Directory.Exists(dir) ? Directory.GetFiles(dir) : new string[0];
-			foreach (string file in files.Where(f => Path.GetFileNameWithoutExtension(f) == name).OrderBy(f => f))
+			string dir = Root;
+			string[] parts = path.Split('/');
+			for (int i = 0; i < parts.Length - 1 && dir != null; i++)
+				dir = Directory.Exists(dir) ? Directory.GetDirectories(dir).FirstOrDefault(d => string.Equals(Path.GetFileName(d), parts[i], StringComparison.OrdinalIgnoreCase)) : null;
+			string name = parts[parts.Length - 1];
+			IEnumerable<string> files = dir != null && Directory.Exists(dir) ? Directory.GetFiles(dir) : new string[0];
+			foreach (string file in files.Where(f => string.Equals(Path.GetFileNameWithoutExtension(f), name, StringComparison.OrdinalIgnoreCase)).OrderBy(f => f))
 				foreach (Func<string, Type, Object> loader in Loaders)
 				{
 					Object asset = loader(file, systemTypeInstance);
 					if (asset != null && systemTypeInstance.IsInstanceOfType(asset))
 					{
-						asset.name = name;
+						asset.name = Path.GetFileNameWithoutExtension(file);
 						cache[(path, systemTypeInstance)] = asset;
 						return asset;
 					}

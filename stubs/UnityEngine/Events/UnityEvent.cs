@@ -1,6 +1,8 @@
 // Stand-in of Unity's UnityEvent and UnityAction: events with runtime listeners, which Instantiate does not copy (as in Unity).
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
 
 namespace UnityEngine.Events
 {
@@ -8,11 +10,31 @@ namespace UnityEngine.Events
 
 	public delegate void UnityAction<T0>(T0 arg0);
 
+	/// <summary>A listener set in the inspector: a public method of the target, called by name.</summary>
+	[Serializable]
+	public class PersistentCall
+	{
+		public Object target;
+		public string method;
+	}
+
 	[Serializable]
 	public abstract class UnityEventBase
 	{
 		[NonSerialized]
 		List<Delegate> m_Calls;
+		[SerializeField]
+		List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
+
+		/// <summary>Calls the inspector's listeners, with the event's argument where the method takes one.</summary>
+		internal void InvokePersistent(params object[] args)
+		{
+			foreach (PersistentCall call in m_PersistentCalls)
+			{
+				MethodInfo m = call.target.GetType().GetMethods().First(x => x.Name == call.method && x.GetParameters().Length <= args.Length);
+				m.Invoke(call.target, m.GetParameters().Length == 0 ? null : args);
+			}
+		}
 
 		List<Delegate> Calls
 		{
@@ -64,6 +86,7 @@ namespace UnityEngine.Events
 
 		public void Invoke()
 		{
+			InvokePersistent();
 			foreach (Delegate call in Snapshot())
 				((UnityAction)call)();
 		}
@@ -84,6 +107,7 @@ namespace UnityEngine.Events
 
 		public void Invoke(T0 arg0)
 		{
+			InvokePersistent(arg0);
 			foreach (Delegate call in Snapshot())
 				((UnityAction<T0>)call)(arg0);
 		}

@@ -1,0 +1,77 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Starts the game as the player does, once for the whole test run, on a fresh save folder, with the
+/// stand-in game server on a free port; runs frames unpaced.
+/// </summary>
+public static class GameRun
+{
+	static bool started;
+	static Process server;
+
+	public static string DataDir { get; private set; }
+
+	public static string ServerUrl { get; private set; }
+
+	public static void Start()
+	{
+		if (started)
+			return;
+		started = true;
+		DataDir = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(DataDir);
+		Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
+		StartServer();
+		Program.RegisterScenes();
+		PlayerLoop.LoadSceneNow("GameLoading");
+		Assert.True(RunUntil(GDEDataManagerEx.GotData, 30f), "the tables did not load");
+	}
+
+	static void StartServer()
+	{
+		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+		probe.Start();
+		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+		probe.Stop();
+		string dll = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../stubs/GameServer/bin/Debug/net10.0/GameServer.dll"));
+		server = Process.Start(new ProcessStartInfo("dotnet", "\"" + dll + "\" " + port) { RedirectStandardOutput = true, UseShellExecute = false });
+		server.StandardOutput.ReadLine();
+		AppDomain.CurrentDomain.ProcessExit += (s, e) => server.Kill();
+		ServerUrl = "http://127.0.0.1:" + port + "/";
+		Environment.SetEnvironmentVariable("GAME_SERVER_URL", ServerUrl);
+	}
+
+	/// <summary>Runs frames until the condition holds or the game's clock has moved on by the given seconds.</summary>
+	public static bool RunUntil(Func<bool> condition, float seconds)
+	{
+		for (float t = 0; t < seconds; t += PlayerLoop.FrameSeconds)
+		{
+			if (condition())
+				return true;
+			PlayerLoop.RunFrame();
+		}
+		return condition();
+	}
+
+	public static void Run(float seconds)
+	{
+		RunUntil(() => false, seconds);
+	}
+
+	/// <summary>Forgets a manager's single instance, so that the next use starts it afresh from its save.</summary>
+	public static void Forget(Type manager)
+	{
+		foreach (FieldInfo f in manager.GetFields(BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public))
+			if (f.FieldType == manager)
+				f.SetValue(null, null);
+	}
+}
