@@ -105,7 +105,6 @@ namespace UnityEngine
 	public class Animator : Behaviour
 	{
 		static readonly List<Animator> all = new List<Animator>();
-		static readonly Dictionary<string, Type> behaviourTypes = new Dictionary<string, Type>();
 
 		[SerializeField]
 		List<AnimatorState> states = new List<AnimatorState>();
@@ -387,8 +386,6 @@ namespace UnityEngine
 			foreach (string typeName in state.behaviours ?? new List<string>())
 			{
 				Type type = BehaviourType(typeName);
-				if (type == null)
-					continue;
 				StateMachineBehaviour b = (StateMachineBehaviour)Cloner.CreateInstance(type);
 				b.name = type.Name;
 				made.Add(b);
@@ -400,29 +397,9 @@ namespace UnityEngine
 
 		static Type BehaviourType(string name)
 		{
-			if (string.IsNullOrEmpty(name))
-				return null;
-			if (behaviourTypes.TryGetValue(name, out Type type))
-				return type;
-			foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
-			{
-				Type[] types;
-				try
-				{
-					types = assembly.GetTypes();
-				}
-				catch (ReflectionTypeLoadException e)
-				{
-					types = e.Types.Where(t => t != null).ToArray();
-				}
-				type = types.FirstOrDefault(t => (t.FullName == name || t.Name == name) && !t.IsAbstract
-					&& typeof(StateMachineBehaviour).IsAssignableFrom(t));
-				if (type != null)
-					break;
-			}
-			if (type == null)
-				Debug.LogWarning("Animator: no StateMachineBehaviour class named " + name);
-			behaviourTypes[name] = type;
+			Type type = Prefabs.FindType(name);
+			if (!typeof(StateMachineBehaviour).IsAssignableFrom(type))
+				throw new ArgumentException(name + " is no StateMachineBehaviour");
 			return type;
 		}
 	}
