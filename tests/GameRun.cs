@@ -33,7 +33,8 @@ public static class GameRun
 		StartServer();
 		Program.RegisterScenes();
 		PlayerLoop.LoadSceneNow("GameLoading");
-		Assert.True(RunUntil(GDEDataManagerEx.GotData, 30f), "the tables did not load");
+		Assert.True(RunUntil(() => GDEDataManagerEx.GotData() && PelviRio.NetworkManager.Instance.InitOk, 30f), "the game did not start");
+		Run(2f);
 	}
 
 	static void StartServer()
@@ -60,6 +61,21 @@ public static class GameRun
 			PlayerLoop.RunFrame();
 		}
 		return condition();
+	}
+
+	/// <summary>Runs frames paced to the clock, as the player does, until the condition holds or the seconds
+	/// have passed: for what waits on the network.</summary>
+	public static bool WaitFor(Func<bool> condition, float seconds = 10f)
+	{
+		Stopwatch clock = Stopwatch.StartNew();
+		while (!condition())
+		{
+			if (clock.Elapsed.TotalSeconds > seconds)
+				return false;
+			PlayerLoop.RunFrame();
+			System.Threading.Thread.Sleep((int)(PlayerLoop.FrameSeconds * 1000));
+		}
+		return true;
 	}
 
 	public static void Run(float seconds)
