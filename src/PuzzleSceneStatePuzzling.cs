@@ -49,7 +49,7 @@ public class PuzzleSceneStatePuzzling : PuzzleSceneState
 			
 			if (mOwner.PlayerClicked != PuzzleSceneInstance.PlayerClickType.None)
 			{
-				UIPlayerAdmire.GetAdmire(mOwner);
+				GameMain.Instance.PlayerAdmire.Play(null, UIPlayerAdmire.GetAdmire(mOwner));
 			}
 
 			mOwner.GamePuzzleInfo.Reset();

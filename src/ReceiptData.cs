@@ -21,14 +21,14 @@ public class ReceiptData : ISerializable
   {
     ar.DoSomething("packageName", ref packageName);
     ar.DoSomething("productId", ref productId);
-    // When sending, the receipt field is always replaced by a freshly serialized dictionary, so
-    // any value assigned earlier is not sent.
+    // When sending, the keyObject field is always replaced by a freshly serialized dictionary, so
+    // any key assigned earlier is not sent.
     if (ar.IsSending()) 
     {
       var dict = new Dictionary<string, string>(2);
       dict.Add("client_email", "");
       dict.Add("private_key", "");
-      receipt = MiniJSON.Json.Serialize(dict);
+      keyObject = MiniJSON.Json.Serialize(dict);
     }
     // The receipt and keyObject are written or read on both directions after the branch.
     ar.DoSomething("receipt", ref receipt);

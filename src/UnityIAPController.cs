@@ -372,15 +372,15 @@ public class UnityIAPController : IStoreListener
 
         NetworkHost.Instance.currentReceiptID = receiptID;
 
-        IAPData iapData = new IAPData(receiptID, product, IAPData.IAPState.BeginPurchase, -1, null);
+        IAPData iapData = new IAPData(receiptID, iapProduct.definition.id, IAPData.IAPState.BeginPurchase, -1, null);
         UserSocialManager.Instance.SocialSave.SetIAPData(iapData);
 
-        controller.InitiatePurchase(product);
+        controller.InitiatePurchase(iapProduct.definition.id);
     }
 
     public Product GetProductById(string product)
     {
-        return controller != null ? controller.products.WithID(product) : null;
+        return controller != null ? controller.products.WithID(product.Replace("com.valvitix.", Prefix)) : null;
     }
 
     public void FinalizePurchase(string product)

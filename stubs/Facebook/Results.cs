@@ -1,5 +1,7 @@
-// Stand-in of the Facebook SDK's result types: every answer is either "cancelled" or "error: Facebook is not available"; nobody ever signs in.
+// Stand-in of the Facebook SDK's result types and delegates: an answer is either the Graph-style JSON of a success
+// (RawResult, and ResultDictionary read from it) or an error message; a sign-in also carries the access token.
 using System.Collections.Generic;
+using MiniJSON;
 using UnityEngine;
 
 namespace Facebook.Unity
@@ -60,43 +62,43 @@ namespace Facebook.Unity
 	{
 	}
 
-	/// <summary>The signed-in user's token. There is none: sign-in is not rebuilt.</summary>
+	/// <summary>The signed-in user's token; null while nobody is signed in.</summary>
 	public class AccessToken
 	{
-		AccessToken(string tokenString, string userId)
+		internal AccessToken(string tokenString, string userId)
 		{
 			TokenString = tokenString;
 			UserId = userId;
 		}
 
-		public static AccessToken CurrentAccessToken { get; private set; }
+		public static AccessToken CurrentAccessToken { get; internal set; }
 
 		public string TokenString { get; private set; }
 
 		public string UserId { get; private set; }
 	}
 
-	/// <summary>One answer for every kind of call: cancelled, or an error; never a texture or a token.</summary>
+	/// <summary>One answer for every kind of call. Nobody cancels a dialog here; no picture is ever a texture.</summary>
 	class StandInResult : IGraphResult, ILoginResult, IAppRequestResult, IPayResult, IShareResult, IAppInviteResult
 	{
-		internal const string NotAvailable = "Facebook is not available (stand-in)";
-
-		StandInResult(string error, bool cancelled, string rawResult, IDictionary<string, object> resultDictionary)
+		StandInResult(string error, string rawResult, AccessToken accessToken)
 		{
 			Error = error;
-			Cancelled = cancelled;
 			RawResult = rawResult;
-			ResultDictionary = resultDictionary;
+			ResultDictionary = Json.Deserialize(rawResult) as Dictionary<string, object>;
+			AccessToken = accessToken;
 		}
 
-		internal static StandInResult MakeCancelled()
+		/// <summary>A success: RawResult is the answer's JSON, ResultDictionary a fresh copy read from it.</summary>
+		internal static StandInResult MakeAnswer(Dictionary<string, object> answer, AccessToken accessToken = null)
 		{
-			return new StandInResult(null, true, "{\"cancelled\":true}", new Dictionary<string, object> { { "cancelled", true } });
+			return new StandInResult(null, Json.Serialize(answer), accessToken);
 		}
 
-		internal static StandInResult MakeError()
+		internal static StandInResult MakeError(string message)
 		{
-			return new StandInResult(NotAvailable, false, "{\"error\":\"" + NotAvailable + "\"}", new Dictionary<string, object> { { "error", NotAvailable } });
+			Dictionary<string, object> error = new Dictionary<string, object> { { "message", message } };
+			return new StandInResult(message, Json.Serialize(new Dictionary<string, object> { { "error", error } }), null);
 		}
 
 		public string Error { get; private set; }
@@ -105,16 +107,16 @@ namespace Facebook.Unity
 
 		public string RawResult { get; private set; }
 
-		public bool Cancelled { get; private set; }
+		public bool Cancelled
+		{
+			get { return false; }
+		}
 
 		public Texture2D Texture
 		{
 			get { return null; }
 		}
 
-		public AccessToken AccessToken
-		{
-			get { return null; }
-		}
+		public AccessToken AccessToken { get; private set; }
 	}
 }

@@ -1,7 +1,7 @@
 // Stand-in of the game's command server: the HTTP part. One table of routes keyed by the URL path
-// (without the leading '/'); the command routes (Stack A, CommandRoutes) fill it now, and the
-// "liteapi" web routes (Stack B, paths such as "liteapi/save_user_data") can be added to the same
-// table with their own handlers.
+// (without the leading '/'); the command routes (Stack A, CommandRoutes) and the web routes (Stack B,
+// WebRoutes, paths such as "liteapi/save_user_data") fill it. Requests are POSTs; a route added as
+// such also takes a GET (with an empty body), where the client sends one.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -35,6 +35,7 @@ namespace GameServer
 	{
 		private readonly HttpListener listener = new HttpListener();
 		private readonly Dictionary<string, Route> routes = new Dictionary<string, Route>(StringComparer.Ordinal);
+		private readonly HashSet<string> getRoutes = new HashSet<string>(StringComparer.Ordinal);
 
 		public HttpServer(int port)
 		{
@@ -45,9 +46,13 @@ namespace GameServer
 		public string Prefix { get; private set; }
 
 		/// <summary>Routes are case-sensitive, as the client writes them.</summary>
-		public void Add(string path, Route route)
+		public void Add(string path, Route route, bool acceptGet = false)
 		{
 			routes[path] = route;
+			if (acceptGet)
+			{
+				getRoutes.Add(path);
+			}
 		}
 
 		public void Start()
@@ -92,7 +97,7 @@ namespace GameServer
 					body = buffer.ToArray();
 				}
 				Route route;
-				if (request.HttpMethod != "POST")
+				if (request.HttpMethod != "POST" && !(request.HttpMethod == "GET" && getRoutes.Contains(path)))
 				{
 					reply = Reply.Text(405, "text/plain", "POST only");
 				}

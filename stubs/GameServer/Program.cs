@@ -1,7 +1,7 @@
-// Stand-in of the game's command server (the real one is not rebuilt): starts the HTTP program on
-// 127.0.0.1. Usage: GameServer [port] [path of Assets/Resources/json/protos.json]; the port defaults
-// to the setting GAME_SERVER_PORT, then 8686; the schema to the copy next to the executable, then
-// the repository's Assets folder found above it.
+// Stand-in of the game's servers (the real ones are not rebuilt): starts the HTTP program on
+// 127.0.0.1 with the command routes and the web routes. Usage: GameServer [port] [path of
+// Assets/Resources/json/protos.json]; the port defaults to the setting GAME_SERVER_PORT, then 8686;
+// the schema to the copy next to the executable, then the repository's Assets folder found above it.
 using System;
 using System.Globalization;
 using System.IO;
@@ -31,7 +31,9 @@ namespace GameServer
 			}
 
 			HttpServer server = new HttpServer(port);
-			CommandRoutes.Register(server, new Store(), File.ReadAllText(schema));
+			Store store = new Store();
+			CommandRoutes.Register(server, store, File.ReadAllText(schema));
+			WebRoutes.Register(server, store);
 
 			ManualResetEventSlim stop = new ManualResetEventSlim(false);
 			Console.CancelKeyPress += (sender, e) =>

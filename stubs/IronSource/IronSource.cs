@@ -1,16 +1,17 @@
-// Stand-in of the ironSource ads SDK: no ad is ever available; showing one raises the matching ...ShowFailedEvent, loads bring nothing.
+// Stand-in of the ironSource ads SDK: after init a rewarded video is always available and is watched to its end when
+// shown; an interstitial is ready once loaded and is shown and closed; a loaded banner is shown until hidden. Nothing
+// is drawn or fetched; the SDK's callbacks arrive on later frames through IronSourceEvents, one a frame.
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// Calls are accepted and do nothing, except: isRewardedVideoAvailable and isInterstitialReady
-/// answer false, and showRewardedVideo / showInterstitial raise
-/// IronSourceEvents.onRewardedVideoAdShowFailedEvent / onInterstitialAdShowFailedEvent at once.
-/// Loads never finish (no loaded or load-failed event).
-/// </summary>
 public class IronSource
 {
 	static IronSource agent;
+
+	bool initialized;
+	bool interstitialReady;
+	bool bannerLoaded;
 
 	IronSource()
 	{
@@ -25,6 +26,9 @@ public class IronSource
 			return agent;
 		}
 	}
+
+	/// <summary>Whether a banner is on the screen now.</summary>
+	public static bool BannerShown { get; private set; }
 
 	public static string unityVersion()
 	{
@@ -43,9 +47,11 @@ public class IronSource
 	{
 	}
 
+	/// <summary>Starts the SDK: a rewarded video becomes available.</summary>
 	public void init(string appKey)
 	{
-		Debug.Log("IronSource stand-in: init; no ads will be available");
+		initialized = true;
+		IronSourceEvents.RewardedVideoAvailable();
 	}
 
 	public void onApplicationPause(bool isPaused)
@@ -58,40 +64,73 @@ public class IronSource
 		return string.Empty;
 	}
 
+	/// <summary>Loads a banner and shows it when it is loaded.</summary>
 	public void loadBanner(IronSourceBannerSize size, IronSourceBannerPosition position)
 	{
+		if (!initialized)
+		{
+			IronSourceEvents.BannerLoadFailed(IronSourceError.NotInitialized());
+			return;
+		}
+		IronSourceEvents.BannerLoaded(() =>
+		{
+			bannerLoaded = true;
+			BannerShown = true;
+		});
 	}
 
 	public void displayBanner()
 	{
+		if (bannerLoaded)
+			BannerShown = true;
 	}
 
 	public void hideBanner()
 	{
+		BannerShown = false;
 	}
 
 	public void loadInterstitial()
 	{
+		if (!initialized)
+		{
+			IronSourceEvents.InterstitialLoadFailed(IronSourceError.NotInitialized());
+			return;
+		}
+		IronSourceEvents.InterstitialLoaded(() => interstitialReady = true);
 	}
 
 	public bool isInterstitialReady()
 	{
-		return false;
+		return interstitialReady;
 	}
 
+	/// <summary>Shows the loaded interstitial, which is then used up; without one the show fails.</summary>
 	public void showInterstitial(string placementName)
 	{
-		IronSourceEvents.RaiseInterstitialAdShowFailed(IronSourceError.NotAvailable());
+		if (!interstitialReady)
+		{
+			IronSourceEvents.InterstitialShowFailed(IronSourceError.NotReady());
+			return;
+		}
+		interstitialReady = false;
+		IronSourceEvents.InterstitialShown();
 	}
 
 	public bool isRewardedVideoAvailable()
 	{
-		return false;
+		return initialized;
 	}
 
+	/// <summary>Plays the video to its end: opened, started, ended, rewarded, closed.</summary>
 	public void showRewardedVideo()
 	{
-		IronSourceEvents.RaiseRewardedVideoAdShowFailed(IronSourceError.NotAvailable());
+		if (!initialized)
+		{
+			IronSourceEvents.RewardedVideoShowFailed(IronSourceError.NotInitialized());
+			return;
+		}
+		IronSourceEvents.RewardedVideoWatched(new IronSourcePlacement("Virtual Item", 1));
 	}
 }
 
@@ -129,9 +168,14 @@ public class IronSourceError
 		description = errorDescription;
 	}
 
-	internal static IronSourceError NotAvailable()
+	internal static IronSourceError NotInitialized()
 	{
-		return new IronSourceError(1, "No ads available (stand-in)");
+		return new IronSourceError(508, "Init has not been called");
+	}
+
+	internal static IronSourceError NotReady()
+	{
+		return new IronSourceError(509, "No ads to show");
 	}
 
 	public int getCode()
@@ -167,10 +211,10 @@ public class IronSourcePlacement
 	}
 }
 
-/// <summary>The SDK's callbacks. Only the two show-failed events are ever raised.</summary>
+/// <summary>The SDK's callbacks, and the object that delivers them: one queued callback each frame.</summary>
 public class IronSourceEvents : MonoBehaviour
 {
-#pragma warning disable 0067 // never raised: no ad ever loads, opens or rewards
+#pragma warning disable 0067 // the clicked and screen events need a user's tap on an ad, which never comes
 	public static event Action onBannerAdLoadedEvent;
 	public static event Action<IronSourceError> onBannerAdLoadFailedEvent;
 	public static event Action onBannerAdClickedEvent;
@@ -196,17 +240,94 @@ public class IronSourceEvents : MonoBehaviour
 	public static event Action<IronSourcePlacement> onRewardedVideoAdClickedEvent;
 #pragma warning restore 0067
 
-	internal static void RaiseInterstitialAdShowFailed(IronSourceError error)
+	static IronSourceEvents instance;
+	static readonly Queue<Action> queue = new Queue<Action>();
+
+	internal static void RewardedVideoAvailable()
 	{
-		Action<IronSourceError> handler = onInterstitialAdShowFailedEvent;
-		if (handler != null)
-			handler(error);
+		Later(() => Raise(onRewardedVideoAvailabilityChangedEvent, true));
 	}
 
-	internal static void RaiseRewardedVideoAdShowFailed(IronSourceError error)
+	internal static void RewardedVideoWatched(IronSourcePlacement placement)
 	{
-		Action<IronSourceError> handler = onRewardedVideoAdShowFailedEvent;
+		Later(() => Raise(onRewardedVideoAdOpenedEvent));
+		Later(() => Raise(onRewardedVideoAdStartedEvent));
+		Later(() => Raise(onRewardedVideoAdEndedEvent));
+		Later(() => Raise(onRewardedVideoAdRewardedEvent, placement));
+		Later(() => Raise(onRewardedVideoAdClosedEvent));
+	}
+
+	internal static void RewardedVideoShowFailed(IronSourceError error)
+	{
+		Later(() => Raise(onRewardedVideoAdShowFailedEvent, error));
+	}
+
+	internal static void InterstitialLoaded(Action load)
+	{
+		Later(() =>
+		{
+			load();
+			Raise(onInterstitialAdReadyEvent);
+		});
+	}
+
+	internal static void InterstitialLoadFailed(IronSourceError error)
+	{
+		Later(() => Raise(onInterstitialAdLoadFailedEvent, error));
+	}
+
+	internal static void InterstitialShown()
+	{
+		Later(() => Raise(onInterstitialAdOpenedEvent));
+		Later(() => Raise(onInterstitialAdShowSucceededEvent));
+		Later(() => Raise(onInterstitialAdClosedEvent));
+	}
+
+	internal static void InterstitialShowFailed(IronSourceError error)
+	{
+		Later(() => Raise(onInterstitialAdShowFailedEvent, error));
+	}
+
+	internal static void BannerLoaded(Action load)
+	{
+		Later(() =>
+		{
+			load();
+			Raise(onBannerAdLoadedEvent);
+		});
+	}
+
+	internal static void BannerLoadFailed(IronSourceError error)
+	{
+		Later(() => Raise(onBannerAdLoadFailedEvent, error));
+	}
+
+	static void Later(Action callback)
+	{
+		if (instance == null)
+		{
+			GameObject host = new GameObject("IronSourceEvents");
+			DontDestroyOnLoad(host);
+			instance = host.AddComponent<IronSourceEvents>();
+		}
+		queue.Enqueue(callback);
+	}
+
+	static void Raise(Action handler)
+	{
 		if (handler != null)
-			handler(error);
+			handler();
+	}
+
+	static void Raise<T>(Action<T> handler, T argument)
+	{
+		if (handler != null)
+			handler(argument);
+	}
+
+	void Update()
+	{
+		if (queue.Count > 0)
+			queue.Dequeue()();
 	}
 }

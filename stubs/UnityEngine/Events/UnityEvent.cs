@@ -1,6 +1,7 @@
 // Stand-in of Unity's UnityEvent and UnityAction: events with runtime listeners, which Instantiate does not copy (as in Unity).
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 
@@ -16,6 +17,8 @@ namespace UnityEngine.Events
 	{
 		public Object target;
 		public string method;
+		/// <summary>The inspector's fixed argument (bool, int, float or string), for a method that takes one; the event's own is then not passed.</summary>
+		public string argument;
 	}
 
 	[Serializable]
@@ -31,8 +34,11 @@ namespace UnityEngine.Events
 		{
 			foreach (PersistentCall call in m_PersistentCalls)
 			{
-				MethodInfo m = call.target.GetType().GetMethods().First(x => x.Name == call.method && x.GetParameters().Length <= args.Length);
-				m.Invoke(call.target, m.GetParameters().Length == 0 ? null : args);
+				bool fixedArgument = !string.IsNullOrEmpty(call.argument);
+				MethodInfo m = call.target.GetType().GetMethods().First(x => x.Name == call.method && x.GetParameters().Length <= (fixedArgument ? 1 : args.Length));
+				object[] given = fixedArgument && m.GetParameters().Length == 1
+					? new[] { Convert.ChangeType(call.argument, m.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) } : args;
+				m.Invoke(call.target, m.GetParameters().Length == 0 ? null : given);
 			}
 		}
 
