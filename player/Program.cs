@@ -46,7 +46,8 @@ public static class Program
 			""") + "]"),
 		("GameMainMenu", "[" + MainCamera + "," + Root("GameMenuMain", """
 			{"CurrentSceneType":"GameMainMenu","Pools":[{"prefab":"Pool/PoolBoss"}],"LevelPrefeb":{"prefab":"Pool/GameLevel"},
-			"levelSprites":[{},{},{},{}],"levelStars":[{},{},{}],"WorldGrid":{"child":"MapScroller/WorldGrid"}}
+			"levelSprites":[{},{},{},{}],"levelStars":[{},{},{}],"WorldGrid":{"child":"MapScroller/WorldGrid"},
+			"PlayerIcon":{"prefab":"UI/Menu/PlayerIcon"}}
 			""", """
 			[{"name":"GameTutorialMain","components":["GameTutorialMain"]},
 			{"name":"mapHud","components":["RectTransform",{"type":"UIMapHud","fields":{"StaminaEffectTime":{"min":5,"max":10},"DiamondEffectTime":{"min":5,"max":10}}}],"children":[
@@ -115,13 +116,25 @@ public static class Program
 				{"prefab":"Puzzle/Counter/CounterBubble"},{"prefab":"Puzzle/Counter/CounterNone"}]}
 			""", """
 			[{"name":"GameTutorialMain","components":["GameTutorialMain"]},
-			{"name":"ZzDebug","components":["ZzDebugBoardTmp"]},
-			{"name":"GameScene","components":["RectTransform",{"type":"GamePuzzleScene","fields":{"BlockPrefab":{"prefab":"Puzzle/PuzzleBlock"},"MoleHoleBlockPrefab":{"prefab":"Puzzle/PuzzleBlockMoleHole"}}}]},
-			{"name":"puzzleHub","components":["RectTransform",{"type":"Animator","fields":{"states":[{"name":"Show","transitions":[{"when":"HideAll","to":"HideAll"},{"when":"HideBottom","to":"HideBottom"},{"when":"HideTop","to":"HideTop"}]},{"name":"HideBottom","length":0.5,"events":[{"time":0.5,"functionName":"BottomHideFinish"}],"transitions":[{"when":"HideAll","to":"HideAll"},{"when":"HideBottom","value":"false","to":"Show"}]},{"name":"HideTop","transitions":[{"when":"HideAll","to":"HideAll"},{"when":"HideTop","value":"false","to":"Show"}]},{"name":"HideAll","transitions":[{"when":"HideAll","value":"false","to":"Show"}]}]}},"UIPuzzleHub"],"children":[
-				{"name":"LevelNumber","components":["RectTransform","Text"]},
-				{"name":"pauseButton","components":["RectTransform","Image",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"..","component":"UIPuzzleHub"},"method":"ShowPauseView"}]}}}]},
-				{"name":"puzzleCounter","components":["RectTransform"]},
-				{"name":"Score","components":["RectTransform","GrowingNumber",{"type":"PuzzleStarsAndSocre","fields":{"scroeBar":{"child":"Bar"},"scoreTexts":[{"child":"Digits/0"},{"child":"Digits/1"},{"child":"Digits/2"},{"child":"Digits/3"},{"child":"Digits/4"},{"child":"Digits/5"}],"GrowingParticlePrefeb":{"prefab":"Puzzle/GrowingParticle"},"starsList":[{"child":"Star1"},{"child":"Star2"},{"child":"Star3"}],"lightStar":{},"darkStar":{}}}],"children":[
+			{"name":"GameScene","components":["RectTransform",
+				{"type":"GamePuzzleScene","fields":{
+					"BlockPrefab":{"prefab":"Puzzle/PuzzleBlock"},
+					"MoleHoleBlockPrefab":{"prefab":"Puzzle/PuzzleBlockMoleHole"}}}]},
+			{"name":"puzzleHub","components":["RectTransform",
+				{"type":"Animator","fields":{"states":[
+					{"name":"Show","transitions":[{"when":"HideAll","to":"HideAll"},{"when":"HideBottom","to":"HideBottom"},{"when":"HideTop","to":"HideTop"}]},
+					{"name":"HideBottom","length":0.5,"events":[{"time":0.5,"functionName":"BottomHideFinish"}],"transitions":[{"when":"HideAll","to":"HideAll"},{"when":"HideBottom","value":"false","to":"Show"}]},
+					{"name":"HideTop","transitions":[{"when":"HideAll","to":"HideAll"},{"when":"HideTop","value":"false","to":"Show"}]},
+					{"name":"HideAll","transitions":[{"when":"HideAll","value":"false","to":"Show"}]}]}},"UIPuzzleHub"],"children":[
+				{"name":"pauseButton","components":["RectTransform","Image",
+					{"type":"Button","fields":{
+						"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"..","component":"UIPuzzleHub"},"method":"ShowPauseView"}]}}}]},
+				{"name":"Score","components":["RectTransform","GrowingNumber",
+					{"type":"PuzzleStarsAndSocre","fields":{
+						"scroeBar":{"child":"Bar"},
+						"scoreTexts":[{"child":"Digits/0"},{"child":"Digits/1"},{"child":"Digits/2"},{"child":"Digits/3"},{"child":"Digits/4"},{"child":"Digits/5"}],
+						"GrowingParticlePrefeb":{"prefab":"Puzzle/GrowingParticle"},
+						"starsList":[{"child":"Star1"},{"child":"Star2"},{"child":"Star3"}]}}],"children":[
 					{"name":"NumberText","components":["RectTransform","Text"]},
 					{"name":"Bar","components":["RectTransform","Image"]},
 					{"name":"Digits","components":["RectTransform"],"children":[
@@ -131,98 +144,198 @@ public static class Program
 						{"name":"3","components":["RectTransform","Text"]},
 						{"name":"4","components":["RectTransform","Text"]},
 						{"name":"5","components":["RectTransform","Text"]}]},
-					{"name":"Star1","components":["RectTransform","Image"],"children":[{"name":"Lit","components":["RectTransform","Image"],"active":false}]},
-					{"name":"Star2","components":["RectTransform","Image"],"children":[{"name":"Lit","components":["RectTransform","Image"],"active":false}]},
-					{"name":"Star3","components":["RectTransform","Image"],"children":[{"name":"Lit","components":["RectTransform","Image"],"active":false}]}]},
+					{"name":"Star1","components":["RectTransform","Image"],"children":[
+						{"name":"Lit","components":["RectTransform","Image"],"active":false}]},
+					{"name":"Star2","components":["RectTransform","Image"],"children":[
+						{"name":"Lit","components":["RectTransform","Image"],"active":false}]},
+					{"name":"Star3","components":["RectTransform","Image"],"children":[
+						{"name":"Lit","components":["RectTransform","Image"],"active":false}]}]},
 				{"name":"Moves","components":["RectTransform","Animator",{"type":"PuzzleLimit","fields":{"Type":"Move"}}],"children":[
-					{"name":"backNumber","components":["RectTransform",{"type":"ImageFontSetter","fields":{"ThreeDigitGroup":[{"child":"D0/Digit"},{"child":"D1/Digit"},{"child":"D2/Digit"}],"FontSprites":[{},{},{},{},{},{},{},{},{},{}]}}],"children":[
+					{"name":"backNumber","components":["RectTransform",
+						{"type":"ImageFontSetter","fields":{
+							"ThreeDigitGroup":[{"child":"D0/Digit"},{"child":"D1/Digit"},{"child":"D2/Digit"}],
+							"FontSprites":[{},{},{},{},{},{},{},{},{},{}]}}],"children":[
 						{"name":"D0","components":["RectTransform"],"children":[{"name":"Digit","components":["RectTransform","Image"]}]},
 						{"name":"D1","components":["RectTransform"],"children":[{"name":"Digit","components":["RectTransform","Image"]}]},
 						{"name":"D2","components":["RectTransform"],"children":[{"name":"Digit","components":["RectTransform","Image"]}]}]},
-					{"name":"realNumber","components":["RectTransform",{"type":"ImageFontSetter","fields":{"ThreeDigitGroup":[{"child":"D0/Digit"},{"child":"D1/Digit"},{"child":"D2/Digit"}],"FontSprites":[{},{},{},{},{},{},{},{},{},{}]}}],"children":[
+					{"name":"realNumber","components":["RectTransform",
+						{"type":"ImageFontSetter","fields":{
+							"ThreeDigitGroup":[{"child":"D0/Digit"},{"child":"D1/Digit"},{"child":"D2/Digit"}],
+							"FontSprites":[{},{},{},{},{},{},{},{},{},{}]}}],"children":[
 						{"name":"D0","components":["RectTransform"],"children":[{"name":"Digit","components":["RectTransform","Image"]}]},
 						{"name":"D1","components":["RectTransform"],"children":[{"name":"Digit","components":["RectTransform","Image"]}]},
 						{"name":"D2","components":["RectTransform"],"children":[{"name":"Digit","components":["RectTransform","Image"]}]}]}]},
 				{"name":"LastStepsNotice","components":["RectTransform","UILastStepsNotice"]},
 				{"name":"HammerAnimator","components":["RectTransform","Animator"],"children":[
-					{"name":"Hammer","components":["RectTransform","Image","Button","Canvas",{"type":"PuzzleItemItem","fields":{"ItemId":401,"Number":{"child":"NumberGroup/Number"}}}],"children":[
+					{"name":"Hammer","components":["RectTransform","Image","Button","Canvas",
+						{"type":"PuzzleItemItem","fields":{"ItemId":401,"Number":{"child":"NumberGroup/Number"}}}],"children":[
 						{"name":"Particle","components":["RectTransform","ParticleSystem"]},
 						{"name":"PlusGroup","components":["RectTransform","Image"]},
-						{"name":"NumberGroup","components":["RectTransform","Image"],"children":[{"name":"Number","components":["RectTransform","Text","Outline"]}]},
+						{"name":"NumberGroup","components":["RectTransform","Image"],"children":[
+							{"name":"Number","components":["RectTransform","Text","Outline"]}]},
 						{"name":"freeLabel","components":["RectTransform"],"active":false}]}]}]},
 			{"name":"AllyCD","components":["RectTransform","Animator",{"type":"UIAllyCD","fields":{"ElementsSprites":[{},{},{},{},{},{}]}}]},
-			{"name":"GameTargeting","components":["RectTransform",{"type":"Animator","fields":{"states":[{"name":"Idle","transitions":[{"when":"bShow","to":"In"}]},{"name":"In","length":1.5,"events":[{"time":1.5,"functionName":"OnTargetInComplete"}],"transitions":[{"when":"bShow","value":"false","to":"Out"}]},{"name":"Out","length":0.5,"events":[{"time":0.5,"functionName":"OnTargetOutComplete"}],"next":"Idle"}]}},"UIGameTargeting"],"children":[
+			{"name":"GameTargeting","components":["RectTransform",
+				{"type":"Animator","fields":{"states":[
+					{"name":"Idle","transitions":[{"when":"bShow","to":"In"}]},
+					{"name":"In","length":1.5,"events":[{"time":1.5,"functionName":"OnTargetInComplete"}],"transitions":[{"when":"bShow","value":"false","to":"Out"}]},
+					{"name":"Out","length":0.5,"events":[{"time":0.5,"functionName":"OnTargetOutComplete"}],"next":"Idle"}]}},"UIGameTargeting"],"children":[
 				{"name":"Grid","components":["RectTransform","GridLayoutGroup"]},
 				{"name":"Mask","components":["RectTransform","Image"]}]},
-			{"name":"PlayerAdmire","components":["RectTransform","UIPlayerAdmire"],"active":false,"children":[
-				{"name":"Good","components":["RectTransform","Image"],"active":false,"children":[
+			{"name":"PlayerAdmire","active":false,"components":["RectTransform","UIPlayerAdmire"],"children":[
+				{"name":"Good","active":false,"components":["RectTransform","Image"],"children":[
 					{"name":"Text","components":["RectTransform",{"type":"Text","fields":{"m_Text":"Good"}}]}]},
-				{"name":"Excellent","components":["RectTransform","Image"],"active":false,"children":[
+				{"name":"Excellent","active":false,"components":["RectTransform","Image"],"children":[
 					{"name":"Text","components":["RectTransform",{"type":"Text","fields":{"m_Text":"Excellent"}}]}]},
-				{"name":"Amazing","components":["RectTransform","Image"],"active":false,"children":[
+				{"name":"Amazing","active":false,"components":["RectTransform","Image"],"children":[
 					{"name":"Text","components":["RectTransform",{"type":"Text","fields":{"m_Text":"Amazing"}}]}]}]},
-			{"name":"UIPallete","components":["RectTransform","UIPuzzlePallete"],"active":false,"children":[
-				{"name":"bottom","components":["RectTransform",{"type":"DOTweenAnimation","fields":{"id":"1"}},{"type":"DOTweenAnimation","fields":{"id":"2"}}]}]},
+			{"name":"UIPallete","active":false,"components":["RectTransform","UIPuzzlePallete"],"children":[
+				{"name":"bottom","components":["RectTransform",
+					{"type":"DOTweenAnimation","fields":{"id":"1"}},
+					{"type":"DOTweenAnimation","fields":{"id":"2"}}]}]},
 			{"name":"PickingMask","active":false},
 			{"name":"GlobalMask","active":false},
-			{"name":"PauseView","components":["RectTransform",{"type":"Animator","fields":{"states":[{"name":"Hidden","transitions":[{"when":"bShow","to":"Show"}]},{"name":"Show","length":0.3,"events":[{"time":0.3,"functionName":"PostShow"}],"transitions":[{"when":"bShow","value":"false","to":"Hide"}]},{"name":"Hide","length":0.3,"events":[{"time":0.3,"functionName":"HideMask"}],"next":"Hidden"}]}},{"type":"UIPuzzleGamePause","fields":{"Musics":[{"child":"Mask/Music0"},{"child":"Mask/Music1"}],"Sounds":[{"child":"Mask/Sound0"},{"child":"Mask/Sound1"}],"Version":null,"DataVersion":null,"Client":null,"FacebookID":null,"settingMark":null}}],"children":[
-				{"name":"Mask","components":["RectTransform","Image",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"..","component":"UIPuzzleGamePause"},"method":"Close"}]}}}],"active":false,"children":[
-					{"name":"Music0","components":["RectTransform","Image",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"../..","component":"UIPuzzleGamePause"},"method":"MusicBtn"}]}}}]},
-					{"name":"Music1","components":["RectTransform","Image",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"../..","component":"UIPuzzleGamePause"},"method":"MusicBtn"}]}}}]},
-					{"name":"Sound0","components":["RectTransform","Image",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"../..","component":"UIPuzzleGamePause"},"method":"SoundBtn"}]}}}]},
-					{"name":"Sound1","components":["RectTransform","Image",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"../..","component":"UIPuzzleGamePause"},"method":"SoundBtn"}]}}}]},
-					{"name":"Continue","components":["RectTransform","Image",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"../..","component":"UIPuzzleGamePause"},"method":"Close"}]}}}]},
-					{"name":"Restart","components":["RectTransform","Image",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"../..","component":"UIPuzzleGamePause"},"method":"ResetLevel"}]}}}]},
-					{"name":"Quit","components":["RectTransform","Image",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"../..","component":"UIPuzzleGamePause"},"method":"QuitLevel"}]}}}]}]}]},
-			{"name":"LeaveConfirmationView","components":["RectTransform",{"type":"UISettingView","fields":{"Musics":[{"child":"Music0"},{"child":"Music1"}],"Sounds":[{"child":"Sound0"},{"child":"Sound1"}],"FreeCoinGroup":null,"SettingMark":null,"VersionNumber":null}}],"active":false,"children":[
+			{"name":"PauseView","components":["RectTransform",
+				{"type":"Animator","fields":{"states":[
+					{"name":"Hidden","transitions":[{"when":"bShow","to":"Show"}]},
+					{"name":"Show","length":0.3,"events":[{"time":0.3,"functionName":"PostShow"}],"transitions":[{"when":"bShow","value":"false","to":"Hide"}]},
+					{"name":"Hide","length":0.3,"events":[{"time":0.3,"functionName":"HideMask"}],"next":"Hidden"}]}},
+				{"type":"UIPuzzleGamePause","fields":{
+					"Musics":[{"child":"Mask/Music0"},{"child":"Mask/Music1"}],
+					"Sounds":[{"child":"Mask/Sound0"},{"child":"Mask/Sound1"}],
+					"Version":null,
+					"DataVersion":null,
+					"Client":null,
+					"FacebookID":null,
+					"settingMark":null}}],"children":[
+				{"name":"Mask","active":false,"components":["RectTransform","Image",
+					{"type":"Button","fields":{
+						"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"..","component":"UIPuzzleGamePause"},"method":"Close"}]}}}],"children":[
+					{"name":"Music0","components":["RectTransform","Image",
+						{"type":"Button","fields":{
+							"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"../..","component":"UIPuzzleGamePause"},"method":"MusicBtn"}]}}}]},
+					{"name":"Music1","components":["RectTransform","Image",
+						{"type":"Button","fields":{
+							"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"../..","component":"UIPuzzleGamePause"},"method":"MusicBtn"}]}}}]},
+					{"name":"Sound0","components":["RectTransform","Image",
+						{"type":"Button","fields":{
+							"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"../..","component":"UIPuzzleGamePause"},"method":"SoundBtn"}]}}}]},
+					{"name":"Sound1","components":["RectTransform","Image",
+						{"type":"Button","fields":{
+							"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"../..","component":"UIPuzzleGamePause"},"method":"SoundBtn"}]}}}]},
+					{"name":"Continue","components":["RectTransform","Image",
+						{"type":"Button","fields":{
+							"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"../..","component":"UIPuzzleGamePause"},"method":"Close"}]}}}]},
+					{"name":"Restart","components":["RectTransform","Image",
+						{"type":"Button","fields":{
+							"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"../..","component":"UIPuzzleGamePause"},"method":"ResetLevel"}]}}}]},
+					{"name":"Quit","components":["RectTransform","Image",
+						{"type":"Button","fields":{
+							"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"../..","component":"UIPuzzleGamePause"},"method":"QuitLevel"}]}}}]}]}]},
+			{"name":"LeaveConfirmationView","active":false,"components":["RectTransform",
+				{"type":"UISettingView","fields":{
+					"Musics":[{"child":"Music0"},{"child":"Music1"}],
+					"Sounds":[{"child":"Sound0"},{"child":"Sound1"}],
+					"FreeCoinGroup":null,
+					"SettingMark":null,
+					"VersionNumber":null}}],"children":[
 				{"name":"Mask","components":["RectTransform","Image"]},
-				{"name":"enterAnimation","components":["RectTransform",{"type":"DOTweenAnimation","fields":{"id":"1"}},{"type":"DOTweenAnimation","fields":{"id":"2","onComplete":{"m_PersistentCalls":[{"target":{"child":"..","component":"UISettingView"},"method":"PostClose"}]}}}]},
+				{"name":"enterAnimation","components":["RectTransform",
+					{"type":"DOTweenAnimation","fields":{"id":"1"}},
+					{"type":"DOTweenAnimation","fields":{
+						"id":"2",
+						"onComplete":{"m_PersistentCalls":[{"target":{"child":"..","component":"UISettingView"},"method":"PostClose"}]}}}]},
 				{"name":"Music0","components":["RectTransform","Image","Button"]},
 				{"name":"Music1","components":["RectTransform","Image","Button"]},
 				{"name":"Sound0","components":["RectTransform","Image","Button"]},
 				{"name":"Sound1","components":["RectTransform","Image","Button"]},
 				{"name":"RetryGroup","components":["RectTransform"],"children":[
-					{"name":"Button","components":["RectTransform","Image",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"../..","component":"UISettingView"},"method":"OnStartLevel"}]}}}]}]},
+					{"name":"Button","components":["RectTransform","Image",
+						{"type":"Button","fields":{
+							"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"../..","component":"UISettingView"},"method":"OnStartLevel"}]}}}]}]},
 				{"name":"QuitGroup","components":["RectTransform"],"children":[
-					{"name":"Button","components":["RectTransform","Image",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"../..","component":"UISettingView"},"method":"QuitGame"}]}}}]}]},
-				{"name":"Close","components":["RectTransform","Image",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"..","component":"UISettingView"},"method":"Close"}]}}}]}]},
-			{"name":"PlusStepView","components":["RectTransform",{"type":"UIPlusStepView","fields":{"descGroups":[{"child":"Desc/Normal"},{"child":"Desc/Sunflower"}],"normalPrice":{"child":"normalGroup/normalPrice"},"originalPrice":{"child":"discountGroup/originalPrice"},"discountPrice":{"child":"discountGroup/discountPrice"}}}],"active":false,"children":[
+					{"name":"Button","components":["RectTransform","Image",
+						{"type":"Button","fields":{
+							"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"../..","component":"UISettingView"},"method":"QuitGame"}]}}}]}]},
+				{"name":"Close","components":["RectTransform","Image",
+					{"type":"Button","fields":{
+						"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"..","component":"UISettingView"},"method":"Close"}]}}}]}]},
+			{"name":"PlusStepView","active":false,"components":["RectTransform",
+				{"type":"UIPlusStepView","fields":{
+					"descGroups":[{"child":"Desc/Normal"},{"child":"Desc/Sunflower"}],
+					"normalPrice":{"child":"normalGroup/normalPrice"},
+					"originalPrice":{"child":"discountGroup/originalPrice"},
+					"discountPrice":{"child":"discountGroup/discountPrice"}}}],"children":[
 				{"name":"Mask","components":["RectTransform","Image"]},
-				{"name":"enterAnimation","components":["RectTransform",{"type":"DOTweenAnimation","fields":{"id":"1","onComplete":{"m_PersistentCalls":[{"target":{"child":"..","component":"UIPlusStepView"},"method":"PostShow"}]}}},{"type":"DOTweenAnimation","fields":{"id":"2","onComplete":{"m_PersistentCalls":[{"target":{"child":"..","component":"UIPlusStepView"},"method":"ShowEnd"}]}}}]},
-				{"name":"normalGroup","components":["RectTransform"],"children":[{"name":"normalPrice","components":["RectTransform","Text"]}]},
+				{"name":"enterAnimation","components":["RectTransform",
+					{"type":"DOTweenAnimation","fields":{
+						"id":"1",
+						"onComplete":{"m_PersistentCalls":[{"target":{"child":"..","component":"UIPlusStepView"},"method":"PostShow"}]}}},
+					{"type":"DOTweenAnimation","fields":{
+						"id":"2",
+						"onComplete":{"m_PersistentCalls":[{"target":{"child":"..","component":"UIPlusStepView"},"method":"ShowEnd"}]}}}]},
+				{"name":"normalGroup","components":["RectTransform"],"children":[
+					{"name":"normalPrice","components":["RectTransform","Text"]}]},
 				{"name":"discountGroup","components":["RectTransform"],"children":[
 					{"name":"originalPrice","components":["RectTransform","Text"]},
 					{"name":"discountPrice","components":["RectTransform","Text"]}]},
-				{"name":"currentDiamondText","components":["RectTransform","Text"]},
 				{"name":"Desc","components":["RectTransform"],"children":[
 					{"name":"Normal","components":["RectTransform",{"type":"Text","fields":{"m_Text":"+5 moves"}}]},
 					{"name":"Sunflower","components":["RectTransform",{"type":"Text","fields":{"m_Text":"+5 moves"}}]}]},
-				{"name":"AddStep","components":["RectTransform","Image",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"..","component":"UIPlusStepView"},"method":"AddStep"}]}}}]},
-				{"name":"Close","components":["RectTransform","Image",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"..","component":"UIPlusStepView"},"method":"Close"}]}}}]}]},
-			{"name":"FailView","components":["RectTransform",{"type":"UIFailView","fields":{"packPrefab":{"prefab":"UI/Menu/Cells/PackCell"},"LoseComment":{"child":"normalGroup/LoseComment"},"LoseCommentAd":{"child":"adGroup/LoseCommentAd"}}}],"active":false,"children":[
+				{"name":"AddStep","components":["RectTransform","Image",
+					{"type":"Button","fields":{
+						"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"..","component":"UIPlusStepView"},"method":"AddStep"}]}}}]},
+				{"name":"Close","components":["RectTransform","Image",
+					{"type":"Button","fields":{
+						"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"..","component":"UIPlusStepView"},"method":"Close"}]}}}]}]},
+			{"name":"FailView","active":false,"components":["RectTransform",
+				{"type":"UIFailView","fields":{
+					"packPrefab":{"prefab":"UI/Menu/Cells/PackCell"},
+					"LoseComment":{"child":"normalGroup/LoseComment"},
+					"LoseCommentAd":{"child":"adGroup/LoseCommentAd"}}}],"children":[
 				{"name":"Mask","components":["RectTransform","Image"]},
-				{"name":"enterAnimation","components":["RectTransform",{"type":"DOTweenAnimation","fields":{"id":"1","onComplete":{"m_PersistentCalls":[{"target":{"child":"..","component":"UIFailView"},"method":"MoveInComplete"}]}}},{"type":"DOTweenAnimation","fields":{"id":"2","onComplete":{"m_PersistentCalls":[{"target":{"child":"..","component":"UIFailView"},"method":"PostClose"}]}}}]},
+				{"name":"enterAnimation","components":["RectTransform",
+					{"type":"DOTweenAnimation","fields":{
+						"id":"1",
+						"onComplete":{"m_PersistentCalls":[{"target":{"child":"..","component":"UIFailView"},"method":"MoveInComplete"}]}}},
+					{"type":"DOTweenAnimation","fields":{
+						"id":"2",
+						"onComplete":{"m_PersistentCalls":[{"target":{"child":"..","component":"UIFailView"},"method":"PostClose"}]}}}]},
 				{"name":"normalGroup","components":["RectTransform"],"children":[
 					{"name":"LoseComment","components":["RectTransform","Text"]},
-					{"name":"Retry","components":["RectTransform","Image",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"../..","component":"UIFailView"},"method":"OnStartLevel"}]}}}]}]},
-				{"name":"adGroup","components":["RectTransform"],"children":[{"name":"LoseCommentAd","components":["RectTransform","Text"]}]},
+					{"name":"Retry","components":["RectTransform","Image",
+						{"type":"Button","fields":{
+							"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"../..","component":"UIFailView"},"method":"OnStartLevel"}]}}}]}]},
+				{"name":"adGroup","components":["RectTransform"],"children":[
+					{"name":"LoseCommentAd","components":["RectTransform","Text"]}]},
 				{"name":"freeCoinGroup","components":["RectTransform"]},
 				{"name":"bottomGroup","components":["RectTransform"],"active":false},
-				{"name":"Close","components":["RectTransform","Image",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"..","component":"UIFailView"},"method":"Close"}]}}}]}]},
-			{"name":"PuzzleGameEndUI","components":["RectTransform",{"type":"UIPuzzleGameEnd","fields":{"packPrefab":{"prefab":"UI/Menu/Cells/PackCell"}}}],"active":false,"children":[
+				{"name":"Close","components":["RectTransform","Image",
+					{"type":"Button","fields":{
+						"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"..","component":"UIFailView"},"method":"Close"}]}}}]}]},
+			{"name":"PuzzleGameEndUI","active":false,"components":["RectTransform",
+				{"type":"UIPuzzleGameEnd","fields":{"packPrefab":{"prefab":"UI/Menu/Cells/PackCell"}}}],"children":[
 				{"name":"Mask","components":["RectTransform","Image"]},
-				{"name":"enterAnimation","components":["RectTransform",{"type":"DOTweenAnimation","fields":{"id":"1","onComplete":{"m_PersistentCalls":[{"target":{"child":"..","component":"UIPuzzleGameEnd"},"method":"PostShow"}]}}},{"type":"DOTweenAnimation","fields":{"id":"2","onComplete":{"m_PersistentCalls":[{"target":{"child":"..","component":"UIPuzzleGameEnd"},"method":"PostClose"}]}}}]},
-				{"name":"Win","components":["RectTransform"]},
-				{"name":"levelNum","components":["RectTransform","Text"]},
-				{"name":"finalScore","components":["RectTransform","Text"]},
-				{"name":"StarText","components":["RectTransform","Text"]},
-				{"name":"earning","components":["RectTransform","Text"]},
-				{"name":"Next","components":["RectTransform","Image",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"..","component":"UIPuzzleGameEnd"},"method":"OnPressNext"}]}}},"DOTweenAnimation"]},
-				{"name":"Quit","components":["RectTransform","Image",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"..","component":"UIPuzzleGameEnd"},"method":"QuitLevel"}]}}}]},
-				{"name":"TreasureBoxButton","components":["RectTransform","Image","Button"]}]},
-			{"name":"battleItemView","components":["RectTransform","UIBattleItemView"],"active":false,"children":[
+				{"name":"enterAnimation","components":["RectTransform",
+					{"type":"DOTweenAnimation","fields":{
+						"id":"1",
+						"onComplete":{"m_PersistentCalls":[{"target":{"child":"..","component":"UIPuzzleGameEnd"},"method":"PostShow"}]}}},
+					{"type":"DOTweenAnimation","fields":{
+						"id":"2",
+						"onComplete":{"m_PersistentCalls":[{"target":{"child":"..","component":"UIPuzzleGameEnd"},"method":"PostClose"}]}}}]},
+				{"name":"Next","components":["RectTransform","Image",
+					{"type":"Button","fields":{
+						"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"..","component":"UIPuzzleGameEnd"},"method":"OnPressNext"}]}}},"DOTweenAnimation"]},
+				{"name":"Quit","components":["RectTransform","Image",
+					{"type":"Button","fields":{
+						"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"..","component":"UIPuzzleGameEnd"},"method":"QuitLevel"}]}}}]}]},
+			{"name":"battleItemView","active":false,"components":["RectTransform","UIBattleItemView"],"children":[
 				{"name":"Mask","components":["RectTransform","Image"]},
-				{"name":"enterAnimation","components":["RectTransform",{"type":"DOTweenAnimation","fields":{"id":"1"}},{"type":"DOTweenAnimation","fields":{"id":"2","onComplete":{"m_PersistentCalls":[{"target":{"child":"..","component":"UIBattleItemView"},"method":"PostClose"}]}}}]}]},
+				{"name":"enterAnimation","components":["RectTransform",
+					{"type":"DOTweenAnimation","fields":{"id":"1"}},
+					{"type":"DOTweenAnimation","fields":{
+						"id":"2",
+						"onComplete":{"m_PersistentCalls":[{"target":{"child":"..","component":"UIBattleItemView"},"method":"PostClose"}]}}}]}]},
 			{"name":"LottoryView","components":["RectTransform","UILottory"],"active":false},
 			{"name":"LoadLevelView","components":["RectTransform","UILoadLevelView"],"active":false},
 			{"name":"SunflowerWinView","components":["RectTransform","UISunflowerWinView"],"active":false},
@@ -230,15 +343,85 @@ public static class Program
 			{"name":"ChickWinView","components":["RectTransform","UIChickWinView"],"active":false},
 			{"name":"ChickFailView","components":["RectTransform","UIChickFailView"],"active":false}]
 			""") + "]"),
-		("GameMenuKitchen", "[" + MainCamera + "," + Root("GameKitchenMain") + "]"),
-		("GameMenuItemViewer", "[" + MainCamera + "," + Root("GameItemMain") + "]"),
-		("GameMenuQuest", "[" + MainCamera + "," + Root("GameQuestMain") + "]"),
-		("GameMenuPet", "[" + MainCamera + "," + Root("GamePetMain") + "]"),
-		("GameMenuChallenge", "[" + MainCamera + "," + Root("GameChallengeMain") + "]"),
-		("GameMenuChapter", "[" + MainCamera + "," + Root("GameChapterMain") + "]"),
-		("GameMenuFriend", "[" + MainCamera + "," + Root("GameFriendMain") + "]"),
+		("GameMenuKitchen", "[" + MainCamera + "," + Root("GameKitchenMain", """
+			{}
+			""", """
+			[{"name":"KitchenView","active":false,"components":["RectTransform",{"type":"UIKitchenView","fields":{"StoreItemPrefeb":{"prefab":"UI/Menu/Cells/Item"}}}],"children":[
+				{"name":"Kitchen","components":["RectTransform",{"type":"UIKitchen","fields":{"RoomPrefeb":{"prefab":"UI/Menu/Cells/KitchenRoom"}}}],"children":[{"name":"RoomGrid","components":["RectTransform","GridLayoutGroup"]}]},
+				{"name":"KitchenRoom","components":["RectTransform","UIKitchenRoom"],"children":[{"name":"locking","components":["RectTransform"],"children":[{"name":"Text","components":["RectTransform","Text"]}]},{"name":"leftTime","components":["RectTransform","Text"]}]},
+				{"name":"AddMagicLimiteText","components":["RectTransform","Text"]},
+				{"name":"magicText","components":["RectTransform","Text"]},
+				{"name":"storeText","components":["RectTransform","Text"]}]},
+			{"name":"RecipeListUI","components":["RectTransform",{"type":"UIRecipeList","fields":{"UIItem":{"prefab":"UI/Menu/Cells/RecipeItem"},"Kitchen":{"child":"../KitchenView/Kitchen"}}}],"children":[{"name":"Grid","components":["RectTransform","GridLayoutGroup"]},{"name":"magicText","components":["RectTransform","Text"]},{"name":"loveText","components":["RectTransform","Text"]}]},
+			{"name":"recipeHelp","active":false,"components":["RectTransform","Image"],"children":[{"name":"Text","components":["RectTransform","Text"]}]},
+			{"name":"KitchenViewButton","components":["RectTransform","Image",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"..","component":"GameKitchenMain"},"method":"GoToKitchenView"}]}}}]},
+			{"name":"QuestButton","components":["RectTransform","Image",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"..","component":"GameKitchenMain"},"method":"GoToQuest"}]}}}]},
+			{"name":"BackButton","components":["RectTransform","Image",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"..","component":"GameKitchenMain"},"method":"GoToMainMenu"}]}}}]}]
+			""") + "]"),
+		("GameMenuItemViewer", "[" + MainCamera + "," + Root("GameItemMain", """
+			{}
+			""", """
+			[{"name":"BackButton","components":["RectTransform","Image",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"..","component":"GameItemMain"},"method":"GoToMainMenu"}]}}}]}]
+			""") + "]"),
+		("GameMenuQuest", "[" + MainCamera + "," + Root("GameQuestMain", """
+			{"QuestPrefeb":{"prefab":"UI/Menu/Cells/Quest"}}
+			""", """
+			[{"name":"QuestGrid","components":["RectTransform","GridLayoutGroup"]},
+			{"name":"QuestDetail","active":false,"components":["RectTransform",{"type":"UIQuestDetail","fields":{"ItemPrefeb":{"prefab":"UI/Menu/Cells/Item"}}}],"children":[{"name":"Items","components":["RectTransform","GridLayoutGroup"]},{"name":"Coins","components":["RectTransform","Text"]}]},
+			{"name":"KitchenButton","components":["RectTransform","Image",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"..","component":"GameQuestMain"},"method":"GotoKitchen"}]}}}]},
+			{"name":"BackButton","components":["RectTransform","Image",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"..","component":"GameQuestMain"},"method":"GotoMainMenu"}]}}}]}]
+			""") + "]"),
+		("GameMenuPet", "[" + MainCamera + "," + Root("GamePetMain", """
+			{"pets":[{"child":"Pets/Pet0"},{"child":"Pets/Pet1"},{"child":"Pets/Pet2"},{"child":"Pets/Pet3"},{"child":"Pets/Pet4"},{"child":"Pets/Pet5"},{"child":"Pets/Pet6"},{"child":"Pets/Pet7"},{"child":"Pets/Pet8"}]}
+			""", """
+			[{"name":"Pets","components":["RectTransform","GridLayoutGroup"],"children":[
+				{"name":"Pet0","components":["RectTransform","Image","Button","UICharacter"],"children":[{"name":"Img","components":["RectTransform","Image"]},{"name":"TopInfo","components":["RectTransform","Text"]},{"name":"BottomInfo","components":["RectTransform","Text"]}]},
+				{"name":"Pet1","components":["RectTransform","Image","Button","UICharacter"],"children":[{"name":"Img","components":["RectTransform","Image"]},{"name":"TopInfo","components":["RectTransform","Text"]},{"name":"BottomInfo","components":["RectTransform","Text"]}]},
+				{"name":"Pet2","components":["RectTransform","Image","Button","UICharacter"],"children":[{"name":"Img","components":["RectTransform","Image"]},{"name":"TopInfo","components":["RectTransform","Text"]},{"name":"BottomInfo","components":["RectTransform","Text"]}]},
+				{"name":"Pet3","components":["RectTransform","Image","Button","UICharacter"],"children":[{"name":"Img","components":["RectTransform","Image"]},{"name":"TopInfo","components":["RectTransform","Text"]},{"name":"BottomInfo","components":["RectTransform","Text"]}]},
+				{"name":"Pet4","components":["RectTransform","Image","Button","UICharacter"],"children":[{"name":"Img","components":["RectTransform","Image"]},{"name":"TopInfo","components":["RectTransform","Text"]},{"name":"BottomInfo","components":["RectTransform","Text"]}]},
+				{"name":"Pet5","components":["RectTransform","Image","Button","UICharacter"],"children":[{"name":"Img","components":["RectTransform","Image"]},{"name":"TopInfo","components":["RectTransform","Text"]},{"name":"BottomInfo","components":["RectTransform","Text"]}]},
+				{"name":"Pet6","components":["RectTransform","Image","Button","UICharacter"],"children":[{"name":"Img","components":["RectTransform","Image"]},{"name":"TopInfo","components":["RectTransform","Text"]},{"name":"BottomInfo","components":["RectTransform","Text"]}]},
+				{"name":"Pet7","components":["RectTransform","Image","Button","UICharacter"],"children":[{"name":"Img","components":["RectTransform","Image"]},{"name":"TopInfo","components":["RectTransform","Text"]},{"name":"BottomInfo","components":["RectTransform","Text"]}]},
+				{"name":"Pet8","components":["RectTransform","Image","Button","UICharacter"],"children":[{"name":"Img","components":["RectTransform","Image"]},{"name":"TopInfo","components":["RectTransform","Text"]},{"name":"BottomInfo","components":["RectTransform","Text"]}]}]},
+			{"name":"petSkill","components":["RectTransform","Image","Button","UISkill"],"children":[{"name":"Img","components":["RectTransform","Image"]},{"name":"TopInfo","components":["RectTransform","Text"]},{"name":"BottomInfo","components":["RectTransform","Text"]}]},
+			{"name":"petDetail","components":["RectTransform","Text"]},
+			{"name":"BackButton","components":["RectTransform","Image",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"..","component":"GamePetMain"},"method":"GotoMainMenu"}]}}}]}]
+			""") + "]"),
+		("GameMenuChallenge", "[" + MainCamera + "," + Root("GameChallengeMain", """
+			{}
+			""", """
+			[{"name":"typeName","components":["RectTransform","Text"]},
+			{"name":"bossName","components":["RectTransform","Text"]},
+			{"name":"bossInfo","components":["RectTransform","Text"]},
+			{"name":"stepsLimit","components":["RectTransform","Text"]},
+			{"name":"typeEffect","components":["RectTransform","Text"]},
+			{"name":"leftChagllengeTime","components":["RectTransform","Text"]},
+			{"name":"questsGrid","components":["RectTransform","GridLayoutGroup"]},
+			{"name":"StartButton","components":["RectTransform","Image",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"..","component":"GameChallengeMain"},"method":"StartChallengeGame"}]}}}]},
+			{"name":"BackButton","components":["RectTransform","Image",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"..","component":"GameChallengeMain"},"method":"GoToMainMenu"}]}}}]}]
+			""") + "]"),
+		("GameMenuChapter", "[" + MainCamera + "," + Root("GameChapterMain", """
+			{}
+			""", """
+			[{"name":"mainStarNum","components":["RectTransform","Text"]},
+			{"name":"StarsRewardButton","components":["RectTransform","Image",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"..","component":"GameChapterMain"},"method":"ShowAllStarsRewardView"}]}}}]},
+			{"name":"BackButton","components":["RectTransform","Image",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"..","component":"GameChapterMain"},"method":"GotoMainMenu"}]}}}]}]
+			""") + "]"),
+		("GameMenuFriend", "[" + MainCamera + "," + Root("GameFriendMain", """
+			{}
+			""", """
+			[{"name":"BackButton","components":["RectTransform","Image",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"..","component":"GameFriendMain"},"method":"GotoMainMenu"}]}}}]}]
+			""") + "]"),
 		("GameMenuMail", "[" + MainCamera + "," + Root("GameMailMain") + "]"),
-		("GameMenuShop", "[" + MainCamera + "," + Root("GameShopMain") + "]"),
+		("GameMenuShop", "[" + MainCamera + "," + Root("GameShopMain", """
+			{}
+			""", """
+			[{"name":"GiftTab","components":["RectTransform","Image",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"..","component":"GameShopMain"},"method":"OnShowGiftView"}]}}}]},
+			{"name":"ItemTab","components":["RectTransform","Image",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"..","component":"GameShopMain"},"method":"OnShowItemView"}]}}}]},
+			{"name":"PayTab","components":["RectTransform","Image",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"..","component":"GameShopMain"},"method":"OnShowPayView"}]}}}]},
+			{"name":"BackButton","components":["RectTransform","Image",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"..","component":"GameShopMain"},"method":"GotoMainMenu"}]}}}]}]
+			""") + "]"),
 	};
 
 	static readonly Stopwatch clock = Stopwatch.StartNew();

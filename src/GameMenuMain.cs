@@ -998,6 +998,8 @@ public class GameMenuMain : UnitySceneWithCommonPopups
         if (!mPlayerCursorInited)
         {
             mPlayerCursorInited = true;
+            icon = Instantiate(PlayerIcon, map).GetComponent<UIPlayerIcon>();
+            icon.InitCharacter();
             // The stored focus level is 1-based, so 1 is subtracted, and the result is clamped to
             // a valid zero-based index.
             int focusLevel = GetCurrentFocusLevelId() - 1;

@@ -36,6 +36,23 @@ public class CommandProtocolTests
 		return OtherPlayer("fetchudid", "{\"HTTPUUID\":\"t\",\"UDID\":\"\"}").GetProperty("UDID").GetString();
 	}
 
+	/// <summary>The hammers in the save that the server holds for the player.</summary>
+	static int ServerHammers(string id)
+	{
+		JsonElement reply = OtherPlayer("fetchalluserdatas", "{\"HTTPUUID\":\"t\",\"UDID\":\"" + id + "\"}");
+		if (!reply.TryGetProperty("DataJson", out JsonElement text))
+			return -1;
+		JsonElement data = JsonDocument.Parse(text.GetString()).RootElement;
+		int i = 0;
+		foreach (JsonElement key in data.GetProperty("UserItemsKeys").EnumerateArray())
+		{
+			if (key.GetInt32() == UserItemManager.hammerId)
+				return data.GetProperty("UserItemsValues")[i].GetInt32();
+			i++;
+		}
+		return -1;
+	}
+
 	static bool Has(List<MessageData> list, string id)
 	{
 		return list.Exists(m => m.FriendUDID == id);
@@ -104,12 +121,12 @@ public class CommandProtocolTests
 	[Fact]
 	public void DataUploadedComesBackWithTheFetch()
 	{
-		OwnId();
+		string own = OwnId();
 		UserItemManager.Instance.AddItem(UserItemManager.hammerId, 2);
 		int hammers = UserItemManager.Instance.GetCount(UserItemManager.hammerId);
 
 		GameUpdateMain.Instance.UploadDatasImmediately();
-		GameRun.WaitFor(() => false, 1f);
+		Assert.True(GameRun.WaitFor(() => ServerHammers(own) == hammers));
 		UserItemManager.Instance.TryRemoveItem(UserItemManager.hammerId, hammers);
 		NetworkHost.Instance.FetchData();
 
