@@ -348,7 +348,7 @@ public static class Program
 			""", """
 			[{"name":"KitchenView","active":false,"components":["RectTransform",{"type":"UIKitchenView","fields":{"StoreItemPrefeb":{"prefab":"UI/Menu/Cells/Item"}}}],"children":[
 				{"name":"Kitchen","components":["RectTransform",{"type":"UIKitchen","fields":{"RoomPrefeb":{"prefab":"UI/Menu/Cells/KitchenRoom"}}}],"children":[{"name":"RoomGrid","components":["RectTransform","GridLayoutGroup"]}]},
-				{"name":"KitchenRoom","components":["RectTransform","UIKitchenRoom"],"children":[{"name":"locking","components":["RectTransform"],"children":[{"name":"Text","components":["RectTransform","Text"]}]},{"name":"leftTime","components":["RectTransform","Text"]}]},
+				{"name":"KitchenRoom","components":["RectTransform",{"type":"UIKitchenRoom","fields":{"Kitchen":null}}],"children":[{"name":"locking","components":["RectTransform"],"children":[{"name":"Text","components":["RectTransform","Text"]}]},{"name":"leftTime","components":["RectTransform","Text"]}]},
 				{"name":"AddMagicLimiteText","components":["RectTransform","Text"]},
 				{"name":"magicText","components":["RectTransform","Text"]},
 				{"name":"storeText","components":["RectTransform","Text"]}]},

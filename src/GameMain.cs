@@ -815,7 +815,8 @@ public class GameMain : UnitySceneWithCommonPopups
             return;
         }
 
-        if (State == GameState.Running && node == downNode && node.StayingBlock != null)
+        // A tap spends a move, so none is taken once the last move is spent.
+        if (State == GameState.Running && !mLevel.ReachLimit() && node == downNode && node.StayingBlock != null)
         {
             PuzzlePopGroupClick group = new PuzzlePopGroupClick(node, 1);
             if (group.CanPop())

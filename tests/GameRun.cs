@@ -1,13 +1,31 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
+using System.Linq;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
+using Xunit.Abstractions;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
+[assembly: TestCollectionOrderer("PlayLastOrderer", "Game.Tests")]
+
+/// <summary>
+/// The tests share one running game: the ones that play levels and switch scenes run last, in a fixed
+/// order, so that the others find the title scene and a player who has not played yet.
+/// </summary>
+public class PlayLastOrderer : ITestCollectionOrderer
+{
+	static readonly string[] last = { "SceneSwitchTests", "PuzzleTests" };
+
+	public IEnumerable<ITestCollection> OrderTestCollections(IEnumerable<ITestCollection> collections)
+	{
+		return collections.OrderBy(c => Array.IndexOf(last, c.DisplayName.Split('.', ' ').Last())).ThenBy(c => c.DisplayName, StringComparer.Ordinal);
+	}
+}
 
 /// <summary>
 /// Starts the game as the player does, once for the whole test run, on a fresh save folder, with the
