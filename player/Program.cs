@@ -1,12 +1,13 @@
 // The host's part of starting the game, as Unity's player does it: registers the scenes (each a root object
 // with its script), loads the first one, runs frames paced to the clock, and reads commands from its input:
-//   tap <hierarchy path>   pointer down, up and click on that object
+//   tap <hierarchy path>   pointer down, up and click on that object ("Name[2]": the third of that name)
 //   wait <seconds>         lets the game run
 //   screen                 prints the active texts and buttons
 //   quit
 using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Threading;
@@ -486,7 +487,7 @@ public static class Program
 					Frame();
 				break;
 			case "tap":
-				GameObject target = GameObject.Find(argument);
+				GameObject target = Find(argument);
 				Console.WriteLine(target != null && ExecuteEvents.Tap(target) ? "tapped " + argument : "nothing to tap at " + argument);
 				Frame();
 				break;
@@ -500,6 +501,29 @@ public static class Program
 				Console.WriteLine("commands: tap <path>, wait <seconds>, screen, quit");
 				break;
 		}
+	}
+
+	/// <summary>The active object at a hierarchy path; "Name[2]" picks the third active sibling of that name.</summary>
+	static GameObject Find(string path)
+	{
+		IEnumerable<Transform> level = UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null);
+		Transform found = null;
+		foreach (string part in path.Split('/'))
+		{
+			string name = part;
+			int index = 0;
+			int open = part.IndexOf('[');
+			if (open > 0 && part.EndsWith("]"))
+			{
+				name = part.Substring(0, open);
+				index = int.Parse(part.Substring(open + 1, part.Length - open - 2), CultureInfo.InvariantCulture);
+			}
+			found = level.Where(t => t.name == name && t.gameObject.activeInHierarchy).ElementAtOrDefault(index);
+			if (found == null)
+				return null;
+			level = found.Cast<Transform>();
+		}
+		return found.gameObject;
 	}
 
 	/// <summary>Prints every active text and button, by hierarchy path.</summary>
@@ -518,6 +542,9 @@ public static class Program
 
 	static string PathOf(Transform t)
 	{
-		return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
+		if (t.parent == null)
+			return t.name;
+		List<Transform> namesakes = t.parent.Cast<Transform>().Where(c => c.name == t.name && c.gameObject.activeInHierarchy).ToList();
+		return PathOf(t.parent) + "/" + t.name + (namesakes.Count > 1 ? "[" + namesakes.IndexOf(t) + "]" : string.Empty);
 	}
 }
