@@ -1,0 +1,139 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>The title that the boot shows; stays on it, so it runs with the tests that need the title.</summary>
+public class TitleTests
+{
+	[Fact]
+	public void BootShowsTheTitleWithItsPlayButtonAndTexts()
+	{
+		GameRun.Start();
+		GameInitLoading title = Object.FindObjectOfType<GameInitLoading>();
+		Assert.NotNull(title);
+		Assert.Equal("GameLoading", SceneManager.GetActiveScene().name);
+
+		// Other tests may move the cleared level on without the title's refresh: either play button will do.
+		Transform[] play = { title.transform.Find("JumpToNextScene1"), title.transform.Find("JumpToNextScene2") };
+		Transform shown = Assert.Single(play, b => b.gameObject.activeInHierarchy);
+		string label = shown.GetComponentInChildren<Text>().text;
+		Assert.True(shown == play[0] ? label == "Play" : label.StartsWith("Level "), "play button says " + label);
+		Assert.True(title.transform.Find("Content").gameObject.activeInHierarchy);
+		Assert.Equal("Done!", title.transform.Find("LoadingTxt").GetComponent<Text>().text);
+		Assert.True(title.transform.Find("SpecialEventText").gameObject.activeInHierarchy);
+	}
+}
+
+/// <summary>The world map and what it opens, by taps; switches scenes, so it runs after the title's tests.</summary>
+public class MapTests
+{
+	static GameMenuMain OnMap()
+	{
+		GameRun.Start();
+		if (Object.FindObjectOfType<GameMenuMain>() == null)
+			UILoadLevelManager.LoadMainMenu();
+		Assert.True(GameRun.RunUntil(() => Object.FindObjectOfType<GameMenuMain>() != null, 10f), "the map did not load");
+		GameRun.Run(3f);
+		return GameMenuMain.Instance;
+	}
+
+	static void Tap(Transform button)
+	{
+		Assert.NotNull(button);
+		Assert.True(ExecuteEvents.Tap(button.gameObject), button.name + " could not be tapped");
+	}
+
+	static void SetLives(int lives)
+	{
+		int now = UserItemManager.Instance.GetCount(UserItemManager.staminaId);
+		if (now > lives)
+			UserItemManager.Instance.TryRemoveItem(UserItemManager.staminaId, now - lives);
+		else
+			UserItemManager.Instance.AddItem(UserItemManager.staminaId, lives - now);
+	}
+
+	static UILoadLevelView OpenLevel(int level)
+	{
+		GameLevel cell = Object.FindObjectsOfType<GameLevel>().First(l => l.transform.Find("Number").GetComponent<Text>().text == level.ToString());
+		Tap(cell.transform.Find("Button"));
+		Assert.True(GameRun.RunUntil(() => Object.FindObjectOfType<UILoadLevelView>() != null, 5f), "the level popup did not open");
+		GameRun.Run(2f);
+		UILoadLevelView popup = Object.FindObjectOfType<UILoadLevelView>();
+		Assert.Equal("Level " + level, popup.transform.Find("levelNum").GetComponent<Text>().text);
+		return popup;
+	}
+
+	[Fact]
+	public void LevelPopupStartsThePuzzleWithALifeAndOffersLivesWithout()
+	{
+		OnMap();
+		UserStatusManager status = UserStatusManager.Instance;
+		int lives = UserItemManager.Instance.GetCount(UserItemManager.staminaId);
+		long unlimited = status.GetUnlimitedStaminaTicks();
+		try
+		{
+			status.SetUnlimitedStaminaTicks(0);
+			SetLives(0);
+			status.ResetTicks(UserStatus.StatusType.StaminaTicksUTC);
+			UILoadLevelView popup = OpenLevel(1);
+			Tap(popup.transform.Find("startLevleBtn"));
+			Assert.True(GameRun.RunUntil(() => Object.FindObjectOfType<UIRestoreLifeView>() != null, 5f), "no refill-lives view without lives");
+			Assert.Equal("GameMainMenu", SceneManager.GetActiveScene().name);
+			GameRun.Run(2f);
+			Tap(Object.FindObjectOfType<UIRestoreLifeView>().transform.Find("CloseButton"));
+			Assert.True(GameRun.RunUntil(() => Object.FindObjectOfType<UIRestoreLifeView>() == null, 5f), "the refill-lives view did not close");
+			Tap(popup.transform.Find("CloseButton"));
+			Assert.True(GameRun.RunUntil(() => Object.FindObjectOfType<UILoadLevelView>() == null, 5f), "the level popup did not close");
+			Assert.Equal("GameMainMenu", SceneManager.GetActiveScene().name);
+		}
+		finally
+		{
+			status.SetUnlimitedStaminaTicks(unlimited);
+			SetLives(lives);
+		}
+
+		UserItemManager.Instance.AddItem(UserItemManager.staminaId, 1);
+		UILoadLevelView again = OpenLevel(1);
+		Tap(again.transform.Find("startLevleBtn"));
+		Assert.True(GameRun.RunUntil(() => SceneManager.GetActiveScene().name == "PuzzleGame" && GameMain.Instance != null, 20f), "the puzzle did not load");
+		Assert.Equal(1, UserStatusManager.Instance.GetLastVisitedLevel());
+
+		OnMap();
+		SetLives(lives);
+	}
+
+	[Fact]
+	public void GemShopOpensAndClosesByItsButtons()
+	{
+		GameMenuMain map = OnMap();
+		Tap(map.transform.Find("mapHud/topMenu/diamondButton"));
+		Assert.True(GameRun.RunUntil(() => Object.FindObjectOfType<UIDiamondView>() != null, 5f), "the gem shop did not open");
+		GameRun.Run(2f);
+		UIDiamondView shop = Object.FindObjectOfType<UIDiamondView>();
+		Assert.Contains(shop.GetComponentsInChildren<Text>(), t => t.name == "priceLabel" && t.text.StartsWith("$"));
+
+		Tap(shop.transform.Find("CloseButton"));
+		Assert.True(GameRun.RunUntil(() => Object.FindObjectOfType<UIDiamondView>() == null, 5f), "the gem shop did not close");
+	}
+
+	[Theory]
+	[InlineData("kitchenButton", "GameMenuKitchen")]
+	[InlineData("itemButton", "GameMenuItemViewer")]
+	[InlineData("petButton", "GameMenuPet")]
+	[InlineData("challengeButton", "GameMenuChallenge")]
+	[InlineData("shopButton", "GameMenuShop")]
+	[InlineData("chapterButton", "GameMenuChapter")]
+	public void SideSceneOpensFromTheMapAndItsBackButtonReturns(string button, string scene)
+	{
+		GameMenuMain map = OnMap();
+		Tap(map.transform.Find("mapHud/expandGrid/" + button));
+		Assert.True(GameRun.RunUntil(() => SceneManager.GetActiveScene().name == scene && Object.FindObjectOfType<GameMenuMain>() == null, 10f), scene + " did not load");
+		GameRun.Run(2f);
+
+		Tap(Object.FindObjectsOfType<Transform>().Single(t => t.parent == null && t.Find("BackButton") != null).Find("BackButton"));
+		Assert.True(GameRun.RunUntil(() => SceneManager.GetActiveScene().name == "GameMainMenu" && Object.FindObjectOfType<GameMenuMain>() != null, 10f), "no way back from " + scene);
+	}
+}
