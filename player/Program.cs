@@ -51,6 +51,7 @@ public static class Program
 			"PlayerIcon":{"prefab":"UI/Menu/PlayerIcon"}}
 			""", """
 			[{"name":"GameTutorialMain","components":["GameTutorialMain"]},
+			{"name":"CheatButton","components":["RectTransform","Image",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"..","component":"GameMenuMain"},"method":"ShowCheatPanel"}]}}}]},
 			{"name":"mapHud","components":["RectTransform",{"type":"UIMapHud","fields":{"StaminaEffectTime":{"min":5,"max":10},"DiamondEffectTime":{"min":5,"max":10}}}],"children":[
 				{"name":"staminaText","components":["RectTransform","Text"]},
 				{"name":"StaminaButton","components":["RectTransform","Image",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"..","component":"UIMapHud"},"method":"AddStamina"}]}}}]},

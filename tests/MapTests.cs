@@ -136,4 +136,18 @@ public class MapTests
 		Tap(Object.FindObjectsOfType<Transform>().Single(t => t.parent == null && t.Find("BackButton") != null).Find("BackButton"));
 		Assert.True(GameRun.RunUntil(() => SceneManager.GetActiveScene().name == "GameMainMenu" && Object.FindObjectOfType<GameMenuMain>() != null, 10f), "no way back from " + scene);
 	}
+
+	[Fact]
+	public void CheatPanelOpensFromTheMapAndAddsItems()
+	{
+		GameMenuMain map = OnMap();
+		Tap(map.transform.Find("CheatButton"));
+		Assert.True(GameRun.RunUntil(() => Object.FindObjectOfType<CheatPanelMain>() != null, 5f), "the cheat panel did not open");
+		int gold = UserItemManager.Instance.GetCount(UserItemManager.goldId);
+
+		Tap(Object.FindObjectOfType<CheatPanelMain>().transform.Find("Panel/AddItemButton"));
+		Assert.Equal(gold + 5000, UserItemManager.Instance.GetCount(UserItemManager.goldId));
+		UserItemManager.Instance.TryRemoveItem(UserItemManager.goldId, 5000);
+		CheatPanelMain.ClosePanel();
+	}
 }
