@@ -101,6 +101,9 @@ public static class Program
 					{"name":"Target2","components":["RectTransform"],"children":[{"name":"Image","components":["RectTransform","Image"]}]},
 					{"name":"Target3","components":["RectTransform"],"children":[{"name":"Image","components":["RectTransform","Image"]}]}]},
 				{"name":"startLevleBtn","components":["RectTransform","Image","Button"]},
+				{"name":"StartBoost0","components":["RectTransform","Image",{"type":"UIItem","fields":{"itemSprites":[{}]}},{"type":"UIStartBoost","fields":{"ItemId":402}},
+					{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"..","component":"UILoadLevelView"},"method":"SetItemCallBack","objectArgument":{"child":"","component":"UIItem"}},{"target":{"child":"","component":"UIStartBoost"},"method":"OnBoosterSelected"}]}}}],"children":[
+					{"name":"Img","components":["RectTransform","Image"]},{"name":"TopInfo","components":["RectTransform","Text"]},{"name":"BottomInfo","components":["RectTransform","Text"]},{"name":"checkImg","components":["RectTransform","Image"]}]},
 				{"name":"charButton","components":["RectTransform","Image",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"..","component":"UILoadLevelView"},"method":"ChangeChar"}]}}}]},
 				{"name":"CloseButton","components":["RectTransform","Image",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"..","component":"UILoadLevelView"},"method":"Close"}]}}}]}]},
 			{"name":"LottoryView","components":["RectTransform",{"type":"Animator","fields":{"states":[{"name":"Idle","transitions":[{"when":"Big","to":"Big"},{"when":"Small","to":"Small"}]},{"name":"Big","length":2},{"name":"Small","length":2}],"anyState":[{"when":"Reset","to":"Idle"}]}},
@@ -170,7 +173,7 @@ public static class Program
 				{"name":"LastStepsNotice","components":["RectTransform","UILastStepsNotice"]},
 				{"name":"HammerAnimator","components":["RectTransform","Animator"],"children":[
 					{"name":"Hammer","components":["RectTransform","Image","Button","Canvas",
-						{"type":"PuzzleItemItem","fields":{"ItemId":401,"Number":{"child":"NumberGroup/Number"}}}],"children":[
+						{"type":"PuzzleItemItem","fields":{"ItemId":401,"Number":{"child":"NumberGroup/Number"},"PlusGroup":{"child":"PlusGroup"},"NumberGroup":{"child":"NumberGroup"},"freeLabel":{"child":"freeLabel"},"bg":{"child":""}}}],"children":[
 						{"name":"Particle","components":["RectTransform","ParticleSystem"]},
 						{"name":"PlusGroup","components":["RectTransform","Image"]},
 						{"name":"NumberGroup","components":["RectTransform","Image"],"children":[

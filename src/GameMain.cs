@@ -616,6 +616,7 @@ public class GameMain : UnitySceneWithCommonPopups
             puzzleHub.Character = pet.gameObject;
             mPet = pet.GetComponent<CharacterAnimControll>();
             AllyCD.InitWithId(mPet.AllyId);
+            GetScene().AddAlly(PuzzleMonster.CreateAlly(GetScene(), mPet.AllyId));
             mPet.DoEntry();
         }
 

@@ -1312,6 +1312,11 @@ public class PuzzleSceneInstance : PuzzleScene
 		return null;
 	}
 
+	public void AddAlly(PuzzleMonster ally)
+	{
+		mAllies.Add(ally);
+	}
+
 	public PuzzleMonster GetAlly(int index = 0)
 	{
 		if (mAllies.Count > 0)

@@ -8,7 +8,7 @@ public class UIStartBoost : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		
+		GetComponent<UIItem>().SetItem(ItemId);
 	}
 	
 	// Update is called once per frame

@@ -115,4 +115,49 @@ public class PuzzleTests
 		Tap(offer.transform.Find("Close").gameObject);
 		Assert.True(GameRun.RunUntil(() => Object.FindObjectOfType<UIFailView>() != null, 10f));
 	}
+
+	[Fact]
+	public void StartBoosterChosenInTheLevelPopupIsPlacedOnTheBoardAndSpent()
+	{
+		GameRun.Start();
+		const int bombId = 402;
+		UserItemManager.Instance.AddItem(UserItemManager.staminaId, 1);
+		UserItemManager.Instance.AddItem(bombId, 1);
+		int bombs = UserItemManager.Instance.GetCount(bombId);
+		UILoadLevelManager.LoadMainMenu();
+		Assert.True(GameRun.RunUntil(() => Object.FindObjectOfType<GameMenuMain>() != null && Object.FindObjectOfType<GameMain>() == null, 10f));
+		GameRun.Run(3f);
+		GameLevel cell = Object.FindObjectsOfType<GameLevel>().First(l => l.transform.Find("Number").GetComponent<UnityEngine.UI.Text>().text == "1");
+		Assert.True(ExecuteEvents.Tap(cell.transform.Find("Button").gameObject));
+		Assert.True(GameRun.RunUntil(() => Object.FindObjectOfType<UILoadLevelView>() != null, 5f));
+		GameRun.Run(2f);
+		UILoadLevelView popup = Object.FindObjectOfType<UILoadLevelView>();
+
+		Assert.True(ExecuteEvents.Tap(popup.transform.Find("StartBoost0").gameObject));
+		Assert.True(ExecuteEvents.Tap(popup.transform.Find("startLevleBtn").gameObject));
+		Assert.True(GameRun.RunUntil(() => GameMain.Instance != null && GameMain.Instance.Level != null && GameMain.Instance.CanPlayerClick(), 20f));
+
+		Assert.Contains(Object.FindObjectsOfType<GamePuzzleNode>(), n => n.NodeInstance != null && n.NodeInstance.Type == PuzzleNodeInstance.NodeType.Item && n.NodeInstance.Item == PuzzleNodeInstance.ItemType.Area3);
+		Assert.Equal(bombs - 1, UserItemManager.Instance.GetCount(bombId));
+	}
+
+	[Fact]
+	public void MultiStageLevelBuildsTheNextBoardOnItsStageGoalsAndIsWonOnTheLast()
+	{
+		GameMain game = StartLevel(31);
+		Assert.Equal(0, game.Level.currentSubId);
+
+		for (int taps = 0; taps < 60 && game.State == GameMain.GameState.Running; taps++)
+		{
+			List<GamePuzzleNode> groups = Nodes().Where(n => SameColourNeighbours(n) > 0).ToList();
+			GamePuzzleNode best = groups.Where(n => IsGoal(game, n)).OrderByDescending(SameColourNeighbours).FirstOrDefault() ?? groups.First();
+			Tap(best.gameObject);
+			GameRun.RunUntil(() => !game.HasFlyingNode(), 5f);
+		}
+		Assert.True(GameRun.RunUntil(() => game.PuzzleGameEndUI.gameObject.activeInHierarchy, 30f));
+
+		Assert.Equal(1, game.Level.currentSubId);
+		Assert.Equal(1, game.GetCurrentLevelData().LevelSubId);
+		Assert.True(UserDataManager.Instance.LevelDataSave.GetLevelStarNum(31) > 0);
+	}
 }

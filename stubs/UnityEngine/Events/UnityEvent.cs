@@ -19,6 +19,8 @@ namespace UnityEngine.Events
 		public string method;
 		/// <summary>The inspector's fixed argument (bool, int, float or string), for a method that takes one; the event's own is then not passed.</summary>
 		public string argument;
+		/// <summary>The inspector's object argument, for a method (public or not, as Unity finds it) that takes one.</summary>
+		public Object objectArgument;
 	}
 
 	[Serializable]
@@ -34,6 +36,11 @@ namespace UnityEngine.Events
 		{
 			foreach (PersistentCall call in m_PersistentCalls)
 			{
+				if (call.objectArgument != null)
+				{
+					call.target.GetType().GetMethod(call.method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new[] { call.objectArgument.GetType() }, null).Invoke(call.target, new object[] { call.objectArgument });
+					continue;
+				}
 				bool fixedArgument = !string.IsNullOrEmpty(call.argument);
 				MethodInfo m = call.target.GetType().GetMethods().First(x => x.Name == call.method && x.GetParameters().Length <= (fixedArgument ? 1 : args.Length));
 				object[] given = fixedArgument && m.GetParameters().Length == 1
