@@ -2,7 +2,7 @@
 // with its script), loads the first one, runs frames paced to the clock, and reads commands from its input:
 //   tap <hierarchy path>   pointer down, up and click on that object ("Name[2]": the third of that name)
 //   wait <seconds>         lets the game run
-//   screen                 prints the active texts and buttons
+//   screen                 prints the active texts, buttons and other tappable objects (board nodes)
 //   quit
 using System;
 using System.Collections.Concurrent;
@@ -541,6 +541,8 @@ public static class Program
 					Console.WriteLine(PathOf(c.transform) + ": \"" + text.text + "\"");
 				else if (c is Button)
 					Console.WriteLine("[button] " + PathOf(c.transform));
+				else if (c is IPointerDownHandler || c is IPointerClickHandler)
+					Console.WriteLine("[tap] " + PathOf(c.transform));
 			}
 	}
 
