@@ -109,3 +109,34 @@ public static class GameRun
 				f.SetValue(null, null);
 	}
 }
+
+/// <summary>A level played as the player does: started from the level popup's path, its nodes tapped.</summary>
+public static class Board
+{
+	/// <summary>Starts the level as the map's level popup does: last visited level, then the puzzle scene.</summary>
+	public static GameMain StartLevel(int level)
+	{
+		GameRun.Start();
+		GameMain before = UnityEngine.Object.FindObjectOfType<GameMain>();
+		UserItemManager.Instance.AddItem(UserItemManager.staminaId, 1);
+		UserStatusManager.Instance.SetLastVisitedLevel(level);
+		UILoadLevelManager.LoadLevle(null);
+		Assert.True(GameRun.RunUntil(() => GameMain.Instance != null && GameMain.Instance != before && GameMain.Instance.Level != null && GameMain.Instance.CanPlayerClick(), 20f));
+		return GameMain.Instance;
+	}
+
+	public static List<GamePuzzleNode> Nodes(PuzzleNodeInstance.NodeType type)
+	{
+		return UnityEngine.Object.FindObjectsOfType<GamePuzzleNode>()
+			.Where(n => n.NodeInstance != null && n.NodeInstance.Type == type && n.NodeInstance.StayingBlock != null)
+			.ToList();
+	}
+
+	/// <summary>Taps the node as a player's finger does, then lets the board settle.</summary>
+	public static void Tap(GameObject target)
+	{
+		Assert.True(UnityEngine.EventSystems.ExecuteEvents.Tap(target));
+		GameRun.Run(0.2f);
+		GameRun.RunUntil(() => GameMain.Instance == null || GameMain.Instance.CanPlayerClick() || GameMain.Instance.State != GameMain.GameState.Running, 10f);
+	}
+}

@@ -6,25 +6,6 @@ using Xunit;
 
 public class PowerUpTests
 {
-	/// <summary>Starts the level as the map's level popup does: last visited level, then the puzzle scene.</summary>
-	static GameMain StartLevel(int level)
-	{
-		GameRun.Start();
-		GameMain before = Object.FindObjectOfType<GameMain>();
-		UserItemManager.Instance.AddItem(UserItemManager.staminaId, 1);
-		UserStatusManager.Instance.SetLastVisitedLevel(level);
-		UILoadLevelManager.LoadLevle(null);
-		Assert.True(GameRun.RunUntil(() => GameMain.Instance != null && GameMain.Instance != before && GameMain.Instance.Level != null && GameMain.Instance.CanPlayerClick(), 20f));
-		return GameMain.Instance;
-	}
-
-	static List<GamePuzzleNode> Nodes(PuzzleNodeInstance.NodeType type)
-	{
-		return Object.FindObjectsOfType<GamePuzzleNode>()
-			.Where(n => n.NodeInstance != null && n.NodeInstance.Type == type && n.NodeInstance.StayingBlock != null)
-			.ToList();
-	}
-
 	/// <summary>The same-coloured normal nodes connected to the node, itself included.</summary>
 	static int GroupSize(GamePuzzleNode n)
 	{
@@ -44,38 +25,30 @@ public class PowerUpTests
 		return group.Count;
 	}
 
-	/// <summary>Taps the node as a player's finger does, then lets the board settle.</summary>
-	static void Tap(GameObject target)
-	{
-		Assert.True(ExecuteEvents.Tap(target));
-		GameRun.Run(0.2f);
-		GameRun.RunUntil(() => GameMain.Instance == null || GameMain.Instance.CanPlayerClick() || GameMain.Instance.State != GameMain.GameState.Running, 10f);
-	}
-
 	[Fact]
 	public void BigGroupMakesAPowerUpThatPopsMoreThanItselfWhenTapped()
 	{
-		GameMain game = StartLevel(1);
+		GameMain game = Board.StartLevel(1);
 
 		// A group still settling does not pop, so the biggest group is tapped again until an item shows.
-		for (int taps = 0; taps < 30 && Nodes(PuzzleNodeInstance.NodeType.Item).Count == 0; taps++)
+		for (int taps = 0; taps < 30 && Board.Nodes(PuzzleNodeInstance.NodeType.Item).Count == 0; taps++)
 		{
-			Tap(Nodes(PuzzleNodeInstance.NodeType.Normal).OrderByDescending(GroupSize).First().gameObject);
-			GameRun.RunUntil(() => Nodes(PuzzleNodeInstance.NodeType.Item).Count > 0, 2f);
+			Board.Tap(Board.Nodes(PuzzleNodeInstance.NodeType.Normal).OrderByDescending(GroupSize).First().gameObject);
+			GameRun.RunUntil(() => Board.Nodes(PuzzleNodeInstance.NodeType.Item).Count > 0, 2f);
 		}
-		GamePuzzleNode item = Nodes(PuzzleNodeInstance.NodeType.Item).First();
+		GamePuzzleNode item = Board.Nodes(PuzzleNodeInstance.NodeType.Item).First();
 		PuzzleNodeInstance fired = item.NodeInstance;
-		List<PuzzleNodeInstance> before = Nodes(PuzzleNodeInstance.NodeType.Normal).Select(n => n.NodeInstance).ToList();
+		List<PuzzleNodeInstance> before = Board.Nodes(PuzzleNodeInstance.NodeType.Normal).Select(n => n.NodeInstance).ToList();
 		int score = game.Level.GameScore;
 
-		for (int taps = 0; taps < 5 && Nodes(PuzzleNodeInstance.NodeType.Item).Any(n => n.NodeInstance == fired); taps++)
+		for (int taps = 0; taps < 5 && Board.Nodes(PuzzleNodeInstance.NodeType.Item).Any(n => n.NodeInstance == fired); taps++)
 		{
 			GameRun.Run(1f);
-			Tap(item.gameObject);
-			GameRun.RunUntil(() => !Nodes(PuzzleNodeInstance.NodeType.Item).Any(n => n.NodeInstance == fired), 3f);
+			Board.Tap(item.gameObject);
+			GameRun.RunUntil(() => !Board.Nodes(PuzzleNodeInstance.NodeType.Item).Any(n => n.NodeInstance == fired), 3f);
 		}
 
-		Assert.DoesNotContain(Nodes(PuzzleNodeInstance.NodeType.Item), n => n.NodeInstance == fired);
+		Assert.DoesNotContain(Board.Nodes(PuzzleNodeInstance.NodeType.Item), n => n.NodeInstance == fired);
 		Assert.True(game.Level.GameScore > score);
 		Assert.True(GameRun.RunUntil(() => before.Count(n => n.SceneNode == null) > 1, 5f));
 	}
@@ -91,15 +64,15 @@ public class PowerUpTests
 		UserItemManager.Instance.AddItem(hammerId, 1);
 		try
 		{
-			GameMain game = StartLevel(1);
-			Tap(Object.FindObjectsOfType<PuzzleItemItem>().First(i => i.name == "Hammer").gameObject);
+			GameMain game = Board.StartLevel(1);
+			Board.Tap(Object.FindObjectsOfType<PuzzleItemItem>().First(i => i.name == "Hammer").gameObject);
 			Assert.True(game.IsPicking());
 			// A node still settling takes no hammer, and the pick stays open for another.
 			PuzzleNodeInstance popped = null;
 			for (int taps = 0; taps < 5 && game.IsPicking(); taps++)
 			{
-				popped = Nodes(PuzzleNodeInstance.NodeType.Normal)[taps].NodeInstance;
-				Tap(popped.SceneNode.gameObject);
+				popped = Board.Nodes(PuzzleNodeInstance.NodeType.Normal)[taps].NodeInstance;
+				Board.Tap(popped.SceneNode.gameObject);
 			}
 
 			Assert.True(GameRun.RunUntil(() => popped.SceneNode == null && game.CanPlayerClick(), 5f));
@@ -125,7 +98,7 @@ public class PowerUpTests
 		GameLevelManager.Instance.PetPrefeb = GameSkillManager.Instance.GetCharPrefabNameById(petId);
 		try
 		{
-			GameMain game = StartLevel(1);
+			GameMain game = Board.StartLevel(1);
 			PuzzleMonster pet = game.GetScene().GetAlly();
 			Assert.NotNull(pet);
 			PuzzleNodeInstance.NodeValue[] bits = { PuzzleNodeInstance.NodeValue.Red, PuzzleNodeInstance.NodeValue.Yellow, PuzzleNodeInstance.NodeValue.Green,
@@ -136,9 +109,9 @@ public class PowerUpTests
 			// A group still settling does not pop, so another is tapped.
 			for (int taps = 0; taps < 15 && pet.GetMp() == 0; taps++)
 			{
-				List<GamePuzzleNode> groups = Nodes(PuzzleNodeInstance.NodeType.Normal).Where(n => GroupSize(n) > 1 && GroupSize(n) < 5).ToList();
+				List<GamePuzzleNode> groups = Board.Nodes(PuzzleNodeInstance.NodeType.Normal).Where(n => GroupSize(n) > 1 && GroupSize(n) < 5).ToList();
 				GamePuzzleNode ofItsColours = groups.FirstOrDefault(n => (energyFrom & (1 << System.Array.IndexOf(bits, n.NodeInstance.Value))) != 0) ?? groups.First();
-				Tap(ofItsColours.gameObject);
+				Board.Tap(ofItsColours.gameObject);
 				GameRun.RunUntil(() => pet.GetMp() > 0, 2f);
 			}
 

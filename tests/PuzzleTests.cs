@@ -6,23 +6,9 @@ using Xunit;
 
 public class PuzzleTests
 {
-	/// <summary>Starts the level as the map's level popup does: last visited level, then the puzzle scene.</summary>
-	static GameMain StartLevel(int level)
-	{
-		GameRun.Start();
-		GameMain before = Object.FindObjectOfType<GameMain>();
-		UserItemManager.Instance.AddItem(UserItemManager.staminaId, 1);
-		UserStatusManager.Instance.SetLastVisitedLevel(level);
-		UILoadLevelManager.LoadLevle(null);
-		Assert.True(GameRun.RunUntil(() => GameMain.Instance != null && GameMain.Instance != before && GameMain.Instance.Level != null && GameMain.Instance.CanPlayerClick(), 20f));
-		return GameMain.Instance;
-	}
-
 	static List<GamePuzzleNode> Nodes()
 	{
-		return Object.FindObjectsOfType<GamePuzzleNode>()
-			.Where(n => n.NodeInstance != null && n.NodeInstance.Type == PuzzleNodeInstance.NodeType.Normal && n.NodeInstance.StayingBlock != null)
-			.ToList();
+		return Board.Nodes(PuzzleNodeInstance.NodeType.Normal);
 	}
 
 	static int SameColourNeighbours(GamePuzzleNode n)
@@ -38,14 +24,6 @@ public class PuzzleTests
 		return count;
 	}
 
-	/// <summary>Taps the node as a player's finger does, then lets the board settle.</summary>
-	static void Tap(GameObject target)
-	{
-		Assert.True(ExecuteEvents.Tap(target));
-		GameRun.Run(0.2f);
-		GameRun.RunUntil(() => GameMain.Instance == null || GameMain.Instance.CanPlayerClick() || GameMain.Instance.State != GameMain.GameState.Running, 10f);
-	}
-
 	static int MovesLeft(GameMain game)
 	{
 		return game.Level.GetLimitCounter(GameMain.LimitType.Move);
@@ -59,14 +37,14 @@ public class PuzzleTests
 	[Fact]
 	public void TappedGroupPopsScoresAndSpendsAMoveButALoneNodeDoesNot()
 	{
-		GameMain game = StartLevel(1);
+		GameMain game = Board.StartLevel(1);
 		int score = game.Level.GameScore;
 		int moves = MovesLeft(game);
 
 		GamePuzzleNode lone = Nodes().FirstOrDefault(n => SameColourNeighbours(n) == 0);
 		if (lone != null)
 		{
-			Tap(lone.gameObject);
+			Board.Tap(lone.gameObject);
 			Assert.Equal(score, game.Level.GameScore);
 			Assert.Equal(moves, MovesLeft(game));
 			Assert.NotNull(lone.NodeInstance);
@@ -74,7 +52,7 @@ public class PuzzleTests
 
 		GamePuzzleNode grouped = Nodes().First(n => SameColourNeighbours(n) > 0);
 		PuzzleNodeInstance popped = grouped.NodeInstance;
-		Tap(grouped.gameObject);
+		Board.Tap(grouped.gameObject);
 
 		Assert.True(game.Level.GameScore > score);
 		Assert.Equal(moves - 1, MovesLeft(game));
@@ -84,13 +62,13 @@ public class PuzzleTests
 	[Fact]
 	public void LevelIsWonOnItsLastGoalAndItsStarsAreSaved()
 	{
-		GameMain game = StartLevel(1);
+		GameMain game = Board.StartLevel(1);
 
 		for (int taps = 0; taps < 40 && game.State == GameMain.GameState.Running; taps++)
 		{
 			List<GamePuzzleNode> groups = Nodes().Where(n => SameColourNeighbours(n) > 0).ToList();
 			GamePuzzleNode best = groups.Where(n => IsGoal(game, n)).OrderByDescending(SameColourNeighbours).FirstOrDefault() ?? groups.First();
-			Tap(best.gameObject);
+			Board.Tap(best.gameObject);
 		}
 		Assert.True(GameRun.RunUntil(() => game.PuzzleGameEndUI.gameObject.activeInHierarchy, 30f));
 
@@ -101,18 +79,18 @@ public class PuzzleTests
 	[Fact]
 	public void LevelIsLostOnItsLastMoveAfterTheExtraMovesOffer()
 	{
-		GameMain game = StartLevel(2);
+		GameMain game = Board.StartLevel(2);
 
 		for (int taps = 0; taps < 60 && game.State == GameMain.GameState.Running; taps++)
 		{
 			GamePuzzleNode other = Nodes().FirstOrDefault(n => SameColourNeighbours(n) > 0 && !IsGoal(game, n)) ?? Nodes().First(n => SameColourNeighbours(n) > 0);
-			Tap(other.gameObject);
+			Board.Tap(other.gameObject);
 		}
 		Assert.True(GameRun.RunUntil(() => Object.FindObjectOfType<UIPlusStepView>() != null, 10f));
 		UIPlusStepView offer = Object.FindObjectOfType<UIPlusStepView>();
 		GameRun.Run(2f);
 
-		Tap(offer.transform.Find("Close").gameObject);
+		Board.Tap(offer.transform.Find("Close").gameObject);
 		Assert.True(GameRun.RunUntil(() => Object.FindObjectOfType<UIFailView>() != null, 10f));
 	}
 
@@ -144,14 +122,14 @@ public class PuzzleTests
 	[Fact]
 	public void MultiStageLevelBuildsTheNextBoardOnItsStageGoalsAndIsWonOnTheLast()
 	{
-		GameMain game = StartLevel(31);
+		GameMain game = Board.StartLevel(31);
 		Assert.Equal(0, game.Level.currentSubId);
 
 		for (int taps = 0; taps < 60 && game.State == GameMain.GameState.Running; taps++)
 		{
 			List<GamePuzzleNode> groups = Nodes().Where(n => SameColourNeighbours(n) > 0).ToList();
 			GamePuzzleNode best = groups.Where(n => IsGoal(game, n)).OrderByDescending(SameColourNeighbours).FirstOrDefault() ?? groups.First();
-			Tap(best.gameObject);
+			Board.Tap(best.gameObject);
 			GameRun.RunUntil(() => !game.HasFlyingNode(), 5f);
 		}
 		Assert.True(GameRun.RunUntil(() => game.PuzzleGameEndUI.gameObject.activeInHierarchy, 30f));
