@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -149,5 +150,40 @@ public class MapTests
 		Assert.Equal(gold + 5000, UserItemManager.Instance.GetCount(UserItemManager.goldId));
 		UserItemManager.Instance.TryRemoveItem(UserItemManager.goldId, 5000);
 		CheatPanelMain.ClosePanel();
+	}
+
+	[Fact]
+	public void ReturningPlayerGetsTheWelcomeBackPackageThenTheDailySpinOnTheTitle()
+	{
+		GameMain game = Board.StartLevel(1);
+		UserStatusManager status = UserStatusManager.Instance;
+		status.SetLastPlayTick(UnbiasedTime.Instance.Now().AddDays(-5).Ticks);
+		status.SetAccumulateLogin(System.Math.Max(2, status.GetLastDailyBonusDays() + 1));
+		int coins = UserItemManager.Instance.GetCount(1);
+		List<int> package = GameArrayManager.Instance.GetWelcomeBackReward(6);
+
+		// Leaving the level by the pause view's quit and its confirmation goes back to the title.
+		Tap(game.transform.Find("puzzleHub/pauseButton"));
+		GameRun.Run(1f);
+		Tap(game.transform.Find("PauseView/Mask/Quit"));
+		Assert.True(GameRun.RunUntil(() => Object.FindObjectOfType<UISettingView>() != null, 5f), "no leave confirmation");
+		GameRun.Run(1f);
+		Tap(Object.FindObjectOfType<UISettingView>().transform.Find("QuitGroup/Button"));
+		Assert.True(GameRun.RunUntil(() => Object.FindObjectOfType<UIWelcomebackView>() != null, 20f), "no welcome-back package");
+		Assert.Equal(coins + package[0], UserItemManager.Instance.GetCount(1));
+		GameRun.Run(1f);
+		Tap(Object.FindObjectOfType<UIWelcomebackView>().transform.Find("CloseButton"));
+		Assert.True(GameRun.RunUntil(() => Object.FindObjectOfType<UIUnlimitedView>() != null, 5f), "no unlimited-lives view for the package's hours");
+		GameRun.Run(1f);
+		Tap(Object.FindObjectOfType<UIUnlimitedView>().transform.Find("CloseButton"));
+
+		Assert.True(GameRun.RunUntil(() => Object.FindObjectOfType<UISpinGame>() != null, 10f), "no daily spin after the package");
+		UISpinGame spin = Object.FindObjectOfType<UISpinGame>();
+		GameInitLoading title = Object.FindObjectOfType<GameInitLoading>();
+		Assert.False(title.transform.Find("JumpToNextScene1").GetComponent<Button>().enabled);
+		Tap(spin.transform.Find("spinButton"));
+		Assert.True(GameRun.RunUntil(() => spin.transform.Find("quitButton").gameObject.activeSelf, 10f), "the wheel did not stop");
+		Tap(spin.transform.Find("quitButton"));
+		Assert.True(GameRun.RunUntil(() => title.transform.Find("JumpToNextScene1").GetComponent<Button>().enabled, 20f), "the play button stayed locked");
 	}
 }
