@@ -186,4 +186,41 @@ public class MapTests
 		Tap(spin.transform.Find("quitButton"));
 		Assert.True(GameRun.RunUntil(() => title.transform.Find("JumpToNextScene1").GetComponent<Button>().enabled, 20f), "the play button stayed locked");
 	}
+
+	[Fact]
+	public void FreeClawReminderOpensTheClawMachineWhoseFirstDrawGivesAPetShownFromItsChest()
+	{
+		GameRun.Start();
+		UserStatusManager status = UserStatusManager.Instance;
+		int cleared = status.GetClearedLevel();
+		status.SetClearedLevel(System.Math.Max(cleared, GameValueManager.Instance.GetValue(70).Value));
+		status.SetClawMachinePopup(0);
+		try
+		{
+			UILoadLevelManager.LoadMainMenu();
+			GameMenuMain map = OnMap();
+			Assert.True(GameRun.RunUntil(() => Object.FindObjectOfType<UIConfirmation>() != null, 5f), "no free-claw reminder");
+			Tap(Object.FindObjectOfType<UIConfirmation>().YesButton.transform);
+			Assert.True(GameRun.RunUntil(() => map.LottoryView.gameObject.activeInHierarchy, 5f), "the claw machine did not open");
+			GameRun.Run(1.5f);
+
+			// The first draw is the tutorial's: free, the first prize, a pet.
+			GameDataLottory prize = GameLottoryManager.Instance.LottoryDic[0] as GameDataLottory;
+			int skin = GameItemManager.Instance.GetItem(prize.RewardContent[0]).Value;
+			Tap(map.LottoryView.transform.Find("PaidButton"));
+			Assert.Equal(0, status.GetUnfinishedClawRewardId());
+			Assert.True(GameRun.RunUntil(() => Object.FindObjectOfType<UIChestAnimation>() != null, 10f), "no chest after the claw");
+			Assert.False(map.LottoryView.gameObject.activeInHierarchy);
+			Tap(Object.FindObjectOfType<UIChestAnimation>().transform);
+			Assert.True(GameRun.RunUntil(() => Object.FindObjectOfType<UISkinCollectionView>() != null, 5f), "the chest showed no pet");
+			GameRun.Run(1f);
+			Tap(Object.FindObjectOfType<UISkinCollectionView>().okButton.transform);
+			Assert.True(GameRun.RunUntil(() => status.GetUnfinishedClawRewardId() == -1, 10f), "the prize stayed unfinished");
+			Assert.True(GameSkillManager.Instance.AllyAvailable(skin), "the pet was not given");
+		}
+		finally
+		{
+			status.SetClearedLevel(cleared);
+		}
+	}
 }

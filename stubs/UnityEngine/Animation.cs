@@ -108,7 +108,7 @@ namespace UnityEngine
 
 		[SerializeField]
 		List<AnimatorState> states = new List<AnimatorState>();
-		/// <summary>Transitions taken from whatever state is playing.</summary>
+		/// <summary>Transitions taken from whatever state is playing, tried before the state's own.</summary>
 		[SerializeField]
 		List<AnimatorTransition> anyState = new List<AnimatorTransition>();
 
@@ -301,7 +301,7 @@ namespace UnityEngine
 		{
 			IEnumerable<AnimatorTransition> own = current != null && current.transitions != null ? current.transitions : Enumerable.Empty<AnimatorTransition>();
 			IEnumerable<AnimatorTransition> any = anyState ?? Enumerable.Empty<AnimatorTransition>();
-			foreach (AnimatorTransition t in own.Concat(any))
+			foreach (AnimatorTransition t in any.Concat(own))
 			{
 				if (t == null || string.IsNullOrEmpty(t.when))
 					continue;
