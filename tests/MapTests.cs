@@ -26,6 +26,41 @@ public class TitleTests
 		Assert.Equal("Done!", title.transform.Find("LoadingTxt").GetComponent<Text>().text);
 		Assert.True(title.transform.Find("SpecialEventText").gameObject.activeInHierarchy);
 	}
+
+	[Fact]
+	public void TitleSettingsToggleMusicAndNotificationsAndSendFeedback()
+	{
+		GameRun.Start();
+		GameInitLoading title = Object.FindObjectOfType<GameInitLoading>();
+		UserStatusManager status = UserStatusManager.Instance;
+		ExecuteEvents.Tap(title.transform.Find("SettingButton").gameObject);
+		Assert.True(GameRun.RunUntil(() => Object.FindObjectOfType<UISettingView>() != null, 5f), "the settings did not open");
+		GameRun.Run(1f);
+		Transform view = Object.FindObjectOfType<UISettingView>().transform;
+		bool music = status.GetMusicToggle();
+		bool notifications = status.GetNotificationToggle();
+
+		Assert.True(ExecuteEvents.Tap(view.Find(music ? "Music0" : "Music1").gameObject));
+		Assert.True(ExecuteEvents.Tap(view.Find("NotificationButton").gameObject));
+		Assert.Equal(!music, status.GetMusicToggle());
+		Assert.Equal(!notifications, status.GetNotificationToggle());
+
+		long sent = status.GetFeedback();
+		Assert.True(ExecuteEvents.Tap(view.Find("ContactUsButton").gameObject));
+		Assert.True(GameRun.RunUntil(() => Object.FindObjectOfType<UIFeedback>() != null, 5f), "the feedback form did not open");
+		GameRun.Run(1f);
+		UIFeedback form = Object.FindObjectOfType<UIFeedback>();
+		form.input.text = "The third world map will not scroll.";
+		form.email.text = "player@mail.example";
+		Assert.True(ExecuteEvents.Tap(form.transform.Find("SendButton").gameObject));
+		Assert.Equal(sent + 1, status.GetFeedback());
+		Assert.Equal("player@mail.example", status.GetFeedbackEmail());
+		Assert.True(GameRun.RunUntil(() => Object.FindObjectOfType<UIFeedback>() == null, 5f), "the feedback form stayed open");
+
+		Assert.True(ExecuteEvents.Tap(view.Find(music ? "Music1" : "Music0").gameObject));
+		Assert.True(ExecuteEvents.Tap(view.Find("NotificationButton").gameObject));
+		Assert.True(ExecuteEvents.Tap(view.Find("CloseButton").gameObject));
+	}
 }
 
 /// <summary>The world map and what it opens, by taps; switches scenes, so it runs after the title's tests.</summary>
@@ -221,6 +256,65 @@ public class MapTests
 		finally
 		{
 			status.SetClearedLevel(cleared);
+		}
+	}
+
+	[Fact]
+	public void FinishedAchievementIsClaimedFromTheMapForItsGemsAndMovesOnALevel()
+	{
+		GameMenuMain map = OnMap();
+		UserStatusManager status = UserStatusManager.Instance;
+		const int loginDays = 5;
+		GameDataAchievement login = GameAchievementManager.Instance.AchievementDic[loginDays] as GameDataAchievement;
+		int level = status.GetAchievements()[loginDays];
+		int days = status.GetAccumulateLogin();
+		status.SetAccumulateLogin(login.Achievement.StarLevel[level + 1]);
+		int gems = UserItemManager.Instance.GetCount(1);
+		try
+		{
+			Tap(map.transform.Find("mapHud/achievementButton"));
+			Assert.True(GameRun.RunUntil(() => Object.FindObjectOfType<UIAchievement>() != null, 5f), "the achievements did not open");
+			GameRun.Run(1.5f);
+			UIAchievementCell cell = Object.FindObjectsOfType<UIAchievementCell>().Single(c => c.Name.text == I2.Loc.ScriptLocalization.Get(login.Achievement.Name));
+			Tap(cell.transform.Find("clear"));
+
+			Assert.Equal(level + 1, status.GetAchievements()[loginDays]);
+			Assert.Equal(gems + login.Achievement.DiamondLevel[level + 1], UserItemManager.Instance.GetCount(1));
+			Assert.True(GameRun.RunUntil(() => Object.FindObjectOfType<UICommonPopup>() != null, 5f), "no reward popup");
+		}
+		finally
+		{
+			status.SetAccumulateLogin(days);
+		}
+	}
+
+	[Fact]
+	public void PetBoughtWithSkinCoinsInTheSkinViewIsOwnedAndChosen()
+	{
+		GameMenuMain map = OnMap();
+		UserItemManager items = UserItemManager.Instance;
+		long chosen = UserStatusManager.Instance.GetLastUsedCharId();
+		items.AddItem(5, 100000);
+		int coins = items.GetCount(5);
+		int owned = GameSkillManager.Instance.GetTotalAvailableAllies();
+		try
+		{
+			Tap(map.transform.Find("mapHud/skinButton"));
+			Assert.True(GameRun.RunUntil(() => Object.FindObjectOfType<UISkinChooseView>() != null, 5f), "the skin view did not open");
+			GameRun.Run(1.5f);
+			UISkinChooseCell cell = Object.FindObjectsOfType<UISkinChooseCell>().First(c => c.transform.Find("ClaimGroup").gameObject.activeInHierarchy);
+			Tap(cell.transform.Find("ClaimGroup/ClaimButton"));
+
+			Assert.True(items.GetCount(5) < coins, "no skin coins spent");
+			Assert.Equal(owned + 1, GameSkillManager.Instance.GetTotalAvailableAllies());
+			Assert.NotEqual(chosen, UserStatusManager.Instance.GetLastUsedCharId());
+			Assert.True(GameSkillManager.Instance.AllyAvailable((int)UserStatusManager.Instance.GetLastUsedCharId()), "the bought pet is not the chosen one");
+			Assert.True(GameRun.RunUntil(() => Object.FindObjectOfType<UIChestAnimation>() != null, 5f), "no chest for the new pet");
+		}
+		finally
+		{
+			items.TryRemoveItem(5, items.GetCount(5) - (coins - 100000));
+			UserStatusManager.Instance.SetLastUsedCharId(chosen);
 		}
 	}
 }
