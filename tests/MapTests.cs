@@ -28,6 +28,26 @@ public class TitleTests
 	}
 
 	[Fact]
+	public void TeamViewFromTheTitleShowsOnePanelPerTab()
+	{
+		GameRun.Start();
+		GameInitLoading title = Object.FindObjectOfType<GameInitLoading>();
+		GameRun.RunUntil(() => Object.FindObjectOfType<UITeamView>() == null, 2f);
+		Assert.True(ExecuteEvents.Tap(title.transform.Find("TeamButton").gameObject));
+		GameRun.Run(1f);
+		Transform view = Object.FindObjectOfType<UITeamView>().transform;
+		string[] panels = { "RewardsPanel", "ChatPanel", "TeamPanel" };
+		Assert.Equal(new[] { "RewardsPanel" }, panels.Where(p => view.Find(p).gameObject.activeSelf));
+
+		Assert.True(ExecuteEvents.Tap(view.Find("ChatTab").gameObject));
+		Assert.Equal(new[] { "ChatPanel" }, panels.Where(p => view.Find(p).gameObject.activeSelf));
+		Assert.True(ExecuteEvents.Tap(view.Find("TeamTab").gameObject));
+		Assert.Equal(new[] { "TeamPanel" }, panels.Where(p => view.Find(p).gameObject.activeSelf));
+		Assert.True(view.Find("TeamPanel/teamConnectPanel").gameObject.activeSelf, "signed out, the team tab should offer to connect");
+		Assert.True(ExecuteEvents.Tap(view.Find("CloseButton").gameObject));
+	}
+
+	[Fact]
 	public void TitleSettingsToggleMusicAndNotificationsAndSendFeedback()
 	{
 		GameRun.Start();

@@ -395,6 +395,7 @@ public class ServicesTests
 				// Ben asks for lives; the player sends one from Ben's row of the chat.
 				Post("liteapi/team_request", new { TInfo = new { UDID = Ben } });
 				CitrusEventManager.instance.Raise(new TeamConnectEvent());
+				view.UpdatePanel((int)UITeamView.ViewPanel.Chat);
 				UIChatCell row = null;
 				Assert.True(GameRun.WaitFor(() => (row = view.chatGrid.GetComponentsInChildren<UIChatCell>().FirstOrDefault(c => c.otherGroup.activeSelf && c.helpButton.activeSelf)) != null));
 				row.SendLife();
