@@ -337,4 +337,31 @@ public class MapTests
 			UserStatusManager.Instance.SetLastUsedCharId(chosen);
 		}
 	}
+
+	[Fact]
+	public void MailFromTheMapListsAFriendsRequestAndConfirmingItAnswersAndRemovesIt()
+	{
+		GameMenuMain map = OnMap();
+		using (new ServicesTests.SignedIn())
+		{
+			List<object> requests = UserSocialManager.Instance.SocialSave.RequestsList;
+			NetworkHost.Instance.FacebookReadRequests();
+			Assert.True(GameRun.WaitFor(() => requests.Count > 0), "no requests read");
+			// The sign-in reads them too; the list settles once both answers are in.
+			GameRun.WaitFor(() => false, 1f);
+			int count = requests.Count;
+
+			Tap(map.transform.Find("mapHud/mailButton"));
+			Assert.True(GameRun.RunUntil(() => Object.FindObjectOfType<UIMailView>() != null, 5f), "the mail did not open");
+			GameRun.Run(1f);
+			UIMailView view = Object.FindObjectOfType<UIMailView>();
+			Assert.Equal(count, Object.FindObjectsOfType<UIMailItem>().Length);
+
+			object first = requests[0];
+			Tap(view.grid.GetChild(0).Find("ConfirmButton"));
+			Assert.DoesNotContain(first, requests);
+			Assert.Equal(count - 1, Object.FindObjectsOfType<UIMailItem>().Length);
+			Tap(view.transform.Find("CloseButton"));
+		}
+	}
 }

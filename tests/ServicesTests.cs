@@ -129,7 +129,7 @@ public class ServicesTests
 	}
 
 	/// <summary>Signed in (without the first sign-in's reward) for its lifetime; then signed out, with the save's name, Facebook id and reward put back.</summary>
-	sealed class SignedIn : IDisposable
+	internal sealed class SignedIn : IDisposable
 	{
 		readonly string name;
 		readonly string facebookId;
