@@ -1951,6 +1951,16 @@ public class GameMenuMain : UnitySceneWithCommonPopups
         // toPlanet is computed here but nothing below reads it.
         int toPlanet = GameLevelManager.Instance.ChangeLevelToPlanet(clearedLevel - 1);
 
+        // Story comics: the one for the cleared level plays once.
+        foreach (GameDataComic comic in GameComicManager.Instance.ComicDic.Values)
+        {
+            if (comic.Level == clearedLevel)
+            {
+                bHaveShownPopup = true;
+                yield return StartCoroutine(PlayComicWithID(comic.Id, comic));
+            }
+        }
+
         // Skin for AI Helper.
         if (!GameSkillManager.Instance.AllyAvailable(1))
         {

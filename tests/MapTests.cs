@@ -364,4 +364,29 @@ public class MapTests
 			Tap(view.transform.Find("CloseButton"));
 		}
 	}
+
+	[Fact]
+	public void StoryComicOfTheClearedLevelPlaysOnceOnTheMap()
+	{
+		GameRun.Start();
+		UserStatusManager status = UserStatusManager.Instance;
+		GameDataComic comic = GameComicManager.Instance.GetComicById(1);
+		int cleared = status.GetClearedLevel();
+		status.SetClearedLevel(comic.Level);
+		status.SetComic(comic.Id, -1);
+		try
+		{
+			UILoadLevelManager.LoadMainMenu();
+			Assert.True(GameRun.RunUntil(() => Object.FindObjectOfType<UIComic>() != null, 10f), "the comic did not play");
+			Assert.Equal(1, status.GetComics()[comic.Id]);
+			Assert.True(GameRun.RunUntil(() => Object.FindObjectOfType<UIComic>() == null, 10f), "the comic did not end");
+
+			UILoadLevelManager.LoadMainMenu();
+			Assert.False(GameRun.RunUntil(() => Object.FindObjectOfType<UIComic>() != null, 5f), "the comic played again");
+		}
+		finally
+		{
+			status.SetClearedLevel(cleared);
+		}
+	}
 }
