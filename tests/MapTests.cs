@@ -389,4 +389,46 @@ public class MapTests
 			status.SetClearedLevel(cleared);
 		}
 	}
+
+	[Fact]
+	public void RefillLivesViewAsksTheCheckedFriendsForLives()
+	{
+		GameMenuMain map = OnMap();
+		int lives = UserItemManager.Instance.GetCount(UserItemManager.staminaId);
+		long unlimited = UserStatusManager.Instance.GetUnlimitedStaminaTicks();
+		List<string> askedBefore = new List<string>();
+		using (new ServicesTests.SignedIn())
+		{
+			try
+			{
+				NetworkHost.Instance.SyncFacebookFriends();
+				Assert.True(GameRun.WaitFor(() => UserSocialManager.Instance.SocialSave.CurrentFriendList.Count > 0), "no friends read");
+				askedBefore.AddRange(UserSocialManager.Instance.SocialSave.RequestStaminaFacebookIds);
+				UserStatusManager.Instance.SetUnlimitedStaminaTicks(0);
+				SetLives(0);
+				UserStatusManager.Instance.ResetTicks(UserStatus.StatusType.StaminaTicksUTC);
+				GameRun.Run(1.5f);
+				Tap(map.transform.Find("mapHud/StaminaButton"));
+				Assert.True(GameRun.RunUntil(() => Object.FindObjectOfType<UIRestoreLifeView>() != null, 5f), "no refill-lives view");
+				GameRun.Run(1f);
+				Tap(Object.FindObjectOfType<UIRestoreLifeView>().transform.Find("AskLifeButton"));
+				Assert.True(GameRun.RunUntil(() => Object.FindObjectOfType<UIFriendHelpView>() != null, 5f), "no friends to ask");
+				GameRun.Run(1f);
+				UIFriendHelpView view = Object.FindObjectOfType<UIFriendHelpView>();
+				List<UICurrentFriend> friends = view.GetComponentsInChildren<UICurrentFriend>().ToList();
+				Assert.Equal(UserSocialManager.Instance.SocialSave.CurrentFriendList.Count, friends.Count);
+
+				Tap(view.transform.Find("SendButton"));
+				List<string> asked = UserSocialManager.Instance.SocialSave.RequestStaminaFacebookIds;
+				Assert.Equal(friends.Select(f => f.GetFriendFacebookID()).OrderBy(id => id), asked.Skip(askedBefore.Count).OrderBy(id => id));
+			}
+			finally
+			{
+				UserSocialManager.Instance.SocialSave.RequestStaminaFacebookIds.Clear();
+				UserSocialManager.Instance.SocialSave.RequestStaminaFacebookIds.AddRange(askedBefore);
+				SetLives(lives);
+				UserStatusManager.Instance.SetUnlimitedStaminaTicks(unlimited);
+			}
+		}
+	}
 }
