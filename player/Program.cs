@@ -3,6 +3,7 @@
 //   tap <hierarchy path>   pointer down, up and click on that object ("Name[2]": the third of that name)
 //   wait <seconds>         lets the game run
 //   screen                 prints the active texts, buttons and other tappable objects (board nodes)
+//   open <link>            the app is opened by a link (a gift link: ...?type=<t>&code=<code>)
 //   quit
 using System;
 using System.Collections.Concurrent;
@@ -498,11 +499,17 @@ public static class Program
 			case "screen":
 				Screen();
 				break;
+			case "open":
+				// The platform hands a link that opened the app to the game's BIUtility object.
+				PelviRio.Singleton<BIUtility>.Instance.SendMessage("OpenByUrl", argument);
+				Console.WriteLine("opened " + argument);
+				Frame();
+				break;
 			case "quit":
 				Application.Quit();
 				break;
 			default:
-				Console.WriteLine("commands: tap <path>, wait <seconds>, screen, quit");
+				Console.WriteLine("commands: tap <path>, wait <seconds>, screen, open <link>, quit");
 				break;
 		}
 	}

@@ -431,4 +431,36 @@ public class MapTests
 			}
 		}
 	}
+
+	[Fact]
+	public void GiftLinkIsRedeemedOnTheServerOnceAndItsItemsAreGivenOnTheTitle()
+	{
+		GameRun.Start();
+		// A title still showing its popups would be left with the gift half-given.
+		GameRun.RunUntil(() => Object.FindObjectOfType<GameInitLoading>().transform.Find("JumpToNextScene1").GetComponent<Button>().enabled, 20f);
+		GiftUtility gifts = PelviRio.Singleton<GiftUtility>.Instance;
+		int gems = UserItemManager.Instance.GetCount(UserItemManager.diamondId);
+		int hammers = UserItemManager.Instance.GetCount(401);
+
+		// The platform hands the link that opened the app to BIUtility.
+		PelviRio.Singleton<BIUtility>.Instance.OpenByUrl("fenberio://gift?type=promo&code=SPRING24");
+		Assert.True(GameRun.WaitFor(() => gifts.status != GiftUtility.Status.Confirming), "the gift was not checked");
+		Assert.Equal(GiftUtility.Status.HasGift, gifts.status);
+
+		GameInitLoading before = Object.FindObjectOfType<GameInitLoading>();
+		UILoadLevelManager.LoadLoading();
+		Assert.True(GameRun.RunUntil(() => Object.FindObjectOfType<GameInitLoading>() != before, 10f), "the title did not load");
+		Assert.True(GameRun.RunUntil(() => Object.FindObjectOfType<UIRewardView>() != null, 20f), "the title showed no gift");
+		Assert.Equal(gems + 200, UserItemManager.Instance.GetCount(UserItemManager.diamondId));
+		Assert.Equal(hammers + 2, UserItemManager.Instance.GetCount(401));
+		GameRun.Run(1f);
+		Tap(Object.FindObjectOfType<UIRewardView>().transform.Find("CloseButton"));
+
+		PelviRio.Singleton<BIUtility>.Instance.OpenByUrl("fenberio://gift?type=promo&code=SPRING24");
+		gifts = PelviRio.Singleton<GiftUtility>.Instance;
+		Assert.True(GameRun.WaitFor(() => gifts.status != GiftUtility.Status.Confirming));
+		Assert.Equal(GiftUtility.NoGiftType.AlreadyGot, gifts.noGiftType);
+		UserItemManager.Instance.TryRemoveItem(UserItemManager.diamondId, 200);
+		UserItemManager.Instance.TryRemoveItem(401, 2);
+	}
 }

@@ -2,7 +2,8 @@
 // placeholder hosts (game, rank, team, feedback, receipt check), which reach this server through
 // GAME_SERVER_URL with the path kept: "liteapi/save_user_data", "get_friend_brief", "set_score",
 // "get_rank", "set_user_info", "liteapi/score_save", "liteapi/score_rank", "liteapi/team_*",
-// "add_feedback", "liteapi/check/google" and "liteapi/key/save". The body is JSON whatever the
+// "add_feedback", "liteapi/check/google", "liteapi/key/save", and "liteapi/gift/get" and "liteapi/bonus/get"
+// with the gift codes of GiftCodes.json next to the program. The body is JSON whatever the
 // content type; the reply is JSON with the fields the client reads, computed from what the server
 // holds. Players are keyed by the UDID they send, the Facebook user id. Store receipts are never
 // confirmed: the stand-in cannot check a store's signature, so check/google always refuses.
@@ -10,6 +11,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Net;
 using System.Text;
@@ -69,6 +71,12 @@ namespace GameServer
 		public readonly List<Team> Teams = new List<Team>();
 		public readonly List<JsonObject> Feedback = new List<JsonObject>();
 		public readonly List<JsonObject> Receipts = new List<JsonObject>();
+		/// <summary>The gift codes the operator handed out (GiftCodes.json): code → {Channel, Uses, Items}.</summary>
+		public JsonObject GiftCodes = new JsonObject();
+		/// <summary>Who redeemed each code.</summary>
+		public readonly Dictionary<string, HashSet<string>> Redeemed = new Dictionary<string, HashSet<string>>(StringComparer.Ordinal);
+		/// <summary>Per UDID, the item lists of redeemed gifts that bonus/get has not handed out yet.</summary>
+		public readonly Dictionary<string, List<object>> Bonuses = new Dictionary<string, List<object>>(StringComparer.Ordinal);
 
 		public WebPlayer Find(string udid)
 		{
@@ -104,6 +112,10 @@ namespace GameServer
 		private const int NotInTeam = 24;
 		private const int NothingToHelp = 25;
 		private const int ReceiptRefused = 1;
+		private const int GiftNotExist = 16;
+		private const int GiftRunOut = 17;
+		private const int GiftAlreadyGot = 18;
+		private const int GiftChannel = 19;
 		private const int TeamSize = 30;
 		private const int RankCount = 100;
 		private const int SunflowerCount = 50;
@@ -131,6 +143,8 @@ namespace GameServer
 			{ "liteapi/team_help", Post(TeamHelp) },
 			{ "add_feedback", Post(AddFeedback) },
 			{ "liteapi/check/google", Post(CheckGoogle) },
+			{ "liteapi/gift/get", Post(GiftGet) },
+			{ "liteapi/bonus/get", Post(BonusGet) },
 			// NetWorkUtility.WWWCall sends a GET when it has nothing to send.
 			{ "liteapi/key/save", new KeyValuePair<WebCall, bool>(KeySave, true) },
 		};
@@ -138,6 +152,11 @@ namespace GameServer
 		public static void Register(HttpServer server, Store store)
 		{
 			WebStore web = new WebStore();
+			string codes = Path.Combine(AppContext.BaseDirectory, "GiftCodes.json");
+			if (File.Exists(codes))
+			{
+				web.GiftCodes = (JsonObject)SimpleJson.SimpleJson.DeserializeObject(File.ReadAllText(codes));
+			}
 			foreach (KeyValuePair<string, KeyValuePair<WebCall, bool>> entry in Calls)
 			{
 				string path = entry.Key;
@@ -621,6 +640,67 @@ namespace GameServer
 			}
 			web.FindOrAdd(udid).Keys.Add(key);
 			reply["error"] = Ok;
+		}
+
+		/// <summary>
+		/// Redeems a gift code for the UDID (GiftUtility.Verify): error 0 queues the code's items for
+		/// bonus/get; otherwise the NoGiftType code: unknown, used up, already redeemed by this
+		/// player, or not for this channel.
+		/// </summary>
+		private static void GiftGet(WebStore web, JsonObject request, JsonObject reply)
+		{
+			string udid = Text(request, "UDID");
+			string code = Text(request, "Code");
+			object found;
+			if (!web.GiftCodes.TryGetValue(code, out found) || !(found is JsonObject))
+			{
+				reply["error"] = GiftNotExist;
+				return;
+			}
+			JsonObject gift = (JsonObject)found;
+			HashSet<string> redeemed;
+			if (!web.Redeemed.TryGetValue(code, out redeemed))
+			{
+				web.Redeemed[code] = redeemed = new HashSet<string>(StringComparer.Ordinal);
+			}
+			string channel = Text(gift, "Channel");
+			if (channel.Length > 0 && channel != Text(request, "Channel"))
+			{
+				reply["error"] = GiftChannel;
+			}
+			else if (redeemed.Contains(udid))
+			{
+				reply["error"] = GiftAlreadyGot;
+			}
+			else if (redeemed.Count >= Convert.ToInt32(gift["Uses"], CultureInfo.InvariantCulture))
+			{
+				reply["error"] = GiftRunOut;
+			}
+			else
+			{
+				redeemed.Add(udid);
+				List<object> waiting;
+				if (!web.Bonuses.TryGetValue(udid, out waiting))
+				{
+					web.Bonuses[udid] = waiting = new List<object>();
+				}
+				waiting.Add(new JsonObject { { "Items", gift["Items"] } });
+				reply["error"] = Ok;
+			}
+		}
+
+		/// <summary>Hands out, once, the bonuses waiting for the UDID (BonusUtility.GetBonus).</summary>
+		private static void BonusGet(WebStore web, JsonObject request, JsonObject reply)
+		{
+			string udid = Text(request, "UDID");
+			List<object> waiting;
+			JsonArray bonuses = new JsonArray();
+			if (web.Bonuses.TryGetValue(udid, out waiting))
+			{
+				bonuses.AddRange(waiting);
+			}
+			reply["BonusArray"] = bonuses;
+			web.Bonuses.Remove(udid);
 		}
 
 		// ---- helpers ------------------------------------------------------------------------
