@@ -96,6 +96,24 @@ public class MapTests
 		return GameMenuMain.Instance;
 	}
 
+	/// <summary>Lets a title that is still showing its popups finish them, so that none is left half-done.</summary>
+	static void TitleSettled()
+	{
+		GameInitLoading title = Object.FindObjectOfType<GameInitLoading>();
+		if (title != null)
+			GameRun.RunUntil(() => title.transform.Find("JumpToNextScene1").GetComponent<Button>().enabled, 20f);
+	}
+
+	/// <summary>Goes back to the title, as leaving a level does, and waits for the new one.</summary>
+	static GameInitLoading ReloadTitle()
+	{
+		TitleSettled();
+		GameInitLoading before = Object.FindObjectOfType<GameInitLoading>();
+		UILoadLevelManager.LoadLoading();
+		Assert.True(GameRun.RunUntil(() => Object.FindObjectOfType<GameInitLoading>() != null && Object.FindObjectOfType<GameInitLoading>() != before, 10f), "the title did not load");
+		return Object.FindObjectOfType<GameInitLoading>();
+	}
+
 	static void Tap(Transform button)
 	{
 		Assert.NotNull(button);
@@ -436,8 +454,7 @@ public class MapTests
 	public void GiftLinkIsRedeemedOnTheServerOnceAndItsItemsAreGivenOnTheTitle()
 	{
 		GameRun.Start();
-		// A title still showing its popups would be left with the gift half-given.
-		GameRun.RunUntil(() => Object.FindObjectOfType<GameInitLoading>().transform.Find("JumpToNextScene1").GetComponent<Button>().enabled, 20f);
+		TitleSettled();
 		GiftUtility gifts = PelviRio.Singleton<GiftUtility>.Instance;
 		int gems = UserItemManager.Instance.GetCount(UserItemManager.diamondId);
 		int hammers = UserItemManager.Instance.GetCount(401);
@@ -447,9 +464,7 @@ public class MapTests
 		Assert.True(GameRun.WaitFor(() => gifts.status != GiftUtility.Status.Confirming), "the gift was not checked");
 		Assert.Equal(GiftUtility.Status.HasGift, gifts.status);
 
-		GameInitLoading before = Object.FindObjectOfType<GameInitLoading>();
-		UILoadLevelManager.LoadLoading();
-		Assert.True(GameRun.RunUntil(() => Object.FindObjectOfType<GameInitLoading>() != before, 10f), "the title did not load");
+		ReloadTitle();
 		Assert.True(GameRun.RunUntil(() => Object.FindObjectOfType<UIRewardView>() != null, 20f), "the title showed no gift");
 		Assert.Equal(gems + 200, UserItemManager.Instance.GetCount(UserItemManager.diamondId));
 		Assert.Equal(hammers + 2, UserItemManager.Instance.GetCount(401));
@@ -462,5 +477,40 @@ public class MapTests
 		Assert.Equal(GiftUtility.NoGiftType.AlreadyGot, gifts.noGiftType);
 		UserItemManager.Instance.TryRemoveItem(UserItemManager.diamondId, 200);
 		UserItemManager.Instance.TryRemoveItem(401, 2);
+	}
+
+	[Fact]
+	public void TitleOffersThePackSaleOnceAndThenTheSignInPromptOnceTheLevelsAreReached()
+	{
+		GameRun.Start();
+		TitleSettled();
+		UserStatusManager status = UserStatusManager.Instance;
+		int cleared = status.GetClearedLevel();
+		status.SetClearedLevel(System.Math.Max(cleared, ((GameDataArray)GameArrayManager.Instance.ArrayDic[4]).Value[0]));
+		UserStatusManager.bShowPackageSale = false;
+		GameLevelManager.Instance.HaveSeenFBConnect = false;
+		// Today's spin is taken, so the offers come first.
+		status.SetLastDailyBonusDays(status.GetAccumulateLogin());
+		long reward = status.GetFacebookReward();
+		status.SetFacebookReward(0);
+		try
+		{
+			GameInitLoading title = ReloadTitle();
+			Assert.True(GameRun.RunUntil(() => Object.FindObjectOfType<UIPackSaleView>() != null, 20f), "no pack sale");
+			GameRun.Run(1f);
+			Tap(Object.FindObjectOfType<UIPackSaleView>().transform.Find("CloseButton"));
+			Assert.True(GameRun.RunUntil(() => Object.FindObjectOfType<UIFBConnectView>() != null, 10f), "no sign-in prompt");
+			GameRun.Run(1f);
+			Tap(Object.FindObjectOfType<UIFBConnectView>().transform.Find("CloseButton"));
+			Assert.True(GameRun.RunUntil(() => title.transform.Find("JumpToNextScene2").GetComponent<Button>().enabled, 10f), "the play button stayed locked");
+
+			ReloadTitle();
+			Assert.False(GameRun.RunUntil(() => Object.FindObjectOfType<UIPackSaleView>() != null || Object.FindObjectOfType<UIFBConnectView>() != null, 8f), "offered again in the same run");
+		}
+		finally
+		{
+			status.SetClearedLevel(cleared);
+			status.SetFacebookReward(reward);
+		}
 	}
 }
