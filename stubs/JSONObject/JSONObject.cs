@@ -178,7 +178,7 @@ public class JSONObject
 		switch (type)
 		{
 			case Type.STRING:
-				WriteString(sb, text);
+				JsonText.Quote(sb, text);
 				break;
 			case Type.NUMBER:
 				sb.Append(float.IsNaN(number) || float.IsInfinity(number) ? "null" : number.ToString("R", CultureInfo.InvariantCulture));
@@ -194,7 +194,7 @@ public class JSONObject
 					{
 						sb.Append(',');
 					}
-					WriteString(sb, keys[i]);
+					JsonText.Quote(sb, keys[i]);
 					sb.Append(':');
 					items[i].Write(sb);
 				}
@@ -216,49 +216,6 @@ public class JSONObject
 				sb.Append("null");
 				break;
 		}
-	}
-
-	private static void WriteString(StringBuilder sb, string s)
-	{
-		sb.Append('"');
-		foreach (char c in s ?? string.Empty)
-		{
-			switch (c)
-			{
-				case '"':
-					sb.Append("\\\"");
-					break;
-				case '\\':
-					sb.Append("\\\\");
-					break;
-				case '\n':
-					sb.Append("\\n");
-					break;
-				case '\r':
-					sb.Append("\\r");
-					break;
-				case '\t':
-					sb.Append("\\t");
-					break;
-				case '\b':
-					sb.Append("\\b");
-					break;
-				case '\f':
-					sb.Append("\\f");
-					break;
-				default:
-					if (c < ' ')
-					{
-						sb.Append("\\u").Append(((int)c).ToString("x4", CultureInfo.InvariantCulture));
-					}
-					else
-					{
-						sb.Append(c);
-					}
-					break;
-			}
-		}
-		sb.Append('"');
 	}
 
 	private static void SkipSpace(string s, ref int pos)
@@ -298,7 +255,7 @@ public class JSONObject
 				if (isObject)
 				{
 					SkipSpace(s, ref pos);
-					string key = pos < s.Length && s[pos] == '"' ? ReadString(s, ref pos) : null;
+					string key = pos < s.Length && s[pos] == '"' ? JsonText.Unquote(s, ref pos) : null;
 					SkipSpace(s, ref pos);
 					if (key == null || pos >= s.Length || s[pos] != ':')
 					{
@@ -332,7 +289,7 @@ public class JSONObject
 		}
 		if (c == '"')
 		{
-			result.text = ReadString(s, ref pos);
+			result.text = JsonText.Unquote(s, ref pos);
 			result.type = Type.STRING;
 			return result.text == null ? null : result;
 		}
@@ -359,61 +316,5 @@ public class JSONObject
 		}
 		result.type = Type.NUMBER;
 		return result;
-	}
-
-	/// <summary>Reads a quoted string at pos, resolving escapes; null when it is not closed.</summary>
-	private static string ReadString(string s, ref int pos)
-	{
-		StringBuilder sb = new StringBuilder();
-		pos++;
-		while (pos < s.Length)
-		{
-			char c = s[pos++];
-			if (c == '"')
-			{
-				return sb.ToString();
-			}
-			if (c != '\\')
-			{
-				sb.Append(c);
-				continue;
-			}
-			if (pos >= s.Length)
-			{
-				return null;
-			}
-			c = s[pos++];
-			switch (c)
-			{
-				case 'n':
-					sb.Append('\n');
-					break;
-				case 'r':
-					sb.Append('\r');
-					break;
-				case 't':
-					sb.Append('\t');
-					break;
-				case 'b':
-					sb.Append('\b');
-					break;
-				case 'f':
-					sb.Append('\f');
-					break;
-				case 'u':
-					int code;
-					if (pos + 4 > s.Length || !int.TryParse(s.Substring(pos, 4), NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture, out code))
-					{
-						return null;
-					}
-					sb.Append((char)code);
-					pos += 4;
-					break;
-				default:
-					sb.Append(c);
-					break;
-			}
-		}
-		return null;
 	}
 }

@@ -49,11 +49,11 @@ namespace MiniJSON
 			}
 			else if (value is string s)
 			{
-				WriteString(sb, s);
+				JsonText.Quote(sb, s, true);
 			}
 			else if (value is char c)
 			{
-				WriteString(sb, c.ToString());
+				JsonText.Quote(sb, c.ToString(), true);
 			}
 			else if (value is bool b)
 			{
@@ -83,7 +83,7 @@ namespace MiniJSON
 						sb.Append(',');
 					}
 					first = false;
-					WriteString(sb, Convert.ToString(entry.Key, CultureInfo.InvariantCulture));
+					JsonText.Quote(sb, Convert.ToString(entry.Key, CultureInfo.InvariantCulture), true);
 					sb.Append(':');
 					Write(sb, entry.Value);
 				}
@@ -104,51 +104,8 @@ namespace MiniJSON
 			}
 			else
 			{
-				WriteString(sb, Convert.ToString(value, CultureInfo.InvariantCulture));
+				JsonText.Quote(sb, Convert.ToString(value, CultureInfo.InvariantCulture), true);
 			}
-		}
-
-		private static void WriteString(StringBuilder sb, string s)
-		{
-			sb.Append('"');
-			foreach (char c in s)
-			{
-				switch (c)
-				{
-					case '"':
-						sb.Append("\\\"");
-						break;
-					case '\\':
-						sb.Append("\\\\");
-						break;
-					case '\b':
-						sb.Append("\\b");
-						break;
-					case '\f':
-						sb.Append("\\f");
-						break;
-					case '\n':
-						sb.Append("\\n");
-						break;
-					case '\r':
-						sb.Append("\\r");
-						break;
-					case '\t':
-						sb.Append("\\t");
-						break;
-					default:
-						if (c < ' ' || c > '~')
-						{
-							sb.Append("\\u").Append(((int)c).ToString("x4", CultureInfo.InvariantCulture));
-						}
-						else
-						{
-							sb.Append(c);
-						}
-						break;
-				}
-			}
-			sb.Append('"');
 		}
 
 		/// <summary>
@@ -291,59 +248,8 @@ namespace MiniJSON
 
 			private bool TryReadString(out string value)
 			{
-				value = null;
-				pos++;
-				StringBuilder sb = new StringBuilder();
-				while (pos < text.Length)
-				{
-					char c = text[pos++];
-					if (c == '"')
-					{
-						value = sb.ToString();
-						return true;
-					}
-					if (c != '\\')
-					{
-						sb.Append(c);
-						continue;
-					}
-					if (pos >= text.Length)
-					{
-						return false;
-					}
-					c = text[pos++];
-					switch (c)
-					{
-						case 'b':
-							sb.Append('\b');
-							break;
-						case 'f':
-							sb.Append('\f');
-							break;
-						case 'n':
-							sb.Append('\n');
-							break;
-						case 'r':
-							sb.Append('\r');
-							break;
-						case 't':
-							sb.Append('\t');
-							break;
-						case 'u':
-							int code;
-							if (pos + 4 > text.Length || !int.TryParse(text.Substring(pos, 4), NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture, out code))
-							{
-								return false;
-							}
-							sb.Append((char)code);
-							pos += 4;
-							break;
-						default:
-							sb.Append(c);
-							break;
-					}
-				}
-				return false;
+				value = JsonText.Unquote(text, ref pos);
+				return value != null;
 			}
 
 			private bool TryReadNumber(out object value)

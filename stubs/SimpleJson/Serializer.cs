@@ -51,11 +51,11 @@ namespace SimpleJson
 			}
 			else if (value is string s)
 			{
-				WriteString(sb, s);
+				JsonText.Quote(sb, s);
 			}
 			else if (value is char c)
 			{
-				WriteString(sb, c.ToString());
+				JsonText.Quote(sb, c.ToString());
 			}
 			else if (value is bool b)
 			{
@@ -89,7 +89,7 @@ namespace SimpleJson
 						sb.Append(',');
 					}
 					first = false;
-					WriteString(sb, pair.Key);
+					JsonText.Quote(sb, pair.Key);
 					sb.Append(':');
 					Write(sb, pair.Value);
 				}
@@ -106,7 +106,7 @@ namespace SimpleJson
 						sb.Append(',');
 					}
 					first = false;
-					WriteString(sb, Convert.ToString(entry.Key, CultureInfo.InvariantCulture));
+					JsonText.Quote(sb, Convert.ToString(entry.Key, CultureInfo.InvariantCulture));
 					sb.Append(':');
 					Write(sb, entry.Value);
 				}
@@ -129,51 +129,8 @@ namespace SimpleJson
 			}
 			else
 			{
-				WriteString(sb, Convert.ToString(value, CultureInfo.InvariantCulture));
+				JsonText.Quote(sb, Convert.ToString(value, CultureInfo.InvariantCulture));
 			}
-		}
-
-		private static void WriteString(StringBuilder sb, string s)
-		{
-			sb.Append('"');
-			foreach (char c in s)
-			{
-				switch (c)
-				{
-					case '"':
-						sb.Append("\\\"");
-						break;
-					case '\\':
-						sb.Append("\\\\");
-						break;
-					case '\b':
-						sb.Append("\\b");
-						break;
-					case '\f':
-						sb.Append("\\f");
-						break;
-					case '\n':
-						sb.Append("\\n");
-						break;
-					case '\r':
-						sb.Append("\\r");
-						break;
-					case '\t':
-						sb.Append("\\t");
-						break;
-					default:
-						if (c < ' ')
-						{
-							sb.Append("\\u").Append(((int)c).ToString("x4", CultureInfo.InvariantCulture));
-						}
-						else
-						{
-							sb.Append(c);
-						}
-						break;
-				}
-			}
-			sb.Append('"');
 		}
 
 		/// <summary>
@@ -325,62 +282,12 @@ namespace SimpleJson
 
 			private string ReadString()
 			{
-				pos++;
-				StringBuilder sb = new StringBuilder();
-				while (true)
+				string value = JsonText.Unquote(text, ref pos, true);
+				if (value == null)
 				{
-					char c = Next();
-					if (c == '"')
-					{
-						return sb.ToString();
-					}
-					if (c < ' ')
-					{
-						pos--;
-						throw Error();
-					}
-					if (c != '\\')
-					{
-						sb.Append(c);
-						continue;
-					}
-					c = Next();
-					switch (c)
-					{
-						case '"':
-						case '\\':
-						case '/':
-							sb.Append(c);
-							break;
-						case 'b':
-							sb.Append('\b');
-							break;
-						case 'f':
-							sb.Append('\f');
-							break;
-						case 'n':
-							sb.Append('\n');
-							break;
-						case 'r':
-							sb.Append('\r');
-							break;
-						case 't':
-							sb.Append('\t');
-							break;
-						case 'u':
-							int code;
-							if (pos + 4 > text.Length || !int.TryParse(text.Substring(pos, 4), NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture, out code))
-							{
-								throw Error();
-							}
-							sb.Append((char)code);
-							pos += 4;
-							break;
-						default:
-							pos--;
-							throw Error();
-					}
+					throw Error();
 				}
+				return value;
 			}
 
 			private object ReadWord(string word, object value)
