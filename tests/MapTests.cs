@@ -93,6 +93,8 @@ public class MapTests
 			UILoadLevelManager.LoadMainMenu();
 		Assert.True(GameRun.RunUntil(() => Object.FindObjectOfType<GameMenuMain>() != null, 10f), "the map did not load");
 		GameRun.Run(3f);
+		// The map's own popups (a story comic, say) hold the screen until they end.
+		GameRun.RunUntil(() => !GameMenuMain.Instance.bLockScreen, 15f);
 		return GameMenuMain.Instance;
 	}
 
@@ -512,5 +514,41 @@ public class MapTests
 			status.SetClearedLevel(cleared);
 			status.SetFacebookReward(reward);
 		}
+	}
+
+	[Fact]
+	public void PetChosenInTheLevelPopupComesIntoTheLevel()
+	{
+		OnMap();
+		const int petId = 1;
+		long chosen = UserStatusManager.Instance.GetLastUsedCharId();
+		string prefab = GameLevelManager.Instance.PetPrefeb;
+		GameSkillManager.Instance.GrantSkinForChar(petId);
+		UserStatusManager.Instance.SetLastUsedCharId(0);
+		UserItemManager.Instance.AddItem(UserItemManager.staminaId, 1);
+		try
+		{
+			UILoadLevelView popup = OpenLevel(1);
+			Tap(popup.transform.Find("charButton"));
+			Assert.True(GameRun.RunUntil(() => Object.FindObjectOfType<UISkinChooseView>() != null, 5f), "the pets did not open");
+			GameRun.Run(1f);
+			UISkinChooseView pets = Object.FindObjectOfType<UISkinChooseView>();
+			// The first card is pet 1.
+			Tap(pets.GetComponentsInChildren<UISkinChooseCell>().OrderBy(c => c.transform.GetSiblingIndex()).First().transform);
+			Assert.Equal(GameSkillManager.Instance.GetCharPrefabNameById(petId), GameLevelManager.Instance.PetPrefeb);
+			Tap(pets.transform.Find("closeButton"));
+			GameRun.Run(1f);
+
+			Tap(popup.transform.Find("startLevleBtn"));
+			Assert.True(GameRun.RunUntil(() => GameMain.Instance != null && GameMain.Instance.Level != null && GameMain.Instance.CanPlayerClick(), 20f), "the level did not start");
+			Assert.NotNull(GameMain.Instance.GetScene().GetAlly());
+			Assert.Equal(petId, GameMain.Instance.puzzleHub.Character.GetComponent<CharacterAnimControll>().AllyId);
+		}
+		finally
+		{
+			UserStatusManager.Instance.SetLastUsedCharId(chosen);
+			GameLevelManager.Instance.PetPrefeb = prefab;
+		}
+		OnMap();
 	}
 }
