@@ -551,4 +551,36 @@ public class MapTests
 		}
 		OnMap();
 	}
+
+	[Fact]
+	public void RefillLivesViewFillsTheLivesForGems()
+	{
+		GameMenuMain map = OnMap();
+		UserStatusManager status = UserStatusManager.Instance;
+		UserItemManager items = UserItemManager.Instance;
+		int lives = items.GetCount(UserItemManager.staminaId);
+		long unlimited = status.GetUnlimitedStaminaTicks();
+		int max = GameValueManager.Instance.GetValue(11).Value;
+		items.AddItem(UserItemManager.diamondId, 10000);
+		int gems = items.GetCount(UserItemManager.diamondId);
+		try
+		{
+			status.SetUnlimitedStaminaTicks(0);
+			SetLives(0);
+			status.ResetTicks(UserStatus.StatusType.StaminaTicksUTC);
+			GameRun.Run(1.5f);
+			Tap(map.transform.Find("mapHud/StaminaButton"));
+			Assert.True(GameRun.RunUntil(() => Object.FindObjectOfType<UIRestoreLifeView>() != null, 5f), "no refill-lives view");
+			GameRun.Run(1f);
+			Tap(Object.FindObjectOfType<UIRestoreLifeView>().transform.Find("PurchaseLifeButton"));
+			Assert.Equal(max, items.GetCount(UserItemManager.staminaId));
+			Assert.True(items.GetCount(UserItemManager.diamondId) < gems, "the lives cost nothing");
+		}
+		finally
+		{
+			items.TryRemoveItem(UserItemManager.diamondId, items.GetCount(UserItemManager.diamondId) - (gems - 10000));
+			status.SetUnlimitedStaminaTicks(unlimited);
+			SetLives(lives);
+		}
+	}
 }
