@@ -178,7 +178,11 @@ public static class Program
 						{"name":"PlusGroup","components":["RectTransform","Image"]},
 						{"name":"NumberGroup","components":["RectTransform","Image"],"children":[
 							{"name":"Number","components":["RectTransform","Text","Outline"]}]},
-						{"name":"freeLabel","components":["RectTransform"],"active":false}]}]}]},
+						{"name":"freeLabel","components":["RectTransform"],"active":false}]}]},
+				{"name":"PlusSteps","components":["RectTransform","Image","Button","Canvas",{"type":"PuzzleItemStep","fields":{"StepToAdd":5}}],"children":[
+					{"name":"Particle","components":["RectTransform","ParticleSystem"]}]},
+				{"name":"Shuffle","components":["RectTransform","Image","Button","Canvas","PuzzleItemResetPuzzle"],"children":[
+					{"name":"Particle","components":["RectTransform","ParticleSystem"]}]}]},
 			{"name":"AllyCD","components":["RectTransform","Animator",{"type":"UIAllyCD","fields":{"ElementsSprites":[{},{},{},{},{},{}]}}]},
 			{"name":"GameTargeting","components":["RectTransform",
 				{"type":"Animator","fields":{"states":[
@@ -293,6 +297,22 @@ public static class Program
 				{"name":"Close","components":["RectTransform","Image",
 					{"type":"Button","fields":{
 						"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"..","component":"UIPlusStepView"},"method":"Close"}]}}}]}]},
+			{"name":"battleItemView","active":false,"components":["RectTransform",
+				{"type":"UIBattleItemView","fields":{"price":{"child":"enterAnimation/price"},"currentDiamondText":{"child":"enterAnimation/currentDiamond"}}}],"children":[
+				{"name":"Mask","components":["RectTransform","Image"]},
+				{"name":"enterAnimation","components":["RectTransform",
+					{"type":"DOTweenAnimation","fields":{"id":"1"}},
+					{"type":"DOTweenAnimation","fields":{
+						"id":"2",
+						"onComplete":{"m_PersistentCalls":[{"target":{"child":"..","component":"UIBattleItemView"},"method":"PostClose"}]}}}],"children":[
+					{"name":"price","components":["RectTransform","Text"]},
+					{"name":"currentDiamond","components":["RectTransform","Text"]},
+					{"name":"Buy","components":["RectTransform","Image",
+						{"type":"Button","fields":{
+							"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"../..","component":"UIBattleItemView"},"method":"ClickBuyButton"}]}}}]},
+					{"name":"Close","components":["RectTransform","Image",
+						{"type":"Button","fields":{
+							"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"../..","component":"UIBattleItemView"},"method":"PressCloseButton"}]}}}]}]}]},
 			{"name":"FailView","active":false,"components":["RectTransform",
 				{"type":"UIFailView","fields":{
 					"packPrefab":{"prefab":"UI/Menu/Cells/PackCell"},

@@ -53,19 +53,36 @@ public class PowerUpTests
 		Assert.True(GameRun.RunUntil(() => before.Count(n => n.SceneNode == null) > 1, 5f));
 	}
 
-	[Fact]
-	public void HammerButtonThenATapOnANodePopsItAndSpendsAHammer()
+	const int hammerId = 401;
+
+	/// <summary>Plays level 1 with the hammer unlocked and the given stock of hammers, then puts the player's back.</summary>
+	static void WithHammers(int count, System.Action<GameMain, PuzzleItemItem> play)
 	{
 		GameRun.Start();
-		const int hammerId = 401;
 		int cleared = UserStatusManager.Instance.GetClearedLevel();
 		int hammers = UserItemManager.Instance.GetCount(hammerId);
 		UserStatusManager.Instance.SetClearedLevel(System.Math.Max(cleared, GameItemManager.Instance.GetItem(hammerId).Rarity));
-		UserItemManager.Instance.AddItem(hammerId, 1);
+		UserItemManager.Instance.TryRemoveItem(hammerId, hammers);
+		UserItemManager.Instance.AddItem(hammerId, count);
 		try
 		{
 			GameMain game = Board.StartLevel(1);
-			Board.Tap(Object.FindObjectsOfType<PuzzleItemItem>().First(i => i.name == "Hammer").gameObject);
+			play(game, Object.FindObjectsOfType<PuzzleItemItem>().First(i => i.name == "Hammer"));
+		}
+		finally
+		{
+			UserStatusManager.Instance.SetClearedLevel(cleared);
+			UserItemManager.Instance.TryRemoveItem(hammerId, UserItemManager.Instance.GetCount(hammerId));
+			UserItemManager.Instance.AddItem(hammerId, hammers);
+		}
+	}
+
+	[Fact]
+	public void HammerButtonThenATapOnANodePopsItAndSpendsAHammer()
+	{
+		WithHammers(1, (game, hammer) =>
+		{
+			Board.Tap(hammer.gameObject);
 			Assert.True(game.IsPicking());
 			// A node still settling takes no hammer, and the pick stays open for another.
 			PuzzleNodeInstance popped = null;
@@ -77,14 +94,59 @@ public class PowerUpTests
 
 			Assert.True(GameRun.RunUntil(() => popped.SceneNode == null && game.CanPlayerClick(), 5f));
 			Assert.False(game.IsPicking());
-			Assert.Equal(hammers, UserItemManager.Instance.GetCount(hammerId));
-		}
-		finally
+			Assert.Equal(0, UserItemManager.Instance.GetCount(hammerId));
+		});
+	}
+
+	[Fact]
+	public void HammerTappedAgainCancelsThePickAndSpendsNothing()
+	{
+		WithHammers(1, (game, hammer) =>
 		{
-			UserStatusManager.Instance.SetClearedLevel(cleared);
-			if (UserItemManager.Instance.GetCount(hammerId) > hammers)
-				UserItemManager.Instance.TryRemoveItem(hammerId, UserItemManager.Instance.GetCount(hammerId) - hammers);
-		}
+			Board.Tap(hammer.gameObject);
+			Assert.True(game.IsPicking());
+
+			Board.Tap(hammer.gameObject);
+			Assert.False(game.IsPicking());
+			Assert.Equal(1, UserItemManager.Instance.GetCount(hammerId));
+		});
+	}
+
+	[Fact]
+	public void HammerOutOfStockOpensItsShopWhereDiamondsBuyThreeAndThePickStarts()
+	{
+		WithHammers(0, (game, hammer) =>
+		{
+			UserItemManager.Instance.AddItem(1, GameItemManager.Instance.GetItem(hammerId).Value);
+			int diamonds = UserItemManager.Instance.GetCount(1);
+			Board.Tap(hammer.gameObject);
+			Assert.True(game.battleItemView.gameObject.activeInHierarchy);
+
+			Board.Tap(game.battleItemView.transform.Find("enterAnimation/Buy").gameObject);
+			Assert.Equal(3, UserItemManager.Instance.GetCount(hammerId));
+			Assert.Equal(diamonds - GameItemManager.Instance.GetItem(hammerId).Value, UserItemManager.Instance.GetCount(1));
+			Assert.True(GameRun.RunUntil(() => !game.battleItemView.gameObject.activeInHierarchy && game.IsPicking(), 5f));
+		});
+	}
+
+	[Fact]
+	public void PlusMovesButtonGivesFiveMoves()
+	{
+		GameMain game = Board.StartLevel(1);
+		int moves = game.Level.GetLimitCounter(GameMain.LimitType.Move);
+
+		Board.Tap(GameObject.Find("GameMain/puzzleHub/PlusSteps"));
+		Assert.Equal(moves + 5, game.Level.GetLimitCounter(GameMain.LimitType.Move));
+	}
+
+	[Fact]
+	public void ShuffleButtonMovesTheBoardsNodes()
+	{
+		GameMain game = Board.StartLevel(1);
+		Dictionary<PuzzleNodeInstance, PuzzleBlockInstance> at = Board.Nodes(PuzzleNodeInstance.NodeType.Normal).ToDictionary(n => n.NodeInstance, n => n.NodeInstance.StayingBlock);
+
+		Board.Tap(GameObject.Find("GameMain/puzzleHub/Shuffle"));
+		Assert.True(at.Count(p => p.Key.StayingBlock != p.Value) > 1);
 	}
 
 	[Fact]
