@@ -41,11 +41,11 @@ public class PuzzlePoppingMethod
     public int Damage { get { return mDamage; } }
     public bool CanPopNode(PuzzleNode node) { return true; }
     /// <summary>
-    /// True only for an untyped click or chain pop that is not in the middle of a neighbour check.
+    /// True only for a normal node's click or chain pop that is not in the middle of a neighbour check.
     /// </summary>
     public bool CanPopNeighbour()
     {
-        return NeighbourPopNode == null && Type == PuzzleNodeInstance.NodeType.None
+        return NeighbourPopNode == null && Type == PuzzleNodeInstance.NodeType.Normal
             && (PoppingType == ElimitateType.Chain || PoppingType == ElimitateType.PlayerClick);
     }
 }

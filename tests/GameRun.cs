@@ -19,7 +19,7 @@ using Xunit.Abstractions;
 /// </summary>
 public class PlayLastOrderer : ITestCollectionOrderer
 {
-	static readonly string[] last = { "MapTests", "PowerUpTests", "SceneSwitchTests", "PuzzleTests" };
+	static readonly string[] last = { "MapTests", "PowerUpTests", "ObstacleTests", "SceneSwitchTests", "PuzzleTests" };
 
 	public IEnumerable<ITestCollection> OrderTestCollections(IEnumerable<ITestCollection> collections)
 	{

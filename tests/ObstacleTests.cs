@@ -1,0 +1,65 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class ObstacleTests
+{
+	static IEnumerable<PuzzleNodeInstance> Beside(GamePuzzleNode n)
+	{
+		for (PuzzleScene.PuzzleDir d = PuzzleScene.PuzzleDir.Down; d < PuzzleScene.PuzzleDir.Count; d++)
+		{
+			PuzzleBlock b = n.NodeInstance.StayingBlock.GetCoordNeighbour(d);
+			if (b != null && b.StayingNode != null)
+				yield return b.StayingNode;
+		}
+	}
+
+	/// <summary>A node that pops with a same-coloured one beside it.</summary>
+	static bool InAGroup(GamePuzzleNode n)
+	{
+		return n.NodeInstance.CanBePopped() && Beside(n).Any(o => o.IsNormalNode() && o.CanBePopped() && o.Value == n.NodeInstance.Value);
+	}
+
+	/// <summary>Taps a group that the choice picks (a settling board may ignore a tap, so another is tapped) until the goal goes down.</summary>
+	static void TapUntilGoalDrops(GameMain game, GameMain.TargetType goal, Func<GamePuzzleNode, bool> choice)
+	{
+		int left = game.Level.GetTargetCounter(goal);
+		for (int taps = 0; taps < 5 && game.Level.GetTargetCounter(goal) == left; taps++)
+		{
+			Board.Tap(Board.Nodes(PuzzleNodeInstance.NodeType.Normal).Where(InAGroup).First(choice).gameObject);
+			GameRun.RunUntil(() => game.Level.GetTargetCounter(goal) < left, 3f);
+		}
+	}
+
+	[Fact]
+	public void IceBreaksWhenAGroupBesideItPopsAndCountsTowardItsGoal()
+	{
+		GameMain game = Board.StartLevel(12);
+		int ice = game.Level.GetTargetCounter(GameMain.TargetType.Ice);
+		Func<int> iced = () => Board.Nodes(PuzzleNodeInstance.NodeType.Normal).Count(n => n.NodeInstance.HaveFence());
+		int before = iced();
+
+		TapUntilGoalDrops(game, GameMain.TargetType.Ice, n => Beside(n).Any(o => o.HaveFence()));
+
+		int broken = ice - game.Level.GetTargetCounter(GameMain.TargetType.Ice);
+		Assert.True(broken > 0);
+		Assert.Equal(before - broken, iced());
+	}
+
+	[Fact]
+	public void DirtUnderAPoppedGroupIsClearedAndCountsTowardItsGoal()
+	{
+		GameMain game = Board.StartLevel(22);
+		int dirt = game.Level.GetTargetCounter(GameMain.TargetType.Dirty);
+		Func<int> dirty = () => UnityEngine.Object.FindObjectsOfType<GamePuzzleDirty>().Length;
+		int before = dirty();
+
+		TapUntilGoalDrops(game, GameMain.TargetType.Dirty, n => n.NodeInstance.StayingBlock.HitPoint > 0);
+
+		int cleared = dirt - game.Level.GetTargetCounter(GameMain.TargetType.Dirty);
+		Assert.True(cleared > 0);
+		Assert.True(GameRun.RunUntil(() => dirty() == before - cleared, 3f));
+	}
+}
