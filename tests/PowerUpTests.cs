@@ -149,11 +149,12 @@ public class PowerUpTests
 		Assert.True(at.Count(p => p.Key.StayingBlock != p.Value) > 1);
 	}
 
-	[Fact]
-	public void ChosenPetChargesFromPopsOfItsColours()
+	const int petId = 1;
+
+	/// <summary>Plays level 1 with the pet chosen, then puts the player's choice back.</summary>
+	static void WithPet(System.Action<GameMain, PuzzleMonster> play)
 	{
 		GameRun.Start();
-		const int petId = 1;
 		long chosen = UserStatusManager.Instance.GetLastUsedCharId();
 		string prefab = GameLevelManager.Instance.PetPrefeb;
 		UserStatusManager.Instance.SetLastUsedCharId(petId);
@@ -161,8 +162,21 @@ public class PowerUpTests
 		try
 		{
 			GameMain game = Board.StartLevel(1);
-			PuzzleMonster pet = game.GetScene().GetAlly();
-			Assert.NotNull(pet);
+			Assert.NotNull(game.GetScene().GetAlly());
+			play(game, game.GetScene().GetAlly());
+		}
+		finally
+		{
+			UserStatusManager.Instance.SetLastUsedCharId(chosen);
+			GameLevelManager.Instance.PetPrefeb = prefab;
+		}
+	}
+
+	[Fact]
+	public void ChosenPetChargesFromPopsOfItsColours()
+	{
+		WithPet((game, pet) =>
+		{
 			PuzzleNodeInstance.NodeValue[] bits = { PuzzleNodeInstance.NodeValue.Red, PuzzleNodeInstance.NodeValue.Yellow, PuzzleNodeInstance.NodeValue.Green,
 				PuzzleNodeInstance.NodeValue.Blue, PuzzleNodeInstance.NodeValue.Purple, PuzzleNodeInstance.NodeValue.Orange };
 			int energyFrom = GameSkillManager.Instance.LoadAlly(petId).EnergyFrom;
@@ -178,11 +192,26 @@ public class PowerUpTests
 			}
 
 			Assert.True(pet.GetMp() > 0 && pet.GetSkillChargeRate() > 0);
-		}
-		finally
+		});
+	}
+
+	[Fact]
+	public void ChargedPetTappedThenANodeCastsItsSkillThatBlastsPieces()
+	{
+		WithPet((game, pet) =>
 		{
-			UserStatusManager.Instance.SetLastUsedCharId(chosen);
-			GameLevelManager.Instance.PetPrefeb = prefab;
-		}
+			// The cheat panel's and the tutorial's way to fill the bar.
+			pet.ForceMaxMP();
+			GameObject skillButton = game.AllyCD.transform.Find("SkillButton").gameObject;
+			Assert.True(GameRun.RunUntil(() => game.GetComponentInChildren<CharacterAnimControll>().IsInReadySkillIdle(), 5f));
+			List<PuzzleNodeInstance> before = Board.Nodes(PuzzleNodeInstance.NodeType.Normal).Select(n => n.NodeInstance).ToList();
+
+			Board.Tap(skillButton);
+			Assert.True(game.IsPicking());
+			Board.Tap(Board.Nodes(PuzzleNodeInstance.NodeType.Normal).First().gameObject);
+
+			Assert.True(GameRun.RunUntil(() => pet.GetMp() == 0 && before.Count(n => n.SceneNode == null) >= 3, 5f));
+			Assert.False(game.IsPicking());
+		});
 	}
 }
