@@ -14,6 +14,7 @@ using System.Net;
 using System.Text;
 using PomeloProtobuf;
 using SimpleJson;
+using static GameServer.Message;
 
 namespace GameServer
 {
@@ -549,49 +550,6 @@ namespace GameServer
 				array.Add(value);
 			}
 			return array;
-		}
-
-		private static string Text(JsonObject message, string name)
-		{
-			object value;
-			if (message.TryGetValue(name, out value) && value != null)
-			{
-				return Convert.ToString(value, CultureInfo.InvariantCulture);
-			}
-			return string.Empty;
-		}
-
-		private static int Int(JsonObject message, string name)
-		{
-			object value;
-			if (message.TryGetValue(name, out value) && value != null)
-			{
-				try
-				{
-					return Convert.ToInt32(value, CultureInfo.InvariantCulture);
-				}
-				catch (Exception e) when (e is FormatException || e is InvalidCastException || e is OverflowException)
-				{
-				}
-			}
-			return 0;
-		}
-
-		private static List<string> Texts(JsonObject message, string name)
-		{
-			List<string> texts = new List<string>();
-			object value;
-			if (message.TryGetValue(name, out value) && value is IEnumerable && !(value is string))
-			{
-				foreach (object item in (IEnumerable)value)
-				{
-					if (item != null)
-					{
-						texts.Add(Convert.ToString(item, CultureInfo.InvariantCulture));
-					}
-				}
-			}
-			return texts;
 		}
 
 		private static long Long(string text)
