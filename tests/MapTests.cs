@@ -583,4 +583,36 @@ public class MapTests
 			SetLives(lives);
 		}
 	}
+
+	[Fact]
+	public void MapOffersTheStarterPackOnceTheLevelIsReachedAndItsBuyButtonOpensTheGemShop()
+	{
+		GameRun.Start();
+		UserStatusManager status = UserStatusManager.Instance;
+		int cleared = status.GetClearedLevel();
+		status.SetClearedLevel(System.Math.Max(cleared, GameValueManager.Instance.GetValue(58).Value));
+		status.SetStarterPackPopupStatus(0);
+		status.SetStarterPackPopupCount(0);
+		// The free claw and the rating offers of the same level are taken already.
+		status.SetClawMachinePopup(1);
+		long rated = status.GetRatingTime();
+		status.SetRatingTime(1);
+		try
+		{
+			UILoadLevelManager.LoadMainMenu();
+			Assert.True(GameRun.RunUntil(() => Object.FindObjectOfType<UIStarterPackTrigger>() != null, 15f), "no starter pack offer");
+			GameRun.Run(1f);
+			Tap(Object.FindObjectOfType<UIStarterPackTrigger>().transform.Find("BuyButton"));
+			Assert.True(GameRun.RunUntil(() => Object.FindObjectOfType<UIDiamondView>() != null, 10f), "the gem shop did not open");
+			Assert.Equal(1, status.GetStarterPackPopupCount());
+			GameRun.Run(1f);
+			Tap(Object.FindObjectOfType<UIDiamondView>().transform.Find("CloseButton"));
+			Assert.True(GameRun.RunUntil(() => !GameMenuMain.Instance.bLockScreen, 15f), "the map stayed locked");
+		}
+		finally
+		{
+			status.SetClearedLevel(cleared);
+			status.SetRatingTime(rated);
+		}
+	}
 }
