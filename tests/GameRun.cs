@@ -121,7 +121,7 @@ public static class Board
 		UserItemManager.Instance.AddItem(UserItemManager.staminaId, 1);
 		UserStatusManager.Instance.SetLastVisitedLevel(level);
 		UILoadLevelManager.LoadLevle(null);
-		Assert.True(GameRun.RunUntil(() => GameMain.Instance != null && GameMain.Instance != before && GameMain.Instance.Level != null && GameMain.Instance.CanPlayerClick(), 20f));
+		Assert.True(GameRun.RunUntil(() => GameMain.Instance != null && GameMain.Instance != before && GameMain.Instance.Level != null && GameMain.Instance.CanPlayerClick(), 20f), "level " + level + " did not start");
 		return GameMain.Instance;
 	}
 

@@ -615,4 +615,44 @@ public class MapTests
 			status.SetRatingTime(rated);
 		}
 	}
+
+	[Fact]
+	public void MapAsksForARatingAtItsLevelAndRatingGivesTheGemsOnReturn()
+	{
+		GameRun.Start();
+		UserStatusManager status = UserStatusManager.Instance;
+		int cleared = status.GetClearedLevel();
+		int level = ((GameDataArray)GameArrayManager.Instance.ArrayDic[(int)GameArrayManager.ArrayIndex.NeedRating]).Value[0];
+		long rated = status.GetRatingTime();
+		long ratedLevel = status.GetRatingMaxLevel();
+		status.SetClearedLevel(level);
+		status.SetRatingTime(0);
+		status.SetRatingMaxLevel(level - 1);
+		// The free claw and the starter pack offers of the same level are taken already.
+		status.SetClawMachinePopup(1);
+		status.SetStarterPackPopupStatus(1);
+		int gems = UserItemManager.Instance.GetCount(UserItemManager.diamondId);
+		try
+		{
+			UILoadLevelManager.LoadMainMenu();
+			Assert.True(GameRun.RunUntil(() => Object.FindObjectOfType<UIRating>() != null, 15f), "no rating prompt");
+			GameRun.Run(1f);
+			Tap(Object.FindObjectOfType<UIRating>().transform.Find("RateButton"));
+			// The store's page takes the player out of the game and back.
+			PlayerLoop.SendToAll("OnApplicationPause", true);
+			PlayerLoop.SendToAll("OnApplicationPause", false);
+			Assert.True(GameRun.RunUntil(() => Object.FindObjectOfType<UIRating>() == null, 5f), "the prompt stayed");
+			Assert.True(GameRun.RunUntil(() => UserItemManager.Instance.GetCount(UserItemManager.diamondId) == gems + 100, 5f), "no gems for the rating");
+			Assert.True(GameRun.RunUntil(() => Object.FindObjectOfType<UICommonPopup>() != null, 5f), "no reward shown");
+			GameRun.Run(1f);
+			Tap(Object.FindObjectOfType<UICommonPopup>().OkButton.transform);
+			Assert.True(GameRun.RunUntil(() => !GameMenuMain.Instance.bLockScreen, 15f), "the map stayed locked");
+		}
+		finally
+		{
+			status.SetClearedLevel(cleared);
+			status.SetRatingTime(rated);
+			status.SetRatingMaxLevel(ratedLevel);
+		}
+	}
 }

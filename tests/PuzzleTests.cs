@@ -132,7 +132,7 @@ public class PuzzleTests
 			Board.Tap(best.gameObject);
 			GameRun.RunUntil(() => !game.HasFlyingNode(), 5f);
 		}
-		Assert.True(GameRun.RunUntil(() => game.PuzzleGameEndUI.gameObject.activeInHierarchy, 30f));
+		Assert.True(GameRun.RunUntil(() => game.PuzzleGameEndUI.gameObject.activeInHierarchy, 30f), "no end view: " + game.State + " " + MovesLeft(game));
 
 		Assert.Equal(1, game.Level.currentSubId);
 		Assert.Equal(1, game.GetCurrentLevelData().LevelSubId);
