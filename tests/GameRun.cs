@@ -120,6 +120,8 @@ public static class Board
 		GameMain before = UnityEngine.Object.FindObjectOfType<GameMain>();
 		UserItemManager.Instance.AddItem(UserItemManager.staminaId, 1);
 		UserStatusManager.Instance.SetLastVisitedLevel(level);
+		// The same board for the level in every run, so that a test plays the same game each time.
+		UnityEngine.Random.InitState(level);
 		UILoadLevelManager.LoadLevle(null);
 		Assert.True(GameRun.RunUntil(() => GameMain.Instance != null && GameMain.Instance != before && GameMain.Instance.Level != null && GameMain.Instance.CanPlayerClick(), 20f), "level " + level + " did not start");
 		return GameMain.Instance;
