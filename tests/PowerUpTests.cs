@@ -53,6 +53,62 @@ public class PowerUpTests
 		Assert.True(GameRun.RunUntil(() => before.Count(n => n.SceneNode == null) > 1, 5f));
 	}
 
+	/// <summary>The power-ups beside the node.</summary>
+	static List<PuzzleNodeInstance> ItemsBeside(GamePuzzleNode n)
+	{
+		List<PuzzleNodeInstance> items = new List<PuzzleNodeInstance>();
+		for (PuzzleScene.PuzzleDir d = PuzzleScene.PuzzleDir.Down; d < PuzzleScene.PuzzleDir.Count; d++)
+		{
+			PuzzleBlock b = n.NodeInstance.StayingBlock.GetCoordNeighbour(d);
+			if (b != null && b.StayingNode != null && b.StayingNode.IsItemNode())
+				items.Add(b.StayingNode);
+		}
+		return items;
+	}
+
+	[Fact]
+	public void TwoPowerUpsSideBySideMergeWhenOneIsTappedAndBlastMoreThanEither()
+	{
+		GameMain game = Board.StartLevel(10);
+		// Big groups make power-ups until two lie side by side.
+		for (int taps = 0; taps < 30 && !Board.Nodes(PuzzleNodeInstance.NodeType.Item).Any(n => ItemsBeside(n).Count > 0); taps++)
+		{
+			Board.Tap(Board.Nodes(PuzzleNodeInstance.NodeType.Normal).OrderByDescending(GroupSize).First().gameObject);
+			GameRun.Run(1f);
+		}
+		GamePuzzleNode tapped = Board.Nodes(PuzzleNodeInstance.NodeType.Item).First(n => ItemsBeside(n).Count > 0);
+		List<PuzzleNodeInstance> pair = ItemsBeside(tapped);
+		pair.Add(tapped.NodeInstance);
+		List<PuzzleNodeInstance> before = Board.Nodes(PuzzleNodeInstance.NodeType.Normal).Select(n => n.NodeInstance).ToList();
+
+		// An item still settling does not merge, so it is tapped again.
+		for (int taps = 0; taps < 5 && pair.All(n => n.SceneNode != null); taps++)
+		{
+			Board.Tap(tapped.gameObject);
+			GameRun.Run(1f);
+		}
+
+		Assert.True(GameRun.RunUntil(() => pair.All(n => n.SceneNode == null) && before.Count(n => n.SceneNode == null) >= 10, 8f));
+	}
+
+	[Fact]
+	public void IdleBoardHintsATappableGroupAfterFiveSeconds()
+	{
+		GameMain game = Board.StartLevel(1);
+		System.Func<List<GamePuzzleNode>> hinted = () => Board.Nodes(PuzzleNodeInstance.NodeType.Normal).Where(n => n.GetComponent<UnityEngine.UI.Image>().color != Color.white).ToList();
+		// The wait starts over after a move, once the board is still again.
+		int moves = game.Level.GetLimitCounter(GameMain.LimitType.Move);
+		for (int taps = 0; taps < 5 && game.Level.GetLimitCounter(GameMain.LimitType.Move) == moves; taps++)
+			Board.Tap(Board.Nodes(PuzzleNodeInstance.NodeType.Normal).OrderByDescending(GroupSize).First().gameObject);
+		Assert.True(GameRun.RunUntil(() => game.GetScene().FSM.IsInState(PuzzleSceneFSM.StateUniqueId.Idle), 10f));
+		GameRun.Run(4f);
+		Assert.Empty(hinted());
+
+		Assert.True(GameRun.RunUntil(() => hinted().Count > 0, 3f));
+		Assert.Single(hinted().Select(n => n.NodeInstance.Value).Distinct());
+		Assert.Equal(GroupSize(hinted()[0]), hinted().Count);
+	}
+
 	const int hammerId = 401;
 
 	/// <summary>Plays level 1 with the hammer unlocked and the given stock of hammers, then puts the player's back.</summary>
