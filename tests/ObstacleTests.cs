@@ -22,13 +22,17 @@ public class ObstacleTests
 		return n.NodeInstance.CanBePopped() && Beside(n).Any(o => o.IsNormalNode() && o.CanBePopped() && o.Value == n.NodeInstance.Value);
 	}
 
-	/// <summary>Taps a group that the choice picks (a settling board may ignore a tap, so another is tapped) until the goal goes down.</summary>
+	/// <summary>Taps a group that the choice picks until the goal goes down: a settling board may ignore a
+	/// tap, and while the board has no such group another is tapped.</summary>
 	static void TapUntilGoalDrops(GameMain game, GameMain.TargetType goal, Func<GamePuzzleNode, bool> choice)
 	{
 		int left = game.Level.GetTargetCounter(goal);
-		for (int taps = 0; taps < 5 && game.Level.GetTargetCounter(goal) == left; taps++)
+		for (int taps = 0; taps < 10 && game.Level.GetTargetCounter(goal) == left; taps++)
 		{
-			Board.Tap(Board.Nodes(PuzzleNodeInstance.NodeType.Normal).Where(InAGroup).First(choice).gameObject);
+			List<GamePuzzleNode> groups = Board.Nodes(PuzzleNodeInstance.NodeType.Normal).Where(InAGroup).ToList();
+			GamePuzzleNode group = groups.FirstOrDefault(choice) ?? groups.FirstOrDefault();
+			if (group != null)
+				Board.Tap(group.gameObject);
 			GameRun.RunUntil(() => game.Level.GetTargetCounter(goal) < left, 3f);
 		}
 	}

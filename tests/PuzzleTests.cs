@@ -130,7 +130,7 @@ public class PuzzleTests
 			List<GamePuzzleNode> groups = Nodes().Where(n => SameColourNeighbours(n) > 0).ToList();
 			GamePuzzleNode best = groups.Where(n => IsGoal(game, n)).OrderByDescending(SameColourNeighbours).FirstOrDefault() ?? groups.First();
 			Board.Tap(best.gameObject);
-			GameRun.RunUntil(() => !game.HasFlyingNode(), 5f);
+			GameRun.RunUntil(() => !game.HasFlyingNode() && game.GetScene().IsInIdle(), 5f);
 		}
 		Assert.True(GameRun.RunUntil(() => game.PuzzleGameEndUI.gameObject.activeInHierarchy, 30f));
 
