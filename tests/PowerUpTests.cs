@@ -109,6 +109,32 @@ public class PowerUpTests
 		Assert.Equal(GroupSize(hinted()[0]), hinted().Count);
 	}
 
+	[Fact]
+	public void BoardWithoutAGroupShufflesItselfIntoOneWithGroups()
+	{
+		GameMain game = Board.StartLevel(1);
+		PuzzleSceneInstance scene = game.GetScene();
+		System.Func<int> grouped = () => Board.Nodes(PuzzleNodeInstance.NodeType.Normal).Count(n => GroupSize(n) > 1);
+		// No move of the player's leaves a board without a group, so its nodes are swapped, a pair at a time as the
+		// shuffle booster swaps them: a node beside its colour trades places with the one whose colour fits there best.
+		List<PuzzleBlockInstance> blocks = scene.GetNormalBlocks(PuzzleNodeInstance.NodeValue.None, true);
+		System.Func<PuzzleBlock, PuzzleNodeInstance.NodeValue, int> touching = (at, value) => Enumerable.Range(0, (int)PuzzleScene.PuzzleDir.Count)
+			.Select(d => at.GetCoordNeighbour((PuzzleScene.PuzzleDir)d)).Count(b => b != null && b.StayingNode != null && b.StayingNode.Value == value);
+		for (int swaps = 0; swaps < 300 && grouped() > 0; swaps++)
+		{
+			List<PuzzleBlockInstance> touched = blocks.Where(b => touching(b, b.StayingNode.Value) > 0).ToList();
+			PuzzleBlockInstance a = touched[Random.Range(0, touched.Count)];
+			PuzzleBlockInstance b = blocks.Where(o => o.StayingNode.Value != a.StayingNode.Value)
+				.OrderBy(o => touching(a, o.StayingNode.Value) + touching(o, a.StayingNode.Value) - touching(o, o.StayingNode.Value) + Random.value).First();
+			a.SwitchNodeToBlock(b);
+			GameRun.RunUntil(() => scene.IsInIdle() && blocks.All(o => o.StayingNode != null), 3f);
+		}
+		Assert.Equal(0, grouped());
+
+		Assert.True(GameRun.RunUntil(() => grouped() > 0 && scene.IsInIdle(), 5f));
+		Assert.Equal(GameMain.GameState.Running, game.State);
+	}
+
 	const int hammerId = 401;
 
 	/// <summary>Plays level 1 with the hammer unlocked and the given stock of hammers, then puts the player's back.</summary>
