@@ -53,6 +53,88 @@ public class PowerUpTests
 		Assert.True(GameRun.RunUntil(() => before.Count(n => n.SceneNode == null) > 1, 5f));
 	}
 
+	/// <summary>The power-ups beside the node.</summary>
+	static List<PuzzleNodeInstance> ItemsBeside(GamePuzzleNode n)
+	{
+		List<PuzzleNodeInstance> items = new List<PuzzleNodeInstance>();
+		for (PuzzleScene.PuzzleDir d = PuzzleScene.PuzzleDir.Down; d < PuzzleScene.PuzzleDir.Count; d++)
+		{
+			PuzzleBlock b = n.NodeInstance.StayingBlock.GetCoordNeighbour(d);
+			if (b != null && b.StayingNode != null && b.StayingNode.IsItemNode())
+				items.Add(b.StayingNode);
+		}
+		return items;
+	}
+
+	[Fact]
+	public void TwoPowerUpsSideBySideMergeWhenOneIsTappedAndBlastMoreThanEither()
+	{
+		GameMain game = Board.StartLevel(10);
+		// Big groups make power-ups until two lie side by side.
+		for (int taps = 0; taps < 30 && !Board.Nodes(PuzzleNodeInstance.NodeType.Item).Any(n => ItemsBeside(n).Count > 0); taps++)
+		{
+			Board.Tap(Board.Nodes(PuzzleNodeInstance.NodeType.Normal).OrderByDescending(GroupSize).First().gameObject);
+			GameRun.Run(1f);
+		}
+		GamePuzzleNode tapped = Board.Nodes(PuzzleNodeInstance.NodeType.Item).First(n => ItemsBeside(n).Count > 0);
+		List<PuzzleNodeInstance> pair = ItemsBeside(tapped);
+		pair.Add(tapped.NodeInstance);
+		List<PuzzleNodeInstance> before = Board.Nodes(PuzzleNodeInstance.NodeType.Normal).Select(n => n.NodeInstance).ToList();
+
+		// An item still settling does not merge, so it is tapped again.
+		for (int taps = 0; taps < 5 && pair.All(n => n.SceneNode != null); taps++)
+		{
+			Board.Tap(tapped.gameObject);
+			GameRun.Run(1f);
+		}
+
+		Assert.True(GameRun.RunUntil(() => pair.All(n => n.SceneNode == null) && before.Count(n => n.SceneNode == null) >= 10, 8f));
+	}
+
+	[Fact]
+	public void IdleBoardHintsATappableGroupAfterFiveSeconds()
+	{
+		GameMain game = Board.StartLevel(1);
+		System.Func<List<GamePuzzleNode>> hinted = () => Board.Nodes(PuzzleNodeInstance.NodeType.Normal).Where(n => n.GetComponent<UnityEngine.UI.Image>().color != Color.white).ToList();
+		// The wait starts over after a move, once the board is still again.
+		int moves = game.Level.GetLimitCounter(GameMain.LimitType.Move);
+		for (int taps = 0; taps < 5 && game.Level.GetLimitCounter(GameMain.LimitType.Move) == moves; taps++)
+			Board.Tap(Board.Nodes(PuzzleNodeInstance.NodeType.Normal).OrderByDescending(GroupSize).First().gameObject);
+		Assert.True(GameRun.RunUntil(() => game.GetScene().FSM.IsInState(PuzzleSceneFSM.StateUniqueId.Idle), 10f));
+		GameRun.Run(4f);
+		Assert.Empty(hinted());
+
+		Assert.True(GameRun.RunUntil(() => hinted().Count > 0, 3f));
+		Assert.Single(hinted().Select(n => n.NodeInstance.Value).Distinct());
+		Assert.Equal(GroupSize(hinted()[0]), hinted().Count);
+	}
+
+	[Fact]
+	public void BoardWithoutAGroupShufflesItselfIntoOneWithGroups()
+	{
+		GameMain game = Board.StartLevel(1);
+		PuzzleSceneInstance scene = game.GetScene();
+		System.Func<int> grouped = () => Board.Nodes(PuzzleNodeInstance.NodeType.Normal).Count(n => GroupSize(n) > 1);
+		// No move of the player's leaves a board without a group, so its nodes are swapped, a pair at a time as the
+		// shuffle booster swaps them: a node beside its colour trades places with the one whose colour fits there best.
+		List<PuzzleBlockInstance> blocks = scene.GetNormalBlocks(PuzzleNodeInstance.NodeValue.None, true);
+		System.Func<PuzzleBlock, PuzzleNodeInstance.NodeValue, int> touching = (at, value) => Enumerable.Range(0, (int)PuzzleScene.PuzzleDir.Count)
+			.Select(d => at.GetCoordNeighbour((PuzzleScene.PuzzleDir)d)).Count(b => b != null && b.StayingNode != null && b.StayingNode.Value == value);
+		for (int swaps = 0; swaps < 300 && grouped() > 0; swaps++)
+		{
+			List<PuzzleBlockInstance> touched = blocks.Where(b => touching(b, b.StayingNode.Value) > 0).ToList();
+			PuzzleBlockInstance a = touched[Random.Range(0, touched.Count)];
+			PuzzleBlockInstance b = blocks.Where(o => o.StayingNode.Value != a.StayingNode.Value)
+				.OrderBy(o => touching(a, o.StayingNode.Value) + touching(o, a.StayingNode.Value) - touching(o, o.StayingNode.Value) + Random.value).First();
+			a.SwitchNodeToBlock(b);
+			GameRun.RunUntil(() => scene.IsInIdle() && blocks.All(o => o.StayingNode != null), 3f);
+		}
+		Assert.Equal(0, grouped());
+
+		Assert.True(GameRun.RunUntil(() => grouped() > 0 && scene.IsInIdle(), 5f));
+		Assert.Equal(GameMain.GameState.Running, game.State);
+	}
+
 	const int hammerId = 401;
 
 	/// <summary>Plays level 1 with the hammer unlocked and the given stock of hammers, then puts the player's back.</summary>
