@@ -776,9 +776,13 @@ public class GameMain : UnitySceneWithCommonPopups
         PickingMask.SetActive(true);
     }
 
+    /// <summary>
+    /// Ends the pick of that picker, or of one of its kind: a skill's cancel comes from a fresh act
+    /// of the same skill.
+    /// </summary>
     public void EndPicking(ScreenPicker picker)
     {
-        if (mPicker != picker)
+        if (mPicker == null || mPicker.GetType() != picker.GetType())
         {
             return;
         }

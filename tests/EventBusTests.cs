@@ -35,20 +35,23 @@ public class EventBusTests
 		}
 	}
 
+	void OnRefillAgain(RefillLifeEvent e) { heard.Add("again"); }
+
 	[Fact]
-	public void ListenerAddedForOnceHearsOnlyTheFirstEvent()
+	public void ListenerAddedWithTheFlagReplacesTheOneAddedWithItBefore()
 	{
 		CitrusEventManager bus = CitrusEventManager.instance;
 		bus.AddListener<RefillLifeEvent>(OnRefill, true);
+		bus.AddListener<RefillLifeEvent>(OnRefillAgain, true);
 		try
 		{
 			bus.Raise(new RefillLifeEvent());
-			bus.Raise(new RefillLifeEvent());
-			Assert.Equal(new[] { "refill" }, heard);
+			Assert.Equal(new[] { "again" }, heard);
 		}
 		finally
 		{
 			bus.RemoveListener<RefillLifeEvent>(OnRefill);
+			bus.RemoveListener<RefillLifeEvent>(OnRefillAgain);
 		}
 	}
 }

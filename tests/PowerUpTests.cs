@@ -70,10 +70,12 @@ public class PowerUpTests
 	public void TwoPowerUpsSideBySideMergeWhenOneIsTappedAndBlastMoreThanEither()
 	{
 		GameMain game = Board.StartLevel(10);
-		// Big groups make power-ups until two lie side by side.
+		// Big groups make power-ups where they are tapped, beside one already made when a big group reaches it,
+		// until two lie side by side.
 		for (int taps = 0; taps < 30 && !Board.Nodes(PuzzleNodeInstance.NodeType.Item).Any(n => ItemsBeside(n).Count > 0); taps++)
 		{
-			Board.Tap(Board.Nodes(PuzzleNodeInstance.NodeType.Normal).OrderByDescending(GroupSize).First().gameObject);
+			Board.Tap(Board.Nodes(PuzzleNodeInstance.NodeType.Normal)
+				.OrderByDescending(n => GroupSize(n) >= 5 && ItemsBeside(n).Count > 0).ThenByDescending(GroupSize).First().gameObject);
 			GameRun.Run(1f);
 		}
 		GamePuzzleNode tapped = Board.Nodes(PuzzleNodeInstance.NodeType.Item).First(n => ItemsBeside(n).Count > 0);
@@ -294,6 +296,29 @@ public class PowerUpTests
 
 			Assert.True(GameRun.RunUntil(() => pet.GetMp() == 0 && before.Count(n => n.SceneNode == null) >= 3, 5f));
 			Assert.False(game.IsPicking());
+		});
+	}
+
+	[Fact]
+	public void PetsPickCancelledByASecondTapEndsAndTheNextCastStillBlasts()
+	{
+		WithPet((game, pet) =>
+		{
+			pet.ForceMaxMP();
+			GameObject skillButton = game.AllyCD.transform.Find("SkillButton").gameObject;
+			Assert.True(GameRun.RunUntil(() => game.GetComponentInChildren<CharacterAnimControll>().IsInReadySkillIdle(), 5f));
+			Board.Tap(skillButton);
+			Assert.True(game.IsPicking());
+
+			Board.Tap(skillButton);
+			Assert.False(game.IsPicking());
+			Assert.True(pet.GetMp() > 0);
+
+			Assert.True(GameRun.RunUntil(() => game.GetComponentInChildren<CharacterAnimControll>().IsInReadySkillIdle(), 5f));
+			List<PuzzleNodeInstance> before = Board.Nodes(PuzzleNodeInstance.NodeType.Normal).Select(n => n.NodeInstance).ToList();
+			Board.Tap(skillButton);
+			Board.Tap(Board.Nodes(PuzzleNodeInstance.NodeType.Normal).First().gameObject);
+			Assert.True(GameRun.RunUntil(() => pet.GetMp() == 0 && before.Count(n => n.SceneNode == null) >= 3, 5f));
 		});
 	}
 }

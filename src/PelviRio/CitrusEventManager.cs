@@ -15,7 +15,8 @@ namespace PelviRio
 
 	/// <summary>
 	/// The game's event bus. An event reaches the listeners of its own type; a listener added with
-	/// once set is removed when it first receives an event.
+	/// the flag set replaces the one added with it before for that type, so that only the latest
+	/// hears (each skill act listens for the cast it starts, and a cancelled act must not).
 	/// </summary>
 	public class CitrusEventManager
 	{
@@ -25,7 +26,7 @@ namespace PelviRio
 		{
 			public Delegate handler;
 			public Action<CitrusGameEvent> invoke;
-			public bool once;
+			public bool latestOnly;
 		}
 
 		static CitrusEventManager sInstance;
@@ -41,7 +42,7 @@ namespace PelviRio
 			}
 		}
 
-		public void AddListener<T>(EventDelegate<T> handler, bool once = false) where T : CitrusGameEvent
+		public void AddListener<T>(EventDelegate<T> handler, bool latestOnly = false) where T : CitrusGameEvent
 		{
 			List<Listener> list;
 			if (!mListeners.TryGetValue(typeof(T), out list))
@@ -51,7 +52,9 @@ namespace PelviRio
 			}
 			if (list.Exists(l => l.handler.Equals(handler)))
 				return;
-			list.Add(new Listener { handler = handler, invoke = e => handler((T)e), once = once });
+			if (latestOnly)
+				list.RemoveAll(l => l.latestOnly);
+			list.Add(new Listener { handler = handler, invoke = e => handler((T)e), latestOnly = latestOnly });
 		}
 
 		public void RemoveListener<T>(EventDelegate<T> handler) where T : CitrusGameEvent
@@ -67,11 +70,7 @@ namespace PelviRio
 			if (!mListeners.TryGetValue(e.GetType(), out list))
 				return;
 			foreach (Listener l in list.ToArray())
-			{
-				if (l.once)
-					list.Remove(l);
 				l.invoke(e);
-			}
 		}
 
 		public void Raise<T>(T e) where T : CitrusGameEvent
