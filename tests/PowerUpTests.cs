@@ -280,30 +280,11 @@ public class PowerUpTests
 	}
 
 	[Fact]
-	public void ChargedPetTappedThenANodeCastsItsSkillThatBlastsPieces()
+	public void ChargedPetsPickIsCancelledByASecondTapAndItsCastOnANodeBlastsPieces()
 	{
 		WithPet((game, pet) =>
 		{
 			// The cheat panel's and the tutorial's way to fill the bar.
-			pet.ForceMaxMP();
-			GameObject skillButton = game.AllyCD.transform.Find("SkillButton").gameObject;
-			Assert.True(GameRun.RunUntil(() => game.GetComponentInChildren<CharacterAnimControll>().IsInReadySkillIdle(), 5f));
-			List<PuzzleNodeInstance> before = Board.Nodes(PuzzleNodeInstance.NodeType.Normal).Select(n => n.NodeInstance).ToList();
-
-			Board.Tap(skillButton);
-			Assert.True(game.IsPicking());
-			Board.Tap(Board.Nodes(PuzzleNodeInstance.NodeType.Normal).First().gameObject);
-
-			Assert.True(GameRun.RunUntil(() => pet.GetMp() == 0 && before.Count(n => n.SceneNode == null) >= 3, 5f));
-			Assert.False(game.IsPicking());
-		});
-	}
-
-	[Fact]
-	public void PetsPickCancelledByASecondTapEndsAndTheNextCastStillBlasts()
-	{
-		WithPet((game, pet) =>
-		{
 			pet.ForceMaxMP();
 			GameObject skillButton = game.AllyCD.transform.Find("SkillButton").gameObject;
 			Assert.True(GameRun.RunUntil(() => game.GetComponentInChildren<CharacterAnimControll>().IsInReadySkillIdle(), 5f));
@@ -319,6 +300,7 @@ public class PowerUpTests
 			Board.Tap(skillButton);
 			Board.Tap(Board.Nodes(PuzzleNodeInstance.NodeType.Normal).First().gameObject);
 			Assert.True(GameRun.RunUntil(() => pet.GetMp() == 0 && before.Count(n => n.SceneNode == null) >= 3, 5f));
+			Assert.False(game.IsPicking());
 		});
 	}
 }
