@@ -28,6 +28,35 @@ public class TitleTests
 	}
 
 	[Fact]
+	public void WeeklyCardInTheTitleShopOnceItsLevelIsReachedIsNotGivenUnpaid()
+	{
+		GameRun.Start();
+		GameInitLoading title = Object.FindObjectOfType<GameInitLoading>();
+		UserStatusManager status = UserStatusManager.Instance;
+		int cleared = status.GetClearedLevel();
+		status.SetClearedLevel(System.Math.Max(cleared, ((GameDataArray)GameArrayManager.Instance.ArrayDic[4]).Value[0]));
+		long card = status.GetWeeklyCardTick();
+		long fails = status.GetFailPurchaseCount();
+		try
+		{
+			Assert.True(ExecuteEvents.Tap(title.transform.Find("ShopButton").gameObject));
+			Assert.True(GameRun.RunUntil(() => Object.FindObjectOfType<UIDiamondView>() != null, 5f), "the shop did not open");
+			GameRun.Run(1f);
+			UIDiamondView shop = Object.FindObjectOfType<UIDiamondView>();
+			Assert.True(ExecuteEvents.Tap(shop.CardCell.gameObject), "no weekly card on sale");
+			GameRun.Run(1f);
+			Assert.Equal(card, status.GetWeeklyCardTick());
+			Assert.Equal(fails + 1, status.GetFailPurchaseCount());
+			Assert.True(ExecuteEvents.Tap(shop.transform.Find("CloseButton").gameObject));
+		}
+		finally
+		{
+			status.SetClearedLevel(cleared);
+			status.SetFailPurchaseCount(fails);
+		}
+	}
+
+	[Fact]
 	public void TeamViewFromTheTitleShowsOnePanelPerTab()
 	{
 		GameRun.Start();
