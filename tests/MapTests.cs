@@ -684,4 +684,15 @@ public class MapTests
 			status.SetRatingMaxLevel(ratedLevel);
 		}
 	}
+
+	[Fact]
+	public void PlanetButtonShowsThePlanetIndexAndAgainJumpsBackToTheMap()
+	{
+		GameMenuMain map = OnMap();
+		Tap(map.transform.Find("mapHud/planetButton"));
+		Assert.True(GameRun.RunUntil(() => !map.TutorMap.activeInHierarchy && map.PlanetIndex.GetComponentsInChildren<UIPlanet>().Length > 0, 5f), "no planet index");
+
+		Tap(map.transform.Find("mapHud/planetButton"));
+		Assert.True(GameRun.RunUntil(() => map.TutorMap.activeInHierarchy && !map.PlanetIndex.activeInHierarchy, 5f), "not back on the map");
+	}
 }
