@@ -333,7 +333,10 @@ public static class Program
 						{"type":"Button","fields":{
 							"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"../..","component":"UIFailView"},"method":"OnStartLevel"}]}}}]}]},
 				{"name":"adGroup","components":["RectTransform"],"children":[
-					{"name":"LoseCommentAd","components":["RectTransform","Text"]}]},
+					{"name":"LoseCommentAd","components":["RectTransform","Text"]},
+					{"name":"WatchAdButton","components":["RectTransform","Image",
+						{"type":"Button","fields":{
+							"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"../..","component":"UIFailView"},"method":"WatchAd"}]}}}]}]},
 				{"name":"freeCoinGroup","components":["RectTransform"]},
 				{"name":"bottomGroup","components":["RectTransform"],"active":false},
 				{"name":"Close","components":["RectTransform","Image",

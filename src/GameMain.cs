@@ -583,6 +583,9 @@ public class GameMain : UnitySceneWithCommonPopups
             UserItemManager.Instance.TryRemoveItem(UserItemManager.staminaId, GameValueManager.Instance.GetValue(34).Value);
         }
 
+        // Each start counts as a try of the level and may show the level-start interstitial.
+        AdsUtility.Instance.TryToShowLevelStart();
+
         // GameStartEvent clears the boosters chosen in the level popup, so they are read first.
         mStartBoosts.Clear();
         foreach (int itemId in GameLevelManager.Instance.GoLevelItems)
@@ -1335,6 +1338,8 @@ public class GameMain : UnitySceneWithCommonPopups
     /// </summary>
     void ShowGameWin()
     {
+        // A won level's tries count from the start again.
+        AdsUtility.Instance.ResetFailCounter();
         if (GameLevelManager.Instance.SpecialLevel == 1)
         {
             SunflowerWinView.Setup();

@@ -79,7 +79,13 @@ public class PuzzleTests
 	[Fact]
 	public void LevelIsLostOnItsLastMoveAfterTheExtraMovesOffer()
 	{
-		GameMain game = Board.StartLevel(2);
+		LoseLevel(2);
+	}
+
+	/// <summary>Plays the level's moves away from its goals, turns down the extra moves and gets the fail view.</summary>
+	static UIFailView LoseLevel(int level)
+	{
+		GameMain game = Board.StartLevel(level);
 
 		for (int taps = 0; taps < 60 && game.State == GameMain.GameState.Running; taps++)
 		{
@@ -92,6 +98,53 @@ public class PuzzleTests
 
 		Board.Tap(offer.transform.Find("Close").gameObject);
 		Assert.True(GameRun.RunUntil(() => Object.FindObjectOfType<UIFailView>() != null, 10f));
+		return Object.FindObjectOfType<UIFailView>();
+	}
+
+	[Fact]
+	public void FailViewsAdGivesAFreeHammerInTheRetriedLevel()
+	{
+		GameRun.Start();
+		UserStatusManager status = UserStatusManager.Instance;
+		const int hammerId = 401;
+		int cleared = status.GetClearedLevel();
+		int hammers = UserItemManager.Instance.GetCount(hammerId);
+		status.SetClearedLevel(System.Math.Max(cleared, GameValueManager.Instance.GetValue(93).Value));
+		UserItemManager.Instance.TryRemoveItem(hammerId, hammers);
+		status.SetAdFreeHammerTime(0);
+		status.SetAdFreeHammerTick(0);
+		// The offer comes on every other try of a level: this one is the second.
+		AdsUtility.Instance.ResetFailCounter();
+		AdsUtility.Instance.TryToShowLevelStart();
+		try
+		{
+			UIFailView fail = LoseLevel(2);
+			GameRun.Run(1f);
+			UserItemManager.Instance.AddItem(UserItemManager.staminaId, 1);
+			GameMain lost = GameMain.Instance;
+			Board.Tap(fail.transform.Find("adGroup/WatchAdButton").gameObject);
+			Assert.True(GameRun.WaitFor(() => GameMain.Instance != null && GameMain.Instance.IsGameRunning() && GameMain.Instance.CanPlayerClick() && !fail.gameObject.activeInHierarchy, 15f), "the level was not retried");
+
+			GameMain game = GameMain.Instance;
+			PuzzleItemItem hammer = Object.FindObjectsOfType<PuzzleItemItem>().First(i => i.name == "Hammer");
+			Assert.True(hammer.freeLabel.activeSelf, "no free hammer");
+			Board.Tap(hammer.gameObject);
+			PuzzleNodeInstance popped = null;
+			for (int taps = 0; taps < 5 && game.IsPicking(); taps++)
+			{
+				popped = Nodes()[taps].NodeInstance;
+				Board.Tap(popped.SceneNode.gameObject);
+			}
+			Assert.True(GameRun.RunUntil(() => popped.SceneNode == null, 5f));
+			Assert.False(GameLevelManager.Instance.FreeHammer);
+			Assert.Equal(0, UserItemManager.Instance.GetCount(hammerId));
+		}
+		finally
+		{
+			status.SetClearedLevel(cleared);
+			UserItemManager.Instance.AddItem(hammerId, hammers - UserItemManager.Instance.GetCount(hammerId));
+			GameLevelManager.Instance.FreeHammer = false;
+		}
 	}
 
 	[Fact]
@@ -125,8 +178,20 @@ public class PuzzleTests
 		GameMain game = Board.StartLevel(31);
 		Assert.Equal(0, game.Level.currentSubId);
 
-		for (int taps = 0; taps < 60 && game.State == GameMain.GameState.Running; taps++)
+		for (int taps = 0; taps < 80 && !game.PuzzleGameEndUI.gameObject.activeInHierarchy; taps++)
 		{
+			// A deal that runs out of moves takes the offer of five more for gems.
+			if (game.State != GameMain.GameState.Running)
+			{
+				UIPlusStepView offer = null;
+				if (GameRun.RunUntil(() => (offer = Object.FindObjectOfType<UIPlusStepView>()) != null || game.PuzzleGameEndUI.gameObject.activeInHierarchy, 10f) && offer != null)
+				{
+					UserItemManager.Instance.AddItem(UserItemManager.diamondId, 1000);
+					GameRun.Run(2f);
+					Board.Tap(offer.transform.Find("AddStep").gameObject);
+				}
+				continue;
+			}
 			List<GamePuzzleNode> groups = Nodes().Where(n => SameColourNeighbours(n) > 0).ToList();
 			GamePuzzleNode best = groups.Where(n => IsGoal(game, n)).OrderByDescending(SameColourNeighbours).FirstOrDefault() ?? groups.First();
 			Board.Tap(best.gameObject);
