@@ -350,6 +350,8 @@ public class MapTests
 			Assert.Equal(level + 1, status.GetAchievements()[loginDays]);
 			Assert.Equal(gems + login.Achievement.DiamondLevel[level + 1], UserItemManager.Instance.GetCount(1));
 			Assert.True(GameRun.RunUntil(() => Object.FindObjectOfType<UICommonPopup>() != null, 5f), "no reward popup");
+			GameRun.Run(1f);
+			Tap(Object.FindObjectOfType<UICommonPopup>().OkButton.transform);
 		}
 		finally
 		{
