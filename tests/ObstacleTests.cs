@@ -66,4 +66,20 @@ public class ObstacleTests
 		Assert.True(cleared > 0);
 		Assert.True(GameRun.RunUntil(() => dirty() == before - cleared, 3f));
 	}
+
+	[Fact]
+	public void HoneyIsStrippedWhenAGroupBesideItPopsAndCountsTowardItsGoal()
+	{
+		GameMain game = Board.StartLevel(18);
+		int honey = game.Level.GetTargetCounter(GameMain.TargetType.Honey);
+		Func<int> honeyed = () => Board.Nodes(PuzzleNodeInstance.NodeType.Normal).Count(n => n.NodeInstance.HaveHoney());
+		int before = honeyed();
+		Assert.True(before > 0);
+
+		TapUntilGoalDrops(game, GameMain.TargetType.Honey, n => Beside(n).Any(o => o.HaveHoney()));
+
+		int stripped = honey - game.Level.GetTargetCounter(GameMain.TargetType.Honey);
+		Assert.True(stripped > 0);
+		Assert.Equal(before - stripped, honeyed());
+	}
 }
