@@ -82,4 +82,20 @@ public class ObstacleTests
 		Assert.True(stripped > 0);
 		Assert.Equal(before - stripped, honeyed());
 	}
+
+	[Fact]
+	public void EggBreaksWhenAGroupBesideItPopsAndCountsTowardItsGoal()
+	{
+		GameMain game = Board.StartLevel(20);
+		int goal = game.Level.GetTargetCounter(GameMain.TargetType.Egg);
+		Func<int> eggs = () => Board.Nodes(PuzzleNodeInstance.NodeType.PopByNeighbour).Count;
+		int before = eggs();
+		Assert.True(before > 0);
+
+		TapUntilGoalDrops(game, GameMain.TargetType.Egg, n => Beside(n).Any(o => o.Type == PuzzleNodeInstance.NodeType.PopByNeighbour));
+
+		int broken = goal - game.Level.GetTargetCounter(GameMain.TargetType.Egg);
+		Assert.True(broken > 0);
+		Assert.True(GameRun.RunUntil(() => eggs() == before - broken, 3f));
+	}
 }
