@@ -98,4 +98,20 @@ public class ObstacleTests
 		Assert.True(broken > 0);
 		Assert.True(GameRun.RunUntil(() => eggs() == before - broken, 3f));
 	}
+
+	[Fact]
+	public void CakeTakesAHitPerPopBesideItAndCountsTowardItsGoalWhenEaten()
+	{
+		GameMain game = Board.StartLevel(26);
+		int goal = game.Level.GetTargetCounter(GameMain.TargetType.Cake);
+		Func<List<GamePuzzleNode>> cakes = () => Board.Nodes(PuzzleNodeInstance.NodeType.LockedNone);
+		int hits = cakes().Sum(c => c.NodeInstance.HitPoint);
+		Assert.True(hits > 0);
+
+		TapUntilGoalDrops(game, GameMain.TargetType.Cake, n => Beside(n).Any(o => o.Type == PuzzleNodeInstance.NodeType.LockedNone));
+
+		int eaten = goal - game.Level.GetTargetCounter(GameMain.TargetType.Cake);
+		Assert.True(eaten > 0);
+		Assert.True(cakes().Sum(c => c.NodeInstance.HitPoint) <= hits - 2 * eaten);
+	}
 }
