@@ -114,4 +114,26 @@ public class ObstacleTests
 		Assert.True(eaten > 0);
 		Assert.True(cakes().Sum(c => c.NodeInstance.HitPoint) <= hits - 2 * eaten);
 	}
+
+	[Fact]
+	public void ChocolateSpreadsAfterATurnThatLeavesItAndABesidePopBreaksItForItsGoal()
+	{
+		GameMain game = Board.StartLevel(28);
+		Func<int> chocolate = () => Board.Nodes(PuzzleNodeInstance.NodeType.LockedExpanding).Count;
+		Func<GamePuzzleNode, bool> besideChocolate = n => Beside(n).Any(o => o.Type == PuzzleNodeInstance.NodeType.LockedExpanding);
+		int before = chocolate();
+		Assert.True(before > 0);
+
+		// A turn that pops none of it lets it spread to a neighbour.
+		for (int taps = 0; taps < 5 && chocolate() <= before; taps++)
+		{
+			Board.Tap(Board.Nodes(PuzzleNodeInstance.NodeType.Normal).Where(InAGroup).First(n => !besideChocolate(n)).gameObject);
+			GameRun.RunUntil(() => chocolate() > before, 3f);
+		}
+		Assert.True(chocolate() > before, "the chocolate did not spread");
+
+		int goal = game.Level.GetTargetCounter(GameMain.TargetType.Chocolate);
+		TapUntilGoalDrops(game, GameMain.TargetType.Chocolate, besideChocolate);
+		Assert.True(game.Level.GetTargetCounter(GameMain.TargetType.Chocolate) < goal);
+	}
 }
