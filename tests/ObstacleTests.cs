@@ -169,4 +169,48 @@ public class ObstacleTests
 			UserStatusManager.Instance.SetClearedLevel(cleared);
 		}
 	}
+
+	[Fact]
+	public void DropComesInFromTheTopAndCountsTowardItsGoalWhenItFallsOutAtTheBottom()
+	{
+		GameRun.Start();
+		const int hammerId = 401;
+		int cleared = UserStatusManager.Instance.GetClearedLevel();
+		int hammers = UserItemManager.Instance.GetCount(hammerId);
+		UserStatusManager.Instance.SetClearedLevel(Math.Max(cleared, GameItemManager.Instance.GetItem(hammerId).Rarity));
+		UserItemManager.Instance.AddItem(hammerId, 20);
+		try
+		{
+			GameMain game = Board.StartLevel(29);
+			int goal = game.Level.GetTargetCounter(GameMain.TargetType.Spice);
+			Func<GamePuzzleNode> drop = () => Board.Nodes(PuzzleNodeInstance.NodeType.DropCollect).FirstOrDefault();
+			GameObject hammer = UnityEngine.Object.FindObjectsOfType<PuzzleItemItem>().First(i => i.name == "Hammer").gameObject;
+
+			// Groups are popped until a drop comes in; then the hammer clears the piece under it, row by row.
+			for (int taps = 0; taps < 40 && game.Level.GetTargetCounter(GameMain.TargetType.Spice) == goal; taps++)
+			{
+				GamePuzzleNode falling = drop();
+				if (falling == null)
+				{
+					Board.Tap(Board.Nodes(PuzzleNodeInstance.NodeType.Normal).First(InAGroup).gameObject);
+					continue;
+				}
+				PuzzleBlock under = falling.NodeInstance.StayingBlock.GetCoordNeighbour(PuzzleScene.PuzzleDir.Down);
+				if (under == null || under.StayingNode == null || under.StayingNode.SceneNode == null)
+				{
+					GameRun.Run(1f);
+					continue;
+				}
+				Board.Tap(hammer);
+				if (game.IsPicking())
+					Board.Tap(under.StayingNode.SceneNode.gameObject);
+			}
+			Assert.True(GameRun.RunUntil(() => game.Level.GetTargetCounter(GameMain.TargetType.Spice) < goal, 5f), "no drop fell out");
+		}
+		finally
+		{
+			UserStatusManager.Instance.SetClearedLevel(cleared);
+			UserItemManager.Instance.TryRemoveItem(hammerId, UserItemManager.Instance.GetCount(hammerId) - hammers);
+		}
+	}
 }
