@@ -213,4 +213,23 @@ public class ObstacleTests
 			UserItemManager.Instance.TryRemoveItem(hammerId, UserItemManager.Instance.GetCount(hammerId) - hammers);
 		}
 	}
+
+	[Fact]
+	public void BeltMovesItsPiecesOneCellOnAfterATurn()
+	{
+		GameMain game = Board.StartLevel(27);
+		PuzzleSceneInstance scene = game.GetScene();
+		Func<int, int, PuzzleBlockInstance> cell = (x, y) => (PuzzleBlockInstance)scene.GetBlockFromCoord(new Vector2(x, y), false);
+		PuzzleNodeInstance riding = cell(4, 5).StayingNode;
+		Assert.NotNull(riding);
+
+		// A group away from the belt ends the turn; the belt then moves (4,5) on to (5,5).
+		for (int taps = 0; taps < 5 && cell(5, 5).StayingNode != riding; taps++)
+		{
+			Board.Tap(Board.Nodes(PuzzleNodeInstance.NodeType.Normal).Where(InAGroup)
+				.First(n => n.NodeInstance.StayingBlock.Coord.y < 3 || n.NodeInstance.StayingBlock.Coord.y > 7).gameObject);
+			GameRun.RunUntil(() => cell(5, 5).StayingNode == riding, 3f);
+		}
+		Assert.Same(riding, cell(5, 5).StayingNode);
+	}
 }
