@@ -187,8 +187,9 @@ public class ObstacleTests
 			GameObject hammer = UnityEngine.Object.FindObjectsOfType<PuzzleItemItem>().First(i => i.name == "Hammer").gameObject;
 
 			// Groups are popped until a drop comes in; then the hammer clears the piece under it, row by row.
-			for (int taps = 0; taps < 40 && game.Level.GetTargetCounter(GameMain.TargetType.Spice) == goal; taps++)
+			for (int taps = 0; taps < 80 && game.Level.GetTargetCounter(GameMain.TargetType.Spice) == goal; taps++)
 			{
+				GameRun.RunUntil(() => game.CanPlayerClick(), 3f);
 				GamePuzzleNode falling = drop();
 				if (falling == null)
 				{
@@ -205,7 +206,8 @@ public class ObstacleTests
 				if (game.IsPicking())
 					Board.Tap(under.StayingNode.SceneNode.gameObject);
 			}
-			Assert.True(GameRun.RunUntil(() => game.Level.GetTargetCounter(GameMain.TargetType.Spice) < goal, 5f), "no drop fell out");
+			Assert.True(GameRun.RunUntil(() => game.Level.GetTargetCounter(GameMain.TargetType.Spice) < goal, 5f),
+				"no drop fell out: " + (drop() == null ? "none" : drop().NodeInstance.StayingBlock.Coord.ToString()) + " " + game.State + " " + UserItemManager.Instance.GetCount(hammerId));
 		}
 		finally
 		{
