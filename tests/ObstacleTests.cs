@@ -37,19 +37,23 @@ public class ObstacleTests
 		}
 	}
 
-	[Fact]
-	public void IceBreaksWhenAGroupBesideItPopsAndCountsTowardItsGoal()
+	[Theory]
+	[InlineData(12, GameMain.TargetType.Ice, PuzzleNodeInstance.NodeState.Fence)]
+	[InlineData(18, GameMain.TargetType.Honey, PuzzleNodeInstance.NodeState.Honey)]
+	public void CoverOnAPieceBreaksWhenAGroupBesideItPopsAndCountsTowardItsGoal(int level, GameMain.TargetType goal, PuzzleNodeInstance.NodeState cover)
 	{
-		GameMain game = Board.StartLevel(12);
-		int ice = game.Level.GetTargetCounter(GameMain.TargetType.Ice);
-		Func<int> iced = () => Board.Nodes(PuzzleNodeInstance.NodeType.Normal).Count(n => n.NodeInstance.HaveFence());
-		int before = iced();
+		GameMain game = Board.StartLevel(level);
+		int left = game.Level.GetTargetCounter(goal);
+		Func<PuzzleNodeInstance, bool> covered = n => n.PuzzleStatus.Any(s => s.State == cover && !s.IsDead());
+		Func<int> coveredCount = () => Board.Nodes(PuzzleNodeInstance.NodeType.Normal).Count(n => covered(n.NodeInstance));
+		int before = coveredCount();
+		Assert.True(before > 0);
 
-		TapUntilGoalDrops(game, GameMain.TargetType.Ice, n => Beside(n).Any(o => o.HaveFence()));
+		TapUntilGoalDrops(game, goal, n => Beside(n).Any(covered));
 
-		int broken = ice - game.Level.GetTargetCounter(GameMain.TargetType.Ice);
+		int broken = left - game.Level.GetTargetCounter(goal);
 		Assert.True(broken > 0);
-		Assert.Equal(before - broken, iced());
+		Assert.Equal(before - broken, coveredCount());
 	}
 
 	[Fact]
@@ -65,22 +69,6 @@ public class ObstacleTests
 		int cleared = dirt - game.Level.GetTargetCounter(GameMain.TargetType.Dirty);
 		Assert.True(cleared > 0);
 		Assert.True(GameRun.RunUntil(() => dirty() == before - cleared, 3f));
-	}
-
-	[Fact]
-	public void HoneyIsStrippedWhenAGroupBesideItPopsAndCountsTowardItsGoal()
-	{
-		GameMain game = Board.StartLevel(18);
-		int honey = game.Level.GetTargetCounter(GameMain.TargetType.Honey);
-		Func<int> honeyed = () => Board.Nodes(PuzzleNodeInstance.NodeType.Normal).Count(n => n.NodeInstance.HaveHoney());
-		int before = honeyed();
-		Assert.True(before > 0);
-
-		TapUntilGoalDrops(game, GameMain.TargetType.Honey, n => Beside(n).Any(o => o.HaveHoney()));
-
-		int stripped = honey - game.Level.GetTargetCounter(GameMain.TargetType.Honey);
-		Assert.True(stripped > 0);
-		Assert.Equal(before - stripped, honeyed());
 	}
 
 	[Fact]
