@@ -70,12 +70,15 @@ public class PowerUpTests
 	public void TwoPowerUpsSideBySideMergeWhenOneIsTappedAndBlastMoreThanEither()
 	{
 		GameMain game = Board.StartLevel(10);
-		// Big groups make power-ups where they are tapped, beside one already made when a big group reaches it,
+		// Big groups make power-ups where they are tapped, so the big group nearest a power-up is tapped
 		// until two lie side by side.
-		for (int taps = 0; taps < 30 && !Board.Nodes(PuzzleNodeInstance.NodeType.Item).Any(n => ItemsBeside(n).Count > 0); taps++)
+		System.Func<GamePuzzleNode, int> toNearestItem = n => Board.Nodes(PuzzleNodeInstance.NodeType.Item)
+			.Select(i => System.Math.Abs(i.NodeInstance.StayingBlock.Coord.x - n.NodeInstance.StayingBlock.Coord.x) + System.Math.Abs(i.NodeInstance.StayingBlock.Coord.y - n.NodeInstance.StayingBlock.Coord.y))
+			.DefaultIfEmpty(0).Min();
+		for (int taps = 0; taps < 60 && game.State == GameMain.GameState.Running && !Board.Nodes(PuzzleNodeInstance.NodeType.Item).Any(n => ItemsBeside(n).Count > 0); taps++)
 		{
 			Board.Tap(Board.Nodes(PuzzleNodeInstance.NodeType.Normal)
-				.OrderByDescending(n => GroupSize(n) >= 5 && ItemsBeside(n).Count > 0).ThenByDescending(GroupSize).First().gameObject);
+				.OrderByDescending(n => GroupSize(n) >= 5).ThenBy(toNearestItem).ThenByDescending(GroupSize).First().gameObject);
 			GameRun.Run(1f);
 		}
 		GamePuzzleNode tapped = Board.Nodes(PuzzleNodeInstance.NodeType.Item).First(n => ItemsBeside(n).Count > 0);
