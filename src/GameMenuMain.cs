@@ -1951,10 +1951,10 @@ public class GameMenuMain : UnitySceneWithCommonPopups
         // toPlanet is computed here but nothing below reads it.
         int toPlanet = GameLevelManager.Instance.ChangeLevelToPlanet(clearedLevel - 1);
 
-        // Story comics: the one for the cleared level plays once.
+        // Story comics: the one for the cleared level plays once; one already seen is no popup.
         foreach (GameDataComic comic in GameComicManager.Instance.ComicDic.Values)
         {
-            if (comic.Level == clearedLevel)
+            if (comic.Level == clearedLevel && UserStatusManager.Instance.GetComics()[comic.Id] < 0)
             {
                 bHaveShownPopup = true;
                 yield return StartCoroutine(PlayComicWithID(comic.Id, comic));
