@@ -673,7 +673,7 @@ namespace GameServer
 			{
 				reply["error"] = GiftAlreadyGot;
 			}
-			else if (redeemed.Count >= Convert.ToInt32(gift["Uses"], CultureInfo.InvariantCulture))
+			else if (redeemed.Count >= Int(gift, "Uses"))
 			{
 				reply["error"] = GiftRunOut;
 			}
