@@ -200,9 +200,16 @@ public static class Program
 				{"name":"Amazing","active":false,"components":["RectTransform","Image"],"children":[
 					{"name":"Text","components":["RectTransform",{"type":"Text","fields":{"m_Text":"Amazing"}}]}]}]},
 			{"name":"UIPallete","active":false,"components":["RectTransform","UIPuzzlePallete"],"children":[
+				{"name":"Close","components":["RectTransform","Image","Button"]},
 				{"name":"bottom","components":["RectTransform",
-					{"type":"DOTweenAnimation","fields":{"id":"1"}},
-					{"type":"DOTweenAnimation","fields":{"id":"2"}}]}]},
+					{"type":"DOTweenAnimation","fields":{"id":"1","duration":0.3}},
+					{"type":"DOTweenAnimation","fields":{"id":"2","duration":0.3,"onComplete":{"m_PersistentCalls":[{"target":{"child":"..","component":"UIPuzzlePallete"},"method":"Hide"}]}}}],"children":[
+					{"name":"Purple","components":["RectTransform","Image","Button",{"type":"UIPalleteElement","fields":{"Value":"Purple"}}]},
+					{"name":"Yellow","components":["RectTransform","Image","Button",{"type":"UIPalleteElement","fields":{"Value":"Yellow"}}]},
+					{"name":"Green","components":["RectTransform","Image","Button",{"type":"UIPalleteElement","fields":{"Value":"Green"}}]},
+					{"name":"Blue","components":["RectTransform","Image","Button",{"type":"UIPalleteElement","fields":{"Value":"Blue"}}]},
+					{"name":"Red","components":["RectTransform","Image","Button",{"type":"UIPalleteElement","fields":{"Value":"Red"}}]},
+					{"name":"Orange","components":["RectTransform","Image","Button",{"type":"UIPalleteElement","fields":{"Value":"Orange"}}]}]}]},
 			{"name":"PickingMask","active":false},
 			{"name":"GlobalMask","active":false},
 			{"name":"PauseView","components":["RectTransform",

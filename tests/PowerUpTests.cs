@@ -237,9 +237,10 @@ public class PowerUpTests
 	}
 
 	const int petId = 1;
+	const int paintingPetId = 2;
 
 	/// <summary>Plays level 1 with the pet chosen, then puts the player's choice back.</summary>
-	static void WithPet(System.Action<GameMain, PuzzleMonster> play)
+	static void WithPet(System.Action<GameMain, PuzzleMonster> play, int petId = petId)
 	{
 		GameRun.Start();
 		long chosen = UserStatusManager.Instance.GetLastUsedCharId();
@@ -305,5 +306,24 @@ public class PowerUpTests
 			Assert.True(GameRun.RunUntil(() => pet.GetMp() == 0 && before.Count(n => n.SceneNode == null) >= 3, 5f));
 			Assert.False(game.IsPicking());
 		});
+	}
+
+	[Fact]
+	public void PaintingPetRepaintsThePickedPieceInTheColourPickedOnThePalette()
+	{
+		WithPet((game, pet) =>
+		{
+			pet.ForceMaxMP();
+			GameObject skillButton = game.AllyCD.transform.Find("SkillButton").gameObject;
+			Assert.True(GameRun.RunUntil(() => game.GetComponentInChildren<CharacterAnimControll>().IsInReadySkillIdle(), 5f));
+			Board.Tap(skillButton);
+			PuzzleBlock block = Board.Nodes(PuzzleNodeInstance.NodeType.Normal).First(n => n.NodeInstance.Value != PuzzleNodeInstance.NodeValue.Red).NodeInstance.StayingBlock;
+			Board.Tap(block.StayingNode.SceneNode.gameObject);
+			Assert.True(game.UIPallete.gameObject.activeSelf, "the palette did not open");
+
+			Board.Tap(game.UIPallete.transform.Find("bottom/Red").gameObject);
+			Assert.True(GameRun.RunUntil(() => pet.GetMp() == 0 && block.StayingNode.Value == PuzzleNodeInstance.NodeValue.Red, 5f), "the piece was not repainted");
+			Assert.False(game.IsPicking());
+		}, paintingPetId);
 	}
 }
