@@ -40,12 +40,13 @@ public class ObstacleTests
 	[Theory]
 	[InlineData(12, GameMain.TargetType.Ice, PuzzleNodeInstance.NodeState.Fence)]
 	[InlineData(18, GameMain.TargetType.Honey, PuzzleNodeInstance.NodeState.Honey)]
+	[InlineData(3, GameMain.TargetType.Jam, PuzzleNodeInstance.NodeState.Jam)]
 	public void CoverOnAPieceBreaksWhenAGroupBesideItPopsAndCountsTowardItsGoal(int level, GameMain.TargetType goal, PuzzleNodeInstance.NodeState cover)
 	{
 		GameMain game = Board.StartLevel(level);
 		int left = game.Level.GetTargetCounter(goal);
 		Func<PuzzleNodeInstance, bool> covered = n => n.PuzzleStatus.Any(s => s.State == cover && !s.IsDead());
-		Func<int> coveredCount = () => Board.Nodes(PuzzleNodeInstance.NodeType.Normal).Count(n => covered(n.NodeInstance));
+		Func<int> coveredCount = () => UnityEngine.Object.FindObjectsOfType<GamePuzzleNode>().Count(n => n.NodeInstance != null && n.NodeInstance.StayingBlock != null && covered(n.NodeInstance));
 		int before = coveredCount();
 		Assert.True(before > 0);
 
