@@ -160,6 +160,36 @@ public class ObstacleTests
 	}
 
 	[Fact]
+	public void BubbleGeneratorBrokenByTheHammerBlowsBubblesAroundItThatPopsClearForTheirGoal()
+	{
+		GameRun.Start();
+		const int hammerId = 401;
+		int cleared = UserStatusManager.Instance.GetClearedLevel();
+		UserStatusManager.Instance.SetClearedLevel(Math.Max(cleared, GameItemManager.Instance.GetItem(hammerId).Rarity));
+		UserItemManager.Instance.AddItem(hammerId, 1);
+		try
+		{
+			GameMain game = Board.StartLevel(4);
+			Func<int> bubbles = () => UnityEngine.Object.FindObjectsOfType<GamePuzzleDirty>().Length;
+			Assert.Equal(0, bubbles());
+			Board.Tap(UnityEngine.Object.FindObjectsOfType<PuzzleItemItem>().First(i => i.name == "Hammer").gameObject);
+			PuzzleNodeInstance generator = Board.Nodes(PuzzleNodeInstance.NodeType.BubbleGenerator).First().NodeInstance;
+			for (int taps = 0; taps < 5 && game.IsPicking(); taps++)
+				Board.Tap(generator.SceneNode.gameObject);
+			Assert.True(GameRun.RunUntil(() => bubbles() == 9, 5f), "the generator blew " + bubbles() + " bubbles");
+			Assert.Single(Board.Nodes(PuzzleNodeInstance.NodeType.BubbleGenerator));
+
+			int goal = game.Level.GetTargetCounter(GameMain.TargetType.Dirty);
+			TapUntilGoalDrops(game, GameMain.TargetType.Dirty, n => n.NodeInstance.StayingBlock.HitPoint > 0);
+			Assert.True(game.Level.GetTargetCounter(GameMain.TargetType.Dirty) < goal);
+		}
+		finally
+		{
+			UserStatusManager.Instance.SetClearedLevel(cleared);
+		}
+	}
+
+	[Fact]
 	public void DropComesInFromTheTopAndCountsTowardItsGoalWhenItFallsOutAtTheBottom()
 	{
 		GameRun.Start();
