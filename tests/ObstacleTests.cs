@@ -37,6 +37,35 @@ public class ObstacleTests
 		}
 	}
 
+	/// <summary>Plays with hammers given (the level that lets the hammer in counted as cleared), then takes back what is left.</summary>
+	static void WithHammers(int count, Action play)
+	{
+		GameRun.Start();
+		const int hammerId = 401;
+		int cleared = UserStatusManager.Instance.GetClearedLevel();
+		int hammers = UserItemManager.Instance.GetCount(hammerId);
+		UserStatusManager.Instance.SetClearedLevel(Math.Max(cleared, GameItemManager.Instance.GetItem(hammerId).Rarity));
+		UserItemManager.Instance.AddItem(hammerId, count);
+		try
+		{
+			play();
+		}
+		finally
+		{
+			UserStatusManager.Instance.SetClearedLevel(cleared);
+			UserItemManager.Instance.TryRemoveItem(hammerId, UserItemManager.Instance.GetCount(hammerId) - hammers);
+		}
+	}
+
+	/// <summary>Takes the hammer and brings it down on the node.</summary>
+	static void Hammer(GameMain game, GameObject node)
+	{
+		GameRun.RunUntil(() => game.CanPlayerClick(), 3f);
+		Board.Tap(UnityEngine.Object.FindObjectsOfType<PuzzleItemItem>().First(i => i.name == "Hammer").gameObject);
+		for (int taps = 0; taps < 5 && game.IsPicking(); taps++)
+			Board.Tap(node);
+	}
+
 	[Theory]
 	[InlineData(12, GameMain.TargetType.Ice, PuzzleNodeInstance.NodeState.Fence)]
 	[InlineData(18, GameMain.TargetType.Honey, PuzzleNodeInstance.NodeState.Honey)]
@@ -72,18 +101,21 @@ public class ObstacleTests
 		Assert.True(GameRun.RunUntil(() => dirty() == before - cleared, 3f));
 	}
 
-	[Fact]
-	public void EggBreaksWhenAGroupBesideItPopsAndCountsTowardItsGoal()
+	[Theory]
+	[InlineData(20, GameMain.TargetType.Egg)]
+	[InlineData(5, GameMain.TargetType.ColorBalloon)]
+	public void EggOrColouredBalloonBreaksWhenAGroupOfItsColourBesideItPopsAndCountsTowardItsGoal(int level, GameMain.TargetType target)
 	{
-		GameMain game = Board.StartLevel(20);
-		int goal = game.Level.GetTargetCounter(GameMain.TargetType.Egg);
+		GameMain game = Board.StartLevel(level);
+		int goal = game.Level.GetTargetCounter(target);
 		Func<int> eggs = () => Board.Nodes(PuzzleNodeInstance.NodeType.PopByNeighbour).Count;
 		int before = eggs();
 		Assert.True(before > 0);
 
-		TapUntilGoalDrops(game, GameMain.TargetType.Egg, n => Beside(n).Any(o => o.Type == PuzzleNodeInstance.NodeType.PopByNeighbour));
+		TapUntilGoalDrops(game, target, n => Beside(n).Any(o => o.Type == PuzzleNodeInstance.NodeType.PopByNeighbour
+			&& (o.Value == PuzzleNodeInstance.NodeValue.None || o.Value == n.NodeInstance.Value)));
 
-		int broken = goal - game.Level.GetTargetCounter(GameMain.TargetType.Egg);
+		int broken = goal - game.Level.GetTargetCounter(target);
 		Assert.True(broken > 0);
 		Assert.True(GameRun.RunUntil(() => eggs() == before - broken, 3f));
 	}
@@ -162,31 +194,41 @@ public class ObstacleTests
 	[Fact]
 	public void BubbleGeneratorBrokenByTheHammerBlowsBubblesAroundItThatPopsClearForTheirGoal()
 	{
-		GameRun.Start();
-		const int hammerId = 401;
-		int cleared = UserStatusManager.Instance.GetClearedLevel();
-		UserStatusManager.Instance.SetClearedLevel(Math.Max(cleared, GameItemManager.Instance.GetItem(hammerId).Rarity));
-		UserItemManager.Instance.AddItem(hammerId, 1);
-		try
+		WithHammers(1, () =>
 		{
 			GameMain game = Board.StartLevel(4);
 			Func<int> bubbles = () => UnityEngine.Object.FindObjectsOfType<GamePuzzleDirty>().Length;
 			Assert.Equal(0, bubbles());
-			Board.Tap(UnityEngine.Object.FindObjectsOfType<PuzzleItemItem>().First(i => i.name == "Hammer").gameObject);
-			PuzzleNodeInstance generator = Board.Nodes(PuzzleNodeInstance.NodeType.BubbleGenerator).First().NodeInstance;
-			for (int taps = 0; taps < 5 && game.IsPicking(); taps++)
-				Board.Tap(generator.SceneNode.gameObject);
+			Hammer(game, Board.Nodes(PuzzleNodeInstance.NodeType.BubbleGenerator).First().gameObject);
 			Assert.True(GameRun.RunUntil(() => bubbles() == 9, 5f), "the generator blew " + bubbles() + " bubbles");
 			Assert.Single(Board.Nodes(PuzzleNodeInstance.NodeType.BubbleGenerator));
 
 			int goal = game.Level.GetTargetCounter(GameMain.TargetType.Dirty);
 			TapUntilGoalDrops(game, GameMain.TargetType.Dirty, n => n.NodeInstance.StayingBlock.HitPoint > 0);
 			Assert.True(game.Level.GetTargetCounter(GameMain.TargetType.Dirty) < goal);
-		}
-		finally
+		});
+	}
+
+	[Fact]
+	public void BalloonOverFourCellsTakesAHitPerHammerOnAnyOfThemAndCountsTowardItsGoalWhenBurst()
+	{
+		WithHammers(3, () =>
 		{
-			UserStatusManager.Instance.SetClearedLevel(cleared);
-		}
+			GameMain game = Board.StartLevel(5);
+			PuzzleNodeInstance balloon = Board.Nodes(PuzzleNodeInstance.NodeType.Balloon).Single().NodeInstance;
+			List<GamePuzzleNode> cells = Board.Nodes(PuzzleNodeInstance.NodeType.Invisible);
+			Assert.Equal(3, cells.Count);
+			Assert.Equal(3, balloon.HitPoint);
+			for (int hits = 1; hits < 3; hits++)
+			{
+				Hammer(game, cells[hits].gameObject);
+				Assert.True(GameRun.RunUntil(() => balloon.HitPoint == 3 - hits, 3f), "hit " + hits + " left " + balloon.HitPoint);
+			}
+			Assert.Equal(1, game.Level.GetTargetCounter(GameMain.TargetType.Balloon));
+			Hammer(game, balloon.SceneNode.gameObject);
+			Assert.True(GameRun.RunUntil(() => game.Level.GetTargetCounter(GameMain.TargetType.Balloon) == 0, 5f), "the balloon did not burst for its goal");
+			Assert.Empty(Board.Nodes(PuzzleNodeInstance.NodeType.Invisible));
+		});
 	}
 
 	[Fact]
