@@ -158,37 +158,27 @@ public class ObstacleTests
 		Assert.True(game.Level.GetTargetCounter(GameMain.TargetType.Chocolate) < goal);
 	}
 
-	[Fact]
-	public void PigStandsAPopBesideItButTheHammerBreaksItForItsGoal()
+	[Theory]
+	[InlineData(30, PuzzleNodeInstance.NodeType.PoppenByItem, GameMain.TargetType.Pig)]
+	[InlineData(6, PuzzleNodeInstance.NodeType.Amber, GameMain.TargetType.Amber)]
+	public void PigOrAmberStandsAPopBesideItButTheHammerBreaksItForItsGoal(int level, PuzzleNodeInstance.NodeType piece, GameMain.TargetType target)
 	{
-		GameRun.Start();
-		const int hammerId = 401;
-		int cleared = UserStatusManager.Instance.GetClearedLevel();
-		UserStatusManager.Instance.SetClearedLevel(Math.Max(cleared, GameItemManager.Instance.GetItem(hammerId).Rarity));
-		UserItemManager.Instance.AddItem(hammerId, 1);
-		try
+		WithHammers(1, () =>
 		{
-			GameMain game = Board.StartLevel(30);
-			Func<List<GamePuzzleNode>> pigs = () => Board.Nodes(PuzzleNodeInstance.NodeType.PoppenByItem);
-			int before = pigs().Count;
-			int goal = game.Level.GetTargetCounter(GameMain.TargetType.Pig);
-			Func<GamePuzzleNode, bool> besidePig = n => Beside(n).Any(o => o.Type == PuzzleNodeInstance.NodeType.PoppenByItem);
-			Board.Tap(Board.Nodes(PuzzleNodeInstance.NodeType.Normal).Where(InAGroup).FirstOrDefault(besidePig)?.gameObject
+			GameMain game = Board.StartLevel(level);
+			Func<List<GamePuzzleNode>> pieces = () => Board.Nodes(piece);
+			int before = pieces().Count;
+			int goal = game.Level.GetTargetCounter(target);
+			Func<GamePuzzleNode, bool> beside = n => Beside(n).Any(o => o.Type == piece);
+			Board.Tap(Board.Nodes(PuzzleNodeInstance.NodeType.Normal).Where(InAGroup).FirstOrDefault(beside)?.gameObject
 				?? Board.Nodes(PuzzleNodeInstance.NodeType.Normal).First(InAGroup).gameObject);
 			GameRun.Run(2f);
-			Assert.Equal(before, pigs().Count);
+			Assert.Equal(before, pieces().Count);
 
-			Board.Tap(UnityEngine.Object.FindObjectsOfType<PuzzleItemItem>().First(i => i.name == "Hammer").gameObject);
-			PuzzleNodeInstance pig = pigs().First().NodeInstance;
-			for (int taps = 0; taps < 5 && game.IsPicking(); taps++)
-				Board.Tap(pig.SceneNode.gameObject);
-			Assert.True(GameRun.RunUntil(() => game.Level.GetTargetCounter(GameMain.TargetType.Pig) < goal, 5f), "the hammer did not break the pig");
-			Assert.Equal(before - 1, pigs().Count);
-		}
-		finally
-		{
-			UserStatusManager.Instance.SetClearedLevel(cleared);
-		}
+			Hammer(game, pieces().First().gameObject);
+			Assert.True(GameRun.RunUntil(() => game.Level.GetTargetCounter(target) < goal, 5f), "the hammer did not break it");
+			Assert.Equal(before - 1, pieces().Count);
+		});
 	}
 
 	[Fact]
