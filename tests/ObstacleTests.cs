@@ -37,15 +37,45 @@ public class ObstacleTests
 		}
 	}
 
+	/// <summary>Plays with hammers given (the level that lets the hammer in counted as cleared), then takes back what is left.</summary>
+	static void WithHammers(int count, Action play)
+	{
+		GameRun.Start();
+		const int hammerId = 401;
+		int cleared = UserStatusManager.Instance.GetClearedLevel();
+		int hammers = UserItemManager.Instance.GetCount(hammerId);
+		UserStatusManager.Instance.SetClearedLevel(Math.Max(cleared, GameItemManager.Instance.GetItem(hammerId).Rarity));
+		UserItemManager.Instance.AddItem(hammerId, count);
+		try
+		{
+			play();
+		}
+		finally
+		{
+			UserStatusManager.Instance.SetClearedLevel(cleared);
+			UserItemManager.Instance.TryRemoveItem(hammerId, UserItemManager.Instance.GetCount(hammerId) - hammers);
+		}
+	}
+
+	/// <summary>Takes the hammer and brings it down on the node.</summary>
+	static void Hammer(GameMain game, GameObject node)
+	{
+		GameRun.RunUntil(() => game.CanPlayerClick(), 3f);
+		Board.Tap(UnityEngine.Object.FindObjectsOfType<PuzzleItemItem>().First(i => i.name == "Hammer").gameObject);
+		for (int taps = 0; taps < 5 && game.IsPicking(); taps++)
+			Board.Tap(node);
+	}
+
 	[Theory]
 	[InlineData(12, GameMain.TargetType.Ice, PuzzleNodeInstance.NodeState.Fence)]
 	[InlineData(18, GameMain.TargetType.Honey, PuzzleNodeInstance.NodeState.Honey)]
+	[InlineData(3, GameMain.TargetType.Jam, PuzzleNodeInstance.NodeState.Jam)]
 	public void CoverOnAPieceBreaksWhenAGroupBesideItPopsAndCountsTowardItsGoal(int level, GameMain.TargetType goal, PuzzleNodeInstance.NodeState cover)
 	{
 		GameMain game = Board.StartLevel(level);
 		int left = game.Level.GetTargetCounter(goal);
 		Func<PuzzleNodeInstance, bool> covered = n => n.PuzzleStatus.Any(s => s.State == cover && !s.IsDead());
-		Func<int> coveredCount = () => Board.Nodes(PuzzleNodeInstance.NodeType.Normal).Count(n => covered(n.NodeInstance));
+		Func<int> coveredCount = () => UnityEngine.Object.FindObjectsOfType<GamePuzzleNode>().Count(n => n.NodeInstance != null && n.NodeInstance.StayingBlock != null && covered(n.NodeInstance));
 		int before = coveredCount();
 		Assert.True(before > 0);
 
@@ -71,18 +101,21 @@ public class ObstacleTests
 		Assert.True(GameRun.RunUntil(() => dirty() == before - cleared, 3f));
 	}
 
-	[Fact]
-	public void EggBreaksWhenAGroupBesideItPopsAndCountsTowardItsGoal()
+	[Theory]
+	[InlineData(20, GameMain.TargetType.Egg)]
+	[InlineData(5, GameMain.TargetType.ColorBalloon)]
+	public void EggOrColouredBalloonBreaksWhenAGroupOfItsColourBesideItPopsAndCountsTowardItsGoal(int level, GameMain.TargetType target)
 	{
-		GameMain game = Board.StartLevel(20);
-		int goal = game.Level.GetTargetCounter(GameMain.TargetType.Egg);
+		GameMain game = Board.StartLevel(level);
+		int goal = game.Level.GetTargetCounter(target);
 		Func<int> eggs = () => Board.Nodes(PuzzleNodeInstance.NodeType.PopByNeighbour).Count;
 		int before = eggs();
 		Assert.True(before > 0);
 
-		TapUntilGoalDrops(game, GameMain.TargetType.Egg, n => Beside(n).Any(o => o.Type == PuzzleNodeInstance.NodeType.PopByNeighbour));
+		TapUntilGoalDrops(game, target, n => Beside(n).Any(o => o.Type == PuzzleNodeInstance.NodeType.PopByNeighbour
+			&& (o.Value == PuzzleNodeInstance.NodeValue.None || o.Value == n.NodeInstance.Value)));
 
-		int broken = goal - game.Level.GetTargetCounter(GameMain.TargetType.Egg);
+		int broken = goal - game.Level.GetTargetCounter(target);
 		Assert.True(broken > 0);
 		Assert.True(GameRun.RunUntil(() => eggs() == before - broken, 3f));
 	}
@@ -125,37 +158,67 @@ public class ObstacleTests
 		Assert.True(game.Level.GetTargetCounter(GameMain.TargetType.Chocolate) < goal);
 	}
 
-	[Fact]
-	public void PigStandsAPopBesideItButTheHammerBreaksItForItsGoal()
+	[Theory]
+	[InlineData(30, PuzzleNodeInstance.NodeType.PoppenByItem, GameMain.TargetType.Pig)]
+	[InlineData(6, PuzzleNodeInstance.NodeType.Amber, GameMain.TargetType.Amber)]
+	public void PigOrAmberStandsAPopBesideItButTheHammerBreaksItForItsGoal(int level, PuzzleNodeInstance.NodeType piece, GameMain.TargetType target)
 	{
-		GameRun.Start();
-		const int hammerId = 401;
-		int cleared = UserStatusManager.Instance.GetClearedLevel();
-		UserStatusManager.Instance.SetClearedLevel(Math.Max(cleared, GameItemManager.Instance.GetItem(hammerId).Rarity));
-		UserItemManager.Instance.AddItem(hammerId, 1);
-		try
+		WithHammers(1, () =>
 		{
-			GameMain game = Board.StartLevel(30);
-			Func<List<GamePuzzleNode>> pigs = () => Board.Nodes(PuzzleNodeInstance.NodeType.PoppenByItem);
-			int before = pigs().Count;
-			int goal = game.Level.GetTargetCounter(GameMain.TargetType.Pig);
-			Func<GamePuzzleNode, bool> besidePig = n => Beside(n).Any(o => o.Type == PuzzleNodeInstance.NodeType.PoppenByItem);
-			Board.Tap(Board.Nodes(PuzzleNodeInstance.NodeType.Normal).Where(InAGroup).FirstOrDefault(besidePig)?.gameObject
+			GameMain game = Board.StartLevel(level);
+			Func<List<GamePuzzleNode>> pieces = () => Board.Nodes(piece);
+			int before = pieces().Count;
+			int goal = game.Level.GetTargetCounter(target);
+			Func<GamePuzzleNode, bool> beside = n => Beside(n).Any(o => o.Type == piece);
+			Board.Tap(Board.Nodes(PuzzleNodeInstance.NodeType.Normal).Where(InAGroup).FirstOrDefault(beside)?.gameObject
 				?? Board.Nodes(PuzzleNodeInstance.NodeType.Normal).First(InAGroup).gameObject);
 			GameRun.Run(2f);
-			Assert.Equal(before, pigs().Count);
+			Assert.Equal(before, pieces().Count);
 
-			Board.Tap(UnityEngine.Object.FindObjectsOfType<PuzzleItemItem>().First(i => i.name == "Hammer").gameObject);
-			PuzzleNodeInstance pig = pigs().First().NodeInstance;
-			for (int taps = 0; taps < 5 && game.IsPicking(); taps++)
-				Board.Tap(pig.SceneNode.gameObject);
-			Assert.True(GameRun.RunUntil(() => game.Level.GetTargetCounter(GameMain.TargetType.Pig) < goal, 5f), "the hammer did not break the pig");
-			Assert.Equal(before - 1, pigs().Count);
-		}
-		finally
+			Hammer(game, pieces().First().gameObject);
+			Assert.True(GameRun.RunUntil(() => game.Level.GetTargetCounter(target) < goal, 5f), "the hammer did not break it");
+			Assert.Equal(before - 1, pieces().Count);
+		});
+	}
+
+	[Fact]
+	public void BubbleGeneratorBrokenByTheHammerBlowsBubblesAroundItThatPopsClearForTheirGoal()
+	{
+		WithHammers(1, () =>
 		{
-			UserStatusManager.Instance.SetClearedLevel(cleared);
-		}
+			GameMain game = Board.StartLevel(4);
+			Func<int> bubbles = () => UnityEngine.Object.FindObjectsOfType<GamePuzzleDirty>().Length;
+			Assert.Equal(0, bubbles());
+			Hammer(game, Board.Nodes(PuzzleNodeInstance.NodeType.BubbleGenerator).First().gameObject);
+			Assert.True(GameRun.RunUntil(() => bubbles() == 9, 5f), "the generator blew " + bubbles() + " bubbles");
+			Assert.Single(Board.Nodes(PuzzleNodeInstance.NodeType.BubbleGenerator));
+
+			int goal = game.Level.GetTargetCounter(GameMain.TargetType.Dirty);
+			TapUntilGoalDrops(game, GameMain.TargetType.Dirty, n => n.NodeInstance.StayingBlock.HitPoint > 0);
+			Assert.True(game.Level.GetTargetCounter(GameMain.TargetType.Dirty) < goal);
+		});
+	}
+
+	[Fact]
+	public void BalloonOverFourCellsTakesAHitPerHammerOnAnyOfThemAndCountsTowardItsGoalWhenBurst()
+	{
+		WithHammers(3, () =>
+		{
+			GameMain game = Board.StartLevel(5);
+			PuzzleNodeInstance balloon = Board.Nodes(PuzzleNodeInstance.NodeType.Balloon).Single().NodeInstance;
+			List<GamePuzzleNode> cells = Board.Nodes(PuzzleNodeInstance.NodeType.Invisible);
+			Assert.Equal(3, cells.Count);
+			Assert.Equal(3, balloon.HitPoint);
+			for (int hits = 1; hits < 3; hits++)
+			{
+				Hammer(game, cells[hits].gameObject);
+				Assert.True(GameRun.RunUntil(() => balloon.HitPoint == 3 - hits, 3f), "hit " + hits + " left " + balloon.HitPoint);
+			}
+			Assert.Equal(1, game.Level.GetTargetCounter(GameMain.TargetType.Balloon));
+			Hammer(game, balloon.SceneNode.gameObject);
+			Assert.True(GameRun.RunUntil(() => game.Level.GetTargetCounter(GameMain.TargetType.Balloon) == 0, 5f), "the balloon did not burst for its goal");
+			Assert.Empty(Board.Nodes(PuzzleNodeInstance.NodeType.Invisible));
+		});
 	}
 
 	[Fact]
