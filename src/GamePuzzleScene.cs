@@ -4,8 +4,10 @@ using System.Collections.Generic;
 /// <summary>
 /// Root of the board: builds one GamePuzzleBlock per LevelData cell, owns the logic scene built
 /// over them and drives it every frame. Level data lists its rows from the top, while the scene
-/// counts y from the bottom row.
+/// counts y from the bottom row. It steps after the pieces' own Update, so what a between-turn step
+/// sets on a piece this frame (a mole's act) reaches its animator before the piece writes again.
 /// </summary>
+[DefaultExecutionOrder(100)]
 public class GamePuzzleScene : MonoBehaviourEx
 {
     /// <summary>

@@ -222,4 +222,39 @@ public class ObstacleTests
 		}
 		Assert.Same(riding, cell(5, 5).StayingNode);
 	}
+
+	[Fact]
+	public void MoleComesUpInItsHoleAfterATurnAndPopsBesideItBreakItForItsGoal()
+	{
+		GameMain game = Board.StartLevel(7);
+		Func<List<GamePuzzleNode>> moles = () => Board.Nodes(PuzzleNodeInstance.NodeType.Mole);
+		Assert.Empty(moles());
+
+		Board.Tap(Board.Nodes(PuzzleNodeInstance.NodeType.Normal).First(InAGroup).gameObject);
+		Assert.True(GameRun.RunUntil(() => moles().Count > 0, 3f), "no mole came up");
+
+		int goal = game.Level.GetTargetCounter(GameMain.TargetType.Mole);
+		TapUntilGoalDrops(game, GameMain.TargetType.Mole, n => Beside(n).Any(o => o.Type == PuzzleNodeInstance.NodeType.Mole));
+		Assert.True(game.Level.GetTargetCounter(GameMain.TargetType.Mole) < goal);
+	}
+
+	[Fact]
+	public void MoleLeftAloneActsAfterSomeTurnsAndGoesBackDownUncaught()
+	{
+		GameMain game = Board.StartLevel(7);
+		int goal = game.Level.GetTargetCounter(GameMain.TargetType.Mole);
+		Func<GameObject> away = () => Board.Nodes(PuzzleNodeInstance.NodeType.Normal).Where(InAGroup).First(n => n.NodeInstance.StayingBlock.Coord.y > 3).gameObject;
+		Board.Tap(away());
+		Assert.True(GameRun.RunUntil(() => Board.Nodes(PuzzleNodeInstance.NodeType.Mole).Count > 0, 3f), "no mole came up");
+		PuzzleNodeInstance mole = Board.Nodes(PuzzleNodeInstance.NodeType.Mole)[0].NodeInstance;
+		PuzzleBlock hole = mole.StayingBlock;
+
+		for (int taps = 0; taps < 6 && hole.StayingNode == mole; taps++)
+		{
+			Board.Tap(away());
+			GameRun.RunUntil(() => hole.StayingNode != mole, 3f);
+		}
+		Assert.NotSame(mole, hole.StayingNode);
+		Assert.Equal(goal, game.Level.GetTargetCounter(GameMain.TargetType.Mole));
+	}
 }

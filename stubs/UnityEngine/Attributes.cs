@@ -1,5 +1,5 @@
-// Stand-in of Unity's script attributes. They only mark fields and classes; Cloner reads SerializeField
-// and AddComponent reads RequireComponent.
+// Stand-in of Unity's script attributes. They only mark fields and classes; Cloner reads SerializeField,
+// AddComponent reads RequireComponent, and the player loop DefaultExecutionOrder.
 using System;
 
 namespace UnityEngine
@@ -39,6 +39,19 @@ namespace UnityEngine
 		public RequireComponent(Type requiredComponent)
 		{
 			m_Type0 = requiredComponent;
+		}
+	}
+
+	/// <summary>Where the class's scripts come in each frame's Start, Update and LateUpdate, as the project's
+	/// script execution order sets it: lower first, 0 for a class without it, equal orders as enabled.</summary>
+	[AttributeUsage(AttributeTargets.Class)]
+	public sealed class DefaultExecutionOrder : Attribute
+	{
+		public int order { get; private set; }
+
+		public DefaultExecutionOrder(int order)
+		{
+			this.order = order;
 		}
 	}
 }

@@ -89,7 +89,7 @@ namespace UnityEngine
 				LoadSceneNow(name);
 				op.isDone = true;
 			}
-			MonoBehaviour[] snapshot = live.ToArray();
+			MonoBehaviour[] snapshot = live.OrderBy(ExecutionOrder).ToArray();
 			foreach (MonoBehaviour mb in snapshot)
 				if (IsLive(mb) && !mb.started)
 				{
@@ -131,6 +131,16 @@ namespace UnityEngine
 			foreach (MonoBehaviour mb in live.ToArray())
 				if (IsLive(mb))
 					Invoke(mb, message, argument);
+		}
+
+		static readonly Dictionary<Type, int> orders = new Dictionary<Type, int>();
+
+		static int ExecutionOrder(MonoBehaviour mb)
+		{
+			Type type = mb.GetType();
+			if (!orders.TryGetValue(type, out int order))
+				orders[type] = order = type.GetCustomAttribute<DefaultExecutionOrder>(false)?.order ?? 0;
+			return order;
 		}
 
 		static bool IsLive(MonoBehaviour mb)
