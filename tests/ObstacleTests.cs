@@ -71,20 +71,23 @@ public class ObstacleTests
 		Assert.True(GameRun.RunUntil(() => dirty() == before - cleared, 3f));
 	}
 
-	[Fact]
-	public void EggBreaksWhenAGroupBesideItPopsAndCountsTowardItsGoal()
+	/// <summary>An egg breaks at a pop beside it; an elephant (level 8) takes two.</summary>
+	[Theory]
+	[InlineData(20, GameMain.TargetType.Egg, PuzzleNodeInstance.NodeType.PopByNeighbour)]
+	[InlineData(8, GameMain.TargetType.Elephant, PuzzleNodeInstance.NodeType.Elephant)]
+	public void PieceBreaksWhenGroupsBesideItPopAndCountsTowardItsGoal(int level, GameMain.TargetType target, PuzzleNodeInstance.NodeType type)
 	{
-		GameMain game = Board.StartLevel(20);
-		int goal = game.Level.GetTargetCounter(GameMain.TargetType.Egg);
-		Func<int> eggs = () => Board.Nodes(PuzzleNodeInstance.NodeType.PopByNeighbour).Count;
-		int before = eggs();
+		GameMain game = Board.StartLevel(level);
+		int goal = game.Level.GetTargetCounter(target);
+		Func<int> pieces = () => Board.Nodes(type).Count;
+		int before = pieces();
 		Assert.True(before > 0);
 
-		TapUntilGoalDrops(game, GameMain.TargetType.Egg, n => Beside(n).Any(o => o.Type == PuzzleNodeInstance.NodeType.PopByNeighbour));
+		TapUntilGoalDrops(game, target, n => Beside(n).Any(o => o.Type == type));
 
-		int broken = goal - game.Level.GetTargetCounter(GameMain.TargetType.Egg);
+		int broken = goal - game.Level.GetTargetCounter(target);
 		Assert.True(broken > 0);
-		Assert.True(GameRun.RunUntil(() => eggs() == before - broken, 3f));
+		Assert.True(GameRun.RunUntil(() => pieces() == before - broken, 3f));
 	}
 
 	[Fact]
