@@ -71,10 +71,11 @@ public class ObstacleTests
 		Assert.True(GameRun.RunUntil(() => dirty() == before - cleared, 3f));
 	}
 
-	/// <summary>An egg breaks at a pop beside it; an elephant (level 8) takes two.</summary>
+	/// <summary>An egg breaks at a pop beside it; an elephant (level 8) takes two, an owl (level 9) two in turns one after another.</summary>
 	[Theory]
 	[InlineData(20, GameMain.TargetType.Egg, PuzzleNodeInstance.NodeType.PopByNeighbour)]
 	[InlineData(8, GameMain.TargetType.Elephant, PuzzleNodeInstance.NodeType.Elephant)]
+	[InlineData(9, GameMain.TargetType.Owl, PuzzleNodeInstance.NodeType.Owl)]
 	public void PieceBreaksWhenGroupsBesideItPopAndCountsTowardItsGoal(int level, GameMain.TargetType target, PuzzleNodeInstance.NodeType type)
 	{
 		GameMain game = Board.StartLevel(level);
