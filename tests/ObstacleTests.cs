@@ -261,4 +261,23 @@ public class ObstacleTests
 		Assert.NotSame(mole, hole.StayingNode);
 		Assert.Equal(goal, game.Level.GetTargetCounter(GameMain.TargetType.Mole));
 	}
+
+	[Fact]
+	public void LaserTurnsThePlainPiecesInItsLineIntoCombosAfterATurn()
+	{
+		GameMain game = Board.StartLevel(11);
+		PuzzleBlock laser = Board.Nodes(PuzzleNodeInstance.NodeType.Laser).Single().NodeInstance.StayingBlock;
+		Func<List<PuzzleNodeInstance>> line = () =>
+		{
+			List<PuzzleNodeInstance> pieces = new List<PuzzleNodeInstance>();
+			for (PuzzleBlock b = laser.GetCoordNeighbour(PuzzleScene.PuzzleDir.Right); b != null; b = b.GetCoordNeighbour(PuzzleScene.PuzzleDir.Right))
+				if (b.StayingNode != null && b.StayingNode.IsNormalNode())
+					pieces.Add((PuzzleNodeInstance)b.StayingNode);
+			return pieces;
+		};
+		Assert.DoesNotContain(line(), n => n.IsComboNode());
+
+		Board.Tap(Board.Nodes(PuzzleNodeInstance.NodeType.Normal).Where(InAGroup).First(n => n.NodeInstance.StayingBlock.Coord.y > 3).gameObject);
+		Assert.True(GameRun.RunUntil(() => line().Any(n => n.IsComboNode()), 3f), "the laser did not fire along its line");
+	}
 }
