@@ -265,14 +265,14 @@ public class ObstacleTests
 	[Fact]
 	public void LaserTurnsThePlainPiecesInItsLineIntoCombosAfterATurn()
 	{
-		GameMain game = Board.StartLevel(11);
+		Board.StartLevel(11);
 		PuzzleBlock laser = Board.Nodes(PuzzleNodeInstance.NodeType.Laser).Single().NodeInstance.StayingBlock;
-		Func<List<PuzzleNodeInstance>> line = () =>
+		Func<List<PuzzleNode>> line = () =>
 		{
-			List<PuzzleNodeInstance> pieces = new List<PuzzleNodeInstance>();
+			List<PuzzleNode> pieces = new List<PuzzleNode>();
 			for (PuzzleBlock b = laser.GetCoordNeighbour(PuzzleScene.PuzzleDir.Right); b != null; b = b.GetCoordNeighbour(PuzzleScene.PuzzleDir.Right))
 				if (b.StayingNode != null && b.StayingNode.IsNormalNode())
-					pieces.Add((PuzzleNodeInstance)b.StayingNode);
+					pieces.Add(b.StayingNode);
 			return pieces;
 		};
 		Assert.DoesNotContain(line(), n => n.IsComboNode());
