@@ -101,23 +101,26 @@ public class ObstacleTests
 		Assert.True(GameRun.RunUntil(() => dirty() == before - cleared, 3f));
 	}
 
+	/// <summary>An egg or a coloured balloon (of the group's colour) breaks at a pop beside it; an elephant (level 8) takes two, an owl (level 9) two in turns one after another.</summary>
 	[Theory]
-	[InlineData(20, GameMain.TargetType.Egg)]
-	[InlineData(5, GameMain.TargetType.ColorBalloon)]
-	public void EggOrColouredBalloonBreaksWhenAGroupOfItsColourBesideItPopsAndCountsTowardItsGoal(int level, GameMain.TargetType target)
+	[InlineData(20, GameMain.TargetType.Egg, PuzzleNodeInstance.NodeType.PopByNeighbour)]
+	[InlineData(5, GameMain.TargetType.ColorBalloon, PuzzleNodeInstance.NodeType.PopByNeighbour)]
+	[InlineData(8, GameMain.TargetType.Elephant, PuzzleNodeInstance.NodeType.Elephant)]
+	[InlineData(9, GameMain.TargetType.Owl, PuzzleNodeInstance.NodeType.Owl)]
+	public void PieceBreaksWhenGroupsBesideItPopAndCountsTowardItsGoal(int level, GameMain.TargetType target, PuzzleNodeInstance.NodeType type)
 	{
 		GameMain game = Board.StartLevel(level);
 		int goal = game.Level.GetTargetCounter(target);
-		Func<int> eggs = () => Board.Nodes(PuzzleNodeInstance.NodeType.PopByNeighbour).Count;
-		int before = eggs();
+		Func<int> pieces = () => Board.Nodes(type).Count;
+		int before = pieces();
 		Assert.True(before > 0);
 
-		TapUntilGoalDrops(game, target, n => Beside(n).Any(o => o.Type == PuzzleNodeInstance.NodeType.PopByNeighbour
+		TapUntilGoalDrops(game, target, n => Beside(n).Any(o => o.Type == type
 			&& (o.Value == PuzzleNodeInstance.NodeValue.None || o.Value == n.NodeInstance.Value)));
 
 		int broken = goal - game.Level.GetTargetCounter(target);
 		Assert.True(broken > 0);
-		Assert.True(GameRun.RunUntil(() => eggs() == before - broken, 3f));
+		Assert.True(GameRun.RunUntil(() => pieces() == before - broken, 3f));
 	}
 
 	[Fact]
@@ -284,5 +287,59 @@ public class ObstacleTests
 			GameRun.RunUntil(() => cell(5, 5).StayingNode == riding, 3f);
 		}
 		Assert.Same(riding, cell(5, 5).StayingNode);
+	}
+
+	[Fact]
+	public void MoleComesUpInItsHoleAfterATurnAndPopsBesideItBreakItForItsGoal()
+	{
+		GameMain game = Board.StartLevel(7);
+		Func<List<GamePuzzleNode>> moles = () => Board.Nodes(PuzzleNodeInstance.NodeType.Mole);
+		Assert.Empty(moles());
+
+		Board.Tap(Board.Nodes(PuzzleNodeInstance.NodeType.Normal).First(InAGroup).gameObject);
+		Assert.True(GameRun.RunUntil(() => moles().Count > 0, 3f), "no mole came up");
+
+		int goal = game.Level.GetTargetCounter(GameMain.TargetType.Mole);
+		TapUntilGoalDrops(game, GameMain.TargetType.Mole, n => Beside(n).Any(o => o.Type == PuzzleNodeInstance.NodeType.Mole));
+		Assert.True(game.Level.GetTargetCounter(GameMain.TargetType.Mole) < goal);
+	}
+
+	[Fact]
+	public void MoleLeftAloneActsAfterSomeTurnsAndGoesBackDownUncaught()
+	{
+		GameMain game = Board.StartLevel(7);
+		int goal = game.Level.GetTargetCounter(GameMain.TargetType.Mole);
+		Func<GameObject> away = () => Board.Nodes(PuzzleNodeInstance.NodeType.Normal).Where(InAGroup).First(n => n.NodeInstance.StayingBlock.Coord.y > 3).gameObject;
+		Board.Tap(away());
+		Assert.True(GameRun.RunUntil(() => Board.Nodes(PuzzleNodeInstance.NodeType.Mole).Count > 0, 3f), "no mole came up");
+		PuzzleNodeInstance mole = Board.Nodes(PuzzleNodeInstance.NodeType.Mole)[0].NodeInstance;
+		PuzzleBlock hole = mole.StayingBlock;
+
+		for (int taps = 0; taps < 6 && hole.StayingNode == mole; taps++)
+		{
+			Board.Tap(away());
+			GameRun.RunUntil(() => hole.StayingNode != mole, 3f);
+		}
+		Assert.NotSame(mole, hole.StayingNode);
+		Assert.Equal(goal, game.Level.GetTargetCounter(GameMain.TargetType.Mole));
+	}
+
+	[Fact]
+	public void LaserTurnsThePlainPiecesInItsLineIntoCombosAfterATurn()
+	{
+		Board.StartLevel(11);
+		PuzzleBlock laser = Board.Nodes(PuzzleNodeInstance.NodeType.Laser).Single().NodeInstance.StayingBlock;
+		Func<List<PuzzleNode>> line = () =>
+		{
+			List<PuzzleNode> pieces = new List<PuzzleNode>();
+			for (PuzzleBlock b = laser.GetCoordNeighbour(PuzzleScene.PuzzleDir.Right); b != null; b = b.GetCoordNeighbour(PuzzleScene.PuzzleDir.Right))
+				if (b.StayingNode != null && b.StayingNode.IsNormalNode())
+					pieces.Add(b.StayingNode);
+			return pieces;
+		};
+		Assert.DoesNotContain(line(), n => n.IsComboNode());
+
+		Board.Tap(Board.Nodes(PuzzleNodeInstance.NodeType.Normal).Where(InAGroup).First(n => n.NodeInstance.StayingBlock.Coord.y > 3).gameObject);
+		Assert.True(GameRun.RunUntil(() => line().Any(n => n.IsComboNode()), 3f), "the laser did not fire along its line");
 	}
 }
