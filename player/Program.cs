@@ -376,8 +376,34 @@ public static class Program
 			{"name":"LoadLevelView","components":["RectTransform","UILoadLevelView"],"active":false},
 			{"name":"SunflowerWinView","components":["RectTransform","UISunflowerWinView"],"active":false},
 			{"name":"SunflowerFailView","components":["RectTransform","UISunflowerFailView"],"active":false},
-			{"name":"ChickWinView","components":["RectTransform","UIChickWinView"],"active":false},
-			{"name":"ChickFailView","components":["RectTransform","UIChickFailView"],"active":false}]
+			{"name":"ChickWinView","active":false,"components":["RectTransform",
+				{"type":"UIChickWinView","fields":{
+					"buttons":[{"child":"Next"}],
+					"packageAnims":[{"child":"Packages/Package0"},{"child":"Packages/Package1"},{"child":"Packages/Package2"}],"rewardAnims":[{"child":"RewardAnims/Reward0"},{"child":"RewardAnims/Reward1"},{"child":"RewardAnims/Reward2"}],
+					"chickRewards":[{"child":"rewardGroup/Reward0"},{"child":"rewardGroup/Reward1"},{"child":"rewardGroup/Reward2"}],
+					"rewardImages":[{"child":"Rewards/Image0"},{"child":"Rewards/Image1"},{"child":"Rewards/Image2"},{"child":"Rewards/Image3"},{"child":"Rewards/Image4"},{"child":"Rewards/Image5"},{"child":"Rewards/Image6"},{"child":"Rewards/Image7"},{"child":"Rewards/Image8"}],"rewardCount":[{"child":"Rewards/Count0"},{"child":"Rewards/Count1"},{"child":"Rewards/Count2"},{"child":"Rewards/Count3"},{"child":"Rewards/Count4"},{"child":"Rewards/Count5"},{"child":"Rewards/Count6"},{"child":"Rewards/Count7"},{"child":"Rewards/Count8"}],"rewardSprites":[{},{},{},{}]}}],"children":[
+				{"name":"Mask","components":["RectTransform","Image"]},
+				{"name":"enterAnimation","components":["RectTransform",
+					{"type":"DOTweenAnimation","fields":{"id":"1","onComplete":{"m_PersistentCalls":[{"target":{"child":"..","component":"UIChickWinView"},"method":"PostShow"}]}}},
+					{"type":"DOTweenAnimation","fields":{"id":"2","onComplete":{"m_PersistentCalls":[{"target":{"child":"..","component":"UIChickWinView"},"method":"PostClose"}]}}}]},
+				{"name":"Packages","components":["RectTransform"],"children":[{"name":"Package0","components":["RectTransform","Animator"]},{"name":"Package1","components":["RectTransform","Animator"]},{"name":"Package2","components":["RectTransform","Animator"]}]},
+				{"name":"RewardAnims","components":["RectTransform"],"children":[{"name":"Reward0","components":["RectTransform","Animator"]},{"name":"Reward1","components":["RectTransform","Animator"]},{"name":"Reward2","components":["RectTransform","Animator"]}]},
+				{"name":"rewardGroup","components":["RectTransform"],"children":[{"name":"Reward0","components":["RectTransform",{"type":"UIChickReward","fields":{"count":{"child":"Count"}}}],"children":[{"name":"Count","components":["RectTransform","Text"]}]},{"name":"Reward1","components":["RectTransform",{"type":"UIChickReward","fields":{"count":{"child":"Count"}}}],"children":[{"name":"Count","components":["RectTransform","Text"]}]},{"name":"Reward2","components":["RectTransform",{"type":"UIChickReward","fields":{"count":{"child":"Count"}}}],"children":[{"name":"Count","components":["RectTransform","Text"]}]}]},
+				{"name":"Rewards","components":["RectTransform"],"children":[{"name":"Image0","components":["RectTransform","Image"]},{"name":"Image1","components":["RectTransform","Image"]},{"name":"Image2","components":["RectTransform","Image"]},{"name":"Image3","components":["RectTransform","Image"]},{"name":"Image4","components":["RectTransform","Image"]},{"name":"Image5","components":["RectTransform","Image"]},{"name":"Image6","components":["RectTransform","Image"]},{"name":"Image7","components":["RectTransform","Image"]},{"name":"Image8","components":["RectTransform","Image"]},{"name":"Count0","components":["RectTransform","Text"]},{"name":"Count1","components":["RectTransform","Text"]},{"name":"Count2","components":["RectTransform","Text"]},{"name":"Count3","components":["RectTransform","Text"]},{"name":"Count4","components":["RectTransform","Text"]},{"name":"Count5","components":["RectTransform","Text"]},{"name":"Count6","components":["RectTransform","Text"]},{"name":"Count7","components":["RectTransform","Text"]},{"name":"Count8","components":["RectTransform","Text"]}]},
+				{"name":"Next","components":["RectTransform","Image",
+					{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"..","component":"UIChickWinView"},"method":"OnPressNext"}]}}}]}]},
+			{"name":"ChickFailView","active":false,"components":["RectTransform",
+				{"type":"UIChickFailView","fields":{
+					"packPrefab":{"prefab":"UI/Menu/Cells/PackCell"},"badgePrefab":{"prefab":"UI/Menu/Cells/ChickBadge"},"info":{"child":"info"}}}],"children":[
+				{"name":"Mask","components":["RectTransform","Image"]},
+				{"name":"enterAnimation","components":["RectTransform",
+					{"type":"DOTweenAnimation","fields":{"id":"1","onComplete":{"m_PersistentCalls":[{"target":{"child":"..","component":"UIChickFailView"},"method":"PostShow"}]}}},
+					{"type":"DOTweenAnimation","fields":{"id":"2","onComplete":{"m_PersistentCalls":[{"target":{"child":"..","component":"UIChickFailView"},"method":"PostClose"}]}}}]},
+				{"name":"info","components":["RectTransform","Text"]},
+				{"name":"Retry","components":["RectTransform","Image",
+					{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"..","component":"UIChickFailView"},"method":"Retry"}]}}}]},
+				{"name":"Close","components":["RectTransform","Image",
+					{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"..","component":"UIChickFailView"},"method":"Close"}]}}}]}]}]
 			""") + "]"),
 		("GameMenuKitchen", "[" + MainCamera + "," + Root("GameKitchenMain", """
 			{}

@@ -575,7 +575,13 @@ public class GameMain : UnitySceneWithCommonPopups
     void StartLevel()
     {
         State = GameState.Locked;
-        mLevel = new PuzzleGameLevel(UserStatusManager.Instance.GetLastVisitedLevel());
+        // Medal event levels are numbered from 12001 and played in the order of the event's progress.
+        int levelId = UserStatusManager.Instance.GetLastVisitedLevel();
+        if (GameLevelManager.Instance.SpecialLevel == (int)SpecialLevel.chick_candy)
+        {
+            levelId = 12001 + UserStatusManager.Instance.GetChickProgress();
+        }
+        mLevel = new PuzzleGameLevel(levelId);
 
         // A normal level costs its lives on entry, so a lost level has already paid them.
         if (GameLevelManager.Instance.SpecialLevel == 0 && !UserStatusManager.Instance.HaveUnlimitedStamina())
@@ -718,6 +724,12 @@ public class GameMain : UnitySceneWithCommonPopups
     /// </summary>
     public void Quit(bool show = false)
     {
+        // An event level is entered from the title, and goes back there.
+        if (GameLevelManager.Instance.SpecialLevel > 0)
+        {
+            UILoadLevelManager.LoadLoading(show, FaderLayer);
+            return;
+        }
         UILoadLevelManager.LoadMainMenu(show, FaderLayer);
     }
     #endregion
@@ -1348,6 +1360,7 @@ public class GameMain : UnitySceneWithCommonPopups
         }
         if (GameLevelManager.Instance.SpecialLevel == 2)
         {
+            WinChickLevel();
             ChickWinView.Setup();
             ChickWinView.Show();
             return;
@@ -1383,6 +1396,28 @@ public class GameMain : UnitySceneWithCommonPopups
     }
 
     /// <summary>
+    /// A won medal event level moves the event on; every second level opens the next of its three
+    /// chests, whose rewards (gems, hammers, lives, hours of unlimited lives) are given at once.
+    /// </summary>
+    void WinChickLevel()
+    {
+        int progress = UserStatusManager.Instance.GetChickProgress() + 1;
+        UserStatusManager.Instance.SetChickProgress(progress);
+        GameLevelManager.Instance.newChickStatus = 0;
+        if (progress / 2 > UserStatusManager.Instance.GetChickStatus())
+        {
+            GameLevelManager.Instance.newChickStatus = progress / 2;
+            UserStatusManager.Instance.SetChickStatus(progress / 2);
+            List<int> rewards = GameArrayManager.Instance.GetChickReward(progress / 2 - 1);
+            UserItemManager.Instance.AddItem(1, rewards[0]);
+            UserItemManager.Instance.AddItem(401, rewards[1]);
+            UserItemManager.Instance.AddItem(4, rewards[2]);
+            UserStatusManager.Instance.AddUnlimited(rewards[3] * 60f);
+        }
+        NetworkHost.Instance.UploadAllUserData(false);
+    }
+
+    /// <summary>
     /// Called when the HUD bottom has hidden after GameOver.
     /// </summary>
     public void ShowGameFail()
@@ -1394,6 +1429,8 @@ public class GameMain : UnitySceneWithCommonPopups
         }
         else if (GameLevelManager.Instance.SpecialLevel == 2)
         {
+            // Every lost event level costs a medal.
+            UserStatusManager.Instance.TryAddChickTicket(-1);
             ChickFailView.Setup();
             ChickFailView.Show();
         }

@@ -199,9 +199,12 @@ public class GameUtility {
 		UserStatusManager.Instance.SetWeeklyCardType (type);
 	}
 
+	/// <summary>
+	/// The event runs over the weekend, Friday to Sunday, the days GetEventLeftDays counts down.
+	/// </summary>
 	public static bool IsInEventTime(System.DateTime current)
 	{
-		return false;
+		return current.DayOfWeek == DayOfWeek.Friday || current.DayOfWeek == DayOfWeek.Saturday || current.DayOfWeek == DayOfWeek.Sunday;
 	}
 
 	/// <summary>

@@ -120,6 +120,8 @@ public static class Board
 		GameMain before = UnityEngine.Object.FindObjectOfType<GameMain>();
 		UserItemManager.Instance.AddItem(UserItemManager.staminaId, 1);
 		UserStatusManager.Instance.SetLastVisitedLevel(level);
+		// The map is reached through the title, which ends an event's levels.
+		GameLevelManager.Instance.SpecialLevel = 0;
 		// The same board for the level in every run, so that a test plays the same game each time.
 		UnityEngine.Random.InitState(level);
 		UILoadLevelManager.LoadLevle(null);

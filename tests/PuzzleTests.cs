@@ -64,12 +64,7 @@ public class PuzzleTests
 	{
 		GameMain game = Board.StartLevel(1);
 
-		for (int taps = 0; taps < 40 && game.State == GameMain.GameState.Running; taps++)
-		{
-			List<GamePuzzleNode> groups = Nodes().Where(n => SameColourNeighbours(n) > 0).ToList();
-			GamePuzzleNode best = groups.Where(n => IsGoal(game, n)).OrderByDescending(SameColourNeighbours).FirstOrDefault() ?? groups.First();
-			Board.Tap(best.gameObject);
-		}
+		PlayToTheGoals(game);
 		Assert.True(GameRun.RunUntil(() => game.PuzzleGameEndUI.gameObject.activeInHierarchy, 30f));
 
 		Assert.True(UserDataManager.Instance.LevelDataSave.GetLevelStarNum(1) > 0);
@@ -82,11 +77,27 @@ public class PuzzleTests
 		LoseLevel(2);
 	}
 
+	/// <summary>Taps the biggest groups of the goals' colours until the level ends.</summary>
+	static void PlayToTheGoals(GameMain game)
+	{
+		for (int taps = 0; taps < 40 && game.State == GameMain.GameState.Running; taps++)
+		{
+			List<GamePuzzleNode> groups = Nodes().Where(n => SameColourNeighbours(n) > 0).ToList();
+			GamePuzzleNode best = groups.Where(n => IsGoal(game, n)).OrderByDescending(SameColourNeighbours).FirstOrDefault() ?? groups.First();
+			Board.Tap(best.gameObject);
+		}
+	}
+
 	/// <summary>Plays the level's moves away from its goals, turns down the extra moves and gets the fail view.</summary>
 	static UIFailView LoseLevel(int level)
 	{
-		GameMain game = Board.StartLevel(level);
+		RunOutOfMoves(Board.StartLevel(level));
+		Assert.True(GameRun.RunUntil(() => Object.FindObjectOfType<UIFailView>() != null, 10f));
+		return Object.FindObjectOfType<UIFailView>();
+	}
 
+	static void RunOutOfMoves(GameMain game)
+	{
 		for (int taps = 0; taps < 60 && game.State == GameMain.GameState.Running; taps++)
 		{
 			GamePuzzleNode other = Nodes().FirstOrDefault(n => SameColourNeighbours(n) > 0 && !IsGoal(game, n)) ?? Nodes().First(n => SameColourNeighbours(n) > 0);
@@ -97,8 +108,6 @@ public class PuzzleTests
 		GameRun.Run(2f);
 
 		Board.Tap(offer.transform.Find("Close").gameObject);
-		Assert.True(GameRun.RunUntil(() => Object.FindObjectOfType<UIFailView>() != null, 10f));
-		return Object.FindObjectOfType<UIFailView>();
 	}
 
 	[Fact]
@@ -202,5 +211,62 @@ public class PuzzleTests
 		Assert.Equal(1, game.Level.currentSubId);
 		Assert.Equal(1, game.GetCurrentLevelData().LevelSubId);
 		Assert.True(UserDataManager.Instance.LevelDataSave.GetLevelStarNum(31) > 0);
+	}
+
+	/// <summary>From the title in the event's days, as the player enters it: the event button, then the entry popup's button.</summary>
+	static GameMain EnterMedalEvent(int progress)
+	{
+		GameRun.Start();
+		UserStatusManager status = UserStatusManager.Instance;
+		status.SetClearedLevel(System.Math.Max(status.GetClearedLevel(), GameValueManager.Instance.GetValue(114).Value));
+		status.SetChickProgress(progress);
+		status.SetChickStatus(progress / 2);
+		status.SetChickTicket(3);
+		GameLevelManager.Instance.IsInEvent = GameUtility.IsInEventTime(new System.DateTime(2026, 12, 18));
+		GameInitLoading before = Object.FindObjectOfType<GameInitLoading>();
+		UILoadLevelManager.LoadLoading();
+		Assert.True(GameRun.RunUntil(() => Object.FindObjectOfType<GameInitLoading>() != null && Object.FindObjectOfType<GameInitLoading>() != before, 10f));
+		GameInitLoading title = Object.FindObjectOfType<GameInitLoading>();
+		Assert.True(GameRun.RunUntil(() => title.transform.Find("SpecialLevelButton").gameObject.activeInHierarchy, 10f), "no event button");
+
+		Board.Tap(title.transform.Find("SpecialLevelButton").gameObject);
+		Assert.True(GameRun.RunUntil(() => Object.FindObjectOfType<UIChickEnterView>() != null, 5f), "no event popup");
+		Random.InitState(12001 + progress);
+		Board.Tap(Object.FindObjectOfType<UIChickEnterView>().transform.Find("EnterButton").gameObject);
+		Assert.True(GameRun.RunUntil(() => GameMain.Instance != null && GameMain.Instance.Level != null && GameMain.Instance.CanPlayerClick(), 20f), "the event level did not start");
+		return GameMain.Instance;
+	}
+
+	[Fact]
+	public void MedalEventPlaysItsLevelsInTurnAndEverySecondWinOpensAChestWithItsRewards()
+	{
+		GameMain game = EnterMedalEvent(1);
+		Assert.Equal(12002, game.Level.Id);
+		int gems = UserItemManager.Instance.GetCount(1);
+
+		PlayToTheGoals(game);
+		Assert.True(GameRun.RunUntil(() => Object.FindObjectOfType<UIChickWinView>() != null, 30f), "no event win view");
+		Assert.Equal(2, UserStatusManager.Instance.GetChickProgress());
+		Assert.Equal(1, UserStatusManager.Instance.GetChickStatus());
+		Assert.Equal(gems + GameArrayManager.Instance.GetChickReward(0)[0], UserItemManager.Instance.GetCount(1));
+		Assert.Equal(3, UserStatusManager.Instance.GetChickTicket());
+
+		GameRun.Run(8f);
+		Board.Tap(Object.FindObjectOfType<UIChickWinView>().transform.Find("Next").gameObject);
+		Assert.True(GameRun.RunUntil(() => Object.FindObjectOfType<GameInitLoading>() != null, 10f), "not back on the title");
+	}
+
+	[Fact]
+	public void LostMedalEventLevelCostsAMedalAndIsRetriedWhileOneIsLeft()
+	{
+		GameMain game = EnterMedalEvent(0);
+		RunOutOfMoves(game);
+		Assert.True(GameRun.RunUntil(() => Object.FindObjectOfType<UIChickFailView>() != null, 10f), "no event fail view");
+		Assert.Equal(2, UserStatusManager.Instance.GetChickTicket());
+		Assert.Equal(0, UserStatusManager.Instance.GetChickProgress());
+
+		Board.Tap(Object.FindObjectOfType<UIChickFailView>().transform.Find("Retry").gameObject);
+		Assert.True(GameRun.RunUntil(() => GameMain.Instance != null && GameMain.Instance != game && GameMain.Instance.Level != null, 20f), "the event level did not start again");
+		Assert.Equal(12001, GameMain.Instance.Level.Id);
 	}
 }
