@@ -10,12 +10,14 @@ using DG.Tweening;
 public class PuzzleNodeColoredCake : PuzzleLockerNodeNoneColor
 {
     /// <summary>
-    /// Sets hit points again after the locker base, which already read them from the same key.
+    /// Sets hit points again after the locker base, which already read them from the same key, and
+    /// takes back the key's colour, which the colourless base clears.
     /// </summary>
     public PuzzleNodeColoredCake(PuzzleNodeInstance.NodeKey key, PuzzleBlock block, List<PuzzleBlock> subBlocks)
         : base(key, block, subBlocks)
     {
         HitPoint = key.Prop.HitPoint;
+        Value = key.Prop.Value;
     }
 
     public override bool CanDrop()

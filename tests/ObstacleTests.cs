@@ -102,17 +102,18 @@ public class ObstacleTests
 	}
 
 	[Theory]
-	[InlineData(20, GameMain.TargetType.Egg)]
-	[InlineData(5, GameMain.TargetType.ColorBalloon)]
-	public void EggOrColouredBalloonBreaksWhenAGroupOfItsColourBesideItPopsAndCountsTowardItsGoal(int level, GameMain.TargetType target)
+	[InlineData(20, PuzzleNodeInstance.NodeType.PopByNeighbour, GameMain.TargetType.Egg)]
+	[InlineData(5, PuzzleNodeInstance.NodeType.PopByNeighbour, GameMain.TargetType.ColorBalloon)]
+	[InlineData(21, PuzzleNodeInstance.NodeType.LockedColored, GameMain.TargetType.ColoredCake)]
+	public void EggOrColouredPieceBreaksWhenAGroupOfItsColourBesideItPopsAndCountsTowardItsGoal(int level, PuzzleNodeInstance.NodeType piece, GameMain.TargetType target)
 	{
 		GameMain game = Board.StartLevel(level);
 		int goal = game.Level.GetTargetCounter(target);
-		Func<int> eggs = () => Board.Nodes(PuzzleNodeInstance.NodeType.PopByNeighbour).Count;
+		Func<int> eggs = () => Board.Nodes(piece).Count;
 		int before = eggs();
 		Assert.True(before > 0);
 
-		TapUntilGoalDrops(game, target, n => Beside(n).Any(o => o.Type == PuzzleNodeInstance.NodeType.PopByNeighbour
+		TapUntilGoalDrops(game, target, n => Beside(n).Any(o => o.Type == piece
 			&& (o.Value == PuzzleNodeInstance.NodeValue.None || o.Value == n.NodeInstance.Value)));
 
 		int broken = goal - game.Level.GetTargetCounter(target);
@@ -120,18 +121,21 @@ public class ObstacleTests
 		Assert.True(GameRun.RunUntil(() => eggs() == before - broken, 3f));
 	}
 
-	[Fact]
-	public void CakeTakesAHitPerPopBesideItAndCountsTowardItsGoalWhenEaten()
+	[Theory]
+	[InlineData(26, PuzzleNodeInstance.NodeType.LockedNone, GameMain.TargetType.Cake)]
+	[InlineData(21, PuzzleNodeInstance.NodeType.Calabash, GameMain.TargetType.Calabash)]
+	public void CakeTakesAHitPerPopOfItsColourBesideItAndCountsTowardItsGoalWhenEaten(int level, PuzzleNodeInstance.NodeType piece, GameMain.TargetType target)
 	{
-		GameMain game = Board.StartLevel(26);
-		int goal = game.Level.GetTargetCounter(GameMain.TargetType.Cake);
-		Func<List<GamePuzzleNode>> cakes = () => Board.Nodes(PuzzleNodeInstance.NodeType.LockedNone);
+		GameMain game = Board.StartLevel(level);
+		int goal = game.Level.GetTargetCounter(target);
+		Func<List<GamePuzzleNode>> cakes = () => Board.Nodes(piece);
 		int hits = cakes().Sum(c => c.NodeInstance.HitPoint);
 		Assert.True(hits > 0);
 
-		TapUntilGoalDrops(game, GameMain.TargetType.Cake, n => Beside(n).Any(o => o.Type == PuzzleNodeInstance.NodeType.LockedNone));
+		TapUntilGoalDrops(game, target, n => Beside(n).Any(o => o.Type == piece
+			&& (o.Value == PuzzleNodeInstance.NodeValue.None || o.Value == n.NodeInstance.Value)));
 
-		int eaten = goal - game.Level.GetTargetCounter(GameMain.TargetType.Cake);
+		int eaten = goal - game.Level.GetTargetCounter(target);
 		Assert.True(eaten > 0);
 		Assert.True(cakes().Sum(c => c.NodeInstance.HitPoint) <= hits - 2 * eaten);
 	}
