@@ -105,6 +105,7 @@ public class ObstacleTests
 	[InlineData(20, PuzzleNodeInstance.NodeType.PopByNeighbour, GameMain.TargetType.Egg)]
 	[InlineData(5, PuzzleNodeInstance.NodeType.PopByNeighbour, GameMain.TargetType.ColorBalloon)]
 	[InlineData(21, PuzzleNodeInstance.NodeType.LockedColored, GameMain.TargetType.ColoredCake)]
+	[InlineData(23, PuzzleNodeInstance.NodeType.PopToCombo, GameMain.TargetType.WrappedCombo)]
 	public void EggOrColouredPieceBreaksWhenAGroupOfItsColourBesideItPopsAndCountsTowardItsGoal(int level, PuzzleNodeInstance.NodeType piece, GameMain.TargetType target)
 	{
 		GameMain game = Board.StartLevel(level);
@@ -203,25 +204,30 @@ public class ObstacleTests
 		});
 	}
 
-	[Fact]
-	public void BalloonOverFourCellsTakesAHitPerHammerOnAnyOfThemAndCountsTowardItsGoalWhenBurst()
+	[Theory]
+	[InlineData(5, PuzzleNodeInstance.NodeType.Balloon, GameMain.TargetType.Balloon)]
+	[InlineData(23, PuzzleNodeInstance.NodeType.SnowMan, GameMain.TargetType.SnowMan)]
+	public void PieceOverFourCellsTakesAHitPerHammerOnAnyOfThemAndCountsTowardItsGoalWhenBroken(int level, PuzzleNodeInstance.NodeType piece, GameMain.TargetType target)
 	{
-		WithHammers(3, () =>
+		WithHammers(4, () =>
 		{
-			GameMain game = Board.StartLevel(5);
-			PuzzleNodeInstance balloon = Board.Nodes(PuzzleNodeInstance.NodeType.Balloon).Single().NodeInstance;
+			GameMain game = Board.StartLevel(level);
+			PuzzleNodeInstance owner = Board.Nodes(piece).Single().NodeInstance;
 			List<GamePuzzleNode> cells = Board.Nodes(PuzzleNodeInstance.NodeType.Invisible);
 			Assert.Equal(3, cells.Count);
-			Assert.Equal(3, balloon.HitPoint);
-			for (int hits = 1; hits < 3; hits++)
+			List<PuzzleBlock> blocks = cells.Select(c => (PuzzleBlock)c.NodeInstance.StayingBlock).ToList();
+			int hp = owner.HitPoint;
+			int goal = game.Level.GetTargetCounter(target);
+			for (int hits = 1; hits < hp; hits++)
 			{
-				Hammer(game, cells[hits].gameObject);
-				Assert.True(GameRun.RunUntil(() => balloon.HitPoint == 3 - hits, 3f), "hit " + hits + " left " + balloon.HitPoint);
+				Hammer(game, cells[hits % 3].gameObject);
+				Assert.True(GameRun.RunUntil(() => owner.HitPoint == hp - hits, 3f), "hit " + hits + " left " + owner.HitPoint);
 			}
-			Assert.Equal(1, game.Level.GetTargetCounter(GameMain.TargetType.Balloon));
-			Hammer(game, balloon.SceneNode.gameObject);
-			Assert.True(GameRun.RunUntil(() => game.Level.GetTargetCounter(GameMain.TargetType.Balloon) == 0, 5f), "the balloon did not burst for its goal");
-			Assert.Empty(Board.Nodes(PuzzleNodeInstance.NodeType.Invisible));
+			Assert.Equal(goal, game.Level.GetTargetCounter(target));
+			Hammer(game, owner.SceneNode.gameObject);
+			Assert.True(GameRun.RunUntil(() => game.Level.GetTargetCounter(target) == goal - 1, 5f), "it did not break for its goal");
+			Assert.True(GameRun.RunUntil(() => blocks.All(b => b.StayingNode != null && b.StayingNode.Type != PuzzleNodeInstance.NodeType.Invisible), 5f),
+				"its cells were not refilled");
 		});
 	}
 
