@@ -125,6 +125,8 @@ public class ObstacleTests
 	[Theory]
 	[InlineData(26, PuzzleNodeInstance.NodeType.LockedNone, GameMain.TargetType.Cake)]
 	[InlineData(21, PuzzleNodeInstance.NodeType.Calabash, GameMain.TargetType.Calabash)]
+	[InlineData(24, PuzzleNodeInstance.NodeType.PropBlocker, GameMain.TargetType.PropBlocker)]
+	[InlineData(24, PuzzleNodeInstance.NodeType.DropCake, GameMain.TargetType.DropCake)]
 	public void CakeTakesAHitPerPopOfItsColourBesideItAndCountsTowardItsGoalWhenEaten(int level, PuzzleNodeInstance.NodeType piece, GameMain.TargetType target)
 	{
 		GameMain game = Board.StartLevel(level);
