@@ -209,6 +209,7 @@ public class ObstacleTests
 	[Theory]
 	[InlineData(5, PuzzleNodeInstance.NodeType.Balloon, GameMain.TargetType.Balloon)]
 	[InlineData(23, PuzzleNodeInstance.NodeType.SnowMan, GameMain.TargetType.SnowMan)]
+	[InlineData(25, PuzzleNodeInstance.NodeType.BigRocket, GameMain.TargetType.TargetRocket)]
 	public void PieceOverFourCellsTakesAHitPerHammerOnAnyOfThemAndCountsTowardItsGoalWhenBroken(int level, PuzzleNodeInstance.NodeType piece, GameMain.TargetType target)
 	{
 		WithHammers(4, () =>
