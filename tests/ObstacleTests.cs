@@ -101,10 +101,12 @@ public class ObstacleTests
 		Assert.True(GameRun.RunUntil(() => dirty() == before - cleared, 3f));
 	}
 
-	/// <summary>An egg or a coloured balloon (of the group's colour) breaks at a pop beside it; an elephant (level 8) takes two, an owl (level 9) two in turns one after another.</summary>
+	/// <summary>An egg, a pop-to-combo piece or a coloured piece (balloon, cake: by a group of its colour) breaks at a pop beside it; an elephant (level 8) takes two, an owl (level 9) two in turns one after another.</summary>
 	[Theory]
 	[InlineData(20, GameMain.TargetType.Egg, PuzzleNodeInstance.NodeType.PopByNeighbour)]
 	[InlineData(5, GameMain.TargetType.ColorBalloon, PuzzleNodeInstance.NodeType.PopByNeighbour)]
+	[InlineData(21, GameMain.TargetType.ColoredCake, PuzzleNodeInstance.NodeType.LockedColored)]
+	[InlineData(23, GameMain.TargetType.WrappedCombo, PuzzleNodeInstance.NodeType.PopToCombo)]
 	[InlineData(8, GameMain.TargetType.Elephant, PuzzleNodeInstance.NodeType.Elephant)]
 	[InlineData(9, GameMain.TargetType.Owl, PuzzleNodeInstance.NodeType.Owl)]
 	public void PieceBreaksWhenGroupsBesideItPopAndCountsTowardItsGoal(int level, GameMain.TargetType target, PuzzleNodeInstance.NodeType type)
@@ -123,18 +125,23 @@ public class ObstacleTests
 		Assert.True(GameRun.RunUntil(() => pieces() == before - broken, 3f));
 	}
 
-	[Fact]
-	public void CakeTakesAHitPerPopBesideItAndCountsTowardItsGoalWhenEaten()
+	[Theory]
+	[InlineData(26, PuzzleNodeInstance.NodeType.LockedNone, GameMain.TargetType.Cake)]
+	[InlineData(21, PuzzleNodeInstance.NodeType.Calabash, GameMain.TargetType.Calabash)]
+	[InlineData(24, PuzzleNodeInstance.NodeType.PropBlocker, GameMain.TargetType.PropBlocker)]
+	[InlineData(24, PuzzleNodeInstance.NodeType.DropCake, GameMain.TargetType.DropCake)]
+	public void CakeTakesAHitPerPopOfItsColourBesideItAndCountsTowardItsGoalWhenEaten(int level, PuzzleNodeInstance.NodeType piece, GameMain.TargetType target)
 	{
-		GameMain game = Board.StartLevel(26);
-		int goal = game.Level.GetTargetCounter(GameMain.TargetType.Cake);
-		Func<List<GamePuzzleNode>> cakes = () => Board.Nodes(PuzzleNodeInstance.NodeType.LockedNone);
+		GameMain game = Board.StartLevel(level);
+		int goal = game.Level.GetTargetCounter(target);
+		Func<List<GamePuzzleNode>> cakes = () => Board.Nodes(piece);
 		int hits = cakes().Sum(c => c.NodeInstance.HitPoint);
 		Assert.True(hits > 0);
 
-		TapUntilGoalDrops(game, GameMain.TargetType.Cake, n => Beside(n).Any(o => o.Type == PuzzleNodeInstance.NodeType.LockedNone));
+		TapUntilGoalDrops(game, target, n => Beside(n).Any(o => o.Type == piece
+			&& (o.Value == PuzzleNodeInstance.NodeValue.None || o.Value == n.NodeInstance.Value)));
 
-		int eaten = goal - game.Level.GetTargetCounter(GameMain.TargetType.Cake);
+		int eaten = goal - game.Level.GetTargetCounter(target);
 		Assert.True(eaten > 0);
 		Assert.True(cakes().Sum(c => c.NodeInstance.HitPoint) <= hits - 2 * eaten);
 	}
@@ -202,25 +209,31 @@ public class ObstacleTests
 		});
 	}
 
-	[Fact]
-	public void BalloonOverFourCellsTakesAHitPerHammerOnAnyOfThemAndCountsTowardItsGoalWhenBurst()
+	[Theory]
+	[InlineData(5, PuzzleNodeInstance.NodeType.Balloon, GameMain.TargetType.Balloon)]
+	[InlineData(23, PuzzleNodeInstance.NodeType.SnowMan, GameMain.TargetType.SnowMan)]
+	[InlineData(25, PuzzleNodeInstance.NodeType.BigRocket, GameMain.TargetType.TargetRocket)]
+	public void PieceOverFourCellsTakesAHitPerHammerOnAnyOfThemAndCountsTowardItsGoalWhenBroken(int level, PuzzleNodeInstance.NodeType piece, GameMain.TargetType target)
 	{
-		WithHammers(3, () =>
+		WithHammers(4, () =>
 		{
-			GameMain game = Board.StartLevel(5);
-			PuzzleNodeInstance balloon = Board.Nodes(PuzzleNodeInstance.NodeType.Balloon).Single().NodeInstance;
+			GameMain game = Board.StartLevel(level);
+			PuzzleNodeInstance owner = Board.Nodes(piece).Single().NodeInstance;
 			List<GamePuzzleNode> cells = Board.Nodes(PuzzleNodeInstance.NodeType.Invisible);
 			Assert.Equal(3, cells.Count);
-			Assert.Equal(3, balloon.HitPoint);
-			for (int hits = 1; hits < 3; hits++)
+			List<PuzzleBlock> blocks = cells.Select(c => (PuzzleBlock)c.NodeInstance.StayingBlock).ToList();
+			int hp = owner.HitPoint;
+			int goal = game.Level.GetTargetCounter(target);
+			for (int hits = 1; hits < hp; hits++)
 			{
-				Hammer(game, cells[hits].gameObject);
-				Assert.True(GameRun.RunUntil(() => balloon.HitPoint == 3 - hits, 3f), "hit " + hits + " left " + balloon.HitPoint);
+				Hammer(game, cells[hits % 3].gameObject);
+				Assert.True(GameRun.RunUntil(() => owner.HitPoint == hp - hits, 3f), "hit " + hits + " left " + owner.HitPoint);
 			}
-			Assert.Equal(1, game.Level.GetTargetCounter(GameMain.TargetType.Balloon));
-			Hammer(game, balloon.SceneNode.gameObject);
-			Assert.True(GameRun.RunUntil(() => game.Level.GetTargetCounter(GameMain.TargetType.Balloon) == 0, 5f), "the balloon did not burst for its goal");
-			Assert.Empty(Board.Nodes(PuzzleNodeInstance.NodeType.Invisible));
+			Assert.Equal(goal, game.Level.GetTargetCounter(target));
+			Hammer(game, owner.SceneNode.gameObject);
+			Assert.True(GameRun.RunUntil(() => game.Level.GetTargetCounter(target) == goal - 1, 5f), "it did not break for its goal");
+			Assert.True(GameRun.RunUntil(() => blocks.All(b => b.StayingNode != null && b.StayingNode.Type != PuzzleNodeInstance.NodeType.Invisible), 5f),
+				"its cells were not refilled");
 		});
 	}
 
