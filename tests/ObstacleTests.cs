@@ -24,7 +24,7 @@ public class ObstacleTests
 
 	/// <summary>Taps a group that the choice picks until the goal goes down: a settling board may ignore a
 	/// tap, and while the board has no such group another is tapped.</summary>
-	static void TapUntilGoalDrops(GameMain game, GameMain.TargetType goal, Func<GamePuzzleNode, bool> choice)
+	internal static void TapUntilGoalDrops(GameMain game, GameMain.TargetType goal, Func<GamePuzzleNode, bool> choice)
 	{
 		int left = game.Level.GetTargetCounter(goal);
 		for (int taps = 0; taps < 10 && game.Level.GetTargetCounter(goal) == left; taps++)

@@ -97,6 +97,23 @@ public class PowerUpTests
 	}
 
 	[Fact]
+	public void ComboPiecePopsUntappedWhenItsColourLandsBesideItAndCountsTowardItsGoal()
+	{
+		GameMain game = Board.StartLevel(13);
+		int goal = game.Level.GetTargetCounter(GameMain.TargetType.AutoBlue);
+		System.Func<int> combos = () => Board.Nodes(PuzzleNodeInstance.NodeType.Normal).Count(n => n.NodeInstance.IsComboNode());
+		int before = combos();
+		Assert.True(before > 0);
+
+		// Groups just above the combos' row are tapped, so that what falls lands beside them.
+		ObstacleTests.TapUntilGoalDrops(game, GameMain.TargetType.AutoBlue, n => n.NodeInstance.StayingBlock.Coord.y == 3);
+
+		int popped = goal - game.Level.GetTargetCounter(GameMain.TargetType.AutoBlue);
+		Assert.True(popped > 0);
+		Assert.Equal(before - popped, combos());
+	}
+
+	[Fact]
 	public void IdleBoardHintsATappableGroupAfterFiveSeconds()
 	{
 		GameMain game = Board.StartLevel(1);
