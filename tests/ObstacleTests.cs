@@ -222,4 +222,22 @@ public class ObstacleTests
 		}
 		Assert.Same(riding, cell(5, 5).StayingNode);
 	}
+
+	[Fact]
+	public void GeneratorSendsOutAPieceForEachCellEmptiedUnderItAndCountsTowardItsGoalWhenSpent()
+	{
+		GameMain game = Board.StartLevel(14);
+		PuzzleNodeInstance generator = Board.Nodes(PuzzleNodeInstance.NodeType.NodeGenerator).Single().NodeInstance;
+		int hp = generator.HitPoint, goal = game.Level.GetTargetCounter(GameMain.TargetType.EggHouse);
+		var at = generator.StayingBlock.Coord;
+		Func<GamePuzzleNode, bool> under = n => n.NodeInstance.StayingBlock.Coord.x == at.x && n.NodeInstance.StayingBlock.Coord.y < at.y;
+
+		for (int taps = 0; taps < 5 && generator.HitPoint == hp; taps++)
+			Board.Tap(Board.Nodes(PuzzleNodeInstance.NodeType.Normal).Where(InAGroup).First(under).gameObject);
+		Assert.InRange(generator.HitPoint, 1, hp - 1);
+
+		TapUntilGoalDrops(game, GameMain.TargetType.EggHouse, under);
+		Assert.Equal(goal - 1, game.Level.GetTargetCounter(GameMain.TargetType.EggHouse));
+		Assert.True(GameRun.RunUntil(() => Board.Nodes(PuzzleNodeInstance.NodeType.NodeGenerator).Count == 0, 3f));
+	}
 }
