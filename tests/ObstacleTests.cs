@@ -240,4 +240,22 @@ public class ObstacleTests
 		Assert.Equal(goal - 1, game.Level.GetTargetCounter(GameMain.TargetType.EggHouse));
 		Assert.True(GameRun.RunUntil(() => Board.Nodes(PuzzleNodeInstance.NodeType.NodeGenerator).Count == 0, 3f));
 	}
+
+	[Fact]
+	public void PortalBringsThePieceAboveItsGapIntoTheColumnBelowOnceACellThereEmpties()
+	{
+		GameMain game = Board.StartLevel(15);
+		PuzzleSceneInstance scene = game.GetScene();
+		// (5,6) is the portal's mouth, over the gap at (5,5); its exit is (5,4).
+		PuzzleNodeInstance above = ((PuzzleBlockInstance)scene.GetBlockFromCoord(new Vector2(5, 6), false)).StayingNode;
+		Func<bool> through = () => above.StayingBlock != null && above.StayingBlock.Coord.x == 5 && above.StayingBlock.Coord.y < 5;
+
+		for (int taps = 0; taps < 5 && !through(); taps++)
+		{
+			Board.Tap(Board.Nodes(PuzzleNodeInstance.NodeType.Normal).Where(InAGroup)
+				.First(n => n.NodeInstance.StayingBlock.Coord.x == 5 && n.NodeInstance.StayingBlock.Coord.y < 5).gameObject);
+			GameRun.RunUntil(through, 3f);
+		}
+		Assert.True(through());
+	}
 }
