@@ -258,4 +258,20 @@ public class ObstacleTests
 		}
 		Assert.True(through());
 	}
+
+	[Fact]
+	public void AirplaneBesideAPopTakesOffForItsGoalAndFliesToPopAPieceOfAnotherGoal()
+	{
+		GameMain game = Board.StartLevel(16);
+		int goal = game.Level.GetTargetCounter(GameMain.TargetType.Airplane);
+		List<PuzzleNodeInstance> aimed = GamePuzzleNodeAirplane.occupiedGoalNode.ToList();
+
+		TapUntilGoalDrops(game, GameMain.TargetType.Airplane, n => Beside(n).Any(o => o.Type == PuzzleNodeInstance.NodeType.Airplane));
+		Assert.Equal(goal - 1, game.Level.GetTargetCounter(GameMain.TargetType.Airplane));
+
+		PuzzleNodeInstance aim = null;
+		Assert.True(GameRun.RunUntil(() => (aim = GamePuzzleNodeAirplane.occupiedGoalNode.Except(aimed).FirstOrDefault()) != null, 3f), "no plane took off");
+		Assert.Contains(game.GetTargetType(aim), new[] { GameMain.TargetType.Red, GameMain.TargetType.Yellow });
+		Assert.True(GameRun.RunUntil(() => aim.SceneNode == null, 5f), "the plane's aim was not popped");
+	}
 }
