@@ -229,14 +229,20 @@ public class ObstacleTests
 		GameMain game = Board.StartLevel(14);
 		PuzzleNodeInstance generator = Board.Nodes(PuzzleNodeInstance.NodeType.NodeGenerator).Single().NodeInstance;
 		int hp = generator.HitPoint, goal = game.Level.GetTargetCounter(GameMain.TargetType.EggHouse);
-		var at = generator.StayingBlock.Coord;
-		Func<GamePuzzleNode, bool> under = n => n.NodeInstance.StayingBlock.Coord.x == at.x && n.NodeInstance.StayingBlock.Coord.y < at.y;
+		int x = generator.StayingBlock.Coord.x;
+		// The group nearest its column is tapped: one in the column empties cells under it.
+		Action tap = () => Board.Tap(Board.Nodes(PuzzleNodeInstance.NodeType.Normal).Where(InAGroup)
+			.OrderBy(n => Math.Abs(n.NodeInstance.StayingBlock.Coord.x - x)).First().gameObject);
 
-		for (int taps = 0; taps < 5 && generator.HitPoint == hp; taps++)
-			Board.Tap(Board.Nodes(PuzzleNodeInstance.NodeType.Normal).Where(InAGroup).First(under).gameObject);
+		for (int taps = 0; taps < 10 && generator.HitPoint == hp; taps++)
+			tap();
 		Assert.InRange(generator.HitPoint, 1, hp - 1);
 
-		TapUntilGoalDrops(game, GameMain.TargetType.EggHouse, under);
+		for (int taps = 0; taps < 10 && game.Level.GetTargetCounter(GameMain.TargetType.EggHouse) == goal; taps++)
+		{
+			tap();
+			GameRun.RunUntil(() => game.Level.GetTargetCounter(GameMain.TargetType.EggHouse) < goal, 3f);
+		}
 		Assert.Equal(goal - 1, game.Level.GetTargetCounter(GameMain.TargetType.EggHouse));
 		Assert.True(GameRun.RunUntil(() => Board.Nodes(PuzzleNodeInstance.NodeType.NodeGenerator).Count == 0, 3f));
 	}
@@ -252,8 +258,8 @@ public class ObstacleTests
 
 		for (int taps = 0; taps < 5 && !through(); taps++)
 		{
-			Board.Tap(Board.Nodes(PuzzleNodeInstance.NodeType.Normal).Where(InAGroup)
-				.First(n => n.NodeInstance.StayingBlock.Coord.x == 5 && n.NodeInstance.StayingBlock.Coord.y < 5).gameObject);
+			Board.Tap(Board.Nodes(PuzzleNodeInstance.NodeType.Normal).Where(n => InAGroup(n) && n.NodeInstance.StayingBlock.Coord.y < 5)
+				.OrderBy(n => Math.Abs(n.NodeInstance.StayingBlock.Coord.x - 5) + 4 - n.NodeInstance.StayingBlock.Coord.y).First().gameObject);
 			GameRun.RunUntil(through, 3f);
 		}
 		Assert.True(through());
@@ -273,5 +279,35 @@ public class ObstacleTests
 		Assert.True(GameRun.RunUntil(() => (aim = GamePuzzleNodeAirplane.occupiedGoalNode.Except(aimed).FirstOrDefault()) != null, 3f), "no plane took off");
 		Assert.Contains(game.GetTargetType(aim), new[] { GameMain.TargetType.Red, GameMain.TargetType.Yellow });
 		Assert.True(GameRun.RunUntil(() => aim.SceneNode == null, 5f), "the plane's aim was not popped");
+	}
+
+	[Fact]
+	public void PlantTakesAHitPerTurnFromAPopBesideItsGrowingCellAndCountsTowardItsGoalWhenFullyGrown()
+	{
+		GameMain game = Board.StartLevel(17);
+		PuzzleNodePlant plant = (PuzzleNodePlant)Board.Nodes(PuzzleNodeInstance.NodeType.Plant).Single().NodeInstance;
+		int goal = game.Level.GetTargetCounter(GameMain.TargetType.Plant);
+		List<int> hits = new List<int> { plant.HitPoint };
+		// The cell that takes the next hit climbs from the plant's foot, one cell per hit.
+		Func<PuzzleNodeInstance> growing = () =>
+		{
+			PuzzleBlock at = plant.StayingBlock;
+			for (int up = 1; up < plant.GetIndexFromHitPoint(); up++)
+				at = at.GetCoordNeighbour(PuzzleScene.PuzzleDir.Up);
+			return at.StayingNode;
+		};
+
+		// The group nearest that cell is tapped: one beside it hits the plant, another moves pieces toward it.
+		for (int taps = 0; taps < 20 && plant.HitPoint > 0; taps++)
+		{
+			PuzzleBlock at = growing().StayingBlock;
+			Board.Tap(Board.Nodes(PuzzleNodeInstance.NodeType.Normal).Where(InAGroup)
+				.OrderBy(n => Math.Abs(n.NodeInstance.StayingBlock.Coord.x - at.Coord.x) + Math.Abs(n.NodeInstance.StayingBlock.Coord.y - at.Coord.y)).First().gameObject);
+			GameRun.RunUntil(() => plant.HitPoint != hits.Last(), 3f);
+			if (plant.HitPoint != hits.Last())
+				hits.Add(plant.HitPoint);
+		}
+		Assert.Equal(new[] { 4, 3, 2, 1, 0 }, hits);
+		Assert.True(GameRun.RunUntil(() => game.Level.GetTargetCounter(GameMain.TargetType.Plant) == goal - 1, 3f));
 	}
 }
