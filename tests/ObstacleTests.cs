@@ -310,4 +310,28 @@ public class ObstacleTests
 		Assert.Equal(new[] { 4, 3, 2, 1, 0 }, hits);
 		Assert.True(GameRun.RunUntil(() => game.Level.GetTargetCounter(GameMain.TargetType.Plant) == goal - 1, 3f));
 	}
+
+	[Fact]
+	public void MagicBallLightsAtAPopBesideItAndAPopOfItsColourThenClearsItForItsGoal()
+	{
+		GameMain game = Board.StartLevel(19);
+		int goal = game.Level.GetTargetCounter(GameMain.TargetType.MagicBall);
+		Func<List<PuzzleNodeInstance>> balls = () => Board.Nodes(PuzzleNodeInstance.NodeType.MagicBall).Select(b => b.NodeInstance).ToList();
+		Assert.All(balls(), b => Assert.Equal(2, b.HitPoint));
+		// A group that hits a ball is tapped: any beside an unlit one, one of its colour beside a lit one;
+		// else the group nearest a ball.
+		Func<GamePuzzleNode, bool> hits = n => Beside(n).Any(o => o.Type == PuzzleNodeInstance.NodeType.MagicBall && (o.HitPoint == 2 || o.Value == n.NodeInstance.Value));
+		Func<GamePuzzleNode, int> toBall = n => balls().Min(b => Math.Abs(b.StayingBlock.Coord.x - n.NodeInstance.StayingBlock.Coord.x) + Math.Abs(b.StayingBlock.Coord.y - n.NodeInstance.StayingBlock.Coord.y));
+
+		bool lit = false;
+		for (int taps = 0; taps < 20 && game.Level.GetTargetCounter(GameMain.TargetType.MagicBall) == goal; taps++)
+		{
+			Board.Tap(Board.Nodes(PuzzleNodeInstance.NodeType.Normal).Where(InAGroup).OrderByDescending(hits).ThenBy(toBall).First().gameObject);
+			GameRun.RunUntil(() => game.Level.GetTargetCounter(GameMain.TargetType.MagicBall) < goal, 3f);
+			lit |= balls().Any(b => b.HitPoint == 1);
+		}
+		Assert.True(lit, "no ball was lit");
+		Assert.True(game.Level.GetTargetCounter(GameMain.TargetType.MagicBall) < goal);
+		Assert.True(GameRun.RunUntil(() => balls().Count == game.Level.GetTargetCounter(GameMain.TargetType.MagicBall), 3f));
+	}
 }
