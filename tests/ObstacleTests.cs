@@ -24,7 +24,7 @@ public class ObstacleTests
 
 	/// <summary>Taps a group that the choice picks until the goal goes down: a settling board may ignore a
 	/// tap, and while the board has no such group another is tapped.</summary>
-	static void TapUntilGoalDrops(GameMain game, GameMain.TargetType goal, Func<GamePuzzleNode, bool> choice)
+	internal static void TapUntilGoalDrops(GameMain game, GameMain.TargetType goal, Func<GamePuzzleNode, bool> choice)
 	{
 		int left = game.Level.GetTargetCounter(goal);
 		for (int taps = 0; taps < 10 && game.Level.GetTargetCounter(goal) == left; taps++)
@@ -354,5 +354,117 @@ public class ObstacleTests
 
 		Board.Tap(Board.Nodes(PuzzleNodeInstance.NodeType.Normal).Where(InAGroup).First(n => n.NodeInstance.StayingBlock.Coord.y > 3).gameObject);
 		Assert.True(GameRun.RunUntil(() => line().Any(n => n.IsComboNode()), 3f), "the laser did not fire along its line");
+	}
+
+	[Fact]
+	public void GeneratorSendsOutAPieceForEachCellEmptiedUnderItAndCountsTowardItsGoalWhenSpent()
+	{
+		GameMain game = Board.StartLevel(14);
+		PuzzleNodeInstance generator = Board.Nodes(PuzzleNodeInstance.NodeType.NodeGenerator).Single().NodeInstance;
+		int hp = generator.HitPoint, goal = game.Level.GetTargetCounter(GameMain.TargetType.EggHouse);
+		int x = generator.StayingBlock.Coord.x;
+		// The group nearest its column is tapped: one in the column empties cells under it.
+		Action tap = () => Board.Tap(Board.Nodes(PuzzleNodeInstance.NodeType.Normal).Where(InAGroup)
+			.OrderBy(n => Math.Abs(n.NodeInstance.StayingBlock.Coord.x - x)).First().gameObject);
+
+		for (int taps = 0; taps < 10 && generator.HitPoint == hp; taps++)
+			tap();
+		Assert.InRange(generator.HitPoint, 1, hp - 1);
+
+		for (int taps = 0; taps < 10 && game.Level.GetTargetCounter(GameMain.TargetType.EggHouse) == goal; taps++)
+		{
+			tap();
+			GameRun.RunUntil(() => game.Level.GetTargetCounter(GameMain.TargetType.EggHouse) < goal, 3f);
+		}
+		Assert.Equal(goal - 1, game.Level.GetTargetCounter(GameMain.TargetType.EggHouse));
+		Assert.True(GameRun.RunUntil(() => Board.Nodes(PuzzleNodeInstance.NodeType.NodeGenerator).Count == 0, 3f));
+	}
+
+	[Fact]
+	public void PortalBringsThePieceAboveItsGapIntoTheColumnBelowOnceACellThereEmpties()
+	{
+		GameMain game = Board.StartLevel(15);
+		PuzzleSceneInstance scene = game.GetScene();
+		// (5,6) is the portal's mouth, over the gap at (5,5); its exit is (5,4).
+		PuzzleNodeInstance above = ((PuzzleBlockInstance)scene.GetBlockFromCoord(new Vector2(5, 6), false)).StayingNode;
+		Func<bool> through = () => above.StayingBlock != null && above.StayingBlock.Coord.x == 5 && above.StayingBlock.Coord.y < 5;
+
+		for (int taps = 0; taps < 5 && !through(); taps++)
+		{
+			Board.Tap(Board.Nodes(PuzzleNodeInstance.NodeType.Normal).Where(n => InAGroup(n) && n.NodeInstance.StayingBlock.Coord.y < 5)
+				.OrderBy(n => Math.Abs(n.NodeInstance.StayingBlock.Coord.x - 5) + 4 - n.NodeInstance.StayingBlock.Coord.y).First().gameObject);
+			GameRun.RunUntil(through, 3f);
+		}
+		Assert.True(through());
+	}
+
+	[Fact]
+	public void AirplaneBesideAPopTakesOffForItsGoalAndFliesToPopAPieceOfAnotherGoal()
+	{
+		GameMain game = Board.StartLevel(16);
+		int goal = game.Level.GetTargetCounter(GameMain.TargetType.Airplane);
+		List<PuzzleNodeInstance> aimed = GamePuzzleNodeAirplane.occupiedGoalNode.ToList();
+
+		TapUntilGoalDrops(game, GameMain.TargetType.Airplane, n => Beside(n).Any(o => o.Type == PuzzleNodeInstance.NodeType.Airplane));
+		Assert.Equal(goal - 1, game.Level.GetTargetCounter(GameMain.TargetType.Airplane));
+
+		PuzzleNodeInstance aim = null;
+		Assert.True(GameRun.RunUntil(() => (aim = GamePuzzleNodeAirplane.occupiedGoalNode.Except(aimed).FirstOrDefault()) != null, 3f), "no plane took off");
+		Assert.Contains(game.GetTargetType(aim), new[] { GameMain.TargetType.Red, GameMain.TargetType.Yellow });
+		Assert.True(GameRun.RunUntil(() => aim.SceneNode == null, 5f), "the plane's aim was not popped");
+	}
+
+	[Fact]
+	public void PlantTakesAHitPerTurnFromAPopBesideItsGrowingCellAndCountsTowardItsGoalWhenFullyGrown()
+	{
+		GameMain game = Board.StartLevel(17);
+		PuzzleNodePlant plant = (PuzzleNodePlant)Board.Nodes(PuzzleNodeInstance.NodeType.Plant).Single().NodeInstance;
+		int goal = game.Level.GetTargetCounter(GameMain.TargetType.Plant);
+		List<int> hits = new List<int> { plant.HitPoint };
+		// The cell that takes the next hit climbs from the plant's foot, one cell per hit.
+		Func<PuzzleNodeInstance> growing = () =>
+		{
+			PuzzleBlock at = plant.StayingBlock;
+			for (int up = 1; up < plant.GetIndexFromHitPoint(); up++)
+				at = at.GetCoordNeighbour(PuzzleScene.PuzzleDir.Up);
+			return at.StayingNode;
+		};
+
+		// The group nearest that cell is tapped: one beside it hits the plant, another moves pieces toward it.
+		for (int taps = 0; taps < 20 && plant.HitPoint > 0; taps++)
+		{
+			PuzzleBlock at = growing().StayingBlock;
+			Board.Tap(Board.Nodes(PuzzleNodeInstance.NodeType.Normal).Where(InAGroup)
+				.OrderBy(n => Math.Abs(n.NodeInstance.StayingBlock.Coord.x - at.Coord.x) + Math.Abs(n.NodeInstance.StayingBlock.Coord.y - at.Coord.y)).First().gameObject);
+			GameRun.RunUntil(() => plant.HitPoint != hits.Last(), 3f);
+			if (plant.HitPoint != hits.Last())
+				hits.Add(plant.HitPoint);
+		}
+		Assert.Equal(new[] { 4, 3, 2, 1, 0 }, hits);
+		Assert.True(GameRun.RunUntil(() => game.Level.GetTargetCounter(GameMain.TargetType.Plant) == goal - 1, 3f));
+	}
+
+	[Fact]
+	public void MagicBallLightsAtAPopBesideItAndAPopOfItsColourThenClearsItForItsGoal()
+	{
+		GameMain game = Board.StartLevel(19);
+		int goal = game.Level.GetTargetCounter(GameMain.TargetType.MagicBall);
+		Func<List<PuzzleNodeInstance>> balls = () => Board.Nodes(PuzzleNodeInstance.NodeType.MagicBall).Select(b => b.NodeInstance).ToList();
+		Assert.All(balls(), b => Assert.Equal(2, b.HitPoint));
+		// A group that hits a ball is tapped: any beside an unlit one, one of its colour beside a lit one;
+		// else the group nearest a ball.
+		Func<GamePuzzleNode, bool> hits = n => Beside(n).Any(o => o.Type == PuzzleNodeInstance.NodeType.MagicBall && (o.HitPoint == 2 || o.Value == n.NodeInstance.Value));
+		Func<GamePuzzleNode, int> toBall = n => balls().Min(b => Math.Abs(b.StayingBlock.Coord.x - n.NodeInstance.StayingBlock.Coord.x) + Math.Abs(b.StayingBlock.Coord.y - n.NodeInstance.StayingBlock.Coord.y));
+
+		bool lit = false;
+		for (int taps = 0; taps < 20 && game.Level.GetTargetCounter(GameMain.TargetType.MagicBall) == goal; taps++)
+		{
+			Board.Tap(Board.Nodes(PuzzleNodeInstance.NodeType.Normal).Where(InAGroup).OrderByDescending(hits).ThenBy(toBall).First().gameObject);
+			GameRun.RunUntil(() => game.Level.GetTargetCounter(GameMain.TargetType.MagicBall) < goal, 3f);
+			lit |= balls().Any(b => b.HitPoint == 1);
+		}
+		Assert.True(lit, "no ball was lit");
+		Assert.True(game.Level.GetTargetCounter(GameMain.TargetType.MagicBall) < goal);
+		Assert.True(GameRun.RunUntil(() => balls().Count == game.Level.GetTargetCounter(GameMain.TargetType.MagicBall), 3f));
 	}
 }
