@@ -164,6 +164,7 @@ public class ObstacleTests
 	[Theory]
 	[InlineData(30, PuzzleNodeInstance.NodeType.PoppenByItem, GameMain.TargetType.Pig)]
 	[InlineData(6, PuzzleNodeInstance.NodeType.Amber, GameMain.TargetType.Amber)]
+	[InlineData(6, PuzzleNodeInstance.NodeType.PoppenByItemLocked, GameMain.TargetType.LockedPig)]
 	public void PigOrAmberStandsAPopBesideItButTheHammerBreaksItForItsGoal(int level, PuzzleNodeInstance.NodeType piece, GameMain.TargetType target)
 	{
 		WithHammers(1, () =>
