@@ -204,6 +204,25 @@ public class ObstacleTests
 	}
 
 	[Fact]
+	public void GiftLosesItsWrappingAtAHammerAndTheNextTurnsItIntoItsPowerUp()
+	{
+		WithHammers(2, () =>
+		{
+			GameMain game = Board.StartLevel(8);
+			PuzzleNodeInstance gift = Board.Nodes(PuzzleNodeInstance.NodeType.Gift).Single().NodeInstance;
+			Assert.Equal(2, gift.HitPoint);
+			Hammer(game, gift.SceneNode.gameObject);
+			Assert.True(GameRun.RunUntil(() => gift.HitPoint == 1, 3f), "the hammer did not unwrap it");
+
+			PuzzleBlock block = gift.StayingBlock;
+			Hammer(game, gift.SceneNode.gameObject);
+			Assert.True(GameRun.RunUntil(() => block.StayingNode != null && block.StayingNode.IsItemNode(), 5f), "the gift left no power-up");
+			Assert.Equal(PuzzleNodeInstance.ItemType.Area3, ((PuzzleNodeInstance)block.StayingNode).Item);
+			Assert.Empty(Board.Nodes(PuzzleNodeInstance.NodeType.Gift));
+		});
+	}
+
+	[Fact]
 	public void BalloonOverFourCellsTakesAHitPerHammerOnAnyOfThemAndCountsTowardItsGoalWhenBurst()
 	{
 		WithHammers(3, () =>
