@@ -223,6 +223,25 @@ public class ObstacleTests
 	}
 
 	[Fact]
+	public void BucketFilledByThreeHammersTurnsThreePiecesIntoCombosOfItsColourAndStartsOver()
+	{
+		WithHammers(3, () =>
+		{
+			GameMain game = Board.StartLevel(9);
+			PuzzleNodeInstance bucket = Board.Nodes(PuzzleNodeInstance.NodeType.Bucket).Single().NodeInstance;
+			Func<int> combos = () => Board.Nodes(PuzzleNodeInstance.NodeType.Normal).Count(n => n.NodeInstance.IsComboNode() && n.NodeInstance.Value == bucket.Value);
+			Assert.Equal(0, combos());
+			for (int hits = 1; hits <= 3; hits++)
+			{
+				Hammer(game, bucket.SceneNode.gameObject);
+				Assert.True(GameRun.RunUntil(() => bucket.HitPoint == 3 - hits, 3f), "hit " + hits + " left " + bucket.HitPoint);
+			}
+			Assert.True(GameRun.RunUntil(() => combos() == 3, 5f), "the bucket made " + combos() + " combos");
+			Assert.Equal(3, bucket.HitPoint);
+		});
+	}
+
+	[Fact]
 	public void BalloonOverFourCellsTakesAHitPerHammerOnAnyOfThemAndCountsTowardItsGoalWhenBurst()
 	{
 		WithHammers(3, () =>
