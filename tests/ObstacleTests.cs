@@ -139,14 +139,16 @@ public class ObstacleTests
 		Assert.True(cakes().Sum(c => c.NodeInstance.HitPoint) <= hits - 2 * eaten);
 	}
 
-	[Fact]
-	public void ChocolateSpreadsAfterATurnThatLeavesItAndABesidePopBreaksItForItsGoal()
+	/// <summary>Level 28 starts with chocolate; level 3's ice hole, which nothing breaks, spreads it.</summary>
+	[Theory]
+	[InlineData(28)]
+	[InlineData(3)]
+	public void ChocolateSpreadsAfterATurnThatLeavesItAndABesidePopBreaksItForItsGoal(int level)
 	{
-		GameMain game = Board.StartLevel(28);
+		GameMain game = Board.StartLevel(level);
 		Func<int> chocolate = () => Board.Nodes(PuzzleNodeInstance.NodeType.LockedExpanding).Count;
 		Func<GamePuzzleNode, bool> besideChocolate = n => Beside(n).Any(o => o.Type == PuzzleNodeInstance.NodeType.LockedExpanding);
 		int before = chocolate();
-		Assert.True(before > 0);
 
 		// A turn that pops none of it lets it spread to a neighbour.
 		for (int taps = 0; taps < 5 && chocolate() <= before; taps++)
