@@ -167,6 +167,7 @@ public class ObstacleTests
 	[InlineData(30, PuzzleNodeInstance.NodeType.PoppenByItem, GameMain.TargetType.Pig)]
 	[InlineData(6, PuzzleNodeInstance.NodeType.Amber, GameMain.TargetType.Amber)]
 	[InlineData(6, PuzzleNodeInstance.NodeType.PoppenByItemLocked, GameMain.TargetType.LockedPig)]
+	[InlineData(4, PuzzleNodeInstance.NodeType.Universal, GameMain.TargetType.AutoUniversal)]
 	public void PigOrAmberStandsAPopBesideItButTheHammerBreaksItForItsGoal(int level, PuzzleNodeInstance.NodeType piece, GameMain.TargetType target)
 	{
 		WithHammers(1, () =>
