@@ -245,6 +245,32 @@ public class ObstacleTests
 	}
 
 	[Fact]
+	public void FrozenPieceHitByAPopBesideItWaitsAndPopsItselfAtTheNextTurn()
+	{
+		GameMain game = Board.StartLevel(6);
+		Func<int> frozen = () => Board.Nodes(PuzzleNodeInstance.NodeType.Frozen).Count;
+		int before = frozen();
+		Assert.True(before > 0);
+		for (int taps = 0; taps < 6 && frozen() == before; taps++)
+		{
+			GameRun.RunUntil(() => game.CanPlayerClick(), 3f);
+			List<GamePuzzleNode> groups = Board.Nodes(PuzzleNodeInstance.NodeType.Normal).Where(InAGroup).ToList();
+			GamePuzzleNode group = groups.FirstOrDefault(n => Beside(n).Any(o => o.Type == PuzzleNodeInstance.NodeType.Frozen));
+			if (group == null)
+			{
+				Board.Tap(groups.First().gameObject);
+				continue;
+			}
+			PuzzleNodeInstance tapped = group.NodeInstance;
+			Board.Tap(group.gameObject);
+			Assert.True(GameRun.RunUntil(() => tapped.SceneNode == null, 3f), "the group did not pop");
+			Assert.Equal(before, frozen());
+			GameRun.RunUntil(() => frozen() < before, 3f);
+		}
+		Assert.True(frozen() < before, "no frozen piece popped");
+	}
+
+	[Fact]
 	public void BalloonOverFourCellsTakesAHitPerHammerOnAnyOfThemAndCountsTowardItsGoalWhenBurst()
 	{
 		WithHammers(3, () =>
