@@ -271,6 +271,24 @@ public class ObstacleTests
 	}
 
 	[Fact]
+	public void BlockerStandsPopsBesideItAndHoldsItsCellSoNothingFallsPastIt()
+	{
+		GameMain game = Board.StartLevel(9);
+		PuzzleNodeInstance blocker = Board.Nodes(PuzzleNodeInstance.NodeType.Blocker).Single().NodeInstance;
+		PuzzleBlock cell = blocker.StayingBlock;
+		PuzzleBlock under = cell.GetCoordNeighbour(PuzzleScene.PuzzleDir.Down);
+		for (int taps = 0; taps < 6 && under.StayingNode != null; taps++)
+		{
+			GameRun.RunUntil(() => game.CanPlayerClick(), 3f);
+			List<GamePuzzleNode> groups = Board.Nodes(PuzzleNodeInstance.NodeType.Normal).Where(InAGroup).ToList();
+			Board.Tap((groups.FirstOrDefault(n => n.NodeInstance == under.StayingNode) ?? groups.FirstOrDefault(n => Beside(n).Contains(blocker)) ?? groups.First()).gameObject);
+			GameRun.RunUntil(() => under.StayingNode == null && game.CanPlayerClick(), 3f);
+		}
+		Assert.Null(under.StayingNode);
+		Assert.Same(blocker, cell.StayingNode);
+	}
+
+	[Fact]
 	public void BalloonOverFourCellsTakesAHitPerHammerOnAnyOfThemAndCountsTowardItsGoalWhenBurst()
 	{
 		WithHammers(3, () =>
