@@ -163,6 +163,7 @@ public class ObstacleTests
 		Assert.True(game.Level.GetTargetCounter(GameMain.TargetType.Chocolate) < goal);
 	}
 
+	/// <summary>A pig, amber, a locked pig (level 6) or a universal piece (level 4): only boosters and power-ups break it.</summary>
 	[Theory]
 	[InlineData(30, PuzzleNodeInstance.NodeType.PoppenByItem, GameMain.TargetType.Pig)]
 	[InlineData(6, PuzzleNodeInstance.NodeType.Amber, GameMain.TargetType.Amber)]
@@ -271,21 +272,20 @@ public class ObstacleTests
 	}
 
 	[Fact]
-	public void BlockerStandsPopsBesideItAndHoldsItsCellSoNothingFallsPastIt()
+	public void BlockerHoldsItsCellSoNothingFallsPastItIntoTheCellUnderIt()
 	{
-		GameMain game = Board.StartLevel(9);
-		PuzzleNodeInstance blocker = Board.Nodes(PuzzleNodeInstance.NodeType.Blocker).Single().NodeInstance;
-		PuzzleBlock cell = blocker.StayingBlock;
-		PuzzleBlock under = cell.GetCoordNeighbour(PuzzleScene.PuzzleDir.Down);
-		for (int taps = 0; taps < 6 && under.StayingNode != null; taps++)
+		WithHammers(1, () =>
 		{
-			GameRun.RunUntil(() => game.CanPlayerClick(), 3f);
-			List<GamePuzzleNode> groups = Board.Nodes(PuzzleNodeInstance.NodeType.Normal).Where(InAGroup).ToList();
-			Board.Tap((groups.FirstOrDefault(n => n.NodeInstance == under.StayingNode) ?? groups.FirstOrDefault(n => Beside(n).Contains(blocker)) ?? groups.First()).gameObject);
-			GameRun.RunUntil(() => under.StayingNode == null && game.CanPlayerClick(), 3f);
-		}
-		Assert.Null(under.StayingNode);
-		Assert.Same(blocker, cell.StayingNode);
+			GameMain game = Board.StartLevel(9);
+			PuzzleNodeInstance blocker = Board.Nodes(PuzzleNodeInstance.NodeType.Blocker).Single().NodeInstance;
+			PuzzleBlock cell = blocker.StayingBlock;
+			PuzzleBlock under = cell.GetCoordNeighbour(PuzzleScene.PuzzleDir.Down);
+			Hammer(game, under.StayingNode.SceneNode.gameObject);
+			Assert.True(GameRun.RunUntil(() => under.StayingNode == null, 3f), "the hammer did not pop the piece under it");
+			GameRun.Run(2f);
+			Assert.Null(under.StayingNode);
+			Assert.Same(blocker, cell.StayingNode);
+		});
 	}
 
 	[Fact]
