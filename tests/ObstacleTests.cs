@@ -146,14 +146,16 @@ public class ObstacleTests
 		Assert.True(cakes().Sum(c => c.NodeInstance.HitPoint) <= hits - 2 * eaten);
 	}
 
-	[Fact]
-	public void ChocolateSpreadsAfterATurnThatLeavesItAndABesidePopBreaksItForItsGoal()
+	/// <summary>Level 28 starts with chocolate; level 3's ice hole, which nothing breaks, spreads it.</summary>
+	[Theory]
+	[InlineData(28)]
+	[InlineData(3)]
+	public void ChocolateSpreadsAfterATurnThatLeavesItAndABesidePopBreaksItForItsGoal(int level)
 	{
-		GameMain game = Board.StartLevel(28);
+		GameMain game = Board.StartLevel(level);
 		Func<int> chocolate = () => Board.Nodes(PuzzleNodeInstance.NodeType.LockedExpanding).Count;
 		Func<GamePuzzleNode, bool> besideChocolate = n => Beside(n).Any(o => o.Type == PuzzleNodeInstance.NodeType.LockedExpanding);
 		int before = chocolate();
-		Assert.True(before > 0);
 
 		// A turn that pops none of it lets it spread to a neighbour.
 		for (int taps = 0; taps < 5 && chocolate() <= before; taps++)
@@ -168,9 +170,12 @@ public class ObstacleTests
 		Assert.True(game.Level.GetTargetCounter(GameMain.TargetType.Chocolate) < goal);
 	}
 
+	/// <summary>A pig, amber, a locked pig (level 6) or a universal piece (level 4): only boosters and power-ups break it.</summary>
 	[Theory]
 	[InlineData(30, PuzzleNodeInstance.NodeType.PoppenByItem, GameMain.TargetType.Pig)]
 	[InlineData(6, PuzzleNodeInstance.NodeType.Amber, GameMain.TargetType.Amber)]
+	[InlineData(6, PuzzleNodeInstance.NodeType.PoppenByItemLocked, GameMain.TargetType.LockedPig)]
+	[InlineData(4, PuzzleNodeInstance.NodeType.Universal, GameMain.TargetType.AutoUniversal)]
 	public void PigOrAmberStandsAPopBesideItButTheHammerBreaksItForItsGoal(int level, PuzzleNodeInstance.NodeType piece, GameMain.TargetType target)
 	{
 		WithHammers(1, () =>
@@ -206,6 +211,87 @@ public class ObstacleTests
 			int goal = game.Level.GetTargetCounter(GameMain.TargetType.Dirty);
 			TapUntilGoalDrops(game, GameMain.TargetType.Dirty, n => n.NodeInstance.StayingBlock.HitPoint > 0);
 			Assert.True(game.Level.GetTargetCounter(GameMain.TargetType.Dirty) < goal);
+		});
+	}
+
+	[Fact]
+	public void GiftLosesItsWrappingAtAHammerAndTheNextTurnsItIntoItsPowerUp()
+	{
+		WithHammers(2, () =>
+		{
+			GameMain game = Board.StartLevel(8);
+			PuzzleNodeInstance gift = Board.Nodes(PuzzleNodeInstance.NodeType.Gift).Single().NodeInstance;
+			Assert.Equal(2, gift.HitPoint);
+			Hammer(game, gift.SceneNode.gameObject);
+			Assert.True(GameRun.RunUntil(() => gift.HitPoint == 1, 3f), "the hammer did not unwrap it");
+
+			PuzzleBlock block = gift.StayingBlock;
+			Hammer(game, gift.SceneNode.gameObject);
+			Assert.True(GameRun.RunUntil(() => block.StayingNode != null && block.StayingNode.IsItemNode(), 5f), "the gift left no power-up");
+			Assert.Equal(PuzzleNodeInstance.ItemType.Area3, ((PuzzleNodeInstance)block.StayingNode).Item);
+			Assert.Empty(Board.Nodes(PuzzleNodeInstance.NodeType.Gift));
+		});
+	}
+
+	[Fact]
+	public void BucketFilledByThreeHammersTurnsThreePiecesIntoCombosOfItsColourAndStartsOver()
+	{
+		WithHammers(3, () =>
+		{
+			GameMain game = Board.StartLevel(9);
+			PuzzleNodeInstance bucket = Board.Nodes(PuzzleNodeInstance.NodeType.Bucket).Single().NodeInstance;
+			Func<int> combos = () => Board.Nodes(PuzzleNodeInstance.NodeType.Normal).Count(n => n.NodeInstance.IsComboNode() && n.NodeInstance.Value == bucket.Value);
+			Assert.Equal(0, combos());
+			for (int hits = 1; hits <= 3; hits++)
+			{
+				Hammer(game, bucket.SceneNode.gameObject);
+				Assert.True(GameRun.RunUntil(() => bucket.HitPoint == 3 - hits, 3f), "hit " + hits + " left " + bucket.HitPoint);
+			}
+			Assert.True(GameRun.RunUntil(() => combos() == 3, 5f), "the bucket made " + combos() + " combos");
+			Assert.Equal(3, bucket.HitPoint);
+		});
+	}
+
+	[Fact]
+	public void FrozenPieceHitByAPopBesideItWaitsAndPopsItselfAtTheNextTurn()
+	{
+		GameMain game = Board.StartLevel(6);
+		Func<int> frozen = () => Board.Nodes(PuzzleNodeInstance.NodeType.Frozen).Count;
+		int before = frozen();
+		Assert.True(before > 0);
+		for (int taps = 0; taps < 6 && frozen() == before; taps++)
+		{
+			GameRun.RunUntil(() => game.CanPlayerClick(), 3f);
+			List<GamePuzzleNode> groups = Board.Nodes(PuzzleNodeInstance.NodeType.Normal).Where(InAGroup).ToList();
+			GamePuzzleNode group = groups.FirstOrDefault(n => Beside(n).Any(o => o.Type == PuzzleNodeInstance.NodeType.Frozen));
+			if (group == null)
+			{
+				Board.Tap(groups.First().gameObject);
+				continue;
+			}
+			PuzzleNodeInstance tapped = group.NodeInstance;
+			Board.Tap(group.gameObject);
+			Assert.True(GameRun.RunUntil(() => tapped.SceneNode == null, 3f), "the group did not pop");
+			Assert.Equal(before, frozen());
+			GameRun.RunUntil(() => frozen() < before, 3f);
+		}
+		Assert.True(frozen() < before, "no frozen piece popped");
+	}
+
+	[Fact]
+	public void BlockerHoldsItsCellSoNothingFallsPastItIntoTheCellUnderIt()
+	{
+		WithHammers(1, () =>
+		{
+			GameMain game = Board.StartLevel(9);
+			PuzzleNodeInstance blocker = Board.Nodes(PuzzleNodeInstance.NodeType.Blocker).Single().NodeInstance;
+			PuzzleBlock cell = blocker.StayingBlock;
+			PuzzleBlock under = cell.GetCoordNeighbour(PuzzleScene.PuzzleDir.Down);
+			Hammer(game, under.StayingNode.SceneNode.gameObject);
+			Assert.True(GameRun.RunUntil(() => under.StayingNode == null, 3f), "the hammer did not pop the piece under it");
+			GameRun.Run(2f);
+			Assert.Null(under.StayingNode);
+			Assert.Same(blocker, cell.StayingNode);
 		});
 	}
 
