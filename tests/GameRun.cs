@@ -50,6 +50,13 @@ public static class GameRun
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
 		StartServer();
 		Program.RegisterScenes();
+		// A level started by a test is dealt the same board in every run: its seed is set as its scene is built.
+		string puzzle = ((ValueTuple<string, string>[])typeof(Program).GetField("Scenes", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Single(s => s.Item1 == "PuzzleGame").Item2;
+		PlayerLoop.RegisterScene("PuzzleGame", () =>
+		{
+			Prefabs.BuildScene(puzzle);
+			UnityEngine.Random.InitState(Board.Seed);
+		});
 		PlayerLoop.LoadSceneNow("GameLoading");
 		Assert.True(RunUntil(() => GDEDataManagerEx.GotData() && PelviRio.NetworkManager.Instance.InitOk, 30f), "the game did not start");
 		Run(2f);
@@ -113,6 +120,9 @@ public static class GameRun
 /// <summary>A level played as the player does: started from the level popup's path, its nodes tapped.</summary>
 public static class Board
 {
+	/// <summary>The seed of the next level a test starts.</summary>
+	public static int Seed;
+
 	/// <summary>Starts the level as the map's level popup does: last visited level, then the puzzle scene.</summary>
 	public static GameMain StartLevel(int level)
 	{
@@ -122,8 +132,7 @@ public static class Board
 		UserStatusManager.Instance.SetLastVisitedLevel(level);
 		// The map is reached through the title, which ends an event's levels.
 		GameLevelManager.Instance.SpecialLevel = 0;
-		// The same board for the level in every run, so that a test plays the same game each time.
-		UnityEngine.Random.InitState(level);
+		Seed = level;
 		UILoadLevelManager.LoadLevle(null);
 		Assert.True(GameRun.RunUntil(() => GameMain.Instance != null && GameMain.Instance != before && GameMain.Instance.Level != null && GameMain.Instance.CanPlayerClick(), 20f), "level " + level + " did not start");
 		return GameMain.Instance;

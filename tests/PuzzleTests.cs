@@ -231,7 +231,7 @@ public class PuzzleTests
 
 		Board.Tap(title.transform.Find("SpecialLevelButton").gameObject);
 		Assert.True(GameRun.RunUntil(() => Object.FindObjectOfType<UIChickEnterView>() != null, 5f), "no event popup");
-		Random.InitState(12001 + progress);
+		Board.Seed = 12001 + progress;
 		Board.Tap(Object.FindObjectOfType<UIChickEnterView>().transform.Find("EnterButton").gameObject);
 		Assert.True(GameRun.RunUntil(() => GameMain.Instance != null && GameMain.Instance.Level != null && GameMain.Instance.CanPlayerClick(), 20f), "the event level did not start");
 		return GameMain.Instance;
