@@ -231,15 +231,26 @@ public class MapTests
 	[InlineData("challengeButton", "GameMenuChallenge")]
 	[InlineData("shopButton", "GameMenuShop")]
 	[InlineData("chapterButton", "GameMenuChapter")]
+	[InlineData("questButton", "GameMenuQuest")]
 	public void SideSceneOpensFromTheMapAndItsBackButtonReturns(string button, string scene)
 	{
 		GameMenuMain map = OnMap();
-		Tap(map.transform.Find("mapHud/expandGrid/" + button));
-		Assert.True(GameRun.RunUntil(() => SceneManager.GetActiveScene().name == scene && Object.FindObjectOfType<GameMenuMain>() == null, 10f), scene + " did not load");
-		GameRun.Run(2f);
+		// The quests open past level 3.
+		int cleared = UserStatusManager.Instance.GetClearedLevel();
+		UserStatusManager.Instance.SetClearedLevel(System.Math.Max(cleared, 4));
+		try
+		{
+			Tap(map.transform.Find("mapHud/expandGrid/" + button));
+			Assert.True(GameRun.RunUntil(() => SceneManager.GetActiveScene().name == scene && Object.FindObjectOfType<GameMenuMain>() == null, 10f), scene + " did not load");
+			GameRun.Run(2f);
 
-		Tap(Object.FindObjectsOfType<Transform>().Single(t => t.parent == null && t.Find("BackButton") != null).Find("BackButton"));
-		Assert.True(GameRun.RunUntil(() => SceneManager.GetActiveScene().name == "GameMainMenu" && Object.FindObjectOfType<GameMenuMain>() != null, 10f), "no way back from " + scene);
+			Tap(Object.FindObjectsOfType<Transform>().Single(t => t.parent == null && t.Find("BackButton") != null).Find("BackButton"));
+			Assert.True(GameRun.RunUntil(() => SceneManager.GetActiveScene().name == "GameMainMenu" && Object.FindObjectOfType<GameMenuMain>() != null, 10f), "no way back from " + scene);
+		}
+		finally
+		{
+			UserStatusManager.Instance.SetClearedLevel(cleared);
+		}
 	}
 
 	[Fact]
