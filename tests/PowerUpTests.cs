@@ -343,4 +343,41 @@ public class PowerUpTests
 			Assert.False(game.IsPicking());
 		}, paintingPetId);
 	}
+
+	/// <summary>Pets 3..8 cast a skill each of its own kind on a picked piece; each case checks its board change.</summary>
+	[Theory]
+	[InlineData(3)] // random bombing: four pieces and their neighbours pop
+	[InlineData(4)] // bombing: the picked piece and its neighbours pop
+	[InlineData(5)] // combo: pieces with no neighbour of their colour turn into combos
+	[InlineData(6)] // shuffling: the pieces swap cells, none pops
+	[InlineData(7)] // random colouring: five pieces turn red
+	[InlineData(8)] // rocketing: the picked piece turns into a rocket
+	public void EachPetsSkillChangesTheBoardInItsOwnWay(int pet)
+	{
+		WithPet((game, ally) =>
+		{
+			ally.ForceMaxMP();
+			GameObject skillButton = game.AllyCD.transform.Find("SkillButton").gameObject;
+			Assert.True(GameRun.RunUntil(() => game.GetComponentInChildren<CharacterAnimControll>().IsInReadySkillIdle(), 5f));
+			Dictionary<PuzzleBlock, PuzzleNodeInstance> was = Board.Nodes(PuzzleNodeInstance.NodeType.Normal).ToDictionary(n => n.NodeInstance.StayingBlock as PuzzleBlock, n => n.NodeInstance);
+			System.Func<int> combos = () => was.Keys.Count(b => b.StayingNode != null && b.StayingNode.IsComboNode());
+			System.Func<int> reds = () => was.Keys.Count(b => b.StayingNode != null && b.StayingNode.Value == PuzzleNodeInstance.NodeValue.Red);
+			int combosBefore = combos(), redsBefore = reds();
+			PuzzleNodeInstance picked = was.Values.First(n => !n.IsComboNode());
+			System.Func<bool> changed = pet switch
+			{
+				3 => () => was.Values.Count(n => n.SceneNode == null) >= 4,
+				4 => () => picked.SceneNode == null && was.Values.Count(n => n.SceneNode == null) >= 4,
+				5 => () => combos() > combosBefore,
+				6 => () => was.Values.All(n => n.SceneNode != null) && was.Count(p => p.Value.StayingBlock != p.Key) > 1,
+				7 => () => reds() >= redsBefore + 5,
+				_ => () => Board.Nodes(PuzzleNodeInstance.NodeType.Item).Count > 0,
+			};
+
+			Board.Tap(skillButton);
+			Board.Tap(picked.SceneNode.gameObject);
+			Assert.True(GameRun.RunUntil(() => ally.GetMp() == 0 && changed(), 5f));
+			Assert.False(game.IsPicking());
+		}, pet);
+	}
 }
