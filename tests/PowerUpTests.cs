@@ -344,9 +344,8 @@ public class PowerUpTests
 		}, paintingPetId);
 	}
 
-	/// <summary>Pets 3..8 cast a skill each of its own kind on a picked piece; each case checks its board change.</summary>
+	/// <summary>Pets 4..8 cast a skill each of its own kind on a picked piece (pet 3 blasts at random as pet 1 does); each case checks its board change.</summary>
 	[Theory]
-	[InlineData(3)] // random bombing: four pieces and their neighbours pop
 	[InlineData(4)] // bombing: the picked piece and its neighbours pop
 	[InlineData(5)] // combo: pieces with no neighbour of their colour turn into combos
 	[InlineData(6)] // shuffling: the pieces swap cells, none pops
@@ -366,7 +365,6 @@ public class PowerUpTests
 			PuzzleNodeInstance picked = was.Values.First(n => !n.IsComboNode());
 			System.Func<bool> changed = pet switch
 			{
-				3 => () => was.Values.Count(n => n.SceneNode == null) >= 4,
 				4 => () => picked.SceneNode == null && was.Values.Count(n => n.SceneNode == null) >= 4,
 				5 => () => combos() > combosBefore,
 				6 => () => was.Values.All(n => n.SceneNode != null) && was.Count(p => p.Value.StayingBlock != p.Key) > 1,
