@@ -300,15 +300,20 @@ public class PowerUpTests
 		});
 	}
 
+	/// <summary>Fills the pet's bar (the cheat panel's and the tutorial's way), waits for its ready pose and gives its skill button.</summary>
+	static GameObject ChargedSkillButton(GameMain game, PuzzleMonster pet)
+	{
+		pet.ForceMaxMP();
+		Assert.True(GameRun.RunUntil(() => game.GetComponentInChildren<CharacterAnimControll>().IsInReadySkillIdle(), 5f));
+		return game.AllyCD.transform.Find("SkillButton").gameObject;
+	}
+
 	[Fact]
 	public void ChargedPetsPickIsCancelledByASecondTapAndItsCastOnANodeBlastsPieces()
 	{
 		WithPet((game, pet) =>
 		{
-			// The cheat panel's and the tutorial's way to fill the bar.
-			pet.ForceMaxMP();
-			GameObject skillButton = game.AllyCD.transform.Find("SkillButton").gameObject;
-			Assert.True(GameRun.RunUntil(() => game.GetComponentInChildren<CharacterAnimControll>().IsInReadySkillIdle(), 5f));
+			GameObject skillButton = ChargedSkillButton(game, pet);
 			Board.Tap(skillButton);
 			Assert.True(game.IsPicking());
 
@@ -330,9 +335,7 @@ public class PowerUpTests
 	{
 		WithPet((game, pet) =>
 		{
-			pet.ForceMaxMP();
-			GameObject skillButton = game.AllyCD.transform.Find("SkillButton").gameObject;
-			Assert.True(GameRun.RunUntil(() => game.GetComponentInChildren<CharacterAnimControll>().IsInReadySkillIdle(), 5f));
+			GameObject skillButton = ChargedSkillButton(game, pet);
 			Board.Tap(skillButton);
 			PuzzleBlock block = Board.Nodes(PuzzleNodeInstance.NodeType.Normal).First(n => n.NodeInstance.Value != PuzzleNodeInstance.NodeValue.Red).NodeInstance.StayingBlock;
 			Board.Tap(block.StayingNode.SceneNode.gameObject);
@@ -355,9 +358,7 @@ public class PowerUpTests
 	{
 		WithPet((game, ally) =>
 		{
-			ally.ForceMaxMP();
-			GameObject skillButton = game.AllyCD.transform.Find("SkillButton").gameObject;
-			Assert.True(GameRun.RunUntil(() => game.GetComponentInChildren<CharacterAnimControll>().IsInReadySkillIdle(), 5f));
+			GameObject skillButton = ChargedSkillButton(game, ally);
 			Dictionary<PuzzleBlock, PuzzleNodeInstance> was = Board.Nodes(PuzzleNodeInstance.NodeType.Normal).ToDictionary(n => n.NodeInstance.StayingBlock as PuzzleBlock, n => n.NodeInstance);
 			System.Func<int> combos = () => was.Keys.Count(b => b.StayingNode != null && b.StayingNode.IsComboNode());
 			System.Func<int> reds = () => was.Keys.Count(b => b.StayingNode != null && b.StayingNode.Value == PuzzleNodeInstance.NodeValue.Red);
