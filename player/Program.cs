@@ -406,7 +406,7 @@ public static class Program
 					{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"..","component":"UIChickFailView"},"method":"Close"}]}}}]}]}]
 			""") + "]"),
 		("GameMenuKitchen", "[" + MainCamera + "," + Root("GameKitchenMain", """
-			{}
+			{"RecipeListUI":{"child":"RecipeListUI"},"KitchenView":{"child":"KitchenView"},"recipeHelp":{"child":"recipeHelp"}}
 			""", """
 			[{"name":"KitchenView","active":false,"components":["RectTransform",{"type":"UIKitchenView","fields":{"StoreItemPrefeb":{"prefab":"UI/Menu/Cells/Item"}}}],"children":[
 				{"name":"Kitchen","components":["RectTransform",{"type":"UIKitchen","fields":{"RoomPrefeb":{"prefab":"UI/Menu/Cells/KitchenRoom"}}}],"children":[{"name":"RoomGrid","components":["RectTransform","GridLayoutGroup"]}]},
@@ -414,7 +414,11 @@ public static class Program
 				{"name":"AddMagicLimiteText","components":["RectTransform","Text"]},
 				{"name":"magicText","components":["RectTransform","Text"]},
 				{"name":"storeText","components":["RectTransform","Text"]}]},
-			{"name":"RecipeListUI","components":["RectTransform",{"type":"UIRecipeList","fields":{"UIItem":{"prefab":"UI/Menu/Cells/RecipeItem"},"Kitchen":{"child":"../KitchenView/Kitchen"}}}],"children":[{"name":"Grid","components":["RectTransform","GridLayoutGroup"]},{"name":"magicText","components":["RectTransform","Text"]},{"name":"loveText","components":["RectTransform","Text"]}]},
+			{"name":"RecipeListUI","active":false,"components":["RectTransform",{"type":"UIRecipeList","fields":{"UIItem":{"prefab":"UI/Menu/Cells/RecipeItem"},"Kitchen":{"child":"../KitchenView/Kitchen"},"menuBtn":{"child":"menuBtn"},"materialBtn":{"child":"materialBtn"}}}],"children":[{"name":"Grid","components":["RectTransform","GridLayoutGroup"]},{"name":"magicText","components":["RectTransform","Text"]},{"name":"loveText","components":["RectTransform","Text"]},
+				{"name":"menuBtn","components":["RectTransform","Image","UIButtonImagesSwap",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"..","component":"UIRecipeList"},"method":"ShowRecipeList"}]}}}]},
+				{"name":"materialBtn","components":["RectTransform","Image","UIButtonImagesSwap",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"..","component":"UIRecipeList"},"method":"ShowGemList"}]}}}]},
+				{"name":"AddMagicButton","components":["RectTransform","Image",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"..","component":"UIRecipeList"},"method":"AddMagic"}]}}}]},
+				{"name":"CloseButton","components":["RectTransform","Image",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"..","component":"UIRecipeList"},"method":"Close"}]}}}]}]},
 			{"name":"recipeHelp","active":false,"components":["RectTransform","Image"],"children":[{"name":"Text","components":["RectTransform","Text"]}]},
 			{"name":"KitchenViewButton","components":["RectTransform","Image",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"..","component":"GameKitchenMain"},"method":"GoToKitchenView"}]}}}]},
 			{"name":"QuestButton","components":["RectTransform","Image",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"..","component":"GameKitchenMain"},"method":"GoToQuest"}]}}}]},
@@ -477,9 +481,20 @@ public static class Program
 			""") + "]"),
 		("GameMenuMail", "[" + MainCamera + "," + Root("GameMailMain") + "]"),
 		("GameMenuShop", "[" + MainCamera + "," + Root("GameShopMain", """
-			{}
+			{"giftsGrid":{"child":"GiftsView/Grid"},"itemsGrid":{"child":"ItemsView/Grid"},"payGrid":{"child":"PayView/Grid"},
+			"giftPrefab":{"prefab":"UI/Menu/Cells/ShopItem"},"itemPrefab":{"prefab":"UI/Menu/Cells/ShopItem"},"payPrefab":{"prefab":"UI/Menu/Cells/ShopItem"},
+			"giftsView":{"child":"GiftsView"},"itemsView":{"child":"ItemsView"},"payView":{"child":"PayView"},"collectView":{"child":"CollectView"}}
 			""", """
-			[{"name":"GiftTab","components":["RectTransform","Image",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"..","component":"GameShopMain"},"method":"OnShowGiftView"}]}}}]},
+			[{"name":"GiftsView","components":["RectTransform"],"children":[{"name":"Grid","components":["RectTransform","GridLayoutGroup"]}]},
+			{"name":"ItemsView","components":["RectTransform"],"children":[{"name":"Grid","components":["RectTransform","GridLayoutGroup"]}]},
+			{"name":"PayView","components":["RectTransform"],"children":[{"name":"Grid","components":["RectTransform","GridLayoutGroup"]}]},
+			{"name":"CollectView","active":false,"components":["RectTransform",{"type":"UICollectView","fields":{"costIcon":{"child":"costIcon"},"countText":{"child":"count"},"costText":{"child":"cost"},"confirmBtn":{"child":"ConfirmButton"}}}],"children":[
+				{"name":"costIcon","components":["RectTransform","Image"]},{"name":"count","components":["RectTransform","Text"]},{"name":"cost","components":["RectTransform","Text"]},
+				{"name":"AddButton","components":["RectTransform","Image",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"..","component":"UICollectView"},"method":"OnAdd"}]}}}]},
+				{"name":"ReduceButton","components":["RectTransform","Image",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"..","component":"UICollectView"},"method":"OnReduce"}]}}}]},
+				{"name":"ConfirmButton","components":["RectTransform","Image",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"..","component":"UICollectView"},"method":"OnConfirm"}]}}}]},
+				{"name":"CloseButton","components":["RectTransform","Image",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"..","component":"UICollectView"},"method":"Hide"}]}}}]}]},
+			{"name":"GiftTab","components":["RectTransform","Image",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"..","component":"GameShopMain"},"method":"OnShowGiftView"}]}}}]},
 			{"name":"ItemTab","components":["RectTransform","Image",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"..","component":"GameShopMain"},"method":"OnShowItemView"}]}}}]},
 			{"name":"PayTab","components":["RectTransform","Image",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"..","component":"GameShopMain"},"method":"OnShowPayView"}]}}}]},
 			{"name":"BackButton","components":["RectTransform","Image",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"..","component":"GameShopMain"},"method":"GotoMainMenu"}]}}}]}]

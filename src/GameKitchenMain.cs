@@ -40,7 +40,7 @@ public class GameKitchenMain : MonoBehaviourEx
 	
 	public void GoToRecipeListUI()
 	{
-
+		RecipeListUI.Show(ActiveKitchen.KitchenSave);
 	}
 
 	public void GoToKitchenView()

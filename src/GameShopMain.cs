@@ -44,6 +44,11 @@ public class GameShopMain : MonoBehaviour
     private ShopViewType viewType = ShopViewType.Gift;
     private int activeCollectId = -1;
 
+    /// <summary>
+    /// How many of each shop row the player has bought, against the rows' limits.
+    /// </summary>
+    public UserShop UserShops { get; private set; }
+
     private void Start()
     {
         Init();
@@ -51,8 +56,19 @@ public class GameShopMain : MonoBehaviour
         ShowShopView(viewType);
     }
 
+    /// <summary>
+    /// Each shop row goes to the grid of the tab its type names, built from that tab's cell.
+    /// </summary>
     public void Init()
     {
+        UserShops = new UserShop(UserStatusManager.Instance.GetCurrentUser());
+        Transform[] grids = { giftsGrid, itemsGrid, payGrid };
+        GameObject[] prefabs = { giftPrefab, itemPrefab, payPrefab };
+        foreach (var pair in GameShopManager.Instance.ItemDic)
+        {
+            var shop = pair.Value as GameDataShop;
+            Instantiate(prefabs[shop.Type], grids[shop.Type], false).GetComponent<UIShopItem>().SetShopItem(shop);
+        }
     }
     
     private void Update ()
@@ -107,9 +123,33 @@ public class GameShopMain : MonoBehaviour
         cv.SetConfirm(OnCollectItemCount);
     }
 
+    /// <summary>
+    /// Pays the picked count at the price the picker showed, gives the row's items that many times
+    /// and counts the purchase against the row's limit.
+    /// </summary>
     public void OnCollectItemCount(int count)
     {
-
+        var sd = GameShopManager.Instance.GetShopItem(activeCollectId);
+        int price = sd.Discount >= 0 ? sd.Discount : sd.CostCount;
+        if (!UserItemManager.Instance.TryRemoveItem(sd.CostId, price * count))
+        {
+            UIPopupPanel.Show("You need more sources.");
+            return;
+        }
+        for (int i = 0; i < sd.Item_Id.Count; i++)
+        {
+            UserItemManager.Instance.AddItem(sd.Item_Id[i], sd.Item_count[i] * count);
+        }
+        UserShops.AddShopItem(sd.Id, count);
+        UserShops.Save();
+        foreach (var cell in GetComponentsInChildren<UIShopItem>())
+        {
+            if (cell.shopData == sd)
+            {
+                cell.SetShopItem(sd);
+            }
+        }
+        PurchaseFinished();
     }
 
     /// <summary>

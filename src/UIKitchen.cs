@@ -17,6 +17,7 @@ public class UIKitchen : MonoBehaviour
 
 	void Start()
 	{
+        KitchenSave = new UserKitchen(UserStatusManager.Instance.GetCurrentUser());
         if (RoomPrefeb)
         {
             // Always builds 7 room slots with ids 0 to 6. UIKitchenRoom stops unlocking at index

@@ -41,6 +41,7 @@ public class UIRecipeItem : MonoBehaviourEx
 
     protected void OnButton()
     {
+        GameKitchenMain.Instance.ActiveKitchen.OnRecipeSelected(Recipe);
     }
 
     public void Set(GameDataFoodRecipe recipe)

@@ -18,7 +18,7 @@ public class UIShopItem : MonoBehaviourEx
 
     private int id;
     /// <summary>
-    /// Stays 0 here, because SetShopItem never assigns it.
+    /// The row's limit less what the player has bought of it.
     /// </summary>
     private int leftLimite = 0;
 
@@ -31,6 +31,8 @@ public class UIShopItem : MonoBehaviourEx
 
     public void SetShopItem(GameDataShop shop)
     {
+        shopData = shop;
+        leftLimite = shop.Limite - GameShopMain.Instance.UserShops.GetUserShopItemNumber(shop.Id);
         icon.sprite = GameAssetManager.LoadSprite(shop.Icon);
         bgImg.sprite = GameAssetManager.LoadSprite(shop.BgPic);
         // Tip sprites change only when named, so an empty name keeps whatever sprite is already

@@ -155,7 +155,7 @@ public class UserItemManager
 
     public bool TryToAddMagic(int count)
     {
-        return false;
+        return TryToAddValue(count, UserStatus.StatusType.MagicTicks, GameValueManager.ValueID.Stamina);
     }
 
     public bool TryToAddValue(int count, UserStatus.StatusType type, GameValueManager.ValueID limiteID)

@@ -254,6 +254,79 @@ public class MapTests
 	}
 
 	[Fact]
+	public void KitchenRecipeChosenForARoomCooksWithItsFlour()
+	{
+		GameMenuMain map = OnMap();
+		Tap(map.transform.Find("mapHud/expandGrid/kitchenButton"));
+		Assert.True(GameRun.RunUntil(() => GameKitchenMain.Instance != null && SceneManager.GetActiveScene().name == "GameMenuKitchen", 10f), "the kitchen did not load");
+		GameRun.Run(1f);
+		Transform kitchen = GameKitchenMain.Instance.transform;
+		Tap(kitchen.Find("KitchenViewButton"));
+		GameRun.Run(0.5f);
+		Tap(kitchen.Find("KitchenView/Kitchen/RoomGrid").GetChild(0));
+		GameRun.Run(0.5f);
+		Assert.True(kitchen.Find("RecipeListUI").gameObject.activeSelf, "no recipe list for the room");
+
+		GameDataFoodRecipe cake = GameFoodManager.Instance.GetRecipe(201);
+		UserItemManager.Instance.AddItem(cake.Source.Id, cake.Source.Count);
+		int flour = UserItemManager.Instance.GetCount(cake.Source.Id);
+		try
+		{
+			Tap(kitchen.GetComponentsInChildren<UIRecipeItem>().Single(r => r.Recipe == cake).transform.Find("TargetItem"));
+			Assert.Equal(flour - cake.Source.Count, UserItemManager.Instance.GetCount(cake.Source.Id));
+			UserKitchen saved = new UserKitchen(UserStatusManager.Instance.GetCurrentUser());
+			Assert.Equal(201, saved.GetRicipeIds()[0]);
+			Assert.True(saved.GetCookingBegin(0) > System.DateTime.MinValue.Ticks, "the first room did not start cooking");
+		}
+		finally
+		{
+			ES2.Delete(UserKitchen.SaveName);
+		}
+		Tap(kitchen.Find("BackButton"));
+		Assert.True(GameRun.RunUntil(() => GameMenuMain.Instance != null && SceneManager.GetActiveScene().name == "GameMainMenu", 10f), "no way back from the kitchen");
+	}
+
+	[Fact]
+	public void SideShopSellsAPickedCountOfARowWithinItsLimit()
+	{
+		GameMenuMain map = OnMap();
+		Tap(map.transform.Find("mapHud/expandGrid/shopButton"));
+		Assert.True(GameRun.RunUntil(() => GameShopMain.Instance != null && SceneManager.GetActiveScene().name == "GameMenuShop", 10f), "the shop did not load");
+		GameRun.Run(1f);
+		Transform shop = GameShopMain.Instance.transform;
+		GameDataShop hammers = GameShopManager.Instance.GetShopItem(0);
+		UserItemManager items = UserItemManager.Instance;
+		items.AddItem(hammers.CostId, hammers.CostCount * 2);
+		int coins = items.GetCount(hammers.CostId), owned = items.GetCount(hammers.Item_Id[0]);
+		try
+		{
+			UIShopItem row = shop.Find("GiftsView/Grid").GetComponentsInChildren<UIShopItem>().Single(r => r.shopData == hammers);
+			Tap(row.transform);
+			Tap(shop.Find("CollectView/AddButton"));
+			Tap(shop.Find("CollectView/ConfirmButton"));
+			Assert.Equal(coins - hammers.CostCount * 2, items.GetCount(hammers.CostId));
+			Assert.Equal(owned + hammers.Item_count[0] * 2, items.GetCount(hammers.Item_Id[0]));
+			Assert.Equal(hammers.Limite - 2, row.GetLeftLimite());
+			Assert.Equal(2, new UserShop(UserStatusManager.Instance.GetCurrentUser()).GetUserShopItemNumber(hammers.Id));
+
+			// Short of coins, nothing is bought.
+			items.TryRemoveItem(hammers.CostId, items.GetCount(hammers.CostId));
+			Tap(row.transform);
+			Tap(shop.Find("CollectView/ConfirmButton"));
+			Assert.Equal(owned + hammers.Item_count[0] * 2, items.GetCount(hammers.Item_Id[0]));
+			Assert.Equal(hammers.Limite - 2, row.GetLeftLimite());
+		}
+		finally
+		{
+			ES2.Delete(UserShop.SaveName);
+			items.TryRemoveItem(hammers.Item_Id[0], items.GetCount(hammers.Item_Id[0]) - owned);
+			items.AddItem(hammers.CostId, coins - hammers.CostCount * 2 - items.GetCount(hammers.CostId));
+		}
+		Tap(shop.Find("BackButton"));
+		Assert.True(GameRun.RunUntil(() => GameMenuMain.Instance != null && SceneManager.GetActiveScene().name == "GameMainMenu", 10f), "no way back from the shop");
+	}
+
+	[Fact]
 	public void CheatPanelOpensFromTheMapAndAddsItems()
 	{
 		GameMenuMain map = OnMap();
