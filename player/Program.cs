@@ -21,6 +21,38 @@ public static class Program
 	/// <summary>The camera that every scene has.</summary>
 	const string MainCamera = """{"name":"Main Camera","tag":"MainCamera","components":["Camera"]}""";
 
+	/// <summary>The map's right column: tabs that slide it in with the friends' mail, the system mail, the
+	/// map index or the settings (GameMailMain), and a shield that slides it out.</summary>
+	const string RightColumn = """
+		{"name":"RightColume","components":["RectTransform",{"type":"DOTweenAnimation","fields":{"id":"1","duration":0.3}},
+			{"type":"DOTweenAnimation","fields":{"id":"2","duration":0.3,"onComplete":{"m_PersistentCalls":[{"target":{"child":"","component":"UIRightColume"},"method":"MoveOutComplete"}]}}},
+			{"type":"UIRightColume","fields":{"shield":{"child":"Shield"}}},
+			{"type":"GameMailMain","fields":{"systemMailsGrid":{"child":"SystemMails/Grid"},"friendMailsGrid":{"child":"FriendMails/Grid"},"mailPrefab":{"prefab":"UI/Menu/Cells/MailItem"},
+				"selectFriendGrid":{"child":"RequestStamina/Grid"},"selectFriendPrefab":{"prefab":"UI/Menu/Cells/MailRequestItem"},"requestStaminaInfo":{"child":"RequestStamina/Info"},
+				"systemMailsView":{"child":"SystemMails"},"friendMailsView":{"child":"FriendMails"},"mapIndexView":{"child":"MapIndex"},"settingView":{"child":"Setting"},
+				"requestStaminaView":{"child":"RequestStamina"},"friendMailNew":{"child":"Tabs/FriendTab/New"},"friendToggle":{"child":"Tabs/FriendTab"}}}],"children":[
+			{"name":"Shield","active":false,"components":["RectTransform","Image",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"..","component":"UIRightColume"},"method":"OnShieldClick"}]}}}]},
+			{"name":"Tabs","components":["RectTransform","ToggleGroup"],"children":[
+				{"name":"FriendTab","components":["RectTransform","Image",{"type":"Toggle","fields":{"onValueChanged":{"m_PersistentCalls":[{"target":{"child":"../..","component":"GameMailMain"},"method":"OnShowFriendMails"}]}}},
+					{"type":"UIRightColumeTab","fields":{"Colume":{"child":"../.."},"Arrow":{"child":"Arrow"}}}],"children":[{"name":"Arrow","active":false,"components":["RectTransform","Image"]},{"name":"New","components":["RectTransform","Image"]}]},
+				{"name":"SystemTab","components":["RectTransform","Image",{"type":"Toggle","fields":{"onValueChanged":{"m_PersistentCalls":[{"target":{"child":"../..","component":"GameMailMain"},"method":"OnShowSystemMails"}]}}},
+					{"type":"UIRightColumeTab","fields":{"Colume":{"child":"../.."},"Arrow":{"child":"Arrow"}}}],"children":[{"name":"Arrow","active":false,"components":["RectTransform","Image"]}]},
+				{"name":"MapTab","components":["RectTransform","Image",{"type":"Toggle","fields":{"onValueChanged":{"m_PersistentCalls":[{"target":{"child":"../..","component":"GameMailMain"},"method":"OnShowMapIndex"}]}}},
+					{"type":"UIRightColumeTab","fields":{"Colume":{"child":"../.."},"Arrow":{"child":"Arrow"}}}],"children":[{"name":"Arrow","active":false,"components":["RectTransform","Image"]}]},
+				{"name":"SettingTab","components":["RectTransform","Image",{"type":"Toggle","fields":{"onValueChanged":{"m_PersistentCalls":[{"target":{"child":"../..","component":"GameMailMain"},"method":"OnShowSetting"}]}}},
+					{"type":"UIRightColumeTab","fields":{"Colume":{"child":"../.."},"Arrow":{"child":"Arrow"}}}],"children":[{"name":"Arrow","active":false,"components":["RectTransform","Image"]}]}]},
+			{"name":"FriendMails","components":["RectTransform",{"type":"UIFriendMailView","fields":{"nonEmptyGroup":{"child":"List"},"emptyGroup":{"child":"Empty"},"mailItemPrefab":{"prefab":"UI/Menu/Cells/MailItem"},"grid":{"child":"List"}}}],"children":[
+				{"name":"List","components":["RectTransform","GridLayoutGroup"]},{"name":"Empty","components":["RectTransform","Text"]},{"name":"Grid","components":["RectTransform","GridLayoutGroup"]},
+				{"name":"RequestStaminaButton","components":["RectTransform","Image",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"../..","component":"GameMailMain"},"method":"OnRequestStamina"}]}}}]}]},
+			{"name":"SystemMails","components":["RectTransform"],"children":[{"name":"Grid","components":["RectTransform","GridLayoutGroup"]}]},
+			{"name":"MapIndex","components":["RectTransform",{"type":"UIMapIndexView","fields":{"scrollRect":{"child":""},"grid":{"child":"Grid"}}}],"children":[{"name":"Grid","components":["RectTransform","GridLayoutGroup"]}]},
+			{"name":"Setting","components":["RectTransform"]},
+			{"name":"RequestStamina","active":false,"components":["RectTransform"],"children":[
+				{"name":"Info","components":["RectTransform","Text"]},{"name":"Grid","components":["RectTransform","GridLayoutGroup"]},
+				{"name":"SendButton","components":["RectTransform","Image",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"../..","component":"GameMailMain"},"method":"OnSendRequestStamina"}]}}}]},
+				{"name":"CloseButton","components":["RectTransform","Image",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"../..","component":"GameMailMain"},"method":"HidderRequestStaminaView"}]}}}]}]}]}
+		""";
+
 	/// <summary>A scene's root object named after its script, with the script's field values and the
 	/// children that a scene holds beyond the blank placeholders, described as a prefab is.</summary>
 	static string Root(string script, string fields = "{}", string children = "[]")
@@ -115,7 +147,7 @@ public static class Program
 				{"name":"rightArrow","components":["RectTransform","Image",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"..","component":"UILottory"},"method":"CharMoveRight"}]}}}]},
 				{"name":"PreviewButton","components":["RectTransform","Image",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"..","component":"UILottory"},"method":"ShowOverview"}]}}}]},
 				{"name":"CloseButton","components":["RectTransform","Image",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"..","component":"UILottory"},"method":"CloseView"}]}}}]}]}]
-			""") + "]"),
+			""") + "," + RightColumn + "]"),
 		("PuzzleGame", "[" + MainCamera + "," + Root("GameMain", """
 			{"CurrentSceneType":"GamePuzzleMain","Pools":[{"prefab":"Pool/PoolBoss"}],"puzzleStars":null,"CounterPrefabs":[
 				{"prefab":"Puzzle/Counter/CounterRound"},{"prefab":"Puzzle/Counter/CounterSquare"},{"prefab":"Puzzle/Counter/CounterRocket"},

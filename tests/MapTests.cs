@@ -327,6 +327,40 @@ public class MapTests
 	}
 
 	[Fact]
+	public void RightColumnTabsSlideInAndTheFriendsTabAsksAFriendForLives()
+	{
+		GameMenuMain map = OnMap();
+		Transform column = Object.FindObjectOfType<UIRightColume>().transform;
+		string[] views = { "FriendMails", "SystemMails", "MapIndex", "Setting" };
+		Tap(column.Find("Tabs/SystemTab"));
+		Assert.True(column.Find("Shield").gameObject.activeSelf, "the column did not slide in");
+		Assert.Equal(new[] { "SystemMails" }, views.Where(v => column.Find(v).gameObject.activeSelf));
+		Tap(column.Find("Tabs/FriendTab"));
+		Assert.Equal(new[] { "FriendMails" }, views.Where(v => column.Find(v).gameObject.activeSelf));
+
+		List<string> friends = UserSocialManager.Instance.SocialSave.FriendIDs;
+		friends.Add("friend-udid-1");
+		try
+		{
+			Tap(column.Find("FriendMails/RequestStaminaButton"));
+			Tap(column.Find("RequestStamina/Grid").GetChild(0));
+			Assert.True(column.Find("RequestStamina/Grid").GetChild(0).Find("checkPic").gameObject.activeSelf, "the friend was not picked");
+			// The game keeps the request command switched off (NetworkHost.IsNeedCallingCmd): sending only closes the picker.
+			Tap(column.Find("RequestStamina/SendButton"));
+			Assert.False(column.Find("RequestStamina").gameObject.activeSelf);
+		}
+		finally
+		{
+			friends.Remove("friend-udid-1");
+		}
+
+		Tap(column.Find("Shield"));
+		GameRun.Run(1f);
+		Assert.DoesNotContain(views, v => column.Find(v).gameObject.activeSelf);
+		Assert.False(column.Find("Tabs/FriendTab").GetComponent<Toggle>().isOn);
+	}
+
+	[Fact]
 	public void CheatPanelOpensFromTheMapAndAddsItems()
 	{
 		GameMenuMain map = OnMap();
