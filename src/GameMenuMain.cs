@@ -704,6 +704,7 @@ public class GameMenuMain : UnitySceneWithCommonPopups
         CitrusEventManager.instance.AddListener<ShowAchievementEvent>(OnShowAchievementEvent);
         CitrusEventManager.instance.AddListener<ShowElementDetailEvent>(OnShowElementDetailEvent);
         CitrusEventManager.instance.AddListener<ShareFinishedEvent>(OnShareFinishedEvent);
+        CitrusEventManager.instance.AddListener<ShowFeedbackEvent>(OnShowFeedbackEvent);
     }
 
     void OnDisable()
@@ -725,6 +726,7 @@ public class GameMenuMain : UnitySceneWithCommonPopups
         CitrusEventManager.instance.RemoveListener<ShowAchievementEvent>(OnShowAchievementEvent);
         CitrusEventManager.instance.RemoveListener<ShowElementDetailEvent>(OnShowElementDetailEvent);
         CitrusEventManager.instance.RemoveListener<ShareFinishedEvent>(OnShareFinishedEvent);
+        CitrusEventManager.instance.RemoveListener<ShowFeedbackEvent>(OnShowFeedbackEvent);
     }
 
     /// <summary>
@@ -2325,6 +2327,11 @@ public class GameMenuMain : UnitySceneWithCommonPopups
     public void ShowFeedback()
     {
         FeedbackView.GetComponent<UIFeedback>().Show();
+    }
+
+    void OnShowFeedbackEvent(ShowFeedbackEvent e)
+    {
+        ShowFeedback();
     }
 
     public void ShowGainItemsAnimation()

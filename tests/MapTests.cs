@@ -765,8 +765,10 @@ public class MapTests
 		}
 	}
 
-	[Fact]
-	public void MapAsksForARatingAtItsLevelAndRatingGivesTheGemsOnReturn()
+	[Theory]
+	[InlineData("RateButton")]
+	[InlineData("FeedbackButton")]
+	public void MapAsksForARatingAtItsLevelAndRatingGivesTheGemsOnReturnOrFeedbackOpens(string button)
 	{
 		GameRun.Start();
 		UserStatusManager status = UserStatusManager.Instance;
@@ -786,7 +788,16 @@ public class MapTests
 			UILoadLevelManager.LoadMainMenu();
 			Assert.True(GameRun.RunUntil(() => Object.FindObjectOfType<UIRating>() != null, 15f), "no rating prompt");
 			GameRun.Run(1f);
-			Tap(Object.FindObjectOfType<UIRating>().transform.Find("RateButton"));
+			Tap(Object.FindObjectOfType<UIRating>().transform.Find(button));
+			if (button == "FeedbackButton")
+			{
+				Assert.True(GameRun.RunUntil(() => Object.FindObjectOfType<UIFeedback>() != null, 5f), "no feedback view from the map's prompt");
+				GameRun.Run(1f);
+				Tap(Object.FindObjectOfType<UIFeedback>().transform.Find("CloseButton"));
+				Tap(Object.FindObjectOfType<UIRating>().transform.Find("CloseButton"));
+				Assert.True(GameRun.RunUntil(() => !GameMenuMain.Instance.bLockScreen, 15f), "the map stayed locked");
+				return;
+			}
 			// The store's page takes the player out of the game and back.
 			PlayerLoop.SendToAll("OnApplicationPause", true);
 			PlayerLoop.SendToAll("OnApplicationPause", false);
