@@ -361,6 +361,31 @@ public class MapTests
 	}
 
 	[Fact]
+	public void FriendButtonOffersTheSignInOrOnceSignedInTheFriendsToInvite()
+	{
+		GameMenuMain map = OnMap();
+		// The services tests keep the player signed in while they run; alone, this one starts signed out.
+		bool signedIn = Facebook.Unity.FB.IsLoggedIn;
+		Tap(map.transform.Find("mapHud/friendButton"));
+		if (signedIn)
+		{
+			Assert.True(GameRun.RunUntil(() => Object.FindObjectOfType<UIFriendHelpView>() != null, 5f), "no friends to invite");
+			GameRun.Run(1f);
+			UIFriendHelpView invite = Object.FindObjectOfType<UIFriendHelpView>();
+			Assert.True(invite.topInvite.activeSelf, "the view is not in its invite mode");
+			Tap(invite.transform.Find("CloseButton"));
+			Assert.True(GameRun.RunUntil(() => Object.FindObjectOfType<UIFriendHelpView>() == null, 5f), "the invite view stayed");
+			return;
+		}
+		Assert.True(GameRun.RunUntil(() => Object.FindObjectOfType<UIFacebookTriggerView>() != null, 5f), "no sign-in offer");
+		GameRun.Run(1f);
+		UIFacebookTriggerView offer = Object.FindObjectOfType<UIFacebookTriggerView>();
+		Assert.Equal("+" + GameValueManager.Instance.GetValue(50).Value, offer.earning.text);
+		Tap(offer.transform.Find("CloseButton"));
+		Assert.True(GameRun.RunUntil(() => Object.FindObjectOfType<UIFacebookTriggerView>() == null, 5f), "the offer stayed");
+	}
+
+	[Fact]
 	public void CheatPanelOpensFromTheMapAndAddsItems()
 	{
 		GameMenuMain map = OnMap();
