@@ -500,10 +500,14 @@ public static class Program
 			{"name":"BackButton","components":["RectTransform","Image",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"..","component":"GameChallengeMain"},"method":"GoToMainMenu"}]}}}]}]
 			""") + "]"),
 		("GameMenuChapter", "[" + MainCamera + "," + Root("GameChapterMain", """
-			{}
+			{"popupPanel":{"child":"popupPanel"}}
 			""", """
 			[{"name":"mainStarNum","components":["RectTransform","Text"]},
 			{"name":"StarsRewardButton","components":["RectTransform","Image",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"..","component":"GameChapterMain"},"method":"ShowAllStarsRewardView"}]}}}]},
+			{"name":"popupPanel","active":false,"components":["RectTransform",{"type":"UIPopupPanelEx","fields":{"popupText":{"child":"Text"},"topText":{"child":"topText"},"bottomText":{"child":"bottomText"},"confirmBtn":{"child":"confirmBtn"}}}],"children":[
+				{"name":"Text","components":["RectTransform","Text"]},{"name":"topText","components":["RectTransform","Text"]},{"name":"bottomText","components":["RectTransform","Text"]},
+				{"name":"confirmBtn","components":["RectTransform","Image","Button"],"children":[{"name":"Text","components":["RectTransform","Text"]}]},
+				{"name":"CloseButton","components":["RectTransform","Image",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"..","component":"UIPopupPanelEx"},"method":"HideSelf"}]}}}]}]},
 			{"name":"BackButton","components":["RectTransform","Image",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"..","component":"GameChapterMain"},"method":"GotoMainMenu"}]}}}]}]
 			""") + "]"),
 		("GameMenuFriend", "[" + MainCamera + "," + Root("GameFriendMain", """

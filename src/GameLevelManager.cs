@@ -32,6 +32,7 @@ public class GameLevelManager
     public int newChickStatus = 0;
 
     protected Dictionary<int, GameDataManager.IDataWrapper> Deblockings;
+    protected Dictionary<int, GameDataManager.IDataWrapper> StarRewards;
 
     public static GameLevelManager Instance
     {
@@ -99,6 +100,8 @@ public class GameLevelManager
 
         GameDataManager.Instance.AddDataMap<GDEdeblockingData, GameDataDeblocking>(SchemaDeblocking);
         Deblockings = GameDataManager.Instance.GetDataMap(SchemaDeblocking);
+        GameDataManager.Instance.AddDataMap<GDEStarRewardData, GameDataStarReward>(SchemaStarReward);
+        StarRewards = GameDataManager.Instance.GetDataMap(SchemaStarReward);
 
         // The go-level item list is cleared on every game start event.
         CitrusEventManager.instance.AddListener<GameMain.GameStartEvent>(OnGameReset);
@@ -113,9 +116,13 @@ public class GameLevelManager
         return Deblockings[id] as GameDataDeblocking;
     }
 
+    /// <summary>
+    /// Null past the last star reward, which the chapter screen shows as "Max".
+    /// </summary>
     public GameDataStarReward GetStarRewardData(int id)
     {
-        return null;
+        GameDataManager.IDataWrapper data;
+        return StarRewards.TryGetValue(id, out data) ? data as GameDataStarReward : null;
     }
 
     /// <summary>

@@ -386,6 +386,44 @@ public class MapTests
 	}
 
 	[Fact]
+	public void ChapterGivesTheNextStarRewardOnceItsStarsAreEarned()
+	{
+		GameMenuMain map = OnMap();
+		UserStatusManager status = UserStatusManager.Instance;
+		List<int> stars = UserDataManager.Instance.LevelDataSave.GetLevelStarNums();
+		List<int> starsBefore = new List<int>(stars);
+		int cleared = status.GetClearedLevel(), gained = status.GetGainedStarReward();
+		GameDataStarReward reward = GameLevelManager.Instance.GetStarRewardData(gained + 1);
+		int gems = UserItemManager.Instance.GetCount(reward.RewardsId[0]);
+		status.SetClearedLevel(System.Math.Max(cleared, reward.StarNum));
+		for (int level = 1; level <= reward.StarNum / 3; level++)
+			UserDataManager.Instance.LevelDataSave.SetLevelStarNum(level, 3);
+		try
+		{
+			Tap(map.transform.Find("mapHud/expandGrid/chapterButton"));
+			Assert.True(GameRun.RunUntil(() => GameChapterMain.Instance != null && SceneManager.GetActiveScene().name == "GameMenuChapter", 10f), "the chapter did not load");
+			GameRun.Run(1f);
+			Transform chapter = GameChapterMain.Instance.transform;
+			int earned = UserDataManager.Instance.LevelDataSave.GetLevelStarCount(0, GameLevelManager.Instance.GetLevelCount());
+			Assert.Equal(earned + "/" + reward.StarNum, chapter.Find("mainStarNum").GetComponent<Text>().text);
+			Tap(chapter.Find("StarsRewardButton"));
+			Tap(chapter.Find("popupPanel/confirmBtn"));
+			Assert.Equal(reward.Id, status.GetGainedStarReward());
+			Assert.Equal(gems + reward.RewardsCount[0], UserItemManager.Instance.GetCount(reward.RewardsId[0]));
+			Tap(chapter.Find("BackButton"));
+			Assert.True(GameRun.RunUntil(() => GameMenuMain.Instance != null && SceneManager.GetActiveScene().name == "GameMainMenu", 10f), "no way back from the chapter");
+		}
+		finally
+		{
+			status.SetClearedLevel(cleared);
+			status.SetGainedStarReward(gained);
+			stars.Clear();
+			stars.AddRange(starsBefore);
+			UserDataManager.Instance.LevelDataSave.Save();
+		}
+	}
+
+	[Fact]
 	public void CheatPanelOpensFromTheMapAndAddsItems()
 	{
 		GameMenuMain map = OnMap();
