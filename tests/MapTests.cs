@@ -151,6 +151,22 @@ public class MapTests
 		Assert.True(ExecuteEvents.Tap(button.gameObject), button.name + " could not be tapped");
 	}
 
+	/// <summary>Opens a side scene by its button in the map's grid and lets it start.</summary>
+	static void OpenSideScene(GameMenuMain map, string button, string scene)
+	{
+		Tap(map.transform.Find("mapHud/expandGrid/" + button));
+		Assert.True(GameRun.RunUntil(() => SceneManager.GetActiveScene().name == scene && Object.FindObjectOfType<GameMenuMain>() == null, 10f), scene + " did not load");
+		GameRun.Run(1f);
+	}
+
+	/// <summary>Taps a side scene's back button and waits for the map.</summary>
+	static void BackToMap(Transform backButton)
+	{
+		string scene = SceneManager.GetActiveScene().name;
+		Tap(backButton);
+		Assert.True(GameRun.RunUntil(() => SceneManager.GetActiveScene().name == "GameMainMenu" && Object.FindObjectOfType<GameMenuMain>() != null, 10f), "no way back from " + scene);
+	}
+
 	static void SetLives(int lives)
 	{
 		int now = UserItemManager.Instance.GetCount(UserItemManager.staminaId);
@@ -240,12 +256,10 @@ public class MapTests
 		UserStatusManager.Instance.SetClearedLevel(System.Math.Max(cleared, 4));
 		try
 		{
-			Tap(map.transform.Find("mapHud/expandGrid/" + button));
-			Assert.True(GameRun.RunUntil(() => SceneManager.GetActiveScene().name == scene && Object.FindObjectOfType<GameMenuMain>() == null, 10f), scene + " did not load");
-			GameRun.Run(2f);
+			OpenSideScene(map, button, scene);
+			GameRun.Run(1f);
 
-			Tap(Object.FindObjectsOfType<Transform>().Single(t => t.parent == null && t.Find("BackButton") != null).Find("BackButton"));
-			Assert.True(GameRun.RunUntil(() => SceneManager.GetActiveScene().name == "GameMainMenu" && Object.FindObjectOfType<GameMenuMain>() != null, 10f), "no way back from " + scene);
+			BackToMap(Object.FindObjectsOfType<Transform>().Single(t => t.parent == null && t.Find("BackButton") != null).Find("BackButton"));
 		}
 		finally
 		{
@@ -257,9 +271,7 @@ public class MapTests
 	public void KitchenRecipeChosenForARoomCooksWithItsFlour()
 	{
 		GameMenuMain map = OnMap();
-		Tap(map.transform.Find("mapHud/expandGrid/kitchenButton"));
-		Assert.True(GameRun.RunUntil(() => GameKitchenMain.Instance != null && SceneManager.GetActiveScene().name == "GameMenuKitchen", 10f), "the kitchen did not load");
-		GameRun.Run(1f);
+		OpenSideScene(map, "kitchenButton", "GameMenuKitchen");
 		Transform kitchen = GameKitchenMain.Instance.transform;
 		Tap(kitchen.Find("KitchenViewButton"));
 		GameRun.Run(0.5f);
@@ -282,17 +294,14 @@ public class MapTests
 		{
 			ES2.Delete(UserKitchen.SaveName);
 		}
-		Tap(kitchen.Find("BackButton"));
-		Assert.True(GameRun.RunUntil(() => GameMenuMain.Instance != null && SceneManager.GetActiveScene().name == "GameMainMenu", 10f), "no way back from the kitchen");
+		BackToMap(kitchen.Find("BackButton"));
 	}
 
 	[Fact]
 	public void SideShopSellsAPickedCountOfARowWithinItsLimit()
 	{
 		GameMenuMain map = OnMap();
-		Tap(map.transform.Find("mapHud/expandGrid/shopButton"));
-		Assert.True(GameRun.RunUntil(() => GameShopMain.Instance != null && SceneManager.GetActiveScene().name == "GameMenuShop", 10f), "the shop did not load");
-		GameRun.Run(1f);
+		OpenSideScene(map, "shopButton", "GameMenuShop");
 		Transform shop = GameShopMain.Instance.transform;
 		GameDataShop hammers = GameShopManager.Instance.GetShopItem(0);
 		UserItemManager items = UserItemManager.Instance;
@@ -322,8 +331,7 @@ public class MapTests
 			items.TryRemoveItem(hammers.Item_Id[0], items.GetCount(hammers.Item_Id[0]) - owned);
 			items.AddItem(hammers.CostId, coins - hammers.CostCount * 2 - items.GetCount(hammers.CostId));
 		}
-		Tap(shop.Find("BackButton"));
-		Assert.True(GameRun.RunUntil(() => GameMenuMain.Instance != null && SceneManager.GetActiveScene().name == "GameMainMenu", 10f), "no way back from the shop");
+		BackToMap(shop.Find("BackButton"));
 	}
 
 	[Fact]
@@ -400,9 +408,7 @@ public class MapTests
 			UserDataManager.Instance.LevelDataSave.SetLevelStarNum(level, 3);
 		try
 		{
-			Tap(map.transform.Find("mapHud/expandGrid/chapterButton"));
-			Assert.True(GameRun.RunUntil(() => GameChapterMain.Instance != null && SceneManager.GetActiveScene().name == "GameMenuChapter", 10f), "the chapter did not load");
-			GameRun.Run(1f);
+			OpenSideScene(map, "chapterButton", "GameMenuChapter");
 			Transform chapter = GameChapterMain.Instance.transform;
 			int earned = UserDataManager.Instance.LevelDataSave.GetLevelStarCount(0, GameLevelManager.Instance.GetLevelCount());
 			Assert.Equal(earned + "/" + reward.StarNum, chapter.Find("mainStarNum").GetComponent<Text>().text);
@@ -410,8 +416,7 @@ public class MapTests
 			Tap(chapter.Find("popupPanel/confirmBtn"));
 			Assert.Equal(reward.Id, status.GetGainedStarReward());
 			Assert.Equal(gems + reward.RewardsCount[0], UserItemManager.Instance.GetCount(reward.RewardsId[0]));
-			Tap(chapter.Find("BackButton"));
-			Assert.True(GameRun.RunUntil(() => GameMenuMain.Instance != null && SceneManager.GetActiveScene().name == "GameMainMenu", 10f), "no way back from the chapter");
+			BackToMap(chapter.Find("BackButton"));
 		}
 		finally
 		{

@@ -37,6 +37,19 @@ public class ObstacleTests
 		}
 	}
 
+	/// <summary>Taps until the goal drops, then waits until the board has lost as many pieces as the goal counted.</summary>
+	static void TapUntilGoalDropsAndItsPiecesGo(GameMain game, GameMain.TargetType goal, Func<int> pieces, Func<GamePuzzleNode, bool> choice)
+	{
+		int left = game.Level.GetTargetCounter(goal);
+		int before = pieces();
+
+		TapUntilGoalDrops(game, goal, choice);
+
+		int gone = left - game.Level.GetTargetCounter(goal);
+		Assert.True(gone > 0);
+		Assert.True(GameRun.RunUntil(() => pieces() == before - gone, 3f));
+	}
+
 	/// <summary>Plays with hammers given (the level that lets the hammer in counted as cleared), then takes back what is left.</summary>
 	static void WithHammers(int count, Action play)
 	{
@@ -90,15 +103,8 @@ public class ObstacleTests
 	public void DirtUnderAPoppedGroupIsClearedAndCountsTowardItsGoal()
 	{
 		GameMain game = Board.StartLevel(22);
-		int dirt = game.Level.GetTargetCounter(GameMain.TargetType.Dirty);
-		Func<int> dirty = () => UnityEngine.Object.FindObjectsOfType<GamePuzzleDirty>().Length;
-		int before = dirty();
-
-		TapUntilGoalDrops(game, GameMain.TargetType.Dirty, n => n.NodeInstance.StayingBlock.HitPoint > 0);
-
-		int cleared = dirt - game.Level.GetTargetCounter(GameMain.TargetType.Dirty);
-		Assert.True(cleared > 0);
-		Assert.True(GameRun.RunUntil(() => dirty() == before - cleared, 3f));
+		TapUntilGoalDropsAndItsPiecesGo(game, GameMain.TargetType.Dirty, () => UnityEngine.Object.FindObjectsOfType<GamePuzzleDirty>().Length,
+			n => n.NodeInstance.StayingBlock.HitPoint > 0);
 	}
 
 	/// <summary>An egg, a pop-to-combo piece or a coloured piece (balloon, cake: by a group of its colour) breaks at a pop beside it; an elephant (level 8) takes two, an owl (level 9) two in turns one after another.</summary>
@@ -112,17 +118,11 @@ public class ObstacleTests
 	public void PieceBreaksWhenGroupsBesideItPopAndCountsTowardItsGoal(int level, GameMain.TargetType target, PuzzleNodeInstance.NodeType type)
 	{
 		GameMain game = Board.StartLevel(level);
-		int goal = game.Level.GetTargetCounter(target);
 		Func<int> pieces = () => Board.Nodes(type).Count;
-		int before = pieces();
-		Assert.True(before > 0);
+		Assert.True(pieces() > 0);
 
-		TapUntilGoalDrops(game, target, n => Beside(n).Any(o => o.Type == type
+		TapUntilGoalDropsAndItsPiecesGo(game, target, pieces, n => Beside(n).Any(o => o.Type == type
 			&& (o.Value == PuzzleNodeInstance.NodeValue.None || o.Value == n.NodeInstance.Value)));
-
-		int broken = goal - game.Level.GetTargetCounter(target);
-		Assert.True(broken > 0);
-		Assert.True(GameRun.RunUntil(() => pieces() == before - broken, 3f));
 	}
 
 	[Theory]
