@@ -153,7 +153,8 @@ public static class Program
 				{"prefab":"Puzzle/Counter/CounterRound"},{"prefab":"Puzzle/Counter/CounterSquare"},{"prefab":"Puzzle/Counter/CounterRocket"},
 				{"prefab":"Puzzle/Counter/CounterBubble"},{"prefab":"Puzzle/Counter/CounterNone"}]}
 			""", """
-			[{"name":"GameTutorialMain","components":["GameTutorialMain"]},
+			[{"name":"GameTutorialMain","components":[{"type":"GameTutorialMain","fields":{"components":{"child":"Components"}}}],
+				"children":[{"name":"Components","components":["RectTransform"]}]},
 			{"name":"GameScene","components":["RectTransform",
 				{"type":"GamePuzzleScene","fields":{
 					"BlockPrefab":{"prefab":"Puzzle/PuzzleBlock"},

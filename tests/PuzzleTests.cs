@@ -60,6 +60,24 @@ public class PuzzleTests
 	}
 
 	[Fact]
+	public void FirstLevelOpensWithItsTutorialWhichATapOnTheMaskCloses()
+	{
+		GameRun.Start();
+		// A player who has not seen the first tutorial.
+		UserStatusManager.Instance.GetTutorials()[0] = -1;
+		GameMain game = Board.StartLevel(1);
+
+		UITutorialBox box = Object.FindObjectOfType<UITutorialBox>();
+		Assert.True(box.IsTutorialShow());
+		Assert.StartsWith("Tap a group of pieces", box.normalText.text);
+		Assert.Equal(1, UserStatusManager.Instance.GetTutorials()[0]);
+
+		Board.Tap(Object.FindObjectOfType<UITutorialMask>().content);
+		Assert.True(GameRun.RunUntil(() => !box.gameObject.activeInHierarchy, 5f));
+		Assert.True(game.CanPlayerClick());
+	}
+
+	[Fact]
 	public void LevelIsWonOnItsLastGoalAndItsStarsAreSaved()
 	{
 		GameMain game = Board.StartLevel(1);
