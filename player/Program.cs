@@ -516,7 +516,9 @@ public static class Program
 			""", """
 			[{"name":"BackButton","components":["RectTransform","Image",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"..","component":"GameFriendMain"},"method":"GotoMainMenu"}]}}}]}]
 			""") + "]"),
-		("GameMenuMail", "[" + MainCamera + "," + Root("GameMailMain") + "]"),
+		("GameMenuMail", "[" + MainCamera + "," + Root("GameMailMain", "{}", """
+			[{"name":"BackButton","components":["RectTransform","Image",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"..","component":"GameMailMain"},"method":"GotoMainMenu"}]}}}]}]
+			""") + "]"),
 		("GameMenuShop", "[" + MainCamera + "," + Root("GameShopMain", """
 			{"giftsGrid":{"child":"GiftsView/Grid"},"itemsGrid":{"child":"ItemsView/Grid"},"payGrid":{"child":"PayView/Grid"},
 			"giftPrefab":{"prefab":"UI/Menu/Cells/ShopItem"},"itemPrefab":{"prefab":"UI/Menu/Cells/ShopItem"},"payPrefab":{"prefab":"UI/Menu/Cells/ShopItem"},

@@ -290,4 +290,9 @@ public class GameMailMain : MonoBehaviour
     }
 
 #endregion
+
+    public void GotoMainMenu()
+    {
+        UILoadLevelManager.LoadMainMenu();
+    }
 }

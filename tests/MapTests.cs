@@ -248,6 +248,7 @@ public class MapTests
 	[InlineData("shopButton", "GameMenuShop")]
 	[InlineData("chapterButton", "GameMenuChapter")]
 	[InlineData("questButton", "GameMenuQuest")]
+	[InlineData("emailButton", "GameMenuMail")]
 	public void SideSceneOpensFromTheMapAndItsBackButtonReturns(string button, string scene)
 	{
 		GameMenuMain map = OnMap();
