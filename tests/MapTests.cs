@@ -479,6 +479,25 @@ public class MapTests
 	}
 
 	[Fact]
+	public void RatingAndLikeRewardsLeftByTheLastSessionAreGivenOnceOnTheTitle()
+	{
+		// Away from the map, which gives the rating reward itself.
+		Board.StartLevel(1);
+		UserStatusManager status = UserStatusManager.Instance;
+		// The store's and the page's prompts record their rewards before the game is left for them.
+		status.SetRatingReward(100);
+		status.SetFBLikeReward(50);
+		// No daily spin in the same step.
+		status.SetLastDailyBonusDays(status.GetAccumulateLogin());
+		int gems = UserItemManager.Instance.GetCount(UserItemManager.diamondId);
+
+		UILoadLevelManager.LoadLoading();
+		Assert.True(GameRun.WaitFor(() => status.GetFBLikeReward() == 0), "no like reward on the title");
+		Assert.Equal(gems + 150, UserItemManager.Instance.GetCount(UserItemManager.diamondId));
+		Assert.Equal(0, status.GetRatingReward());
+	}
+
+	[Fact]
 	public void FreeClawReminderOpensTheClawMachineWhoseFirstDrawGivesAPetShownFromItsChest()
 	{
 		GameRun.Start();
