@@ -1027,7 +1027,9 @@ public class GameInitLoading : UnitySceneWithCommonPopups
 			UserSocialManager.Instance.SocialSave.VerityIAPDic.Remove(data.Receipt);
 
 			// This keeps the next purchase, and the rest of the popups, from starting until the
-			// reward UI for this one has closed.
+			// reward UI for this one has closed. A refused receipt has no reward UI.
+			if (data.State == IAPData.IAPState.Failed)
+				bDealingIAPs = false;
 			while (bDealingIAPs == true)
 				yield return null;
 		}

@@ -479,12 +479,17 @@ public class MapTests
 	}
 
 	[Fact]
-	public void RatingAndLikeRewardsLeftByTheLastSessionAreGivenOnceOnTheTitle()
+	public void TitleChecksAReceiptLeftUnverifiedDroppingARefusedOneAndThenGivesTheRatingAndLikeRewardsLeft()
 	{
 		// Away from the map, which gives the rating reward itself.
 		Board.StartLevel(1);
 		UserStatusManager status = UserStatusManager.Instance;
-		// The store's and the page's prompts record their rewards before the game is left for them.
+		UserSocial social = UserSocialManager.Instance.SocialSave;
+		// The last session was left before its purchase was verified, and for the store's and the page's prompts,
+		// which record their rewards first.
+		GameDataDiamond.DiamondInformation pack = ((GameDataDiamond)(object)GameDiamondManager.Instance.DiamondProductDic[0]).diamondInformation;
+		social.VerityIAPDic["GPA.0000-0002"] = new IAPData("GPA.0000-0002", pack.PurchaseId, IAPData.IAPState.FinishPurchase, -1,
+			new Dictionary<string, string> { { "signature", "c2lnbmF0dXJl" }, { "originalJson", "{}" } });
 		status.SetRatingReward(100);
 		status.SetFBLikeReward(50);
 		// No daily spin in the same step.
@@ -492,7 +497,8 @@ public class MapTests
 		int gems = UserItemManager.Instance.GetCount(UserItemManager.diamondId);
 
 		UILoadLevelManager.LoadLoading();
-		Assert.True(GameRun.WaitFor(() => status.GetFBLikeReward() == 0), "no like reward on the title");
+		Assert.True(GameRun.WaitFor(() => social.VerityIAPDic.Count == 0), "the receipt was not checked");
+		Assert.True(GameRun.WaitFor(() => status.GetFBLikeReward() == 0, 5f), "the title stopped at the refused receipt");
 		Assert.Equal(gems + 150, UserItemManager.Instance.GetCount(UserItemManager.diamondId));
 		Assert.Equal(0, status.GetRatingReward());
 	}
