@@ -458,9 +458,15 @@ public static class Program
 			{"name":"BackButton","components":["RectTransform","Image",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"..","component":"GameKitchenMain"},"method":"GoToMainMenu"}]}}}]}]
 			""") + "]"),
 		("GameMenuItemViewer", "[" + MainCamera + "," + Root("GameItemMain", """
-			{}
+			{"detailView":{"child":"DetailView"}}
 			""", """
-			[{"name":"BackButton","components":["RectTransform","Image",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"..","component":"GameItemMain"},"method":"GoToMainMenu"}]}}}]}]
+			[{"name":"ItemView","components":["RectTransform",{"type":"UIItemView","fields":{"ItemGrid":{"child":"Grid"},"ItemPrefeb":{"prefab":"UI/Menu/Cells/Item"}}}],
+				"children":[{"name":"Grid","components":["RectTransform","GridLayoutGroup"]}]},
+			{"name":"DetailView","active":false,"components":["RectTransform",{"type":"UIItemDetailView","fields":{"itemName":{"child":"Name"},"itemDetail":{"child":"Detail"},"confirmBtn":{"child":"ConfirmButton"}}}],"children":[
+				{"name":"Name","components":["RectTransform","Text"]},{"name":"Detail","components":["RectTransform","Text"]},
+				{"name":"ConfirmButton","components":["RectTransform","Image",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"..","component":"UIItemDetailView"},"method":"OnConfirm"}]}}}]},
+				{"name":"CloseButton","components":["RectTransform","Image",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"..","component":"UIItemDetailView"},"method":"Hide"}]}}}]}]},
+			{"name":"BackButton","components":["RectTransform","Image",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"..","component":"GameItemMain"},"method":"GoToMainMenu"}]}}}]}]
 			""") + "]"),
 		("GameMenuQuest", "[" + MainCamera + "," + Root("GameQuestMain", """
 			{"QuestPrefeb":{"prefab":"UI/Menu/Cells/Quest"}}

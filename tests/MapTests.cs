@@ -269,6 +269,30 @@ public class MapTests
 	}
 
 	[Fact]
+	public void InventoryListsTheGoodsAndAnItemTappedShowsItsDetailWhereUsingItSpendsOne()
+	{
+		GameMenuMain map = OnMap();
+		UserItemManager.Instance.AddItem(401, 2);
+		int hammers = UserItemManager.Instance.GetCount(401);
+		OpenSideScene(map, "itemButton", "GameMenuItemViewer");
+
+		GameItemMain inventory = Object.FindObjectOfType<GameItemMain>();
+		UIItem[] listed = inventory.GetComponentsInChildren<UIItem>();
+		Assert.DoesNotContain(listed, i => i.Id == UserItemManager.diamondId);
+		UIItem hammer = listed.Single(i => i.Id == 401);
+		Assert.Equal(hammers.ToString(), hammer.BottomInfo.GetComponent<Text>().text);
+
+		Tap(hammer.transform);
+		Assert.True(inventory.detailView.gameObject.activeSelf);
+		Assert.Equal(GameItemManager.Instance.GetItem(401).Desc, inventory.detailView.itemName.GetComponent<Text>().text);
+		Tap(inventory.detailView.confirmBtn.transform);
+		Assert.Equal(hammers - 1, UserItemManager.Instance.GetCount(401));
+		Assert.False(inventory.detailView.gameObject.activeSelf);
+
+		BackToMap(inventory.transform.Find("BackButton"));
+	}
+
+	[Fact]
 	public void KitchenRecipeChosenForARoomCooksWithItsFlour()
 	{
 		GameMenuMain map = OnMap();
