@@ -258,7 +258,6 @@ public class MapTests
 		try
 		{
 			OpenSideScene(map, button, scene);
-			GameRun.Run(1f);
 
 			BackToMap(Object.FindObjectsOfType<Transform>().Single(t => t.parent == null && t.Find("BackButton") != null).Find("BackButton"));
 		}
