@@ -468,14 +468,21 @@ public static class Program
 				{"name":"CloseButton","components":["RectTransform","Image",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"..","component":"UIItemDetailView"},"method":"Hide"}]}}}]}]},
 			{"name":"BackButton","components":["RectTransform","Image",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"..","component":"GameItemMain"},"method":"GoToMainMenu"}]}}}]}]
 			""") + "]"),
-		("GameMenuQuest", "[" + MainCamera + "," + Root("GameQuestMain", """
-			{"QuestPrefeb":{"prefab":"UI/Menu/Cells/Quest"}}
+		// The quest detail comes before the board: its Start asks for the board's instance, which builds the quests
+		// before the board lists them.
+		("GameMenuQuest", "[" + MainCamera + "," + """
+			{"name":"QuestBoard","components":["RectTransform"],"children":[
+			{"name":"QuestDetail","components":["RectTransform",{"type":"UIQuestDetail","fields":{"ItemPrefeb":{"prefab":"UI/Menu/Cells/Item"}}}],"children":[
+				{"name":"Items","components":["RectTransform","GridLayoutGroup"]},{"name":"Coins","components":["RectTransform","Text"]},
+				{"name":"Submit","components":["RectTransform","Image","Button"]},{"name":"GiveUp","components":["RectTransform","Image","Button"]}]},
+			""" + Root("GameQuestMain", """
+			{"QuestPrefeb":{"prefab":"UI/Menu/Cells/Quest"},"QuestDetail":{"child":"../QuestDetail"}}
 			""", """
-			[{"name":"QuestGrid","components":["RectTransform","GridLayoutGroup"]},
-			{"name":"QuestDetail","active":false,"components":["RectTransform",{"type":"UIQuestDetail","fields":{"ItemPrefeb":{"prefab":"UI/Menu/Cells/Item"}}}],"children":[{"name":"Items","components":["RectTransform","GridLayoutGroup"]},{"name":"Coins","components":["RectTransform","Text"]}]},
-			{"name":"KitchenButton","components":["RectTransform","Image",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"..","component":"GameQuestMain"},"method":"GotoKitchen"}]}}}]},
-			{"name":"BackButton","components":["RectTransform","Image",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"..","component":"GameQuestMain"},"method":"GotoMainMenu"}]}}}]}]
-			""") + "]"),
+			[{"name":"QuestGrid","components":["RectTransform","GridLayoutGroup"]}]
+			""") + "," + """
+			{"name":"KitchenButton","components":["RectTransform","Image",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"../GameQuestMain","component":"GameQuestMain"},"method":"GotoKitchen"}]}}}]},
+			{"name":"BackButton","components":["RectTransform","Image",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"../GameQuestMain","component":"GameQuestMain"},"method":"GotoMainMenu"}]}}}]}]}
+			""" + "]"),
 		("GameMenuPet", "[" + MainCamera + "," + Root("GamePetMain", """
 			{"pets":[{"child":"Pets/Pet0"},{"child":"Pets/Pet1"},{"child":"Pets/Pet2"},{"child":"Pets/Pet3"},{"child":"Pets/Pet4"},{"child":"Pets/Pet5"},{"child":"Pets/Pet6"},{"child":"Pets/Pet7"},{"child":"Pets/Pet8"}]}
 			""", """

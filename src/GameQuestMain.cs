@@ -41,7 +41,10 @@ public class GameQuestMain : MonoBehaviourEx
 
     private void Init()
     {
-
+        for (int i = 0; i < MaxQuestCount; ++i)
+        {
+            Quests.Add(Quest.CreateRand());
+        }
     }
 
     private void Start()

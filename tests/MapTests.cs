@@ -292,6 +292,54 @@ public class MapTests
 	}
 
 	[Fact]
+	public void QuestBoardListsItsQuestsAndASubmittedOneSpendsItsFoodForItsBonusWhileAGivenUpOneWaits()
+	{
+		GameMenuMain map = OnMap();
+		int cleared = UserStatusManager.Instance.GetClearedLevel();
+		UserStatusManager.Instance.SetClearedLevel(System.Math.Max(cleared, 4));
+		try
+		{
+			OpenSideScene(map, "questButton", "GameMenuQuest");
+		}
+		finally
+		{
+			UserStatusManager.Instance.SetClearedLevel(cleared);
+		}
+		GameQuestMain board = GameQuestMain.Instance;
+		Transform grid = board.transform.Find("QuestGrid");
+		Assert.Equal(GameQuestMain.MaxQuestCount, grid.childCount);
+		Assert.All(board.Quests, q => Assert.NotEmpty(q.Source));
+
+		Quest quest = board.Quests[0];
+		Tap(grid.GetChild(0));
+		Transform detail = board.transform.parent.Find("QuestDetail");
+		Assert.Equal(quest.Bonus.ToString(), detail.Find("Coins").GetComponent<Text>().text);
+		Assert.Equal(quest.Source.Count, detail.Find("Items").childCount);
+
+		foreach (int id in quest.Source.Distinct())
+			UserItemManager.Instance.TryRemoveItem(id, UserItemManager.Instance.GetCount(id));
+		int gold = UserItemManager.Instance.GetCount(UserItemManager.goldId);
+		Tap(detail.Find("Submit"));
+		Assert.Same(quest, board.Quests[0]);
+
+		for (int i = 0; i < quest.Source.Count; i++)
+			UserItemManager.Instance.AddItem(quest.Source[i], quest.SourceCount[i]);
+		Tap(detail.Find("Submit"));
+		Assert.All(quest.Source, id => Assert.Equal(0, UserItemManager.Instance.GetCount(id)));
+		Assert.True(UserItemManager.Instance.GetCount(UserItemManager.goldId) >= gold + quest.Bonus, "the bonus was not given");
+		Assert.NotSame(quest, board.Quests[0]);
+
+		GameRun.Run(0.5f);
+		Quest next = board.Quests[0];
+		Tap(detail.Find("GiveUp"));
+		Assert.NotSame(next, board.Quests[0]);
+		GameRun.Run(0.5f);
+		Assert.True(grid.GetChild(0).Find("hiddenPic").gameObject.activeSelf, "the quest after a give-up did not wait");
+
+		BackToMap(board.transform.parent.Find("BackButton"));
+	}
+
+	[Fact]
 	public void KitchenRecipeChosenForARoomCooksWithItsFlour()
 	{
 		GameMenuMain map = OnMap();
