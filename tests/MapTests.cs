@@ -247,24 +247,13 @@ public class MapTests
 	[InlineData("challengeButton", "GameMenuChallenge")]
 	[InlineData("shopButton", "GameMenuShop")]
 	[InlineData("chapterButton", "GameMenuChapter")]
-	[InlineData("questButton", "GameMenuQuest")]
 	[InlineData("emailButton", "GameMenuMail")]
 	public void SideSceneOpensFromTheMapAndItsBackButtonReturns(string button, string scene)
 	{
 		GameMenuMain map = OnMap();
-		// The quests open past level 3.
-		int cleared = UserStatusManager.Instance.GetClearedLevel();
-		UserStatusManager.Instance.SetClearedLevel(System.Math.Max(cleared, 4));
-		try
-		{
-			OpenSideScene(map, button, scene);
+		OpenSideScene(map, button, scene);
 
-			BackToMap(Object.FindObjectsOfType<Transform>().Single(t => t.parent == null && t.Find("BackButton") != null).Find("BackButton"));
-		}
-		finally
-		{
-			UserStatusManager.Instance.SetClearedLevel(cleared);
-		}
+		BackToMap(Object.FindObjectsOfType<Transform>().Single(t => t.parent == null && t.Find("BackButton") != null).Find("BackButton"));
 	}
 
 	[Fact]
@@ -295,6 +284,7 @@ public class MapTests
 	public void QuestBoardListsItsQuestsAndASubmittedOneSpendsItsFoodForItsBonusWhileAGivenUpOneWaits()
 	{
 		GameMenuMain map = OnMap();
+		// The quests open past level 3.
 		int cleared = UserStatusManager.Instance.GetClearedLevel();
 		UserStatusManager.Instance.SetClearedLevel(System.Math.Max(cleared, 4));
 		try
