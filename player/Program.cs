@@ -45,7 +45,7 @@ public static class Program
 				{"name":"List","components":["RectTransform","GridLayoutGroup"]},{"name":"Empty","components":["RectTransform","Text"]},{"name":"Grid","components":["RectTransform","GridLayoutGroup"]},
 				{"name":"RequestStaminaButton","components":["RectTransform","Image",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"../..","component":"GameMailMain"},"method":"OnRequestStamina"}]}}}]}]},
 			{"name":"SystemMails","components":["RectTransform"],"children":[{"name":"Grid","components":["RectTransform","GridLayoutGroup"]}]},
-			{"name":"MapIndex","components":["RectTransform",{"type":"UIMapIndexView","fields":{"scrollRect":{"child":""},"grid":{"child":"Grid"}}}],"children":[{"name":"Grid","components":["RectTransform","GridLayoutGroup"]}]},
+			{"name":"MapIndex","components":["RectTransform",{"type":"UIMapIndexView","fields":{"scrollRect":{"child":""},"grid":{"child":"Grid"},"mapCell":{"prefab":"UI/Menu/Cells/MapCell"},"mapSelfCell":{"prefab":"UI/Menu/Cells/MapSelfCell"}}}],"children":[{"name":"Grid","components":["RectTransform","GridLayoutGroup"]}]},
 			{"name":"Setting","components":["RectTransform"]},
 			{"name":"RequestStamina","active":false,"components":["RectTransform"],"children":[
 				{"name":"Info","components":["RectTransform","Text"]},{"name":"Grid","components":["RectTransform","GridLayoutGroup"]},
@@ -80,7 +80,7 @@ public static class Program
 			""") + "]"),
 		("GameMainMenu", "[" + MainCamera + "," + Root("GameMenuMain", """
 			{"CurrentSceneType":"GameMainMenu","Pools":[{"prefab":"Pool/PoolBoss"}],"LevelPrefeb":{"prefab":"Pool/GameLevel"},
-			"levelSprites":[{},{},{},{}],"levelStars":[{},{},{}],"WorldGrid":{"child":"MapScroller/WorldGrid"},
+			"levelSprites":[{},{},{},{}],"levelStars":[{},{},{}],"MapScroller":{"child":"MapCanvas/MapScroller"},"WorldGrid":{"child":"MapCanvas/MapScroller/WorldGrid"},
 			"PlayerIcon":{"prefab":"UI/Menu/PlayerIcon"}}
 			""", """
 			[{"name":"GameTutorialMain","components":["GameTutorialMain"]},
@@ -113,12 +113,11 @@ public static class Program
 				{"name":"World","components":["RectTransform",{"type":"UIMapWorld","fields":{"LevelLayer":{"child":"Levels"},"LevelList":[
 					{"x":-120,"y":-580,"z":0},{"x":0,"y":-540,"z":0},{"x":120,"y":-500,"z":0},{"x":-120,"y":-460,"z":0},{"x":0,"y":-420,"z":0},{"x":120,"y":-380,"z":0},
 					{"x":-120,"y":-340,"z":0},{"x":0,"y":-300,"z":0},{"x":120,"y":-260,"z":0},{"x":-120,"y":-220,"z":0},{"x":0,"y":-180,"z":0},{"x":120,"y":-140,"z":0},
-					{"x":-120,"y":-100,"z":0},{"x":0,"y":-60,"z":0},{"x":120,"y":-20,"z":0},{"x":-120,"y":20,"z":0},{"x":0,"y":60,"z":0},{"x":120,"y":100,"z":0},
-					{"x":-120,"y":140,"z":0},{"x":0,"y":180,"z":0},{"x":120,"y":220,"z":0},{"x":-120,"y":260,"z":0},{"x":0,"y":300,"z":0},{"x":120,"y":340,"z":0},
-					{"x":-120,"y":380,"z":0},{"x":0,"y":420,"z":0},{"x":120,"y":460,"z":0},{"x":-120,"y":500,"z":0},{"x":0,"y":540,"z":0},{"x":120,"y":580,"z":0}]}}],"children":[
+					{"x":-120,"y":-100,"z":0},{"x":0,"y":-60,"z":0},{"x":120,"y":-20,"z":0}]}}],"children":[
 					{"name":"Levels","components":["RectTransform"]}]}]},
-			{"name":"MapScroller","components":["RectTransform"],"active":false,"children":[
-				{"name":"WorldGrid","components":["RectTransform","GridLayoutGroup","GridEx"]}]},
+			{"name":"MapCanvas","components":["RectTransform",{"type":"CanvasScaler","fields":{"m_ReferenceResolution":{"x":720,"y":1280}}}],"children":[
+				{"name":"MapScroller","components":["RectTransform"],"active":false,"children":[
+					{"name":"WorldGrid","components":["RectTransform","GridLayoutGroup","GridEx"]}]}]},
 			{"name":"PlanetIndex","components":["RectTransform"],"children":[
 				{"name":"Planets","components":["RectTransform",{"type":"ScrollRect","fields":{"m_Content":{"child":"Grid"},"m_Vertical":false}},"CenterOnChild",
 					{"type":"UIPlanetIndexView","fields":{"planetGrid":{"child":"Grid"},"planetPrefab":{"prefab":"UI/Menu/Cells/PlanetCell"},"centerFunc":{"child":""}}}],"children":[
@@ -514,9 +513,10 @@ public static class Program
 			{"name":"BackButton","components":["RectTransform","Image",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"..","component":"GameChallengeMain"},"method":"GoToMainMenu"}]}}}]}]
 			""") + "]"),
 		("GameMenuChapter", "[" + MainCamera + "," + Root("GameChapterMain", """
-			{"popupPanel":{"child":"popupPanel"}}
+			{"popupPanel":{"child":"popupPanel"},"chapterItemPrefab":{"prefab":"UI/Menu/Cells/ChapterItem"}}
 			""", """
 			[{"name":"mainStarNum","components":["RectTransform","Text"]},
+			{"name":"chapterItemGrid","components":["RectTransform","GridLayoutGroup"]},
 			{"name":"StarsRewardButton","components":["RectTransform","Image",{"type":"Button","fields":{"m_OnClick":{"m_PersistentCalls":[{"target":{"child":"..","component":"GameChapterMain"},"method":"ShowAllStarsRewardView"}]}}}]},
 			{"name":"popupPanel","active":false,"components":["RectTransform",{"type":"UIPopupPanelEx","fields":{"popupText":{"child":"Text"},"topText":{"child":"topText"},"bottomText":{"child":"bottomText"},"confirmBtn":{"child":"confirmBtn"}}}],"children":[
 				{"name":"Text","components":["RectTransform","Text"]},{"name":"topText","components":["RectTransform","Text"]},{"name":"bottomText","components":["RectTransform","Text"]},

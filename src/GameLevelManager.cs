@@ -11,6 +11,7 @@ public class GameLevelManager
     private static string SchemaStarReward = "StarReward";
     public bool FirstTimeInLevel = true;
     private List<int> mGoLevelItems = new List<int>();
+    private List<int> mLevelCountOnWorld = new List<int>();
     [HideInInspector]
     public string PetPrefeb = null;
     [HideInInspector]
@@ -152,28 +153,42 @@ public class GameLevelManager
         }
     }
 
+    /// <summary>
+    /// Counts the levels of each world of the level table. World 0 is the tutor planet; every
+    /// later world is a planet of its own.
+    /// </summary>
     private void GenerateAccumulatedData()
     {
+        GameDataManager.Instance.AddDataMap<GDEMainLevelData, GameDataLevel>(SchemaLevel);
+        foreach (GameDataManager.IDataWrapper data in GameDataManager.Instance.GetDataMap(SchemaLevel).Values)
+        {
+            int world = (data as GameDataLevel).WorldId;
+            while (mLevelCountOnWorld.Count <= world)
+            {
+                mLevelCountOnWorld.Add(0);
+            }
+            mLevelCountOnWorld[world]++;
+        }
     }
 
     public int GetLevelCountOnWorld(int world)
     {
-        return 0;
+        return MaxLevelOnWorld(world) - MaxLevelOnWorld(world - 1);
     }
 
     public int GetWorldCountOnPlanet(int planet)
     {
-        return 0;
+        return MaxWorldOnPlanet(planet) - MaxWorldOnPlanet(planet - 1);
     }
 
     public int GetPlanetCount()
     {
-        return 0;
+        return GetWorldCount();
     }
 
     public int GetWorldCount()
     {
-        return 0;
+        return mLevelCountOnWorld.Count;
     }
 
     /// <summary>
@@ -186,52 +201,74 @@ public class GameLevelManager
 
     public int GetTutorLevelCount()
     {
-        return 0;
+        return GetLevelCountOnWorld(0);
     }
 
     public int MaxLevelNumOnPlanet(int planet)
     {
-        return 0;
+        return MaxLevelOnWorld(MaxWorldOnPlanet(planet) - 1);
     }
 
+    /// <summary>
+    /// The worlds of the planets up to this one.
+    /// </summary>
     public int MaxWorldOnPlanet(int planet)
     {
-        return 0;
+        return Mathf.Clamp(planet + 1, 0, GetWorldCount());
     }
 
+    /// <summary>
+    /// The levels of the worlds up to this one, so the number of the world's last level.
+    /// </summary>
     public int MaxLevelOnWorld(int world)
     {
-        return 0;
+        int count = 0;
+        for (int i = 0; i <= world && i < mLevelCountOnWorld.Count; i++)
+        {
+            count += mLevelCountOnWorld[i];
+        }
+        return count;
     }
 
     public int ChangeLevelToPlanet(int level)
     {
-        return 0;
+        return ChangeWorldToPlanet(ChangeLevelToWorld(level));
     }
 
+    /// <summary>
+    /// Takes a zero-based level index; one past the last level stays in the last world.
+    /// </summary>
     public int ChangeLevelToWorld(int level)
     {
-        return 0;
+        int world = 0;
+        while (world < GetWorldCount() - 1 && level >= MaxLevelOnWorld(world))
+        {
+            world++;
+        }
+        return world;
     }
 
     public int ChangeLevelToSubLevel(int level)
     {
-        return 0;
+        return level - MaxLevelOnWorld(ChangeLevelToWorld(level) - 1);
     }
 
     public int ChangeWorldToPlanet(int world)
     {
-        return 0;
+        return world;
     }
 
+    /// <summary>
+    /// These two take a level number, so the last level of a world is its end.
+    /// </summary>
     public bool LevelIsTheEndOfPlanet(int level)
     {
-        return false;
+        return level > 0 && level == MaxLevelNumOnPlanet(ChangeLevelToPlanet(level - 1));
     }
 
     public bool LevelIsTheEndOfWorld(int level)
     {
-        return false;
+        return level > 0 && level == MaxLevelOnWorld(ChangeLevelToWorld(level - 1));
     }
 
     public bool WorldIsTheStartOfPlanet(int world)
@@ -241,11 +278,18 @@ public class GameLevelManager
 
     public bool IsInTutorPlanet()
     {
-        return false;
+        return UserStatusManager.Instance.GetClearedLevel() < GetTutorLevelCount();
     }
 
+    /// <summary>
+    /// Worlds 0 and 1 are never locked, so the unlocked world is at least -1.
+    /// </summary>
     public int NextUnlockWorld(int current)
     {
+        if (current < GetWorldCount())
+        {
+            return Mathf.Max(current, -1);
+        }
         GameDebug.Assert(false, "World count is out of index");
         return 4;
     }

@@ -635,7 +635,14 @@ public class MapTests
 	[Fact]
 	public void PetBoughtWithSkinCoinsInTheSkinViewIsOwnedAndChosen()
 	{
-		GameMenuMain map = OnMap();
+		OnMap();
+		// The skin button opens past the tutor planet's levels; the free claw and the starter pack offers are taken already.
+		int cleared = UserStatusManager.Instance.GetClearedLevel();
+		int visited = UserStatusManager.Instance.GetLastVisitedLevel();
+		UserStatusManager.Instance.SetClearedLevel(System.Math.Max(cleared, GameLevelManager.Instance.GetTutorLevelCount() + 1));
+		UserStatusManager.Instance.SetClawMachinePopup(1);
+		UserStatusManager.Instance.SetStarterPackPopupStatus(1);
+		GameMenuMain map = ReloadMap();
 		UserItemManager items = UserItemManager.Instance;
 		long chosen = UserStatusManager.Instance.GetLastUsedCharId();
 		items.AddItem(5, 100000);
@@ -659,6 +666,9 @@ public class MapTests
 		{
 			items.TryRemoveItem(5, items.GetCount(5) - (coins - 100000));
 			UserStatusManager.Instance.SetLastUsedCharId(chosen);
+			UserStatusManager.Instance.SetClearedLevel(cleared);
+			UserStatusManager.Instance.SetLastVisitedLevel(visited);
+			ReloadMap();
 		}
 	}
 
@@ -971,14 +981,63 @@ public class MapTests
 		}
 	}
 
-	[Fact]
-	public void PlanetButtonShowsThePlanetIndexAndAgainJumpsBackToTheMap()
+	/// <summary>Loads the map again with the progress as it now stands, and lets its popups end.</summary>
+	static GameMenuMain ReloadMap()
 	{
-		GameMenuMain map = OnMap();
-		Tap(map.transform.Find("mapHud/planetButton"));
-		Assert.True(GameRun.RunUntil(() => !map.TutorMap.activeInHierarchy && map.PlanetIndex.GetComponentsInChildren<UIPlanet>().Length > 0, 5f), "no planet index");
+		GameMenuMain before = GameMenuMain.Instance;
+		UILoadLevelManager.LoadMainMenu();
+		Assert.True(GameRun.RunUntil(() => GameMenuMain.Instance != null && GameMenuMain.Instance != before, 10f), "the map did not load");
+		GameRun.Run(3f);
+		GameRun.RunUntil(() => !GameMenuMain.Instance.bLockScreen, 15f);
+		return GameMenuMain.Instance;
+	}
 
-		Tap(map.transform.Find("mapHud/planetButton"));
-		Assert.True(GameRun.RunUntil(() => map.TutorMap.activeInHierarchy && !map.PlanetIndex.activeInHierarchy, 5f), "not back on the map");
+	static IEnumerable<string> WorldLevels(GameMenuMain map)
+	{
+		return map.transform.Find("MapCanvas/MapScroller/WorldGrid").GetComponentsInChildren<GameLevel>().Select(l => l.transform.Find("Number").GetComponent<Text>().text).OrderBy(int.Parse);
+	}
+
+	[Fact]
+	public void PastTheTutorPlanetTheMapShowsTheNextLevelsWorldAndThePlanetIndexOpensIt()
+	{
+		GameRun.Start();
+		UserStatusManager status = UserStatusManager.Instance;
+		int cleared = status.GetClearedLevel();
+		int visited = status.GetLastVisitedLevel();
+		status.SetClearedLevel(22);
+		status.SetLastVisitedLevel(23);
+		// The free claw and the starter pack offers are taken already.
+		status.SetClawMachinePopup(1);
+		status.SetStarterPackPopupStatus(1);
+		try
+		{
+			GameMenuMain map = ReloadMap();
+			Assert.False(map.TutorMap.activeInHierarchy);
+			Assert.Equal(Enumerable.Range(16, 15).Select(n => n.ToString()), WorldLevels(map));
+			// The right column's map index lists the worlds, last first, with the player's row after world 1's.
+			Transform column = Object.FindObjectOfType<UIRightColume>().transform;
+			Tap(column.Find("Tabs/MapTab"));
+			GameRun.Run(0.5f);
+			Assert.Equal(new[] { "Level 16-31", "Level 23", "Level 1-15" },
+				column.Find("MapIndex/Grid").GetComponentsInChildren<Text>().Where(t => t.name == "levelText").Select(t => t.text));
+			Tap(column.Find("Shield"));
+			GameRun.Run(1f);
+
+			Tap(map.transform.Find("mapHud/planetButton"));
+			Assert.True(GameRun.RunUntil(() => map.transform.Find("MapCanvas/MapScroller/WorldGrid").childCount == 0 && map.PlanetIndex.GetComponentsInChildren<UIPlanet>().Length > 0, 5f), "no planet index");
+			// A blank at each end, the tutor planet, world 1's planet, and one to come.
+			UIPlanet[] planets = map.PlanetIndex.GetComponentsInChildren<UIPlanet>();
+			Assert.Equal(5, planets.Length);
+			GameRun.Run(0.5f);
+			Tap(planets[2].transform);
+			Assert.True(GameRun.RunUntil(() => !map.PlanetIndex.activeInHierarchy && WorldLevels(map).Count() == 15, 5f), "planet 1 did not open");
+		}
+		finally
+		{
+			status.SetClearedLevel(cleared);
+			status.SetLastVisitedLevel(visited);
+			status.SetLastMapStatus(0);
+			ReloadMap();
+		}
 	}
 }

@@ -182,6 +182,8 @@ public class PuzzleTests
 		UserItemManager.Instance.AddItem(UserItemManager.staminaId, 1);
 		UserItemManager.Instance.AddItem(bombId, 1);
 		int bombs = UserItemManager.Instance.GetCount(bombId);
+		// The map opens on its levels, not on the planet index that an earlier map may have left.
+		UserStatusManager.Instance.SetLastMapStatus(0);
 		UILoadLevelManager.LoadMainMenu();
 		Assert.True(GameRun.RunUntil(() => Object.FindObjectOfType<GameMenuMain>() != null && Object.FindObjectOfType<GameMain>() == null, 10f));
 		GameRun.Run(3f);
