@@ -635,7 +635,7 @@ public class MapTests
 	[Fact]
 	public void PetBoughtWithSkinCoinsInTheSkinViewIsOwnedAndChosen()
 	{
-		OnMap();
+		GameRun.Start();
 		// The skin button opens past the tutor planet's levels; the free claw and the starter pack offers are taken already.
 		int cleared = UserStatusManager.Instance.GetClearedLevel();
 		int visited = UserStatusManager.Instance.GetLastVisitedLevel();
