@@ -121,7 +121,8 @@ public static class Program
 			{"name":"PlanetIndex","components":["RectTransform"],"children":[
 				{"name":"Planets","components":["RectTransform",{"type":"ScrollRect","fields":{"m_Content":{"child":"Grid"},"m_Vertical":false}},"CenterOnChild",
 					{"type":"UIPlanetIndexView","fields":{"planetGrid":{"child":"Grid"},"planetPrefab":{"prefab":"UI/Menu/Cells/PlanetCell"},"centerFunc":{"child":""}}}],"children":[
-					{"name":"Grid","components":["RectTransform","HorizontalLayoutGroup"]}]}]},
+					{"name":"Grid","components":["RectTransform","HorizontalLayoutGroup"]}]},
+				{"name":"WorldGate2","components":["RectTransform",{"type":"UIMapWorld","fields":{"worldNum":2}}]}]},
 			{"name":"LoadLevelView","components":["RectTransform",{"type":"UILoadLevelView","fields":{"enterAnimation":{"child":"EnterAnimation"},"userRankPrefab":{"prefab":"UI/Menu/Cells/RankUser"},
 				"charSprites":[{},{},{},{},{},{},{},{},{}],"targetSprites":[{},{},{},{},{},{},{},{},{},{},{},{},{},{},{},{},{},{},{},{},{},{},{},{},{},{},{},{},{},{},{},{},{},{},{},{},{},{},{},{},{},{},{},{},{},{},{},{}],
 				"buttons":[{"child":"startLevleBtn"},{"child":"CloseButton"},{"child":"charButton"}]}}],"active":false,"children":[

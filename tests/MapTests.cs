@@ -1018,16 +1018,16 @@ public class MapTests
 			Transform column = Object.FindObjectOfType<UIRightColume>().transform;
 			Tap(column.Find("Tabs/MapTab"));
 			GameRun.Run(0.5f);
-			Assert.Equal(new[] { "Level 16-31", "Level 23", "Level 1-15" },
+			Assert.Equal(new[] { "Level 31-31", "Level 16-30", "Level 23", "Level 1-15" },
 				column.Find("MapIndex/Grid").GetComponentsInChildren<Text>().Where(t => t.name == "levelText").Select(t => t.text));
 			Tap(column.Find("Shield"));
 			GameRun.Run(1f);
 
 			Tap(map.transform.Find("mapHud/planetButton"));
 			Assert.True(GameRun.RunUntil(() => map.transform.Find("MapCanvas/MapScroller/WorldGrid").childCount == 0 && map.PlanetIndex.GetComponentsInChildren<UIPlanet>().Length > 0, 5f), "no planet index");
-			// A blank at each end, the tutor planet, world 1's planet, and one to come.
+			// A blank at each end, the tutor planet, the planets of worlds 1 and 2, and one to come.
 			UIPlanet[] planets = map.PlanetIndex.GetComponentsInChildren<UIPlanet>();
-			Assert.Equal(5, planets.Length);
+			Assert.Equal(6, planets.Length);
 			GameRun.Run(0.5f);
 			Tap(planets[2].transform);
 			Assert.True(GameRun.RunUntil(() => !map.PlanetIndex.activeInHierarchy && WorldLevels(map).Count() == 15, 5f), "planet 1 did not open");
@@ -1037,6 +1037,48 @@ public class MapTests
 			status.SetClearedLevel(cleared);
 			status.SetLastVisitedLevel(visited);
 			status.SetLastMapStatus(0);
+			ReloadMap();
+		}
+	}
+
+	[Fact]
+	public void PlanetsLastLevelClearedLocksTheNextWorldUntilItsUnlockIsBoughtWithGemsOnThePlanetIndex()
+	{
+		GameRun.Start();
+		UserStatusManager status = UserStatusManager.Instance;
+		int cleared = status.GetClearedLevel();
+		int visited = status.GetLastVisitedLevel();
+		int gems = UserItemManager.Instance.GetCount(UserItemManager.diamondId);
+		status.SetClearedLevel(30);
+		status.SetUnlockWorld(-1);
+		status.SetClawMachinePopup(1);
+		status.SetStarterPackPopupStatus(1);
+		UserItemManager.Instance.AddItem(UserItemManager.diamondId, 100);
+		try
+		{
+			GameMenuMain map = ReloadMap();
+			Assert.Equal(-1, status.GetUnlockWorld());
+			Tap(map.transform.Find("mapHud/planetButton"));
+			// The planet index scrolls to the locked planet and offers its unlock.
+			Assert.True(GameRun.RunUntil(() => Object.FindObjectOfType<UIUnlockWorldView>() != null, 10f), "no unlock view");
+			GameRun.Run(1f);
+			Assert.Equal(-1, status.GetUnlockWorld());
+			// No friend has helped, so the help button asks rather than unlocks.
+			Transform view = Object.FindObjectOfType<UIUnlockWorldView>().transform;
+			Assert.True(view.Find("AskText").gameObject.activeSelf && !view.Find("UnlockText").gameObject.activeSelf);
+			int before = UserItemManager.Instance.GetCount(UserItemManager.diamondId);
+			Tap(view.Find("PurchaseButton"));
+			Assert.True(GameRun.RunUntil(() => WorldLevels(map).SequenceEqual(new[] { "31" }), 10f), "world 2 did not open");
+			Assert.Equal(0, status.GetUnlockWorld());
+			Assert.Equal(before - GameValueManager.Instance.GetValue(57).Value, UserItemManager.Instance.GetCount(UserItemManager.diamondId));
+		}
+		finally
+		{
+			status.SetClearedLevel(cleared);
+			status.SetLastVisitedLevel(visited);
+			status.SetUnlockWorld(-1);
+			status.SetLastMapStatus(0);
+			UserItemManager.Instance.TryRemoveItem(UserItemManager.diamondId, UserItemManager.Instance.GetCount(UserItemManager.diamondId) - gems);
 			ReloadMap();
 		}
 	}
