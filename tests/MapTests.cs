@@ -1048,6 +1048,7 @@ public class MapTests
 		UserStatusManager status = UserStatusManager.Instance;
 		int cleared = status.GetClearedLevel();
 		int visited = status.GetLastVisitedLevel();
+		int unlock = status.GetUnlockWorld();
 		int gems = UserItemManager.Instance.GetCount(UserItemManager.diamondId);
 		status.SetClearedLevel(30);
 		status.SetUnlockWorld(-1);
@@ -1076,7 +1077,7 @@ public class MapTests
 		{
 			status.SetClearedLevel(cleared);
 			status.SetLastVisitedLevel(visited);
-			status.SetUnlockWorld(-1);
+			status.SetUnlockWorld(unlock);
 			status.SetLastMapStatus(0);
 			UserItemManager.Instance.TryRemoveItem(UserItemManager.diamondId, UserItemManager.Instance.GetCount(UserItemManager.diamondId) - gems);
 			ReloadMap();
