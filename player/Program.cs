@@ -116,7 +116,7 @@ public static class Program
 					{"x":-120,"y":-100,"z":0},{"x":0,"y":-60,"z":0},{"x":120,"y":-20,"z":0}]}}],"children":[
 					{"name":"Levels","components":["RectTransform"]}]}]},
 			{"name":"MapCanvas","components":["RectTransform",{"type":"CanvasScaler","fields":{"m_ReferenceResolution":{"x":720,"y":1280}}}],"children":[
-				{"name":"MapScroller","components":["RectTransform"],"active":false,"children":[
+				{"name":"MapScroller","components":[{"type":"RectTransform","fields":{"mLocalPosition":{"x":0,"y":-640,"z":0}}}],"active":false,"children":[
 					{"name":"WorldGrid","components":["RectTransform","GridLayoutGroup","GridEx"]}]}]},
 			{"name":"PlanetIndex","components":["RectTransform"],"children":[
 				{"name":"Planets","components":["RectTransform",{"type":"ScrollRect","fields":{"m_Content":{"child":"Grid"},"m_Vertical":false}},"CenterOnChild",
