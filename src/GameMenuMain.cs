@@ -916,7 +916,7 @@ public class GameMenuMain : UnitySceneWithCommonPopups
             // Each request is expected to be a dictionary with "object", "action_type" and "id"
             // keys. A missing key throws.
             Dictionary<string, object> objectDic = requestDic["object"] as Dictionary<string, object>;
-            if (requestDic["action_type"] as string == "send" && objectDic["id"] as string == "YOUR_FACEBOOK_OBJECT_ID")
+            if (requestDic["action_type"] as string == "send" && objectDic["id"] as string == NetworkHost.unlockID)
             {
                 NetworkHost.Instance.DeleteMessage(requestDic["id"] as string, false);
                 requests.Remove(request);

@@ -169,17 +169,17 @@ public class UIMailItem : MonoBehaviourEx {
             string s = obj["id"] as string;
             string action_type = dict["action_type"] as string;
 
-            if(s == "YOUR_STAMINA_OBJECT_ID" && action_type == "askfor") {
+            if(s == NetworkHost.staminaID && action_type == "askfor") {
                 mailType = MailType.RequestStamina;
 
             }
-            else if(s == "YOUR_UNLOCK_OBJECT_ID" && action_type == "askfor") {
+            else if(s == NetworkHost.unlockID && action_type == "askfor") {
                 mailType = MailType.RequestUnlockLevel;
             }
-            else if(s == "YOUR_STAMINA_OBJECT_ID" && action_type == "send") {
+            else if(s == NetworkHost.staminaID && action_type == "send") {
                 mailType = MailType.StaminaResult;
             }
-            else if(s == "YOUR_UNLOCK_OBJECT_ID" && action_type == "send") {
+            else if(s == NetworkHost.unlockID && action_type == "send") {
                 mailType = MailType.UnlockResult;
             }
             else {

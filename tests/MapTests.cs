@@ -695,6 +695,14 @@ public class MapTests
 			Tap(view.grid.GetChild(0).Find("ConfirmButton"));
 			Assert.DoesNotContain(first, requests);
 			Assert.Equal(count - 1, Object.FindObjectsOfType<UIMailItem>().Length);
+
+			// A life that a friend sent (on the lives' object) goes into the lives when confirmed.
+			int lives = UserItemManager.Instance.GetCount(UserItemManager.staminaId);
+			SetLives(1);
+			UIMailItem life = Object.FindObjectsOfType<UIMailItem>().First(m => m.transform.Find("Request1").gameObject.activeSelf);
+			Tap(life.transform.Find("ConfirmButton"));
+			Assert.True(GameRun.WaitFor(() => UserItemManager.Instance.GetCount(UserItemManager.staminaId) == 2), "the life was not taken");
+			SetLives(lives);
 			Tap(view.transform.Find("CloseButton"));
 		}
 	}
