@@ -67,7 +67,6 @@ public class PuzzleItemPicker : MonoBehaviour, GameMain.ScreenPicker {
                     }
                     
                     StartPick();
-                    PuzzleItemPicker.smCurrentItem = this;
                 }
             }
         });
@@ -156,8 +155,12 @@ public class PuzzleItemPicker : MonoBehaviour, GameMain.ScreenPicker {
         mParticle.Stop();
     }
 
+    /// <summary>
+    /// Only an item that picks becomes the current one; one that acts at once leaves none.
+    /// </summary>
     public virtual void DoPick()
     {
         GameMain.Instance.StartPicking(this);
+        PuzzleItemPicker.smCurrentItem = this;
     }
 }

@@ -234,13 +234,17 @@ public class PowerUpTests
 	}
 
 	[Fact]
-	public void PlusMovesButtonGivesFiveMoves()
+	public void PlusMovesButtonGivesFiveMovesAndTheHammerStillPicksAfterIt()
 	{
-		GameMain game = Board.StartLevel(1);
-		int moves = game.Level.GetLimitCounter(GameMain.LimitType.Move);
+		WithHammers(1, (game, hammer) =>
+		{
+			int moves = game.Level.GetLimitCounter(GameMain.LimitType.Move);
 
-		Board.Tap(GameObject.Find("GameMain/puzzleHub/PlusSteps"));
-		Assert.Equal(moves + 5, game.Level.GetLimitCounter(GameMain.LimitType.Move));
+			Board.Tap(GameObject.Find("GameMain/puzzleHub/PlusSteps"));
+			Assert.Equal(moves + 5, game.Level.GetLimitCounter(GameMain.LimitType.Move));
+			Board.Tap(hammer.gameObject);
+			Assert.True(game.IsPicking(), "the hammer did not start its pick after +moves");
+		});
 	}
 
 	[Fact]
