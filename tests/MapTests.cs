@@ -1080,7 +1080,7 @@ public class MapTests
 			Assert.True(GameRun.RunUntil(() => WorldLevels(map).SequenceEqual(new[] { "31" }), 10f), "world 2 did not open");
 			// The map scrolls to the world's level, so its button is on screen.
 			GameRun.Run(1f);
-			Assert.True(map.GetComponentInChildren<GameLevel>().transform.Find("Button").gameObject.activeInHierarchy, "level 31 is off screen");
+			OpenLevel(31);
 			Assert.Equal(0, status.GetUnlockWorld());
 			Assert.Equal(before - GameValueManager.Instance.GetValue(57).Value, UserItemManager.Instance.GetCount(UserItemManager.diamondId));
 		}
