@@ -584,7 +584,7 @@ public class MapTests
 			// The first draw is the tutorial's: free, the first prize, a pet.
 			GameDataLottory prize = GameLottoryManager.Instance.LottoryDic[0] as GameDataLottory;
 			int skin = GameItemManager.Instance.GetItem(prize.RewardContent[0]).Value;
-			Tap(map.LottoryView.transform.Find("PaidButton"));
+			Tap(map.LottoryView.PaidButton.transform);
 			Assert.Equal(0, status.GetUnfinishedClawRewardId());
 			Assert.True(GameRun.RunUntil(() => Object.FindObjectOfType<UIChestAnimation>() != null, 10f), "no chest after the claw");
 			Assert.False(map.LottoryView.gameObject.activeInHierarchy);
@@ -598,6 +598,58 @@ public class MapTests
 		finally
 		{
 			status.SetClearedLevel(cleared);
+		}
+	}
+
+	[Fact]
+	public void ClawMachinesPaidDrawAfterItsTutorialTakesItsPriceAndWithTooFewGemsOpensTheGemShop()
+	{
+		GameRun.Start();
+		UserStatusManager status = UserStatusManager.Instance;
+		int cleared = status.GetClearedLevel();
+		long tutorial = status.GetTutorials()[53];
+		int gems = UserItemManager.Instance.GetCount(UserItemManager.diamondId);
+		status.SetClearedLevel(System.Math.Max(cleared, GameValueManager.Instance.GetValue(70).Value));
+		status.SetClawMachinePopup(1);
+		status.GetTutorials()[53] = -1;
+		try
+		{
+			GameMenuMain map = ReloadMap();
+			Tap(map.transform.Find("mapHud/ClawMachine"));
+			Assert.True(GameRun.RunUntil(() => status.GetTutorials()[53] == 1, 5f), "the claw machine's tutorial did not run");
+			Tap(map.LottoryView.transform.Find("CloseButton"));
+			Assert.True(GameRun.RunUntil(() => !map.LottoryView.gameObject.activeInHierarchy, 5f), "the claw machine did not close");
+			GameRun.Run(1f);
+			Assert.True(GameRun.RunUntil(() => !map.bLockScreen, 15f), "the map stayed locked");
+
+			UserItemManager.Instance.TryRemoveItem(UserItemManager.diamondId, UserItemManager.Instance.GetCount(UserItemManager.diamondId));
+			UserItemManager.Instance.AddItem(UserItemManager.diamondId, 10);
+			Tap(map.transform.Find("mapHud/ClawMachine"));
+			Assert.True(GameRun.RunUntil(() => map.LottoryView.PaidButton.activeInHierarchy && map.LottoryView.PaidButton.GetComponent<Button>().enabled, 5f), "the claw machine did not open");
+			Tap(map.LottoryView.PaidButton.transform);
+			Assert.True(GameRun.RunUntil(() => Object.FindObjectOfType<UIDiamondView>() != null, 5f), "too few gems opened no gem shop");
+			Assert.Equal(10, UserItemManager.Instance.GetCount(UserItemManager.diamondId));
+			GameRun.Run(2f);
+			Tap(Object.FindObjectOfType<UIDiamondView>().transform.Find("CloseButton"));
+			Assert.True(GameRun.RunUntil(() => Object.FindObjectOfType<UIDiamondView>() == null, 5f), "the gem shop did not close");
+			Assert.Equal(10, UserItemManager.Instance.GetCount(UserItemManager.diamondId));
+
+			UserItemManager.Instance.AddItem(UserItemManager.diamondId, 90);
+			Tap(map.LottoryView.PaidButton.transform);
+			Assert.NotEqual(-1, status.GetUnfinishedClawRewardId());
+			// The prize may itself hold gems.
+			GameDataLottory prize = GameLottoryManager.Instance.LottoryDic[status.GetUnfinishedClawRewardId()] as GameDataLottory;
+			int won = Enumerable.Range(0, prize.RewardContent.Count).Where(i => prize.RewardContent[i] == UserItemManager.diamondId).Sum(i => prize.RewardNumber[i]);
+			Assert.Equal(100 - GameValueManager.Instance.GetValue(65).Value + won, UserItemManager.Instance.GetCount(UserItemManager.diamondId));
+		}
+		finally
+		{
+			status.SetClearedLevel(cleared);
+			status.GetTutorials()[53] = tutorial;
+			status.SetUnfinishedClawRewardId(-1);
+			UserItemManager.Instance.TryRemoveItem(UserItemManager.diamondId, UserItemManager.Instance.GetCount(UserItemManager.diamondId));
+			UserItemManager.Instance.AddItem(UserItemManager.diamondId, gems);
+			ReloadMap();
 		}
 	}
 
