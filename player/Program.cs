@@ -4,6 +4,8 @@
 //   wait <seconds>         lets the game run
 //   screen                 prints the active texts, buttons and other tappable objects (board nodes)
 //   open <link>            the app is opened by a link (a gift link: ...?type=<t>&code=<code>)
+//   type <path> <text>     types the text into that input field and leaves it; for a dropdown, the text is the
+//                          index of the option to choose
 //   quit
 using System;
 using System.Collections.Concurrent;
@@ -623,6 +625,10 @@ public static class Program
 			case "screen":
 				Screen();
 				break;
+			case "type":
+				Console.WriteLine(Type(argument));
+				Frame();
+				break;
 			case "open":
 				// The platform hands a link that opened the app to the game's BIUtility object.
 				PelviRio.Singleton<BIUtility>.Instance.SendMessage("OpenByUrl", argument);
@@ -633,9 +639,32 @@ public static class Program
 				Application.Quit();
 				break;
 			default:
-				Console.WriteLine("commands: tap <path>, wait <seconds>, screen, open <link>, quit");
+				Console.WriteLine("commands: tap <path>, wait <seconds>, screen, type <path> <text>, open <link>, quit");
 				break;
 		}
+	}
+
+	/// <summary>Typing into a field changes its text and ends its editing, as leaving the field does; a dropdown's
+	/// option is chosen by its index.</summary>
+	static string Type(string argument)
+	{
+		string[] parts = argument.Split(new[] { ' ' }, 2);
+		GameObject target = Find(parts[0]);
+		string text = parts.Length > 1 ? parts[1] : string.Empty;
+		InputField field = target != null ? target.GetComponent<InputField>() : null;
+		Dropdown dropdown = target != null ? target.GetComponent<Dropdown>() : null;
+		if (field != null && field.interactable)
+		{
+			field.text = text;
+			field.onEndEdit.Invoke(field.text);
+			return "typed into " + parts[0];
+		}
+		if (dropdown != null && dropdown.interactable && int.TryParse(text, out int index) && index >= 0 && index < dropdown.options.Count)
+		{
+			dropdown.value = index;
+			return "chose " + dropdown.options[index].text + " at " + parts[0];
+		}
+		return "nothing to type into at " + parts[0];
 	}
 
 	/// <summary>The active object at a hierarchy path; "Name[2]" picks the third active sibling of that name.</summary>
@@ -661,7 +690,7 @@ public static class Program
 		return found.gameObject;
 	}
 
-	/// <summary>Prints every active text and button, by hierarchy path.</summary>
+	/// <summary>Prints every active text, field, dropdown and button, by hierarchy path.</summary>
 	static void Screen()
 	{
 		Console.WriteLine("--- " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name + " ---");
@@ -672,6 +701,10 @@ public static class Program
 					Console.WriteLine(PathOf(c.transform) + ": \"" + text.text + "\"");
 				else if (c is Button)
 					Console.WriteLine("[button] " + PathOf(c.transform));
+				else if (c is InputField field)
+					Console.WriteLine("[field] " + PathOf(c.transform) + ": \"" + field.text + "\"");
+				else if (c is Dropdown dropdown)
+					Console.WriteLine("[dropdown] " + PathOf(c.transform) + ": " + string.Join(", ", dropdown.options.Select((o, i) => (i == dropdown.value ? "*" : string.Empty) + i + " " + o.text)));
 				else if (c is IPointerDownHandler || c is IPointerClickHandler)
 					Console.WriteLine("[tap] " + PathOf(c.transform));
 			}

@@ -99,8 +99,14 @@ public class TitleTests
 		Assert.True(GameRun.RunUntil(() => Object.FindObjectOfType<UIFeedback>() != null, 5f), "the feedback form did not open");
 		GameRun.Run(1f);
 		UIFeedback form = Object.FindObjectOfType<UIFeedback>();
-		form.input.text = "The third world map will not scroll.";
+		form.input.text = "Map won't scroll.";
 		form.email.text = "player@mail.example";
+		Assert.True(ExecuteEvents.Tap(form.transform.Find("SendButton").gameObject));
+		GameRun.Run(1f);
+		Assert.Equal(sent, status.GetFeedback());
+		Assert.Equal("Please write at least 20 characters!", Object.FindObjectOfType<UICommonPopup>().message.text);
+		Assert.True(ExecuteEvents.Tap(Object.FindObjectOfType<UICommonPopup>().OkButton.gameObject));
+		form.input.text = "The third world map will not scroll.";
 		Assert.True(ExecuteEvents.Tap(form.transform.Find("SendButton").gameObject));
 		Assert.Equal(sent + 1, status.GetFeedback());
 		Assert.Equal("player@mail.example", status.GetFeedbackEmail());
@@ -496,12 +502,21 @@ public class MapTests
 		GameMenuMain map = OnMap();
 		Tap(map.transform.Find("CheatButton"));
 		Assert.True(GameRun.RunUntil(() => Object.FindObjectOfType<CheatPanelMain>() != null, 5f), "the cheat panel did not open");
+		Transform panel = Object.FindObjectOfType<CheatPanelMain>().transform;
+		Tap(panel.Find("ShowButton"));
+		Assert.False(panel.Find("Panel/Playing/AddStepsButton").GetComponent<Button>().interactable, "the level's buttons answer on the map");
 		int gold = UserItemManager.Instance.GetCount(UserItemManager.goldId);
+		int cleared = UserStatusManager.Instance.GetClearedLevel();
 
-		Tap(Object.FindObjectOfType<CheatPanelMain>().transform.Find("Panel/AddItemButton"));
+		Tap(panel.Find("Panel/AddItemButton"));
 		Assert.Equal(gold + 5000, UserItemManager.Instance.GetCount(UserItemManager.goldId));
 		UserItemManager.Instance.TryRemoveItem(UserItemManager.goldId, 5000);
-		CheatPanelMain.ClosePanel();
+		panel.Find("Panel/LevelInput").GetComponent<InputField>().text = "8";
+		Tap(panel.Find("Panel/ChangeLevelButton"));
+		Assert.Equal(7, UserStatusManager.Instance.GetClearedLevel());
+		UserStatusManager.Instance.SetClearedLevel(cleared);
+		Tap(panel.Find("CloseButton"));
+		Assert.False(panel.gameObject.activeSelf);
 	}
 
 	[Fact]
