@@ -1,6 +1,6 @@
 #!/usr/bin/env bash
 # Starts the stand-in game server beside the player, as README's start command; the player reads its
-# commands (tap <path>, wait <seconds>, screen, quit) from standard input.
+# commands (tap <path>, wait <seconds>, screen, type <path> <text>, open <link>, quit) from standard input.
 set -euo pipefail
 cd "$(dirname "$0")"
 dotnet build Game.slnx -v q -clp:NoSummary >&2
