@@ -691,7 +691,9 @@ public class MapTests
 			Assert.Equal(gems + login.Achievement.DiamondLevel[level + 1], UserItemManager.Instance.GetCount(1));
 			Assert.True(GameRun.RunUntil(() => Object.FindObjectOfType<UICommonPopup>() != null, 5f), "no reward popup");
 			GameRun.Run(1f);
-			Tap(Object.FindObjectOfType<UICommonPopup>().OkButton.transform);
+			UICommonPopup popup = Object.FindObjectOfType<UICommonPopup>();
+			Assert.Equal(new[] { "x" + login.Achievement.DiamondLevel[level + 1] }, popup.rewardCounts.Where(c => c.gameObject.activeInHierarchy).Select(c => c.text));
+			Tap(popup.OkButton.transform);
 		}
 		finally
 		{
