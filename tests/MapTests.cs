@@ -759,6 +759,9 @@ public class MapTests
 			GameRun.Run(1f);
 			UIMailView view = Object.FindObjectOfType<UIMailView>();
 			Assert.Equal(count, Object.FindObjectsOfType<UIMailItem>().Length);
+			// Each mail's message names its sender.
+			string[] senders = requests.Select(r => (string)((Dictionary<string, object>)((Dictionary<string, object>)r)["from"])["name"]).ToArray();
+			Assert.All(Object.FindObjectsOfType<UIMailItem>(), m => Assert.Contains(senders, name => m.nameText.text.Contains(name)));
 
 			object first = requests[0];
 			Tap(view.grid.GetChild(0).Find("ConfirmButton"));
