@@ -2,7 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Pops a block list chosen by a skill; there is no flood fill, so Setup is empty.
+/// Pops a block list chosen by a skill; there is no flood fill, so Setup is empty. Only the blocks
+/// whose node takes this pop are kept.
 /// </summary>
 public class PuzzlePopGroupSkill : PuzzlePopGroup
 {
@@ -10,7 +11,10 @@ public class PuzzlePopGroupSkill : PuzzlePopGroup
 	{
 		foreach (PuzzleBlockInstance block in blockList)
 		{
-			AddNodeToList(block, mPopList);
+			if (block.CanPopNode(GetPoppingMethod()))
+			{
+				AddNodeToList(block, mPopList);
+			}
 		}
 		InitExtraPopList();
 	}

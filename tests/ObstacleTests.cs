@@ -99,6 +99,33 @@ public class ObstacleTests
 		Assert.Equal(before - broken, coveredCount());
 	}
 
+	/// <summary>A pet's blast takes a jam box's jam but, however often it hits, leaves the box for its group,
+	/// which pops once both boxes' jam is gone.</summary>
+	[Fact]
+	public void SkillBlastOverAJamBoxTwiceLeavesItAndItsGroupPopsOnceNoBoxHasJam()
+	{
+		GameMain game = Board.StartLevel(3);
+		List<PuzzleNodeJamBox> group = game.GetScene().BoxDic.Values.First(g => g.Count > 1).ToList();
+		PuzzleNodeInstance trigger = Board.Nodes(PuzzleNodeInstance.NodeType.Normal)[0].NodeInstance;
+		Action<PuzzleNodeJamBox> blast = box =>
+		{
+			GameRun.RunUntil(() => game.CanPlayerClick(), 3f);
+			new PuzzlePopGroupSkill(trigger, new List<PuzzleBlockInstance> { (PuzzleBlockInstance)box.StayingBlock }).Pop();
+		};
+
+		for (int hits = 0; hits < 5 && group[0].HaveJam(); hits++)
+			blast(group[0]);
+		blast(group[0]);
+		GameRun.Run(0.5f);
+		Assert.False(group[0].HaveJam());
+		Assert.NotNull(group[0].StayingBlock);
+
+		foreach (PuzzleNodeJamBox box in group.Skip(1))
+			for (int hits = 0; hits < 5 && box.HaveJam(); hits++)
+				blast(box);
+		Assert.True(GameRun.RunUntil(() => group.All(b => b.StayingBlock == null), 3f));
+	}
+
 	[Fact]
 	public void DirtUnderAPoppedGroupIsClearedAndCountsTowardItsGoal()
 	{
