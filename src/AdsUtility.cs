@@ -598,6 +598,8 @@ public class AdsUtility : PelviRio.Singleton<AdsUtility>
     void RewardedVideoAdShowFailedEvent(IronSourceError error)
     {
         PelviRio.GameDebug.Log("I got RewardedVideoAdShowFailedEvent, code :  " + error.getCode() + ", description : " + error.getDescription());
+        PelviRio.CitrusEventManager.instance.Raise(new MusicVolumeEvent(1, 0.5f));
+        bInRewardedAd = false;
     }
 
     void RewardedVideoAdClickedEvent(IronSourcePlacement ssp)
@@ -629,6 +631,9 @@ public class AdsUtility : PelviRio.Singleton<AdsUtility>
     void InterstitialAdShowFailEvent(IronSourceError error)
     {
         PelviRio.GameDebug.Log("I got InterstitialAdShowFailEvent, code :  " + error.getCode() + ", description : " + error.getDescription());
+        PelviRio.CitrusEventManager.instance.Raise(new MusicVolumeEvent(1, 0.5f));
+        bInInterstitial = false;
+        LoadInterstitial();
     }
 
     void InterstitialAdClickedEvent()
