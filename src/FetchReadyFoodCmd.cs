@@ -7,8 +7,8 @@ using PelviRio;
 /// </summary>
 public class FetchReadyFoodCmd : FetchCmd
 {
-  public List<int> ReadyFoodKeys;
-  public List<int> ReadyFoodValues;
+  public List<int> ReadyFoodKeys = new List<int>();
+  public List<int> ReadyFoodValues = new List<int>();
 
   public FetchReadyFoodCmd()
   {
