@@ -6,7 +6,7 @@ using PelviRio;
 /// </summary>
 public class FetchRecipeIdsCmd : FetchCmd
 {
-  public List<int> RecipeIds;
+  public List<int> RecipeIds = new List<int>();
 
   public FetchRecipeIdsCmd()
   {
