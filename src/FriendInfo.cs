@@ -21,11 +21,19 @@ public class FriendInfo : ISerializable
     {
         get
         {
-            // Decodes lazily from IconData on the first read while mIcon is empty. The result of
-            // the "as" cast is null if the JSON is not a List<byte>.
+            // Decodes lazily from IconData on the first read while mIcon is empty. If the JSON is
+            // not a list, mIcon stays an empty list.
             if (mIcon.Count == 0 && !String.IsNullOrEmpty(IconData))
             {
-                mIcon = Json.Deserialize(IconData) as List<byte>;
+                List<object> items = Json.Deserialize(IconData) as List<object>;
+                mIcon = new List<byte>();
+                if (items != null)
+                {
+                    foreach (object item in items)
+                    {
+                        mIcon.Add(Convert.ToByte(item));
+                    }
+                }
             }
             return mIcon;
         }
