@@ -449,7 +449,7 @@ public class GameAssetManager : Singleton<GameAssetManager>
     {
         path = path.ToLower();
 
-        if (IsDownloadEnd() && mAssetMap.ContainsKey(path.ToLower()))
+        if (IsDownloadEnd() && mAssetMap.ContainsKey(path.ToLower()) && mAssetBundleDic.ContainsKey(mAssetMap[path] as string))
         {
             string bundleName = mAssetMap[path] as string;
             // Get the bundle ref
@@ -611,9 +611,10 @@ public class GameAssetManager : Singleton<GameAssetManager>
         {
             if(mAssetBundleDic.ContainsKey(name))
             {
-                // Unload(false) keeps assets already loaded but leaves the entry in the
-                // dictionary, so later LoadAsset calls hit an unloaded bundle.
+                // Unload(false) keeps assets already loaded; the entry is removed from the
+                // dictionary, so later LoadAsset calls fall back to Resources.
                 mAssetBundleDic[name].Unload(false);
+                mAssetBundleDic.Remove(name);
             }
         }
     }
