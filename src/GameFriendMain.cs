@@ -47,6 +47,7 @@ public class GameFriendMain : MonoBehaviour
     IEnumerator RefreshFriendRank()
     {
         List<FriendInfo> rankFriends = UserSocialManager.Instance.GetFriendsRank();
+        friends.Clear();
         for (int i = 0; i < rankFriends.Count; i++)
         {
             FriendInfo f = rankFriends[i];
@@ -54,6 +55,7 @@ public class GameFriendMain : MonoBehaviour
             if (i < friendItemGrid.childCount)
             {
                 obj =  friendItemGrid.GetChild(i).gameObject;
+                obj.SetActive(true);
             }
             else
             {
@@ -63,6 +65,11 @@ public class GameFriendMain : MonoBehaviour
             UIMenuFriendItem friendItem = obj.GetComponent<UIMenuFriendItem>();
             TransformUtility.SetParent(obj.transform, friendItemGrid, false);
             friendItem.SetFriend(f.UDID, f, i);
+            friends.Add(friendItem);
+        }
+        for (int i = rankFriends.Count; i < friendItemGrid.childCount; i++)
+        {
+            friendItemGrid.GetChild(i).gameObject.SetActive(false);
         }
         yield return new WaitForSeconds(7.0f);
         StartCoroutine(RefreshFriendRank());
