@@ -226,7 +226,7 @@ public class GameMailMain : MonoBehaviour
             if(selectFriendGrid.childCount > childCount)
             {
                 goItem = selectFriendGrid.transform.GetChild(childCount).gameObject;
-                
+                goItem.SetActive(true);
             }
             else
             {
