@@ -52,6 +52,7 @@ public class GameMenuMain : UnitySceneWithCommonPopups
     private bool mPlayerCursorInited = false;
     private const float popUpDelay = 0.5f;
     private bool bProcessPopup = false;
+    private Coroutine processPopupsRoutine;
 
     public Transform FaderRoot;
     public UILoadLevelView LoadLevelView;
@@ -1065,7 +1066,7 @@ public class GameMenuMain : UnitySceneWithCommonPopups
         if (!bProcessPopup)
         {
             bProcessPopup = true;
-            StartCoroutine(ProcessPopups());
+            processPopupsRoutine = StartCoroutine(ProcessPopups());
         }
     }
 
@@ -1737,9 +1738,12 @@ public class GameMenuMain : UnitySceneWithCommonPopups
                 // then hides the world.
                 if(bTempUnlockPlanetButton)
                 {
-                    // StopCoroutine with a new enumerator does not stop the running ProcessPopups
-                    // instance.
-                    StopCoroutine(ProcessPopups());
+                    // Stops the running ProcessPopups instance.
+                    if (processPopupsRoutine != null)
+                    {
+                        StopCoroutine(processPopupsRoutine);
+                        processPopupsRoutine = null;
+                    }
                     bLockScreen = true;
                     bTempUnlockPlanetButton = false;
                     UnityTimer.Start(this, 0.6f, () =>
@@ -2576,10 +2580,9 @@ public class GameMenuMain : UnitySceneWithCommonPopups
         PlayTransitionCloud();
         UnityTimer.Start(this, 0.8f, () =>
         {
-            // StopCoroutine with a fresh enumerator does not stop the running instance. Closing
-            // the view starts another ProcessPopups pass.
-            if (bShow) StopCoroutine(ProcessPopups());
-            else StartCoroutine(ProcessPopups());
+            // Showing the view stops the running ProcessPopups pass; closing it starts another.
+            if (bShow) { if (processPopupsRoutine != null) StopCoroutine(processPopupsRoutine); }
+            else processPopupsRoutine = StartCoroutine(ProcessPopups());
             LottoryView.gameObject.SetActive(bShow);
         });
     }
