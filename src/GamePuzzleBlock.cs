@@ -107,8 +107,8 @@ public class GamePuzzleBlock : MonoBehaviourEx
     }
 
     /// <summary>
-    /// Clears only the dirt node and generator mask and lets the next Update rebuild via DoReset;
-    /// belt arrows, teleporter and drop-out mark are left in their layers.
+    /// Clears the dirt node, generator mask, belt arrows, teleporter and drop-out mark and lets the
+    /// next Update rebuild via DoReset.
     /// </summary>
     public virtual void Reset()
     {
@@ -118,6 +118,19 @@ public class GamePuzzleBlock : MonoBehaviourEx
         if (mGeneratorMask != null)
             Destroy(mGeneratorMask);
         mGeneratorMask = null;
+
+        if (mBeltDir != null)
+            Destroy(mBeltDir);
+        mBeltDir = null;
+        if (mEntryBeltDir != null)
+            Destroy(mEntryBeltDir);
+        mEntryBeltDir = null;
+        if (mTelepotBlock != null)
+            Destroy(mTelepotBlock.gameObject);
+        mTelepotBlock = null;
+        if (mark != null)
+            Destroy(mark);
+        mark = null;
     }
 
     /// <summary>
