@@ -30,8 +30,8 @@ public class GamePuzzleComboNode : GamePuzzleNode
     }
 
     /// <summary>
-    /// Checks from - step*k and from + step*k for k = 1..distance, nearest first, lower side before
-    /// upper; e.g. from 10, step 1, distance 2 tries 9, 11, 8, 12.
+    /// Checks from - step*k and from + step*k for k = 0..distance, nearest first, lower side before
+    /// upper; e.g. from 10, step 1, distance 2 tries 10, 9, 11, 8, 12.
     /// </summary>
     static PuzzleBlockInstance FindCandidate(
         PuzzleSceneInstance scene, 
@@ -39,7 +39,7 @@ public class GamePuzzleComboNode : GamePuzzleNode
         PuzzleNodeInstance.NodeValue TargetValue)
     {
         PuzzleBlockInstance target = null;
-        int length = 1;
+        int length = 0;
         for (; length <= distance; ++length)
         {
             int fromidx = from - step * length;
