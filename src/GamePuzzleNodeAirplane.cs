@@ -337,6 +337,11 @@ public class GamePuzzleNodeAirplane : GamePuzzleNode
     void TakeOff()
     {
         PuzzleNodeInstance goalNode = SearchGoal();
+        if (goalNode == null)
+        {
+            Destroy(gameObject);
+            return;
+        }
         FlyToGoal(goalNode);
     }
 
@@ -437,6 +442,11 @@ public class GamePuzzleNodeAirplane : GamePuzzleNode
         }
 
         GameDebug.Log("search over, highest score: " + highestScore);
+
+        if (candidates.Count == 0)
+        {
+            return null;
+        }
 
         PuzzleNodeInstance goalNode = candidates[UnityEngine.Random.Range(0, candidates.Count)];
 
