@@ -286,13 +286,14 @@ public class GamePuzzleNodeItemAll : GamePuzzleNodeItem
                     // from scheduling it twice.
                     UnityTimer.Start(GameMain.Instance, RayDoneDelay, () => 
                     {
+                        var popMethod = NodeInstance.PopMethod ?? mPopGroup.GetPoppingMethod();
                         foreach (var ray in mRayList)
                         {
                             if(ray.ThunderHead!=null)
                             {
                                 // A target that is itself an item and can pop is set to go off
                                 // almost at once.
-                                if(ray.Target!=null && ray.Target.IsItemNode() && ray.Target.CanPop(NodeInstance.PopMethod))
+                                if(ray.Target!=null && ray.Target.IsItemNode() && ray.Target.CanPop(popMethod))
                                 ray.Target.SceneNode.SetAutoPop(0.001f);
                                 GameMain.UnloadObject(ray.ThunderHead.gameObject);
                             }
@@ -340,10 +341,10 @@ public class GamePuzzleNodeItemAll : GamePuzzleNodeItem
                                             // NeighbourPopNode is set only for the two checks and
                                             // then cleared, so the shared pop method does not keep
                                             // it.
-                                            NodeInstance.PopMethod.NeighbourPopNode = item;
-                                            if (!blocksToPop.Contains(b.StayingNode) && b.CanPopNodeByNeighbour(NodeInstance.PopMethod) && b.StayingNode.CanPop(NodeInstance.PopMethod))
+                                            popMethod.NeighbourPopNode = item;
+                                            if (!blocksToPop.Contains(b.StayingNode) && b.CanPopNodeByNeighbour(popMethod) && b.StayingNode.CanPop(popMethod))
                                                 blocksToPop.Add(b.StayingNode);
-                                            NodeInstance.PopMethod.NeighbourPopNode = null;
+                                            popMethod.NeighbourPopNode = null;
                                         }
                                     }
                                     UnityTimer.Start(GameMain.Instance, 0.5f, () => 
@@ -356,7 +357,7 @@ public class GamePuzzleNodeItemAll : GamePuzzleNodeItem
 
                             foreach (var block in blocksToPop)
                             {
-                                block.Pop(NodeInstance.PopMethod);
+                                block.Pop(popMethod);
                             }
 
                             mRayList.Clear();
