@@ -84,9 +84,9 @@ public class GameQuestManager
             {
                 case 1: dictRet.Add(itemData.ItemId, (int)(itemData.Count * Random.Range(1.0f - itemData.CountFloat, 1.0f + itemData.CountFloat)));
                     break;
-                // The gold entry becomes bonus * bonus * GoldMult; for bonus 10 and GoldMult 2 it
-                // becomes 2000, not 20.
-                case 2: dictRet[0] *= bonus * itemData.GoldMult;
+                // The gold entry becomes bonus * GoldMult; for bonus 10 and GoldMult 2 it
+                // becomes 20.
+                case 2: dictRet[0] = bonus * itemData.GoldMult;
                     break;
             }
         }
