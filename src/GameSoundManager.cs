@@ -421,7 +421,8 @@ public class GameSoundManager : Singleton<GameSoundManager> {
 			//play it
 			if (source.useCD){ // play the sound with cd
 				// A stopped cached instance is not restarted; a fresh instance is created each
-				// time instead, so overlapping plays are possible.
+				// time instead, so overlapping plays are possible. It is released at once, so it
+				// is freed when it ends.
 				if(pbState == FMOD.Studio.PLAYBACK_STATE.STOPPED || pbState == FMOD.Studio.PLAYBACK_STATE.STOPPING)
 				{
 					if(fmodSFXCDDict.ContainsKey(source.nameStr) && fmodSFXCDDict[source.nameStr] < cd){
@@ -430,6 +431,7 @@ public class GameSoundManager : Singleton<GameSoundManager> {
 					fmodSFXCDDict[source.nameStr] = 0;
 					EventInstance e = RuntimeManager.CreateInstance(source.fmodEvent);	
 					e.start();	
+					e.release();
 				}
 				else{
 					source.fmodState.start();

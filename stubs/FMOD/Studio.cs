@@ -79,6 +79,12 @@ namespace FMOD.Studio
 			playbackState = state.playback;
 			return RESULT.OK;
 		}
+
+		/// <summary>Lets the instance be freed once it stops; the stand-in has nothing to free.</summary>
+		public RESULT release()
+		{
+			return state == null ? RESULT.ERR_INVALID_HANDLE : RESULT.OK;
+		}
 	}
 
 	/// <summary>A mixer bus by path; it holds nothing else.</summary>
