@@ -13,6 +13,7 @@ public class SetFriendInfoEvent : CitrusGameEvent
 public class GameUpdateMain : MonoBehaviourEx
 {
     static GameUpdateMain sSelf;
+    private Coroutine m_UploadCoroutine;
     /// <summary>
     /// Bytes per megabyte (1024 * 1024 = 1048576), so 3145728 bytes divides to 3.0.
     /// </summary>
@@ -105,11 +106,14 @@ public class GameUpdateMain : MonoBehaviourEx
     /// </summary>
     public void UploadDatasImmediately()
     {
-        StopCoroutine(UploadAllDatasCmd());
+        if (m_UploadCoroutine != null)
+        {
+            StopCoroutine(m_UploadCoroutine);
+        }
         Singleton<NetworkHost>.Instance.StartNeedCallCmd(CmdType.UploadData);
         Singleton<NetworkHost>.Instance.UploadData();
         Singleton<NetworkHost>.Instance.EndNeedCallCmd(CmdType.UploadData);
-        StartCoroutine(UploadAllDatasCmd());
+        m_UploadCoroutine = StartCoroutine(UploadAllDatasCmd());
     }
 
     private IEnumerator UploadAllDatasCmd()
@@ -121,7 +125,7 @@ public class GameUpdateMain : MonoBehaviourEx
         {
             Singleton<NetworkHost>.Instance.StartNeedCallCmd(CmdType.UploadData);
         }
-        StartCoroutine(UploadAllDatasCmd());
+        m_UploadCoroutine = StartCoroutine(UploadAllDatasCmd());
     }
 
     private IEnumerator UpdateDataCmd()
