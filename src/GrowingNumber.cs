@@ -29,8 +29,8 @@ public class GrowingNumber : MonoBehaviour {
 				mCurrentSpeed = (MaxTime*NumberAddInSecond > tDiff) ?  NumberAddInSecond : (tDiff/MaxTime);
 			}
 			// The cast truncates each frame's step, so 100 per second at 60 fps adds 1 per frame
-			// rather than 1.67.
-			mCurrent += (int)(mCurrentSpeed * Time.deltaTime);
+			// rather than 1.67. Each step adds at least 1.
+			mCurrent += Mathf.Max(1, (int)(mCurrentSpeed * Time.deltaTime));
 			if (mCurrent > mTarget)
             {
 				mCurrent= mTarget;
