@@ -22,8 +22,9 @@ public class KismetAnimTween : KismetTask
         base.Start();
 
 		mAnimator.Play(mStatName);
-	    // Read straight after Play, the state info can still describe the previous state, because
-	    // the Animator switches states on its next update.
+	    // The Animator switches states on its next update, so one is forced here before the
+	    // state info is read.
+	    mAnimator.Update(0);
 	    mDuration = mAnimator.GetCurrentAnimatorStateInfo(0).length;
 	    mElapsed = 0;
     }

@@ -208,6 +208,12 @@ namespace UnityEngine
 			return new AnimatorStateInfo(currentName, current != null ? current.length : 0f, normalizedTime, current != null && current.loop);
 		}
 
+		/// <summary>Steps the animator at once by deltaTime, as the frame's animator update does.</summary>
+		public void Update(float deltaTime)
+		{
+			Step(deltaTime);
+		}
+
 		/// <summary>Transitions here are instant.</summary>
 		public bool IsInTransition(int layerIndex)
 		{
