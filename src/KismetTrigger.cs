@@ -75,21 +75,23 @@ public class KismetTrigger : KismetTask
 
 			if (mOnTrigger != null)
 				mOnTrigger();	// fire event
+		}
 
-			// With auto reset the flag clears in the same update, so the wrapped task is started
-			// but the line below then returns false. The trigger can fire again on a later update
-			// and never finishes by itself.
-			if (mAutoReset)
-			{
-				if (mOnReset != null)
-					mOnReset();				
-				mExecuted = false;
-			}
+		if (!mExecuted || !mTween.Update()) return false;
+
+		// With auto reset the flag clears once the wrapped task is done, so the trigger can fire
+		// again on a later update and never finishes by itself.
+		if (mAutoReset)
+		{
+			if (mOnReset != null)
+				mOnReset();				
+			mExecuted = false;
+			return false;
 		}
 		
 		// Once fired, the result depends on the wrapped task; FireFinishEvent runs only after that
 		// task reports done.
-		return mExecuted ? (mTween.Update() && FireFinishEvent()) : false;
+		return FireFinishEvent();
 	}
     
 	protected KismetTaskEvent mOnTrigger;
