@@ -188,10 +188,9 @@ public class LevelData : ScriptableObject {
 
 	public BlockData GetBlockInLevelData(int i, int j)
 	{
-		// Flips j so that row 0 is at the top. It also adds 1 to the index, so the result is
-		// offset by one from GetBlock.
+		// Flips j so that row 0 is at the top. Otherwise the index matches GetBlock.
 		var realJ = Height - 1 - j;
-		var index = realJ * Width + i + 1;
+		var index = realJ * Width + i;
 		return PuzzleBlocks[index];
 	}
 
