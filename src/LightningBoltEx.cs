@@ -81,6 +81,7 @@ public class LightningBoltEx : MonoBehaviour
 			line.enabled = false;
 			return;
 		}
+		line.enabled = true;
 		
 		// The x and y offsets drift at different rates; z uses zero time, so its noise changes
 		// only with position.
