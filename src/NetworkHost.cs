@@ -329,6 +329,7 @@ public class NetworkHost : Singleton<NetworkHost>
 		{
 			GameDebug.Log("Network", string.Empty, "Login Success Response:\n" + result.RawResult);
 
+			Texture2D oldPic = ProfilePic;
 			ProfilePic = result.Texture;
 
 			if(ProfilePic != null)
@@ -341,7 +342,7 @@ public class NetworkHost : Singleton<NetworkHost>
 				                   Vector2.one / 2);
 
 
-				if(!UIUtilityManager.IsSamePicture(ProfilePic, result.Texture))
+				if(oldPic == null || !UIUtilityManager.IsSamePicture(oldPic, result.Texture))
 				{
 					UserStatusManager.Instance.SetIcon(new List<byte>(ProfilePic.EncodeToJPG()));
 
@@ -1233,9 +1234,9 @@ public class NetworkHost : Singleton<NetworkHost>
 					}
 					else
 					{
-						string message = data["data"] as string;
+						string message = data.ContainsKey("data") ? data["data"] as string : null;
 						
-						if(!message.StartsWith("data_"))
+						if(message == null || !message.StartsWith("data_"))
 						{
 							DeleteMessage(id, false);
 							datas.Remove(raw);
