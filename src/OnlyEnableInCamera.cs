@@ -67,7 +67,7 @@ public class OnlyEnableInCamera : MonoBehaviour {
 
 			if(inCamera && transform.childCount == 0)
 			{
-				if(ResourceToLoad != null || !string.IsNullOrEmpty(NameToLoad))
+				if(ResourceToLoad != null || !string.IsNullOrEmpty(NameToLoad) || !string.IsNullOrEmpty(NameFromPoolBoss))
 				{
 					DoLoad();
 					// Returns so the new child keeps its default active state this frame;
