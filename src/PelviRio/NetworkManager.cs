@@ -347,7 +347,7 @@ namespace PelviRio {
 				}
 			}
 
-			yield return req.BeginGetResponse(new AsyncCallback(ReadGetCallback), req);
+			yield return req.BeginGetResponse(new AsyncCallback(ReadGetCallback), new object[] { req, cmd.uuid });
 
 			yield return Ninja.JumpToUnity;
 		}
@@ -359,7 +359,8 @@ namespace PelviRio {
 
 		void Receive(IAsyncResult asynchronousResult)
 		{
-			var req = (HttpWebRequest)asynchronousResult.AsyncState;
+			var state = (object[])asynchronousResult.AsyncState;
+			var req = (HttpWebRequest)state[0];
 			string respondCmdId = req.Address.AbsolutePath.Substring(1);
 			try
 			{
@@ -434,6 +435,7 @@ namespace PelviRio {
 			catch (Exception ex) 
 			{
 				Debug.LogError("respond:" + ex.Message);
+				DisposeHttpObj(state[1] as string);
 				// Any failure still produces an entry carrying the command id, so Update routes it
 				// to that command's handler.
 				JsonObject errorO = new JsonObject();
@@ -456,10 +458,17 @@ namespace PelviRio {
 				}
 				else
 				{
-					if(!string.IsNullOrEmpty(url) && !m_NormalHttpObj.ContainsKey(url))
+					HttpWebRequest getUrlImgReq = null;
+					lock(m_lock)
 					{
-						var getUrlImgReq = (HttpWebRequest)WebRequest.Create(url);
-						m_NormalHttpObj[url] = callback;
+						if(!string.IsNullOrEmpty(url) && !m_NormalHttpObj.ContainsKey(url))
+						{
+							getUrlImgReq = (HttpWebRequest)WebRequest.Create(url);
+							m_NormalHttpObj[url] = callback;
+						}
+					}
+					if(getUrlImgReq != null)
+					{
 						m_HostMono.StartCoroutineAsync(GetUrlImageAsync(getUrlImgReq));
 					}
 				}
@@ -482,7 +491,7 @@ namespace PelviRio {
 		void GetUrlImageReceive(IAsyncResult asynchronousResult)
 		{
 			var req = (HttpWebRequest)asynchronousResult.AsyncState;
-			string url = req.Address.AbsoluteUri;
+			string url = req.RequestUri.OriginalString;
 			try 
 			{
 				HttpWebResponse httpResponse = (HttpWebResponse)req.EndGetResponse(asynchronousResult);
@@ -495,11 +504,11 @@ namespace PelviRio {
 							// Reads at most 10 × 1024 × 1024 = 10485760 bytes. Anything longer is
 							// cut off.
 							byte[] bytes = br.ReadBytes(10485760);
-							// The callback is found only when the responding address string equals
-							// the url passed to GetUrlImage.
-							if(m_NormalHttpObj.ContainsKey(url))
+							// The callback is found by the url string originally passed to
+							// GetUrlImage.
+							lock(m_lock)
 							{
-								lock(m_lock)
+								if(m_NormalHttpObj.ContainsKey(url))
 								{
 									UrlImageObject ioObj = new UrlImageObject();
 									ioObj.Url = url;
