@@ -187,6 +187,7 @@ namespace PelviRio
                 if (!m_CoroutineList[i].IsUse)
                 {
                     firstUnUseTimer = m_CoroutineList[i];
+                    firstUnUseTimer.PID = m_NextPID++;
                     break;
                 }
             }
