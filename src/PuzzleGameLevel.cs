@@ -419,7 +419,11 @@ public class PuzzleGameLevel
 												dropProbs.Add (mDropProbs [dropSet.Id] [i]);
 										}
 								}
-								prop = GenerateDropProp (drops, dropProbs, block, -1);
+								if (drops.Count > 0) {
+										prop = GenerateDropProp (drops, dropProbs, block, -1);
+								} else {
+										prop = GenerateDropProp (dropSet.Drops, mDropProbs [dropSet.Id], block, block.nTotalDropSetProb);
+								}
 						} else {
 								prop = GenerateDropProp (dropSet.Drops, mDropProbs [dropSet.Id], block, block.nTotalDropSetProb);
 						}
@@ -586,6 +590,9 @@ public class PuzzleGameLevel
 
 
 				// Weights are re-summed by passing -1, because filtering may have removed entries.
+				if (contentsFilterByNeighbour.Count == 0) {
+						return RandomFromListWithPreset (contents, probs, block, -1);
+				}
 				return RandomFromListWithPreset (contentsFilterByNeighbour, probsFilterByNeighbour, block, -1);
 		}
 
@@ -760,6 +767,9 @@ public class PuzzleGameLevel
 
 
 				int pointer = block.mNodeGenerationPointer;
+				if (pointer >= contents.Count && contents.Count > 0) {
+						pointer = pointer % contents.Count;
+				}
 
 				T content;
 				int prob;
