@@ -246,6 +246,7 @@ public class PuzzleNodeStateDropping : GamePuzzleNodeState
                                 mFSM.PerformTransition(mFSM.GetTransition((int)GamePuzzleNodeFSM.StateUniqueId.Idle));
                                 mOwner.DoDither();
                             }
+                            targetToArrive = null;
                             break;
                         }
                     }
