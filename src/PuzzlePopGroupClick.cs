@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using PelviRio;
 using DG.Tweening;
 using UnityEngine;
@@ -231,12 +232,14 @@ public class PuzzlePopGroupClick : PuzzlePopGroup
 				itemToGen.GeneratingEff = "LocalEff";
 				itemToGen.SourceBlocks.Add(mTrigger);
 				Sequence s = DOTween.Sequence();
+				HashSet<PuzzleNodeInstance> skippedNodes = new HashSet<PuzzleNodeInstance>();
 				foreach (var node in PopList)
 				{
 					// Nodes already locked by another process are skipped, so they neither tween
 					// nor go into SourceBlocks.
 					if (node.IsFSMLocked())
 					{
+						skippedNodes.Add(node);
 						continue;
 					}
 					node.Lock();
@@ -272,6 +275,10 @@ public class PuzzlePopGroupClick : PuzzlePopGroup
 
 							foreach (var node in PopList)
 							{
+								if (skippedNodes.Contains(node))
+								{
+									continue;
+								}
 								node.UnLock();
 								node.Pop(poppingMethod);
 							}
