@@ -256,7 +256,7 @@ public class PuzzleSceneInstance : PuzzleScene
 				for (int k = 0; k < list.Count; k++)
 				{
 					PuzzleBlockInstance puzzleBlockInstance = list[k];
-					if (puzzleBlockInstance.ValidBlock() && puzzleBlockInstance.SceneBlock.InitProp.Combo)
+					if (puzzleBlockInstance != null && puzzleBlockInstance.ValidBlock() && puzzleBlockInstance.SceneBlock.InitProp.Combo)
 					{
 						list2.Add(puzzleBlockInstance);
 					}
@@ -1005,7 +1005,7 @@ public class PuzzleSceneInstance : PuzzleScene
 				for (int k = 0; k < 4; k++)
 				{
 					PuzzleBlockInstance puzzleBlockInstance2 = puzzleBlockInstance.GetCoordNeighbour((PuzzleDir)k) as PuzzleBlockInstance;
-					if (puzzleBlockInstance2.StayingNode != null && puzzleBlockInstance2.StayingNode.CanBeShuffled() && list.Contains(puzzleBlockInstance2))
+					if (puzzleBlockInstance2 != null && puzzleBlockInstance2.StayingNode != null && puzzleBlockInstance2.StayingNode.CanBeShuffled() && list.Contains(puzzleBlockInstance2))
 					{
 						nextToUnmovable = puzzleBlockInstance2;
 						break;
