@@ -124,6 +124,7 @@ public class RankUtility : Singleton<RankUtility>
 		if (!string.IsNullOrEmpty(www.error)) 
 		{
 			GameDebug.Log(www.error);
+			CompleteFetchRankWithOnlySelfScore(level);
 		} 
 		else 
 		{
@@ -502,7 +503,13 @@ public class RankUtility : Singleton<RankUtility>
 		string key = "LvScore" + levelGroup.ToString();
 		JSONObject result = new JSONObject(json);
 		
-		List<JSONObject> ranklist = result.GetField("data").list;
+		JSONObject dataField = result.GetField("data");
+		if(dataField == null || dataField.list == null)
+		{
+			CompleteFetchRankWithOnlySelfScore(currentLevel);
+			return;
+		}
+		List<JSONObject> ranklist = dataField.list;
 		Dictionary<string, List<JSONObject>> infoDic = new Dictionary<string, List<JSONObject>>();
 		for(int i = 0; i < ranklist.Count; i++)
 		{
