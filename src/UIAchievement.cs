@@ -124,7 +124,7 @@ public class UIAchievement : UIMoveAnimationView
         });
         // Existing cells are reused in order, more are made from cellPrefab as needed, and extras
         // are deactivated.
-        UIAchievementCell[] cells = grid.GetComponentsInChildren<UIAchievementCell>();
+        UIAchievementCell[] cells = grid.GetComponentsInChildren<UIAchievementCell>(true);
         for (int index = 0; index < achievements.Count; ++index)
         {
             UIAchievementCell cell = null;
