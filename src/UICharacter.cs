@@ -50,7 +50,7 @@ public class UICharacter : UIObject {
 				// The previous character is toggled off before this one becomes the active one, so
 				// at most one stays checked.
 				UICharacter oC = UILoadLevelView.activeCharacter;
-				if (oC) {
+				if (oC && oC != this && oC.IsChecked) {
 					oC.ShowCheckPic();
 				}
 				UILoadLevelView.activeCharacter = this;
