@@ -190,7 +190,7 @@ public class UIDiamondView : UIMoveAnimationView
             }
 		}
 
-		base.CommonPopupShow(bNoFade, null);
+		base.CommonPopupShow(bNoFade, onClosed);
 	}
 
 	public override void PostShow()
