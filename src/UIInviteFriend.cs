@@ -40,15 +40,17 @@ public class UIInviteFriend : MonoBehaviour
 	}
 
 	/// <summary>
-	/// This ignores hasLogout and dereferences both login and logout images, so both have to be
-	/// assigned wherever this event can arrive.
+	/// This only touches the login and logout images when hasLogout is set, as UpdateButtonText does.
 	/// </summary>
 	void OnFacebookLogOutEvent(FacebookLogOutEvent e)
 	{
 		bool loggedIn = false;
 
-		buttonTextLogin.gameObject.SetActive(!loggedIn);
-        buttonTextLogout.gameObject.SetActive(loggedIn);
+		if (hasLogout)
+		{
+			buttonTextLogin.gameObject.SetActive(!loggedIn);
+			buttonTextLogout.gameObject.SetActive(loggedIn);
+		}
     }
 
 	private void UpdateButtonText()
