@@ -80,7 +80,7 @@ public class UIKitchenRoom : MonoBehaviour
             return;
         }
 
-        int requireIndex = unlockIndex - GameValueManager.Instance.GetValue(33).Value;
+        int requireIndex = (unlockIndex + 1) - GameValueManager.Instance.GetValue(33).Value;
         if (requireIndex >= 0)
         {
             int requireCount = GameValueManager.Instance.GetValue(27 + requireIndex).Value;
