@@ -76,6 +76,6 @@ public class UILoadingHeart : MonoBehaviour {
         }
 
         yield return new WaitForSeconds(1.0f);
-        yield return StartCoroutine(this.UpdateStamina());
+        StartCoroutine(this.UpdateStamina());
     }
 }
