@@ -63,6 +63,7 @@ public class UIMailItem : MonoBehaviourEx {
                 s = string.Format(ScriptLocalization.Get("Email_Remain_Des_4"), info.Name);
                 break;
         }
+        nameText.text = s;
     }
 
     private void ShowMailGroup(MailType type) {
