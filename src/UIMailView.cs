@@ -76,12 +76,16 @@ public class UIMailView : UIMoveAnimationView
             Dictionary<string, object> data = Requests as Dictionary<string, object>;
 
             // A request without "from" is deleted on the server and queued for local removal. Its
-            // row index is skipped, so that child keeps its previous state.
+            // row index is skipped, and an existing child at that index is hidden.
             if (!data.ContainsKey("from"))
             {
                 string requestId = data["id"] as string;
                 Singleton<NetworkHost>.Instance.DeleteMessage(requestId);
                 deleteRequests.Add(Requests);
+                if (i < GridChildCount)
+                {
+                    grid.GetChild(i).gameObject.SetActive(false);
+                }
                 continue;
             }
 
