@@ -337,9 +337,8 @@ public class UIMapHud : MonoBehaviour
 
         yield return new WaitForSeconds(1);
 
-        // Each pass yields to a nested call, so the coroutine chain deepens by one level per
-        // second.
-        yield return StartCoroutine(UpdateStamina());
+        // Each pass starts the next one and ends, so no chain of nested calls builds up.
+        StartCoroutine(UpdateStamina());
     }
 
     IEnumerator PlayStaminaEffect()
