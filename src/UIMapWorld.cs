@@ -158,6 +158,7 @@ public class UIMapWorld : MonoBehaviour
     {
         // Children are in reverse order, so an index of 1 returns the last child, and an index of
         // 0 reads past the end.
-        return LevelLayer.GetComponentsInChildren<GameLevel>()[LevelList.Count - index];
+        GameLevel[] levels = LevelLayer.GetComponentsInChildren<GameLevel>();
+        return levels[levels.Length - index];
     }
 }
