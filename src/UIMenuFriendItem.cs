@@ -75,8 +75,14 @@ public class UIMenuFriendItem : MonoBehaviourEx
 
     void showCheckPic(bool show)
     {
-        // GetComponentInChildren searches the button itself first, so the check picture must be
-        // the first Image found.
-        selectBtn.GetComponentInChildren<Image>().gameObject.SetActive(show);
+        // The check picture is the first Image below the button itself, found even while inactive.
+        foreach (Image pic in selectBtn.GetComponentsInChildren<Image>(true))
+        {
+            if (pic.gameObject != selectBtn)
+            {
+                pic.gameObject.SetActive(show);
+                break;
+            }
+        }
     }
 }
