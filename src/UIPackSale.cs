@@ -38,7 +38,7 @@ public class UIPackSale : MonoBehaviour
 		root.gameObject.SetActive (sale != null);
 		if (sale != null) {
 
-			long begin = UserStatusManager.Instance.GetLastPackSaleTick ();
+			long begin = Math.Max (0L, UserStatusManager.Instance.GetLastPackSaleTick ());
 			DateTime end = DateTime.MinValue.AddTicks (begin).AddHours ((double)sale.Duration);
 			DateTime now = UnbiasedTime.Instance.Now ();
 			if (end.Day != now.Day) {
