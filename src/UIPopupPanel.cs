@@ -18,7 +18,7 @@ public class UIPopupPanel : MonoBehaviour {
             if (!instance) {
                 GameObject HUD = GameObject.Find("HUD");
                 GameObject go = GameAssetManager.LoadUIGameObject("Pop/PopupPanel");
-                if (HUD != null) {
+                if (HUD != null && go != null) {
                     go.transform.SetParent(HUD.transform, false);
                 }
                 if (go != null) {
