@@ -24,7 +24,7 @@ public class UIPopupPanelEx : UIPopupPanel {
 			if (!instance) {
 				GameObject HUD = GameObject.Find("HUD");
 				GameObject go = GameAssetManager.LoadUIGameObject("Pop/PopupPanelEx");
-				if (HUD != null) {
+				if (HUD != null && go != null) {
 					go.transform.SetParent(HUD.transform, false);
 				}
 				if (go != null) {
@@ -78,11 +78,12 @@ public class UIPopupPanelEx : UIPopupPanel {
 			t.gameObject.SetActive(true);
 			UIUtility.SetText(t.transform, text);
             if (cb != null) {
+                t.enabled = true;
                 t.onClick.AddListener(() => {
                     cb();
                 });
             } else {
-                // With text but no callback the button stays visible but disabled; it is not
+                // With text but no callback the button stays visible but disabled; it is
                 // re-enabled when a callback is later supplied.
                 t.enabled = false;
             }
