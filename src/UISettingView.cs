@@ -394,7 +394,10 @@ public class UISettingView : UIMoveAnimationView
     {
         if (bPendingStart)
         {
-            TryStartSpecialLevel();
+            if (!TryStartSpecialLevel())
+            {
+                EnableButtons(true);
+            }
         }
 
         bPendingStart = false;
