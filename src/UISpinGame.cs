@@ -141,6 +141,7 @@ public class UISpinGame : MonoBehaviour
     public void StartSpin()
     {
         startAngleOffset = 0.0f;
+        bHaveWatchFree = false;
         // The first spin always starts at angle 0. The reward index must already be set through
         // SetupRewardIndex.
         finalAngleOffset = CalculateOffsetAngle(rewardIndex);
@@ -197,6 +198,8 @@ public class UISpinGame : MonoBehaviour
     {
         if (Singleton<AdsUtility>.Instance.HaveRewarded() && bHaveWatchFree == false)
         {
+            freeButton.enabled = true;
+            quitButton.enabled = true;
             freeButton.gameObject.SetActive(true);
             quitButton.gameObject.SetActive(true);
         }
