@@ -93,7 +93,7 @@ public class UITextGrid : MonoBehaviour {
         if (!bHaveDot)
             price = int.Parse(priceNumString);
         else
-            price = (int)(float.Parse(priceNumString) * 100 + 0.5f);
+            price = (int)(float.Parse(priceNumString, System.Globalization.CultureInfo.InvariantCulture) * 100 + 0.5f);
 
         // Four or more digits (cents included) need the long layout, e.g. 9.99 gives 999 and
         // short, 12.99 gives 1299 and long.
