@@ -119,9 +119,9 @@ public class UserItem : UserData
     {
         if(HasEnoughItem(id, count))
         {
-            int prevCount = UserItems[id];
+            int prevCount = GetUserItemNumber(id);
 
-            UserItems[id] = UserItems[id] - count;
+            UserItems[id] = prevCount - count;
 
             int newCount = UserItems[id];
 
