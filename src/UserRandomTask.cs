@@ -19,10 +19,10 @@ public class UserRandomTask : UserData
         {
             UserRandomTasks = reader.ReadDictionary<int, Quest>(TagWithId(mDicName));
         }
-        // Any saved count other than six rebuilds all slots; the rebuild adds keys, so it relies
-        // on the dictionary holding none of 0 to 5.
+        // Any saved count other than six clears and rebuilds all slots.
         if (UserRandomTasks.Count != 6)
         {
+            UserRandomTasks.Clear();
             ResetUserRandomTasks();
         }
     }
@@ -79,9 +79,8 @@ public class UserRandomTask : UserData
         {
             for (var i = 0; i < keys.Count; i++)
             {
-                // Add throws on a key already present, so this expects the dictionary to lack
-                // these keys.
-                UserRandomTasks.Add(keys[i], quests[i]);
+                // Assignment replaces the quest of a key already present.
+                UserRandomTasks[keys[i]] = quests[i];
             }
         }
         else
