@@ -2009,7 +2009,16 @@ public class UserStatusManager
         // Empty input leaves the current icon unchanged.
         if (!string.IsNullOrEmpty(IconData))
         {
-            SetIcon(Json.Deserialize(IconData) as List<byte>);
+            List<object> raw = Json.Deserialize(IconData) as List<object>;
+            List<byte> icon = new List<byte>();
+            if (raw != null)
+            {
+                foreach (object o in raw)
+                {
+                    icon.Add(Convert.ToByte(o));
+                }
+            }
+            SetIcon(icon);
         }
     }
 
