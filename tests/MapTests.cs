@@ -336,6 +336,45 @@ public class MapTests
 	}
 
 	[Fact]
+	public void QuestRewardsPayTheGoldIncidentTheBonusTimesItsMultiplier()
+	{
+		GameRun.Start();
+		List<GameDataQuestIncident> incidents = GameQuestManager.Instance.QuestIncidentDic.Values.Cast<GameDataQuestIncident>().ToList();
+		GameDataQuestIncident gold = incidents.Single(i => i.Type == 2);
+		// Two rounds over every incident's cells hold one whole round, in which the gold incident pays.
+		List<int> paid = Enumerable.Range(0, 2 * incidents.Max(i => i.ListNum) * incidents.Count)
+			.Select(_ => GameQuestManager.Instance.GetQuestRewards(10)[0]).ToList();
+		Assert.All(paid, g => Assert.Contains(g, new[] { 10, 10 * gold.GoldMult }));
+		Assert.Contains(10 * gold.GoldMult, paid);
+	}
+
+	[Fact]
+	public void KitchensNextRoomIsUnlockedForTheLoveItsLockShows()
+	{
+		GameMenuMain map = OnMap();
+		OpenSideScene(map, "kitchenButton", "GameMenuKitchen");
+		Transform kitchen = GameKitchenMain.Instance.transform;
+		Tap(kitchen.Find("KitchenViewButton"));
+		GameRun.Run(0.5f);
+		int unlocked = UserStatusManager.Instance.GetKitchenUnlockIndex();
+		Transform locking = kitchen.Find("KitchenView/Kitchen/RoomGrid").GetChild(unlocked + 1).Find("locking");
+		int cost = int.Parse(locking.GetComponentInChildren<Text>().text.Substring("X ".Length));
+		UserItemManager.Instance.AddItem(UserItemManager.loveId, cost);
+		int love = UserItemManager.Instance.GetCount(UserItemManager.loveId);
+		try
+		{
+			Tap(locking);
+			Assert.Equal(unlocked + 1, UserStatusManager.Instance.GetKitchenUnlockIndex());
+			Assert.Equal(love - cost, UserItemManager.Instance.GetCount(UserItemManager.loveId));
+		}
+		finally
+		{
+			UserStatusManager.Instance.SetKitchenUnlockIndex(unlocked);
+		}
+		BackToMap(kitchen.Find("BackButton"));
+	}
+
+	[Fact]
 	public void KitchenRecipeChosenForARoomCooksWithItsFlour()
 	{
 		GameMenuMain map = OnMap();
