@@ -28,13 +28,13 @@ public class UIKitchenRoom : MonoBehaviour
 
     void Start()
     {
-        // Rooms below the index held in value 33 have no unlock cost. From there on, the cost for
-        // each room comes from value 27 + offset. For example, if value 33 is 2, room 3 uses value
-        // 28.
-        int requireIndex = Id - GameValueManager.Instance.GetValue(33).Value;
+        // Rooms below the index held in UnlockKitchenInitNum have no unlock cost. From there on,
+        // the cost for each room comes from UnlockKitchen1Cost + offset. For example, if
+        // UnlockKitchenInitNum is 2, room 3 uses UnlockKitchen2Cost.
+        int requireIndex = Id - GameValueManager.Instance.GetValue((int)GameValueManager.ValueID.UnlockKitchenInitNum).Value;
         if (requireIndex >= 0)
         {
-            int requireCount = GameValueManager.Instance.GetValue(27 + requireIndex).Value;
+            int requireCount = GameValueManager.Instance.GetValue((int)GameValueManager.ValueID.UnlockKitchen1Cost + requireIndex).Value;
             UIUtility.SetText(locking.transform, "X " + requireCount);
         }
     }
@@ -70,7 +70,7 @@ public class UIKitchenRoom : MonoBehaviour
 
     /// <summary>
     /// The next room to unlock is unlockIndex + 1, so at index 6 every one of the 7 rooms is
-    /// already open. The cost is paid in item 2 and removed before the unlock is requested.
+    /// already open. The cost is paid in love and removed before the unlock is requested.
     /// </summary>
     public void OnUnlockKitchen()
     {
@@ -80,11 +80,11 @@ public class UIKitchenRoom : MonoBehaviour
             return;
         }
 
-        int requireIndex = (unlockIndex + 1) - GameValueManager.Instance.GetValue(33).Value;
+        int requireIndex = (unlockIndex + 1) - GameValueManager.Instance.GetValue((int)GameValueManager.ValueID.UnlockKitchenInitNum).Value;
         if (requireIndex >= 0)
         {
-            int requireCount = GameValueManager.Instance.GetValue(27 + requireIndex).Value;
-            if (UserItemManager.Instance.TryRemoveItem(2, requireCount))
+            int requireCount = GameValueManager.Instance.GetValue((int)GameValueManager.ValueID.UnlockKitchen1Cost + requireIndex).Value;
+            if (UserItemManager.Instance.TryRemoveItem(UserItemManager.loveId, requireCount))
             {
                 int unlockID = unlockIndex + 1;
                 UserStatusManager.Instance.TryToUnlockKitchenIndex(unlockID);
