@@ -129,10 +129,10 @@ public class GameSkillManager
 		int num = UserItemManager.Instance.TryToExchangeOrAdd (pieceId, 1, out type);
 
 		// A positive num with a nonzero type means the piece was already owned and was exchanged
-		// rather than added. The exchanged amount is then granted as item 5, and the conversion is
-		// recorded for the UI to show.
+		// rather than added. The exchanged amount is then granted in skin coins, and the conversion
+		// is recorded for the UI to show.
 		if (num > 0 && type != 0) {
-			UserItemManager.Instance.AddItem(5, num);
+			UserItemManager.Instance.AddItem(UserItemManager.skinCoinId, num);
 			CitrusEventManager.instance.Raise(new ResourceUpdateEvent());
 			UserStatusManager.Instance.SetDuplicateItemExchange(num);
 			UserStatusManager.Instance.SetDuplicateItemType(type);

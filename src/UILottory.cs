@@ -212,10 +212,10 @@ public class UILottory : MonoBehaviour {
         UserStatusManager.Instance.SetUnfinishedClawRewardId(result.Id);
 
         //reward logic
-        int diamond = 0;
+        int skinCoins = 0;
         int specialGet = 0;
-        // realAdd is the diamond value for duplicates turned into diamonds; specialGet keeps the
-        // one kind seen, or 4 as soon as two different kinds appear.
+        // realAdd is what duplicates are worth in skin coins; specialGet keeps the one kind seen,
+        // or 4 as soon as two different kinds appear.
         for(int i = 0; i < result.RewardContent.Count; ++i) {
             int tempGet = 0;
             int realAdd = UserItemManager.Instance.TryToExchangeOrAdd(result.RewardContent[i], result.RewardNumber[i], out tempGet);
@@ -227,15 +227,15 @@ public class UILottory : MonoBehaviour {
                     specialGet = 4;
                 }
             }
-            diamond += realAdd;
+            skinCoins += realAdd;
         }
-        // Exchanged diamonds are not granted in the tutorial, and the popup values are written
+        // Exchanged skin coins are not granted in the tutorial, and the popup values are written
         // only when some were granted.
-        if(diamond > 0 && !bShouldShowTutor) {
-            UserItemManager.Instance.AddItem(5, diamond);
+        if(skinCoins > 0 && !bShouldShowTutor) {
+            UserItemManager.Instance.AddItem(UserItemManager.skinCoinId, skinCoins);
 
             //add for pop up text
-            UserStatusManager.Instance.SetDuplicateItemExchange(diamond);
+            UserStatusManager.Instance.SetDuplicateItemExchange(skinCoins);
             UserStatusManager.Instance.SetDuplicateItemType(specialGet);
         }
 

@@ -103,7 +103,7 @@ public class UnitySceneWithCommonPopups : UnityScene {
 	}
 
 	/// <summary>
-	/// Shows coins from a duplicate exchange recorded earlier (item 5), then always resets the
+	/// Shows skin coins from a duplicate exchange recorded earlier, then always resets the
 	/// record, even when the count is zero.
 	/// </summary>
 	IEnumerator crProcessDuplicate()
@@ -114,7 +114,7 @@ public class UnitySceneWithCommonPopups : UnityScene {
 		{
 			List<int> items = new List<int>();
 			List<int> counts = new List<int>();
-			items.Add(5);
+			items.Add(UserItemManager.skinCoinId);
 			counts.Add(count);
 			ShowRewards(items, counts, UserStatusManager.Instance.GetDuplicateItemType());
 			while(HaveMessage())
@@ -145,8 +145,8 @@ public class UnitySceneWithCommonPopups : UnityScene {
 	}
 
 	/// <summary>
-	/// Duplicates are turned into item 5 and recorded so crProcessDuplicate can show them after the
-	/// main reward popup.
+	/// Duplicates are turned into skin coins and recorded so crProcessDuplicate can show them after
+	/// the main reward popup.
 	/// </summary>
 	public IEnumerator crProcessReward(int rewardId, int count)
 	{		
@@ -155,7 +155,7 @@ public class UnitySceneWithCommonPopups : UnityScene {
 		exchangeCount = UserItemManager.Instance.TryToExchangeOrAdd(rewardId, count, out TypeId);
 		if (exchangeCount > 0 && TypeId != 0 )
 		{
-			UserItemManager.Instance.AddItem(5, exchangeCount);
+			UserItemManager.Instance.AddItem(UserItemManager.skinCoinId, exchangeCount);
 			UserStatusManager.Instance.SetDuplicateItemExchange(exchangeCount);
 			UserStatusManager.Instance.SetDuplicateItemType(TypeId);
 		}
