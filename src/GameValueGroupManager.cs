@@ -45,7 +45,8 @@ public class GameValueGroupManager
         if (ValueDic != null && ValueDic.ContainsKey(group_value))
         {
 			GameDataValueGroup group = ValueDic[group_value] as GameDataValueGroup;
-			// The id is shifted by one inside the group, so id 0 reads entry 1.
+			// The group's columns are named after the value rows' keys, value_{id + 1}, so id 77
+			// (AdCoinShopIAPValue) reads value_78.
 			bool isValueExisted = group.TryGetValue(id + 1, out value);
 			return isValueExisted;
         }
