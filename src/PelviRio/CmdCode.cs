@@ -22,7 +22,7 @@ namespace PelviRio {
         LOGIN_MUTI_ACCOUNT          = 1014, // 绑定多个账户
 
         FA_TOKEN_ILLEGAL            = 2001, // token不合法
-        FA_TOKEN_EXPIRE             = 2001, // token已过期
+        FA_TOKEN_EXPIRE             = 2002, // token已过期
 	}
 	
 	public enum CmdSendType
