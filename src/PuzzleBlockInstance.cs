@@ -165,11 +165,10 @@ public class PuzzleBlockInstance : PuzzleBlock
 	public override PuzzleNode GenerateSpecificNode (PuzzleNodeInstance.NodeKey key)
 	{
 		PuzzleNodeInstance node = PuzzleNodeInstance.CreateNodeInstance(key, this, null);
-        // This runs before the null check below, so that check never protects this line.
-        node.NodeNumber = key.Prop.NodeNumber;
 
         if (node != null)
         {
+            node.NodeNumber = key.Prop.NodeNumber;
             GamePuzzleNode sceneNode = null;
             UnityEngine.Transform nodeTransfrom = GameMain.Instance.LoadNode(key.Prop).transform;
             

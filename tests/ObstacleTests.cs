@@ -474,6 +474,10 @@ public class ObstacleTests
 	{
 		GameMain game = Board.StartLevel(14);
 		PuzzleNodeInstance generator = Board.Nodes(PuzzleNodeInstance.NodeType.NodeGenerator).Single().NodeInstance;
+		// A key that the node factory makes no piece of gives none.
+		PuzzleNodeInstance.NodeKey none = new PuzzleNodeInstance.NodeKey();
+		none.Prop.Type = PuzzleNodeInstance.NodeType.None;
+		Assert.Null(Board.Nodes(PuzzleNodeInstance.NodeType.Normal).First().NodeInstance.StayingBlock.GenerateSpecificNode(none));
 		int hp = generator.HitPoint, goal = game.Level.GetTargetCounter(GameMain.TargetType.EggHouse);
 		int x = generator.StayingBlock.Coord.x;
 		// The group nearest its column is tapped: one in the column empties cells under it.
