@@ -771,10 +771,10 @@ public class GameTutorialMain : MonoBehaviourEx
         var selected = GameTutorialManager.Instance.GetNowTutorial();
 
         // The game is unlocked before the null check below. A HUD step that has an arrow
-        // coordinate pair allows picking, and every other step resumes normal running.
+        // coordinate pair allows picking; every other step, or no tutorial, resumes normal running.
         if (UnityScene.GetCurrentScene().CurrentSceneType == UnityScene.SceneType.GamePuzzleMain)
         {            
-            if (selected.StepData.CurrentScene == TutorialScene.PuzzleHud.ToString() && selected.StepData.ArrowPos.Count >= 2)
+            if (selected != null && selected.StepData.CurrentScene == TutorialScene.PuzzleHud.ToString() && selected.StepData.ArrowPos.Count >= 2)
             {
                 GameMain.Instance.UnLockGame(GameMain.GameState.Picking);
             }

@@ -75,6 +75,11 @@ public class PuzzleTests
 		Board.Tap(Object.FindObjectOfType<UITutorialMask>().content);
 		Assert.True(GameRun.RunUntil(() => !box.gameObject.activeInHierarchy, 5f));
 		Assert.True(game.CanPlayerClick());
+
+		// A text that ends when no tutorial is left leaves the board playable.
+		Assert.Null(GameTutorialManager.Instance.GetNowTutorial());
+		PelviRio.CitrusEventManager.instance.Raise(new TutorialTextEndEvent());
+		Assert.True(game.CanPlayerClick());
 	}
 
 	[Fact]
