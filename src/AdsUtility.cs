@@ -40,6 +40,8 @@ public class AdsUtility : PelviRio.Singleton<AdsUtility>
         CoinShop,
         FreeTicket,
         FreeSpin,
+        ClawMachine,
+        MapVideo,
     };
     private static readonly string APPKEY = "YOUR_IRONSOURCE_APP_KEY";
     private DateTime lastHomeOutTime = DateTime.MinValue;
@@ -233,7 +235,7 @@ public class AdsUtility : PelviRio.Singleton<AdsUtility>
         }
         else
         {
-            // FreeTicket and None both report this name.
+            // FreeTicket, ClawMachine, MapVideo and None report this name.
             return "christmas_ads_buy";
         }
     }
@@ -474,6 +476,14 @@ public class AdsUtility : PelviRio.Singleton<AdsUtility>
         else if ( location == AdLocation.FreeSpin )
         {
             PelviRio.CitrusEventManager.instance.Raise(new FreeSpinEvent());
+        }
+        else if (location == AdLocation.ClawMachine)
+        {
+            PelviRio.CitrusEventManager.instance.Raise(new ClawMachineVideoEvent());
+        }
+        else if (location == AdLocation.MapVideo)
+        {
+            PelviRio.CitrusEventManager.instance.Raise(new MapVideoEvent());
         }
     }
 

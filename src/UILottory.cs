@@ -170,6 +170,8 @@ public class UILottory : MonoBehaviour {
         //generate next free event's ticks
         System.DateTime ticks = UnbiasedTime.Instance.Now();
         UserStatusManager.Instance.SetClawMachineTicks(ticks.Ticks);
+
+        Singleton<AdsUtility>.Instance.ShowRewarded(AdsUtility.AdLocation.ClawMachine);
     }
 
     private void StartLottory(GameLottoryManager.LottoryType type) {

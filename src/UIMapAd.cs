@@ -70,6 +70,8 @@ public class UIMapAd : MonoBehaviour
         long ticks = UnbiasedTime.Instance.Now().Ticks;
         UserStatusManager.Instance.SetMapAdTicks(ticks);
         CitrusEventManager.instance.Raise(new MapAdsUpdateEvent());
+
+        Singleton<AdsUtility>.Instance.ShowRewarded(AdsUtility.AdLocation.MapVideo);
     }
 
     /// <summary>

@@ -708,6 +708,36 @@ public class MapTests
 	}
 
 	[Fact]
+	public void ClawMachinesFreeDrawPlaysItsAdAndThenDrawsAPrize()
+	{
+		GameRun.Start();
+		UserStatusManager status = UserStatusManager.Instance;
+		int cleared = status.GetClearedLevel();
+		long tutorial = status.GetTutorials()[53];
+		status.SetClearedLevel(System.Math.Max(cleared, GameValueManager.Instance.GetValue(70).Value));
+		status.SetClawMachinePopup(1);
+		status.GetTutorials()[53] = 1;
+		status.SetFreeClawCount(0);
+		status.SetClawMachineTicks(0);
+		try
+		{
+			GameMenuMain map = ReloadMap();
+			Tap(map.transform.Find("mapHud/ClawMachine"));
+			Assert.True(GameRun.RunUntil(() => map.LottoryView.FreeButton.activeInHierarchy && map.LottoryView.FreeButton.GetComponent<Button>().enabled, 5f), "no free draw offered");
+			Tap(map.LottoryView.FreeButton.transform);
+			Assert.Equal(1, status.GetFreeClawCount());
+			Assert.True(GameRun.RunUntil(() => status.GetUnfinishedClawRewardId() != -1, 10f), "the ad's free draw drew nothing");
+		}
+		finally
+		{
+			status.SetClearedLevel(cleared);
+			status.GetTutorials()[53] = tutorial;
+			status.SetUnfinishedClawRewardId(-1);
+			ReloadMap();
+		}
+	}
+
+	[Fact]
 	public void FinishedAchievementIsClaimedFromTheMapForItsGemsAndMovesOnALevel()
 	{
 		GameMenuMain map = OnMap();
