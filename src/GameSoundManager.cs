@@ -465,7 +465,12 @@ public class GameSoundManager : Singleton<GameSoundManager> {
 		}
 		else{
 			GameDebug.Log("stop fmod SFX: "+ sfxName);
-			source.fmodState.stop(FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
+			// PlaySFX starts fresh instances of the event, so every instance of it is stopped.
+			EventInstance[] instances;
+			RuntimeManager.GetEventDescription(source.fmodEvent).getInstanceList(out instances);
+			foreach(EventInstance instance in instances){
+				instance.stop(FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
+			}
 		}
 	}
 

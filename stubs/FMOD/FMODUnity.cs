@@ -19,10 +19,21 @@ namespace FMODUnity
 
 	public class RuntimeManager : MonoBehaviour
 	{
+		static readonly Dictionary<string, EventDescription> descriptions = new Dictionary<string, EventDescription>();
+
 		/// <summary>A new stopped instance of the event at that path; no bank is needed.</summary>
 		public static EventInstance CreateInstance(string path)
 		{
-			return EventInstance.Create(path);
+			return GetEventDescription(path).createInstance();
+		}
+
+		/// <summary>The event at that path, which knows the instances made of it.</summary>
+		public static EventDescription GetEventDescription(string path)
+		{
+			EventDescription description;
+			if (!descriptions.TryGetValue(path, out description))
+				descriptions[path] = description = new EventDescription(path);
+			return description;
 		}
 
 		public static Bus GetBus(string path)

@@ -1,4 +1,6 @@
-// Stand-in of FMOD Studio's low-level handles: event instances keep a playback state (started, stopped); no sound is played.
+// Stand-in of FMOD Studio's low-level handles: event instances keep a playback state (started, stopped) and their event lists them until they are freed; no sound is played.
+using System.Collections.Generic;
+
 namespace FMOD
 {
 	public enum RESULT
@@ -34,6 +36,7 @@ namespace FMOD.Studio
 		{
 			internal string path;
 			internal PLAYBACK_STATE playback = PLAYBACK_STATE.STOPPED;
+			internal bool released;
 		}
 
 		readonly State state;
@@ -80,10 +83,45 @@ namespace FMOD.Studio
 			return RESULT.OK;
 		}
 
-		/// <summary>Lets the instance be freed once it stops; the stand-in has nothing to free.</summary>
+		/// <summary>Lets the instance be freed once it stops: its event no longer lists it then.</summary>
 		public RESULT release()
 		{
-			return state == null ? RESULT.ERR_INVALID_HANDLE : RESULT.OK;
+			if (state == null)
+				return RESULT.ERR_INVALID_HANDLE;
+			state.released = true;
+			return RESULT.OK;
+		}
+
+		internal bool isFreed()
+		{
+			return state.released && state.playback == PLAYBACK_STATE.STOPPED;
+		}
+	}
+
+	/// <summary>An event by its path: it makes the instances of it and lists those not yet freed.</summary>
+	public struct EventDescription
+	{
+		readonly string path;
+		readonly List<EventInstance> instances;
+
+		internal EventDescription(string path)
+		{
+			this.path = path;
+			instances = new List<EventInstance>();
+		}
+
+		internal EventInstance createInstance()
+		{
+			EventInstance instance = EventInstance.Create(path);
+			instances.Add(instance);
+			return instance;
+		}
+
+		public RESULT getInstanceList(out EventInstance[] array)
+		{
+			instances.RemoveAll(instance => instance.isFreed());
+			array = instances.ToArray();
+			return RESULT.OK;
 		}
 	}
 
